@@ -1,0 +1,134 @@
+using Prilaren.Abstractions;
+using Prilaren.Abstractions.Creditor;
+using Prilaren.Abstractions.Dtos;
+using Prilaren.Abstractions.Exceptions;
+using Prilaren.Abstractions.Extensions;
+using Jacko1394.Extensions;
+
+namespace Prilaren.Client.Portal.Extensions;
+
+/// <summary>
+/// Formats debtor and account records into display strings per column and maps column headings back
+/// to fields, for the creditor portal tables.
+/// </summary>
+public static class CreditorExtensions
+{
+    /// <summary>
+    /// Debtor-level fields are handled here; anything else falls through to the account overload,
+    /// which throws for fields neither switch knows. A null result means the source value is
+    /// absent, so the cell shows empty.
+    /// </summary>
+    public static string? GetFieldValue(this CreditorField field, CreditorsDebtorDto debtor)
+    {
+        // PaymentsDue adds two nullable amounts, so a missing summary or a missing arrears amount
+        // gives null rather than the payments alone. With 1200 paid and 300 in arrears it shows
+        // 1500.
+        return field switch
+        {
+            CreditorField.CustomerName => debtor.FullName(),
+            CreditorField.RDAA => ReviveConstants.GetNewTenantName(debtor.Tenant, false),
+            CreditorField.DateSetActive => debtor.DateSetActive?.ToString("d MMM yyyy"),
+            CreditorField.Status => debtor.Status.GetDescriptionShort(),
+            CreditorField.AFSANumber => debtor.SummaryCalculated?.AFSANumber,
+            CreditorField.AFSAApprovalDate => debtor.AFSADateApproved?.ToString("d MMM yyyy"),
+            CreditorField.PercentageReturn => debtor.SummaryCalculated?.DebtPercent?.ToString("P2"),
+            CreditorField.FirstDividendDate => debtor.SummaryCalculated?.DateFirstPayment.ToString("d MMM yyyy"),
+            CreditorField.DividendAmount => debtor.SummaryCalculated?.PaymentFrequencyAmount.ToStringMoney(),
+            CreditorField.PreviousDividendDate => debtor.DatePreviousDividend?.ToString("d MMM yyyy"),
+            CreditorField.DividendFrequency => debtor.DividendFrequency.GetDescription(),
+            CreditorField.NextDividendDate => debtor.DateNextDividend?.ToString("d MMM yyyy"),
+            CreditorField.ExpectedCompletionDate => debtor.SummaryCalculated?.DateToComplete.ToString("d MMM yyyy"),
+            CreditorField.PaymentFrequency => debtor.SummaryCalculated?.PaymentFrequency.GetDescription(),
+            CreditorField.PaymentFrequencyAmount => debtor.SummaryCalculated?.PaymentFrequencyAmount.ToStringMoney(),
+            CreditorField.OwedBeforeAgreement => debtor.SummaryCalculated?.OriginalTotalDue.ToStringMoney(),
+            CreditorField.PaymentsMade => debtor.SummaryCalculated?.PaymentsMade.ToStringMoney(),
+            CreditorField.PaymentsDue => (debtor.SummaryCalculated?.PaymentsMade + debtor.SummaryCalculated?.ArrearsAmount).ToStringMoney(),
+            CreditorField.BalanceRemaining => debtor.SummaryCalculated?.BalanceRemaining.ToStringMoney(),
+            CreditorField.ArrearsAmount => debtor.SummaryCalculated?.ArrearsAmount.ToStringMoney(),
+            CreditorField.CustomerFirstPayment => debtor.SummaryCalculated?.DateFirstPayment.ToString("d MMM yyyy"),
+            CreditorField.Term => debtor.SummaryCalculated?.TermDisplay,
+            CreditorField.FinalizedDate => debtor.FinalizedDate?.ToString("d MMM yyyy"),
+            CreditorField.PercentageProposedDividend => debtor.PercentageProposedDividend.ToString("P2"),
+            CreditorField.ThreeMonthArrearsDate => debtor.Arrears3MonthDate?.ToString("d MMM yyyy"),
+            CreditorField.CustomerPreviousPaymentAmount => debtor.CustomerPreviousPaymentAmount.ToStringMoney(),
+            CreditorField.CustomerPreviousPaymentDate => debtor.CustomerPreviousPaymentDate?.ToString("d MMM yyyy"),
+            _ => GetFieldValue(field, (AccountDto)debtor)
+        };
+    }
+
+    /// <summary>
+    /// Account-level fields only. Status and Outcome both read the informal creditor outcome, so an
+    /// account without an informal creditor gives null for either.
+    /// </summary>
+    public static string? GetFieldValue(this CreditorField field, AccountDto account)
+    {
+        // Partner prefers the informal creditor's name and uses the account's own creditor name
+        // only when that is null.
+        return field switch
+        {
+            CreditorField.Partner => account.InformalCreditor?.CreditorName ?? account.CreditorName,
+            CreditorField.AccountNumber => account.AccountNumber,
+            CreditorField.OwedBeforeDA => account.OwedBeforeDA.ToStringMoney(),
+            CreditorField.OwedAfterDA => account.OwedAfterDA.ToStringMoney(),
+            CreditorField.DividendsPaid => account.DividendsPaid.ToStringMoney(),
+            CreditorField.DividendBalanceRemaining => account.DividendBalanceRemaining.ToStringMoney(),
+            CreditorField.PercentageOfTotalOwed => account.PercentageOfTotalOwed.ToString("P2"),
+            CreditorField.Outcome => account.InformalCreditor?.Outcome.GetDescription(),
+            CreditorField.InterestFrozen => account.InformalCreditor?.IsInterestFrozen.YesNo(),
+            CreditorField.Status => account.InformalCreditor?.Outcome.GetDescription(),
+            _ => throw new ReviveException($"Missing Creditor Value {field}")
+        };
+    }
+
+    /// <summary>
+    /// Column headings must match exactly, including case, spacing and the trailing "$" or "%".
+    /// Several headings share one field, and an unknown heading throws rather than returning null,
+    /// despite the nullable return type.
+    /// </summary>
+    public static CreditorField? GetFieldByDescription(this string description)
+    {
+        // "Customer Total Due $" maps to OwedBeforeAgreement, while "Owed Before Agreement" maps
+        // to OwedBeforeDA. Keep these pairings in step with the headings used by the tables.
+        return description switch
+        {
+            "Customer Name" => CreditorField.CustomerName,
+            "RDAA" => CreditorField.RDAA,
+            "Partner" => CreditorField.Partner,
+            "Account Number" => CreditorField.AccountNumber,
+            "Owed Before Agreement" or "Owed Before Negotiation" => CreditorField.OwedBeforeDA,
+            "Owed After Agreement" or "Dividends Total Due" => CreditorField.OwedAfterDA,
+            "Customer Total Due $" or "Settlement Amount" => CreditorField.OwedBeforeAgreement,
+            "Percentage Of Total Owed %" => CreditorField.PercentageOfTotalOwed,
+            "Date Set Active" => CreditorField.DateSetActive,
+            "Status" => CreditorField.Status,
+            "AFSA Assessment Number" => CreditorField.AFSANumber,
+            "AFSA Approval Date" => CreditorField.AFSAApprovalDate,
+            "Dividend Return %" => CreditorField.PercentageReturn,
+            "Dividends Paid $" => CreditorField.DividendsPaid,
+            "Dividend Balance Remaining $" => CreditorField.DividendBalanceRemaining,
+            "First Dividend Date" => CreditorField.FirstDividendDate,
+            "Previous Dividend Date" => CreditorField.PreviousDividendDate,
+            "Dividend Amount (Monthly)" => CreditorField.DividendAmount,
+            "Dividend Frequency" => CreditorField.DividendFrequency,
+            "Next Dividend Date" => CreditorField.NextDividendDate,
+            "Expected Completion Date" or "Final Dividend Date" => CreditorField.ExpectedCompletionDate,
+            "Customer Payment Frequency" => CreditorField.PaymentFrequency,
+            "Customer Payment Amount $" => CreditorField.PaymentFrequencyAmount,
+            "Customer Payments Made $" => CreditorField.PaymentsMade,
+            "Customer Payments Due $" => CreditorField.PaymentsDue,
+            "Customer Balance Remaining $" => CreditorField.BalanceRemaining,
+            "Arrears Amount $" => CreditorField.ArrearsAmount,
+            "Customer First Payment" => CreditorField.CustomerFirstPayment,
+            "Term" => CreditorField.Term,
+            "Finalized Date" => CreditorField.FinalizedDate,
+            "Percentage Proposed Dividend %" => CreditorField.PercentageProposedDividend,
+            "Three Month Arrears Date" => CreditorField.ThreeMonthArrearsDate,
+            "Customer Previous Payment Amount" => CreditorField.CustomerPreviousPaymentAmount,
+            "Customer Previous Payment Date" => CreditorField.CustomerPreviousPaymentDate,
+            "Outcome" => CreditorField.Outcome,
+            "Interest Frozen" => CreditorField.InterestFrozen,
+            "Agreement Type" => CreditorField.TenantId,
+            _ => throw new ReviveException("Missing Creditor Field Name")
+        };
+    }
+}

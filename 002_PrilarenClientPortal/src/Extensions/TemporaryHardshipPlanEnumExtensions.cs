@@ -1,0 +1,143 @@
+using Prilaren.Abstractions;
+using Prilaren.Abstractions.Constants;
+using Prilaren.Abstractions.Creditor.ZALVORO;
+using Prilaren.Abstractions.Exceptions;
+using Prilaren.Abstractions.Extensions;
+using Prilaren.Abstractions.Extensions.ApplicationForm;
+using Humanizer.Localisation;
+using Jacko1394.Extensions;
+
+namespace Prilaren.Client.Portal.Extensions;
+
+/// <summary>
+/// Display names, cell values and heading lookups for temporary hardship plan fields and statuses.
+/// </summary>
+public static class TemporaryHardshipPlanEnumExtensions
+{
+    /// <summary>
+    /// CommencementDate is labelled "Expected End Date" because its value is the computed end of
+    /// the plan, while StartDate shows the commencement date itself.
+    /// </summary>
+    public static string Description(this ZALVOROField field)
+    {
+        return field switch
+        {
+            ZALVOROField.CustomerName => "Customer Name",
+            ZALVOROField.Email => "Email",
+            ZALVOROField.Reason => "Hardship Reason(s)",
+            ZALVOROField.DebtAmount => "Debt Amount",
+            ZALVOROField.Documents => "Documents",
+            ZALVOROField.ResponseDeadline => "Response Deadline",
+            ZALVOROField.CommencementDate => "Expected End Date",
+            ZALVOROField.ZalvoroStatusId => "Plan Status",
+            ZALVOROField.AccountDate => "Accounting Date",
+            ZALVOROField.CreditorName => "Creditor Name",
+            ZALVOROField.Account => "Account",
+            ZALVOROField.AccountNumber => "Account Number",
+            ZALVOROField.Outcome => "Outcome",
+            ZALVOROField.OfferAmount => "Offer Amount",
+            ZALVOROField.DebitAmount => "Debit Amount",
+            ZALVOROField.CreditAmount => "Credit Amount",
+            ZALVOROField.StartDate => "Start Date",
+            ZALVOROField.Voting => "Voting",
+            ZALVOROField.Term => "Term",
+            ZALVOROField.AcceptanceDate => "Date Accepted",
+            ZALVOROField.RejectedDate => "Date Rejected",
+            _ => throw new ReviveException("Missing ZALVORO Field Description")
+        };
+    }
+
+    /// <summary>
+    /// Only the fields listed here can be shown for a plan; any other field throws.
+    /// </summary>
+    public static string? GetFieldValue(this ZALVOROField field, PlanDto plan)
+    {
+        // The end date advances Term - 1 periods from commencement, so the first payment falls on
+        // the start date. For a 3-period plan it steps two periods forward. A null commencement
+        // date gives null.
+        return field switch
+        {
+            ZALVOROField.CustomerName => plan.FullName,
+            ZALVOROField.Email => plan.Email,
+            ZALVOROField.ResponseDeadline => plan.ResponseDeadline?.ToString("d MMM yyyy"),
+            ZALVOROField.StartDate => plan.CommencementDate?.ToString("d MMM yyyy"),
+            ZALVOROField.CommencementDate => 
+                plan.CommencementDate?.GetEndDate(plan.Frequency, plan.Term - 1).ToString("d MMM yyyy"),
+            ZALVOROField.ZalvoroStatusId => GetZALVORODescription(plan.Status),
+            _ => throw new ReviveException("ZALVORO Field value is not implemented/mapped.")
+        };
+    }
+    
+    /// <summary>
+    /// Proposal rows use dd/MM/yyyy dates, unlike the d MMM yyyy used for plans. AcceptanceDate and
+    /// RejectedDate both read VotingDate, so they show the same date, and the column chosen decides
+    /// which label applies.
+    /// </summary>
+    public static string? GetFieldValue(this ZALVOROField field, ProposalExpandedDto expandedProposal)
+    {
+        // The response deadline is humanized relative to now at day precision, so the text changes
+        // from day to day.
+        return field switch
+        {
+            ZALVOROField.CreditorName => expandedProposal.CreditorName,
+            ZALVOROField.CustomerName => expandedProposal.FullName,
+            ZALVOROField.AccountNumber => expandedProposal.AccountNumber,
+            ZALVOROField.Reason => string.Join(", ", expandedProposal.HardshipReasons.Select(x => x.GetDescription())),
+            ZALVOROField.OfferAmount => expandedProposal.OfferAmount.ToStringCurrency("$0.00"),
+            ZALVOROField.DebtAmount => expandedProposal.UnsecuredDebt.ToStringCurrency("$0.00"),
+            ZALVOROField.ResponseDeadline => expandedProposal.ResponseDeadline.HumanizeDateRange(null, TimeUnit.Day, TimeUnit.Day),
+            ZALVOROField.StartDate => expandedProposal.CommencementDate?.ToString("dd/MM/yyyy"),
+            ZALVOROField.AcceptanceDate => expandedProposal.VotingDate?.ToString("dd/MM/yyyy"),
+            ZALVOROField.RejectedDate => expandedProposal.VotingDate?.ToString("dd/MM/yyyy"),
+            ZALVOROField.Term => $"{expandedProposal.Term} months",
+            _ => throw new NotImplementedException("Proposal Field value not implemented.")
+        };
+    }
+    
+    /// <summary>
+    /// Statuses outside this list throw rather than falling back to a default label.
+    /// </summary>
+    public static string GetZALVORODescription(this StatusLstId value)
+    {
+        return value switch
+        {
+            StatusLstId.Pending => "Pending",
+            StatusLstId.Voting => "Voting",
+            StatusLstId.RejectedByAllCreditors => "Rejected by all Creditors",
+            StatusLstId.AwaitingCustomerApproval => "Awaiting Customer Approval",
+            StatusLstId.CustomerApproved => "Customer Approved",
+            StatusLstId.CustomerRejected => "Customer Rejected",
+            StatusLstId.ActivePlan => "Active",
+            StatusLstId.TerminatedPlan => "Terminated",
+            StatusLstId.CompletedPlan => "Completed",
+            _ => throw new NotImplementedException($"Status Id: {value} is not implemented for ZALVORO description.")
+        };
+    }
+
+    /// <summary>
+    /// The reverse of Description, but not complete. "Amount Offered" differs from the "Offer
+    /// Amount" label, and headings such as "Term" or "Date Accepted" are absent, so they throw
+    /// here.
+    /// </summary>
+    public static ZALVOROField? GetZALVOROFieldByDescription(this string description)
+    {
+        return description switch
+        {
+            "Customer Name" => ZALVOROField.CustomerName,
+            "Debt Amount" => ZALVOROField.DebtAmount,
+            "Response Deadline" => ZALVOROField.ResponseDeadline,
+            "Email" => ZALVOROField.Email,
+            "Start Date" => ZALVOROField.StartDate,
+            "Expected End Date" => ZALVOROField.CommencementDate,
+            "Plan Status" => ZALVOROField.ZalvoroStatusId,
+            "Creditor Name" => ZALVOROField.CreditorName,
+            "Account" => ZALVOROField.Account,
+            "Outcome" => ZALVOROField.Outcome,
+            "Amount Offered" => ZALVOROField.OfferAmount,
+            "Accounting Date" => ZALVOROField.AccountDate,
+            "Debit Amount" => ZALVOROField.DebitAmount,
+            "Credit Amount" => ZALVOROField.CreditAmount,
+            _ => throw new ReviveException("Missing proposal field name.")
+        };
+    }
+}

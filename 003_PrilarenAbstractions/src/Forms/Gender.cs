@@ -1,0 +1,11 @@
+namespace Prilaren.Abstractions.Forms;
+
+/// <summary>
+/// Zero is NotSpecified, so an unset Gender reads as not specified.
+/// </summary>
+public enum Gender : byte
+{
+    NotSpecified = 0,
+    Male = 1,
+    Female = 2,
+}

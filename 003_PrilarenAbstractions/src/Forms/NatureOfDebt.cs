@@ -1,0 +1,26 @@
+namespace Prilaren.Abstractions.Forms;
+
+/// <summary>
+/// Values are sparse, for example Other at 18 and BillofSale at 25. Do not renumber them, and there
+/// is no zero member.
+/// </summary>
+public enum NatureOfDebt : sbyte
+{
+    None = -1,
+    CreditCard = 1,
+    StoreCard = 2,
+    PersonalLoan = 3,
+    HouseMortgage = 4,
+    MotorVehicleSecurity = 5,
+    BusinessSecurity = 6,
+    ChattelMortgage = 7,
+    OverdrawnAccount = 8,
+    Other = 18,
+    BillofSale = 25,
+    HirePurchase = 27,
+    Lease = 28,
+    NotApplicable = 30,
+    PayDayLoan = 31,
+    BuyNowPayLater = 32,
+    TaxDebt = 33,
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Prilaren.Abstractions
+{
+    /// <summary>
+    /// Declaration order follows the flow, but values are fixed numbers; keep them when reordering.
+    /// </summary>
+    public enum Progress : byte
+    { // app progress
+        Assessment = 0,
+        ApplicationInProgress = 1,
+        BankruptcyExtraDetails = 7,
+        UploadingDocuments = 2,
+        AuthorizeConfirm = 8,
+        ComplianceReview = 3,
+        CreditorProposalSubmission = 4,
+        Active = 5,
+        Finalised = 6
+    }
+}

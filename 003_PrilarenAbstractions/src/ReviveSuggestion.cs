@@ -1,0 +1,38 @@
+namespace Prilaren.Abstractions;
+
+/// <summary>
+/// Signed byte so that NoSolutionSelected can be -1 while the first real suggestion is 0.
+/// </summary>
+public enum ReviveSuggestion : sbyte
+{
+    // none
+    NoSolutionSelected = -1,
+
+    // personal debt
+    DebtManagementSolution = 0,
+    /// <summary>
+    /// Members after this take implicit values, so the business block begins where the personal
+    /// block ends; inserting a member shifts both blocks.
+    /// </summary>
+    Bankruptcy = 1,
+    BankruptcyBrideVio,
+    Refinance,
+    InformalAgreement,
+    AFSABankruptcy,
+    DebtAgreement,
+    ShortTermLoan,
+    BudgetingBrochure,
+    CreditCheck,
+
+    // business debt
+    BusinessDebtSolution,
+    Under10k,
+    PersonalLoan,
+    FinancialCounsellor,
+    NILS,
+    STHA,
+    Liquidation,
+    SBRP,
+    VoluntaryAdministration,
+    Moratorium
+}

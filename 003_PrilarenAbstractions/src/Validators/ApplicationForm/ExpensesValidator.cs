@@ -1,0 +1,26 @@
+using Prilaren.Abstractions.Forms;
+using Prilaren.Abstractions.Web;
+using FluentValidation;
+
+namespace Prilaren.Abstractions.Validators.ApplicationForm;
+
+public class ExpensesValidator : AbstractValidator<AppFormDataModel>
+{
+	public ExpensesValidator()
+	{
+		// The household-split option is only asked of applicants with a partner.
+		When(x => x.MaritalStatus is MaritalStatus.Married or MaritalStatus.DeFacto, () =>
+		{
+			RuleFor(x => x.HouseholdExpenditureType).NotEmpty().WithMessage("Field empty. Please select an option.");
+		});
+
+		// Each abnormal expense is only checked when this solution is selected; otherwise the list
+		// is ignored.
+		When(x => x.SelectedSolution is ReviveSuggestion.STHA, AddAbnormalExpenseRules);
+	}
+
+	private void AddAbnormalExpenseRules()
+	{
+		RuleForEach(x => x.AbnormalExpenses).SetValidator(new AbnormalExpensesValidator());
+	}
+}

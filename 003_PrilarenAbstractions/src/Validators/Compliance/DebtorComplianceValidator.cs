@@ -1,0 +1,52 @@
+using Prilaren.Abstractions.Forms;
+using Prilaren.Abstractions.Web;
+using FluentValidation;
+
+namespace Prilaren.Abstractions.Validators.Compliance;
+
+public class DebtorComplianceValidator : AbstractValidator<AppFormDataModel>
+{
+    public DebtorComplianceValidator()
+    {
+        RuleFor(x => x.Title).Custom((title, context) =>
+        {
+            // A title with no letters at all, such as "." or "12", counts as not specified.
+            if (string.IsNullOrEmpty(title) || !title.Any(char.IsLetter))
+            {
+                context.AddFailure("title is not specified");
+            }
+        });
+        RuleFor(x => x.Gender).Custom((gender, context) =>
+        {
+            if (gender == Gender.NotSpecified)
+            {
+                context.AddFailure("Gender is not specified");
+            }
+        });
+        RuleFor(x => x.BirthDate).NotEmpty().WithMessage("DOB is not specified")
+            .Custom((dob, context) =>
+            {
+                // When the date is null the comparison is false and no failure is added here. The
+                // NotEmpty message covers that case.
+                var currentYear = dob?.Year;
+                var minYear = 1899;
+                if (minYear > currentYear)
+                {
+                    context.AddFailure("DOB invalid date range");
+                }
+            })
+            .Custom((dob, context) =>
+            {
+                var currentYear = dob?.Year;
+                // Only years are compared. In 2025 any birth year up to 2007 passes, even if the
+                // eighteenth birthday falls later that year.
+                var adultMaxYear = DateTime.UtcNow.AddYears(-18).Year;
+                if (currentYear > adultMaxYear)
+                {
+                    context.AddFailure("DOB minimum age is 18 years old");
+                }
+            });
+        // Residence failures are reported under the CurrentResidence property path.
+        RuleFor(x => x.CurrentResidence).SetValidator(new PropertyModelValidator());       
+    }
+}
