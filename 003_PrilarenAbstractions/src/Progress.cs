@@ -15,6 +15,10 @@ namespace Prilaren.Abstractions
         ComplianceReview = 3,
         CreditorProposalSubmission = 4,
         Active = 5,
-        Finalised = 6
+        Finalised = 6,
+        NotStarted = 9,
+        AppFormConvertPDF = 10,
+        Payment = 11,
+        ReviewEmail = 12
     }
 }

@@ -47,7 +47,7 @@ public partial class DebtorSummaryDivs : ComponentBase
         return Context.DebtorSummary.CreditorDivs
                       .Where(x => x.AccountNumber == account.AccountNumber)
                       .Sum(x => x.CreditAmount)
-                      .ToStringCurrency(no_value: "$0.00");
+                      .ToStringCurrency(zero: "$0.00");
     }
     private string GetZALVORODividendBalanceRemaining(AccountDto account)
     {
@@ -58,7 +58,7 @@ public partial class DebtorSummaryDivs : ComponentBase
         var actual_paid = (double)Context.DebtorSummary.CreditorDivs
                                          .Where(x => x.AccountNumber == account.AccountNumber)
                                          .Sum(x => x.CreditAmount);
-        return  (theoretical - actual_paid).ToStringCurrency(no_value: "$0.00");
+        return  (theoretical - actual_paid).ToStringCurrency(zero: "$0.00");
     }
 
     private async Task ExportCsvDivs()

@@ -1,4 +1,5 @@
 using Prilaren.Abstractions.Creditor;
+using ZALVORO = Prilaren.Abstractions.Creditor.ZALVORO;
 using Prilaren.Abstractions.Forms;
 using FluentValidation;
 using ProtoBuf;
@@ -50,7 +51,7 @@ namespace Prilaren.Abstractions.Dtos
 	{
 		public AddCreditorlValidatorStep1()
 		{
-			RuleFor(x => x.UserType).NotEqual(UserTypes.Invalid);
+			RuleFor(x => x.UserType).NotEqual(UserTypes.None);
 			RuleFor(x => x.Name).NotEmpty();
 
 			RuleFor(x => x.Phone).NotEmpty()

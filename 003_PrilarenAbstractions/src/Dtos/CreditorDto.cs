@@ -1,6 +1,8 @@
 // PropertyGenerator: ProtoContract, Cast.. 
 
 using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using NegotiationOutcome = Prilaren.Abstractions.Outcome;
 using CsvHelper.Configuration.Attributes;
 
 namespace Prilaren.Abstractions.Dtos
@@ -74,6 +76,6 @@ namespace Prilaren.Abstractions.Dtos
         public bool IsExcluded { get; init; }
         [Ignore]
         [NotMapped]
-        public bool HasTempOrPending => Outcome is Outcome.TemporaryArrangment or Outcome.ArrangementPending;
+        public bool HasTempOrPending => Outcome is Outcome.TemporaryArrangement or Outcome.Pending;
     }
 }

@@ -1,4 +1,5 @@
 // PropertyGenerator: ProtoContract
+using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Prilaren.Abstractions.Dtos
 {

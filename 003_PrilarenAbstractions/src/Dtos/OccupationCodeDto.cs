@@ -34,18 +34,15 @@ global using Humanizer;
 
 global using Prilaren.Abstractions.Constants;
 
-global using Prilaren.Abstractions.Encryption;
 
 global using Prilaren.Abstractions.Extensions;
 
 global using Prilaren.Abstractions.Extensions.ApplicationForm;
 
-global using Prilaren.Abstractions.Validation;
 
 global using Prilaren.Abstractions.Creditor;
 
 
-global using CreditAssessment = Prilaren.Abstractions.AssessmentForm.CreditAssessmentDataModel;
 
 #endregion
 

@@ -9,7 +9,7 @@ namespace Prilaren.Abstractions.Dtos
 	/// travels as absent rather than as a default value.
 	/// </summary>
 	[ProtoContract]
-	public class PaymentScheduleDto
+	public record PaymentScheduleDto
 	{
 		[ProtoMember(1)]
 		public DateTime? DateFirstPayment { get; init; }

@@ -21,7 +21,7 @@ public static class ModelExtensions {
 		ReviveSuggestion.Bankruptcy,
 		ReviveSuggestion.Refinance
 	];
-	public static readonly HashSet<FileTypeCategory> EvidenceOfIncomeFiles = [FileTypeCategory.Payslip, FileTypeCategory.BankStatements, FileTypeCategory.SpouseIncome, FileTypeCategory.EvidenceOfIncome, FileTypeCategory.TaxReturn];
+	public static readonly HashSet<FileTypeCategory> EvidenceOfIncomeFiles = [FileTypeCategory.Payslips, FileTypeCategory.BankStatements, FileTypeCategory.SpouseIncome, FileTypeCategory.EvidenceOfIncome, FileTypeCategory.TaxReturn];
 	public static readonly HashSet<FileTypeCategory> BankruptcyFormFileSections = [FileTypeCategory.IdentificationToSigners, FileTypeCategory.SupportingDocForm6, FileTypeCategory.BankStatements, FileTypeCategory.AssetsMoreThan5, FileTypeCategory.SuperannuationOver10000, FileTypeCategory.FMWacRgaEtc, FileTypeCategory.MisceHouseholdFurnitureMaterials, FileTypeCategory.StocksInTrade, FileTypeCategory.MotorVehicleList];
 
 	public static void LogRaygun(this ILogger logger, string errorGroupTitle, string? details = null) {
@@ -268,7 +268,7 @@ public static class ModelExtensions {
 	/// <summary>
 	/// Counts whole months, treating month-end days as equivalent: 31 Jan to 28 Feb gives 1.
 	/// </summary>
-	public static int MonthDiffDelphi(DateTime startDate, DateTime endDate) {
+	public static int MonthDiffDelphi(this DateTime startDate, DateTime endDate) {
 		if (startDate.Date <= endDate.Date) {
 			int startDaysInMonth = DateTime.DaysInMonth(startDate.Year, startDate.Month);
 			int endDaysInMonth = DateTime.DaysInMonth(endDate.Year, endDate.Month);

@@ -123,7 +123,7 @@ public static class UserRoutingExtensions
                     // preferLow is true here, while the payment terms check uses false with the
                     // same stage, so the two pages are gated on opposite sides of
                     // UploadingDocuments.
-                    if (store.CurrentFolderStatus.GetByOrder(Progress.UploadingDocuments, allowEqual: true, preferLow: true))
+                    if (store.CurrentFolderStatus.GetByOrder(Progress.UploadingDocuments, isGreaterThan: false, isEqualTo: true))
                     {
                         return true;
                     }
@@ -206,7 +206,7 @@ public static class UserRoutingExtensions
     public static bool HasAccessToPaymentTermsAndConditions(ClaimsPrincipal user, ReviveDataStoreDto store)
     {
         // debtor permission
-        if (user.HasPermission("debtor") && store.FormData.DefaultSolution == ReviveSuggestion.STHA && store.CurrentFolderStatus.GetByOrder(Progress.UploadingDocuments, allowEqual: true, preferLow: false))
+        if (user.HasPermission("debtor") && store.FormData.DefaultSolution == ReviveSuggestion.STHA && store.CurrentFolderStatus.GetByOrder(Progress.UploadingDocuments, isGreaterThan: true, isEqualTo: true))
             return true;
 
         return false;

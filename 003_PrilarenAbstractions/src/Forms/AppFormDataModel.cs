@@ -1,6 +1,4 @@
 using Prilaren.Abstractions.AppFormModels;
-using Prilaren.Abstractions.Attributes;
-using Prilaren.Abstractions.Dictionary;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Extensions;
 using Prilaren.Abstractions.Extensions.ApplicationForm;
@@ -706,7 +704,7 @@ namespace Prilaren.Abstractions.Forms
                 // not count), or any property asset still owned, where a null IsStillOwn counts as
                 // not owned. AssetsOwned is nullable, so a null list here throws rather than
                 // returning false.
-                return !(residency != Residency.Owner && residency != Residency.PurchaseFamilyInLawUnderContract) || OwnedPreviousProperty == true && SoldPreviousProperty == false || AssetsOwned.Any( x => x.AssetType == AssetType.Property && x.IsStillOwn.GetValueOrDefault() );
+                return !(residency != Residency.Own && residency != Residency.Buying) || OwnedPreviousProperty == true && SoldPreviousProperty == false || AssetsOwned.Any( x => x.AssetType == AssetType.Property && x.IsStillOwn.GetValueOrDefault() );
             }
         }
 
@@ -719,7 +717,7 @@ namespace Prilaren.Abstractions.Forms
 
                 // Only DeFacto and Married count as a couple; every other status is treated as
                 // single in the multipliers.
-                return maritalStatus is MaritalStatus.DeFacto or MaritalStatus.Married;
+                return maritalStatus is MaritalStatus.Defacto or MaritalStatus.Married;
             }
         }
 

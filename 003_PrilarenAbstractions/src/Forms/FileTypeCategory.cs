@@ -53,4 +53,17 @@ public enum FileTypeCategory : byte
     AdminAssetValuation = 34,
     AdminOtherWorkpaper = 35,
     AdminCorrespondenceDeposit = 36,
+    SignedEngagementKitZALVORO = 38,
+    // Evidence of income
+    SpouseIncome = 39,
+    TaxReturn = 40,
+    // Bankruptcy form sections
+    IdentificationToSigners = 41,
+    SupportingDocForm6 = 42,
+    AssetsMoreThan5 = 43,
+    SuperannuationOver10000 = 44,
+    FMWacRgaEtc = 45,
+    MisceHouseholdFurnitureMaterials = 46,
+    StocksInTrade = 47,
+    MotorVehicleList = 48,
 }

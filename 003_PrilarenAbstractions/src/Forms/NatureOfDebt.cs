@@ -23,4 +23,5 @@ public enum NatureOfDebt : sbyte
     PayDayLoan = 31,
     BuyNowPayLater = 32,
     TaxDebt = 33,
+    MultipleLenders = 34,
 }

@@ -12,4 +12,5 @@ public enum SecuredStatusOfDebt : sbyte
     CollectionAgent = 4,
     Judgement = 5,
     OverdrawnAccount = 6,
+    LoanPackageIssued = 7,
 }

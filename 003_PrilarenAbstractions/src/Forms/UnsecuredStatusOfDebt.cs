@@ -12,5 +12,6 @@ public enum UnsecuredStatusOfDebt : sbyte
     LegalAction = 3,
     CollectionAgent = 4,
     Judgement = 5,
-    OverdrawnAccount = 6
+    OverdrawnAccount = 6,
+    MultipleStatus = 7
 }

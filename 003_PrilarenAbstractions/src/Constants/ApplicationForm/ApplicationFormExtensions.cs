@@ -262,7 +262,7 @@ namespace Prilaren.Abstractions.Constants.ApplicationForm {
         /// </summary>
         public static bool IsVisibleExpense(this ExpenseModel expense, AppFormDataModel formData) {
             return expense.ClnFldExpHdrLstId switch {
-                "5" => formData.Residency is Residency.OwnOutright or Residency.Mortgage,
+                "5" => formData.Residency is Residency.Own or Residency.Buying,
                 "290" => formData.Residency == Residency.Renting,
                 "291" => formData.Residency == Residency.FreeAccommodation,
                 "295" => formData.NoOfDependants > 0,
@@ -402,7 +402,7 @@ namespace Prilaren.Abstractions.Constants.ApplicationForm {
         public static IEnumerable<Guid> GetAssetIds(this AppFormDataModel formData) {
             List<Guid> obj = formData.AssetsOwned.Select(x => x.Id).ToList();
             Residency residency = formData.Residency;
-            if (residency is Residency.OwnOutright or Residency.Mortgage) {
+            if (residency is Residency.Own or Residency.Buying) {
                 obj.Add(formData.CurrentResidenceId);
             }
 

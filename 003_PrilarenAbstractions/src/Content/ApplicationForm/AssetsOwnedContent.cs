@@ -26,7 +26,7 @@ public static class AssetsOwnedContent
     /// </summary>
     public static string AssetOwnedTitle(AssetsOwnedModel assetOwned, int index)
     {
-        return assetOwned.AssetType != Forms.AssetType.Undefined ? assetOwned.AssetType.GetDescription() : $"Asset {index}";
+        return assetOwned.AssetType != Forms.AssetType.None ? assetOwned.AssetType.GetDescription() : $"Asset {index}";
     }
 
     public static string AssetOwned(int index)

@@ -14,7 +14,7 @@ public class PaymentAccountValidator : AbstractValidator<PaymentAccountDto>
         RuleFor(x => x.PaymentMethod)
             .Custom((paymentMethod, context) =>
             {
-                if (paymentMethod is AccountType.NotSet)
+                if (paymentMethod is AccountType.None)
                 {
                     context.AddFailure("Field empty. Please select an option.");
                 }

@@ -62,7 +62,7 @@ namespace Prilaren.Abstractions.Extensions.ApplicationForm
         {
             double result = 0;
 
-            if (formData.Residency is Residency.RenterHome or Residency.OwnerHome)
+            if (formData.Residency is Residency.Renting or Residency.Own)
             {
                 result += formData.CurrentResidence!.AssetValue.GetValueOrDefault();
             }
@@ -248,8 +248,8 @@ namespace Prilaren.Abstractions.Extensions.ApplicationForm
         /// </summary>
         public static void ClearUnnecessaryEmploymentDetails(this AppFormDataModel formData)
         {
-            if (formData.EmploymentStatus is not (EmploymentStatus.Permanent or EmploymentStatus.Casual or
-                EmploymentStatus.Contract))
+            if (formData.EmploymentStatus is not (EmploymentStatus.FullTime or EmploymentStatus.Casual or
+                EmploymentStatus.PartTime))
             {
                 formData.ClearEmployedDetails();
             }

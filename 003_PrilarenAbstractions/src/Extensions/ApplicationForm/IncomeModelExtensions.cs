@@ -1,4 +1,3 @@
-using Prilaren.Abstractions.Extensions.Web;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Abstractions.Web;
 

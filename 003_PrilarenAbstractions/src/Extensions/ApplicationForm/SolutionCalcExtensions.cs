@@ -31,7 +31,7 @@ public static class SolutionCalcExtensions
         // of it as the client's share.
         bool HouseMortgage = formData.SecuredDebts.Any(x => x.NatureOfDebt == NatureOfDebt.HouseMortgage && x.IsJoint.GetValueOrDefault());
 
-        double securedDebtAmount = formData.SecuredDebts.RepaymentTotalByFrequency();
+        double securedDebtAmount = formData.SecuredDebts.RepaymentTotalByFrequency(formData.UserFrequency);
         
         // Converts a weekly payment to monthly via 52 weeks over 12 months, e.g. 100 weekly gives
         // 433.33 monthly.
@@ -102,7 +102,7 @@ public static class SolutionCalcExtensions
 
         double monthlyDMPPayment = weeklyDMPPayment * 52 / 12;
 
-        double securedDebtAmount = formData.SecuredDebts.RepaymentTotalByFrequency();
+        double securedDebtAmount = formData.SecuredDebts.RepaymentTotalByFrequency(formData.UserFrequency);
         
         double personalExpenses = formData.AmountPerFrequencyLivingExpensesPersonal();
 
@@ -128,7 +128,7 @@ public static class SolutionCalcExtensions
 
         if (results.All(result => result))
         {
-            formData.AvailableSolutions.Add(ReviveSuggestion.Informal);
+            formData.AvailableSolutions.Add(ReviveSuggestion.InformalAgreement);
         }
 
         formData.FailedInformalArrangementChecks = results.Select(result => !result).ToList();
@@ -140,7 +140,7 @@ public static class SolutionCalcExtensions
 
         // The larger of declared monthly expenses and the estimate is used, so the surplus is
         // never overstated by low declared spending.
-        double personalExpenditure = Math.Max(formData.Expenses.AmountPerFrequency(Frequency.Monthly), formData.AmountPerFrequencyEstimatedExpenses());
+        double personalExpenditure = Math.Max(formData.Expenses.AmountPerFrequency(Frequency.M), formData.AmountPerFrequencyEstimatedExpenses());
 
         double personalIncome = formData.AmountPerFrequencyIncome();
 
@@ -150,7 +150,7 @@ public static class SolutionCalcExtensions
                                                                                     .ExcludeContingent()
                                                                                     .TotalAmountOwing();
         
-        double totalRepayments = formData.SecuredDebts.RepaymentTotalByFrequency();
+        double totalRepayments = formData.SecuredDebts.RepaymentTotalByFrequency(formData.UserFrequency);
 
         double propertyValue = formData.GetTotalPropertiesValue();
 
@@ -176,7 +176,7 @@ public static class SolutionCalcExtensions
 
         if (results.All(result => result))
         {
-            formData.AvailableSolutions.Add(ReviveSuggestion.RefinanceOrEnergyEfficiency);
+            formData.AvailableSolutions.Add(ReviveSuggestion.Refinance);
         }
 
         formData.FailedRefinanceChecks = results.Select(result => !result).ToList();
@@ -215,7 +215,7 @@ public static class SolutionCalcExtensions
 
         if (results.All(result => result))
         {
-            formData.AvailableSolutions.Add(ReviveSuggestion.BankruptcyOrPartInstalmentPlan);
+            formData.AvailableSolutions.Add(ReviveSuggestion.Bankruptcy);
         }
 
         formData.FailedBankruptcyChecks = results.Select(result => !result).ToList();
@@ -226,7 +226,7 @@ public static class SolutionCalcExtensions
         // Unlike the other screens this adds no descriptions or failed-check list.
         if (formData.IsZALVOROAvailable())
         {
-            formData.AvailableSolutions.Add(ReviveSuggestion.TemporaryHardshipPlan);
+            formData.AvailableSolutions.Add(ReviveSuggestion.STHA);
         }
     }
 }

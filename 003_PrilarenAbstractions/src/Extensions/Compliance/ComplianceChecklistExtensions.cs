@@ -264,9 +264,9 @@ public static class ComplianceChecklistExtensions
             ComplianceItem.PreviousAddressLine2 => formData.IsPreviousAddress == true,
             ComplianceItem.OwnProperty => formData.IsPreviousAddress == true,
             ComplianceItem.SellProperty => formData is { IsPreviousAddress: true, OwnedPreviousProperty: true },
-            ComplianceItem.EmployedAs => formData.EmploymentStatus is EmploymentStatus.Employed or EmploymentStatus.Casual or EmploymentStatus.OtherIncome,
-            ComplianceItem.TakeHomePay => formData.EmploymentStatus is EmploymentStatus.Employed or EmploymentStatus.Casual or EmploymentStatus.OtherIncome,
-            ComplianceItem.HoursWorked =>  formData.EmploymentStatus is EmploymentStatus.Employed or EmploymentStatus.Casual or EmploymentStatus.OtherIncome,
+            ComplianceItem.EmployedAs => formData.EmploymentStatus is EmploymentStatus.FullTime or EmploymentStatus.Casual or EmploymentStatus.PartTime,
+            ComplianceItem.TakeHomePay => formData.EmploymentStatus is EmploymentStatus.FullTime or EmploymentStatus.Casual or EmploymentStatus.PartTime,
+            ComplianceItem.HoursWorked =>  formData.EmploymentStatus is EmploymentStatus.FullTime or EmploymentStatus.Casual or EmploymentStatus.PartTime,
             ComplianceItem.BusinessName => formData is { EmploymentStatus: EmploymentStatus.SelfEmployed, IsSoleTrader: true } or { EmploymentStatus: EmploymentStatus.SelfEmployed, IsPartnership: true },
             ComplianceItem.ABN => formData is { EmploymentStatus: EmploymentStatus.SelfEmployed, IsSoleTrader: true } or { EmploymentStatus: EmploymentStatus.SelfEmployed, IsPartnership: true },
             ComplianceItem.StartedOperating => formData is { EmploymentStatus: EmploymentStatus.SelfEmployed, IsSoleTrader: true } or { EmploymentStatus: EmploymentStatus.SelfEmployed, IsPartnership: true },
@@ -369,9 +369,9 @@ public static class ComplianceChecklistExtensions
             ComplianceItem.IncarcerationWhenReleased => formData.IsIncarceration && formData.Incarceration.IsOver == false,
             ComplianceItem.IncarcerationReasons => formData.IsIncarceration,
             ComplianceItem.IncarcerationOtherReason => formData.IsIncarceration && formData.Incarceration.IsOtherReason,
-            ComplianceItem.CurrentPropertyValue => formData.Residency is Residency.OwnedWithMortgage or Residency.OwnedOutright &&
+            ComplianceItem.CurrentPropertyValue => formData.Residency is Residency.Buying or Residency.Own &&
                                                    formData.CurrentResidenceId == id,
-            ComplianceItem.CurrentSecured => formData.Residency is Residency.OwnedWithMortgage or Residency.OwnedOutright &&
+            ComplianceItem.CurrentSecured => formData.Residency is Residency.Buying or Residency.Own &&
                                              formData.CurrentResidenceId == id,
             ComplianceItem.PreviousPropertyValue => formData.IsPreviousAddress == true && formData.PreviousResidenceId == id,
             ComplianceItem.PreviousSecured => formData is { IsPreviousAddress: true, OwnedPreviousProperty: true, SoldPreviousProperty: false } &&
@@ -386,7 +386,7 @@ public static class ComplianceChecklistExtensions
             ComplianceItem.AssetPropertyForSale => formData.AssetsOwned?.FirstOrDefault(x => x.Id == id) is { AssetType: AssetType.Property, IsStillOwn: true },
             ComplianceItem.AssetPropertyDateSold => formData.AssetsOwned?.FirstOrDefault(x => x.Id == id) is { AssetType: AssetType.Property, IsStillOwn: false },
             ComplianceItem.AssetName => formData.AssetsOwned?.FirstOrDefault(x => x.Id == id) is { AssetType: AssetType.Shares},
-            ComplianceItem.AssetDescription => formData.AssetsOwned?.FirstOrDefault(x => x.Id == id) is { AssetType: AssetType.BusinessAssets or AssetType.Furniture or AssetType.PersonalAssets or AssetType.HouseholdEffects or AssetType.BankAccounts},
+            ComplianceItem.AssetDescription => formData.AssetsOwned?.FirstOrDefault(x => x.Id == id) is { AssetType: AssetType.BusinessAssets or AssetType.HouseholdEffects or AssetType.BankAccounts},
             ComplianceItem.AssetValue => formData.AssetsOwned?.FirstOrDefault(x => x.Id == id) is { AssetType: not AssetType.MotorVehicle},
             ComplianceItem.AssetJoint => formData.AssetsOwned?.FirstOrDefault(x => x.Id == id) is { AssetType: not AssetType.Property},
             ComplianceItem.AssetPercentOwned => formData.AssetsOwned?.FirstOrDefault(x => x.Id == id) is { AssetType: not AssetType.Property } and {IsJointOwned: true},
@@ -462,7 +462,7 @@ public static class ComplianceChecklistExtensions
             ComplianceItem.PartnerPaymentsFromDependantsTowardSecuredDebts => formData.MaritalStatus is MaritalStatus.Defacto or MaritalStatus.Married,
             ComplianceItem.PartnerIncomeTrust => false,
             ComplianceItem.HouseholdExpenditure => formData.IsCouple,
-            ComplianceItem.Rates => formData.Residency is Residency.OwnedWithMortgage or Residency.OwnedOutright,
+            ComplianceItem.Rates => formData.Residency is Residency.Buying or Residency.Own,
             ComplianceItem.Rent => formData.Residency is Residency.Renting,
             ComplianceItem.Board => formData.Residency is Residency.FreeAccommodation,
             ComplianceItem.ChildCare => formData.NoOfDependants > 0,

@@ -14,8 +14,8 @@ public class
 		When(x => x is
 		{
 			EmploymentStatus:
-				EmploymentStatus.Wages or
-				EmploymentStatus.Contract or
+				EmploymentStatus.FullTime or
+				EmploymentStatus.PartTime or
 				EmploymentStatus.SelfEmployed
 		}, () =>
 		{

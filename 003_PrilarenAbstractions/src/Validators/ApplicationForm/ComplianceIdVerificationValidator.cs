@@ -20,7 +20,7 @@ public class ComplianceIdVerificationValidator : AbstractValidator<AppFormDataMo
             .NotEmpty().WithMessage("Field empty. Please ensure the above field is filled in.");
 
         RuleFor(x => x.Gender)
-            .NotEqual(Gender.None).WithMessage("Field empty. Please select an option.");
+            .NotEqual(Gender.NotSpecified).WithMessage("Field empty. Please select an option.");
 
         RuleFor(x => x.EmergencyContactName)
             .NotEmpty().WithMessage("Field empty. Please ensure the above field is filled in.");

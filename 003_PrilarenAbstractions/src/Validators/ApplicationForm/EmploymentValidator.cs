@@ -20,8 +20,8 @@ public class EmploymentValidator : AbstractValidator<AppFormDataModel>
 		When(x => x is
 		{
 			EmploymentStatus:
-				EmploymentStatus.Wages or
-				EmploymentStatus.Contract or
+				EmploymentStatus.FullTime or
+				EmploymentStatus.PartTime or
 				EmploymentStatus.SelfEmployed
 		}, () =>
 		{

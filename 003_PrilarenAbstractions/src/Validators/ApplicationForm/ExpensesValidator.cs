@@ -9,7 +9,7 @@ public class ExpensesValidator : AbstractValidator<AppFormDataModel>
 	public ExpensesValidator()
 	{
 		// The household-split option is only asked of applicants with a partner.
-		When(x => x.MaritalStatus is MaritalStatus.Married or MaritalStatus.DeFacto, () =>
+		When(x => x.MaritalStatus is MaritalStatus.Married or MaritalStatus.Defacto, () =>
 		{
 			RuleFor(x => x.HouseholdExpenditureType).NotEmpty().WithMessage("Field empty. Please select an option.");
 		});

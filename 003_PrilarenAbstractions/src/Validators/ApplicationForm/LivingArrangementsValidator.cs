@@ -20,7 +20,7 @@ public class LivingArrangementsValidator : AbstractValidator<AppFormDataModel>
         When(model => 
         {
             var value = model.MaritalStatus;
-            return value is MaritalStatus.MarriedCivilUnionPartnership or MaritalStatus.Cohabiting;
+            return value is MaritalStatus.Married or MaritalStatus.Defacto;
         }, () =>
         {
             RuleFor(x => x.PartnerFirstName).NotEmpty().WithMessage("Field empty. Please ensure the above field is filled in.");

@@ -12,7 +12,7 @@ public class ESCComplianceValidator : AbstractValidator<AppFormDataModel>
         // asset.
         RuleForEach(x => x.AssetsOwned).ChildRules(assets =>
         {
-            assets.RuleFor(asset => asset.AssetType).NotEqual(AssetType.NotSpecified)
+            assets.RuleFor(asset => asset.AssetType).NotEqual(AssetType.None)
                 .WithMessage("Asset type is not specified");
         });
         // Distinct counts one empty or null account number once, so two debts with blank numbers
@@ -24,7 +24,7 @@ public class ESCComplianceValidator : AbstractValidator<AppFormDataModel>
         {
             // Only secured debts get these checks unconditionally; unsecured debts split them by
             // contingency.
-            securedDebts.RuleFor(securedDebt => securedDebt.NatureOfDebt).NotEqual(NatureOfDebt.NotSpecified)
+            securedDebts.RuleFor(securedDebt => securedDebt.NatureOfDebt).NotEqual(NatureOfDebt.None)
                 .WithMessage("Nature of debt is not specified");
             securedDebts.RuleFor(securedDebt => securedDebt.AccountNumber).NotEmpty()
                 .WithMessage("Secured creditor account number is not specified");

@@ -19,7 +19,7 @@ public class ESDComplianceValidator : AbstractValidator<AppFormDataModel>
             // not-equal-true.
             unsecuredDebts.When(x => x.IsContingentDebt != true, () =>
             {
-                unsecuredDebts.RuleFor(unsecuredDebt => unsecuredDebt.NatureOfDebt).NotEqual(NatureOfDebt.NotSpecified)
+                unsecuredDebts.RuleFor(unsecuredDebt => unsecuredDebt.NatureOfDebt).NotEqual(NatureOfDebt.None)
                     .WithMessage("Nature of debt is not specified");
                 unsecuredDebts.RuleFor(unsecuredDebt => unsecuredDebt.AccountNumber).NotEmpty()
                     .WithMessage("Unsecured creditor account number is not specified");

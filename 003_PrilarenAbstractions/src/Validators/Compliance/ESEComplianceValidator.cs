@@ -13,7 +13,7 @@ public class ESEComplianceValidator : AbstractValidator<AppFormDataModel>
             // set, so each debt gets exactly one set.
             unsecuredDebts.When(x => x.IsContingentDebt == true, () =>
             {
-                unsecuredDebts.RuleFor(unsecuredDebt => unsecuredDebt.NatureOfDebt).NotEqual(NatureOfDebt.NotSpecified)
+                unsecuredDebts.RuleFor(unsecuredDebt => unsecuredDebt.NatureOfDebt).NotEqual(NatureOfDebt.None)
                     .WithMessage("Nature of debt is not specified");
                 unsecuredDebts.RuleFor(unsecuredDebt => unsecuredDebt.AccountNumber).NotEmpty()
                     .WithMessage("Unsecured creditor account number is not specified");

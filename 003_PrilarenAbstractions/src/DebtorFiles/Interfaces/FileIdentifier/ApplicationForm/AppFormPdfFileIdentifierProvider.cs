@@ -17,7 +17,7 @@ namespace Prilaren.Abstractions.DebtorFiles.Interfaces.FileIdentifier.Applicatio
         {
             // This provider always yields exactly one entry, whatever the form data holds, so the
             // PDF is always required for customers.
-            yield return new(FileTypeCategory.ApplicationFormPdfFile, null);
+            yield return new(FileTypeCategory.AppFormPdf, null);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Prilaren.Abstractions.DebtorFiles.Interfaces.FileIdentifier.Applicatio
             if (formData.EmploymentStatus == EmploymentStatus.SelfEmployed)
             {
                 // The value is null because the BAS request is not tied to a particular record.
-                yield return new(FileTypeCategory.BASForm, null);
+                yield return new(FileTypeCategory.BASStatements, null);
             }
         }
     }

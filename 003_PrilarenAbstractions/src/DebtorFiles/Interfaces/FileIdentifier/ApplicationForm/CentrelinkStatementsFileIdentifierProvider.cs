@@ -26,7 +26,7 @@ namespace Prilaren.Abstractions.DebtorFiles.Interfaces.FileIdentifier.Applicatio
             if (formData.Incomes.Any(x => x.IncomeDetailType == IncomeDetailType.NonTaxableCentrelink && x.Amount > 0))
             {
                 // The value is null: one statement request is made however many entries match.
-                yield return new(FileTypeCategory.CentrelinkStatement, null);
+                yield return new(FileTypeCategory.CentrelinkStatements, null);
             }
         }
     }

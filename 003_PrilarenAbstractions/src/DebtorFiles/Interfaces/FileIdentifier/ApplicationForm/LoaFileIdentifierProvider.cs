@@ -21,7 +21,7 @@ namespace Prilaren.Abstractions.DebtorFiles.Interfaces.FileIdentifier.Applicatio
         public IEnumerable<KeyValuePair<FileTypeCategory, string?>> GetFileIdentifiers(AppFormDataModel formData)
         {
             // This provider always yields one LoA entry, whatever the form data holds.
-            yield return new(FileTypeCategory.LoaFile, null);
+            yield return new(FileTypeCategory.Loa, null);
         }
     }
 }

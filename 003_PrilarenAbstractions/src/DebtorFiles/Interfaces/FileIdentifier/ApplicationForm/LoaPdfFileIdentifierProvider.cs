@@ -22,7 +22,7 @@ namespace Prilaren.Abstractions.DebtorFiles.Interfaces.FileIdentifier.Applicatio
         {
             // This provider always yields one LoA entry regardless of the form data. It yields the
             // same category and null value as LoaFileIdentifierProvider.
-            yield return new(FileTypeCategory.LoaFile, null);
+            yield return new(FileTypeCategory.Loa, null);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Prilaren.Abstractions.DebtorFiles.Interfaces.FileIdentifier.Applicatio
             if(formData.EmploymentStatus == EmploymentStatus.FullTime || formData.EmploymentStatus == EmploymentStatus.PartTime || formData.EmploymentStatus == EmploymentStatus.Casual)
             {
                 // The value is null: a single payslip request covers the form, not one per job.
-                yield return new(FileTypeCategory.Payslip, null);
+                yield return new(FileTypeCategory.Payslips, null);
             }
         }
     }

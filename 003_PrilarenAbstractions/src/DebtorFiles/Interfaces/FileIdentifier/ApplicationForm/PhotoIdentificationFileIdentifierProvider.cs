@@ -26,7 +26,7 @@ namespace Prilaren.Abstractions.DebtorFiles.Interfaces.FileIdentifier.Applicatio
             {
                 // The identifier is the verification type's numeric value as text. Renumbering
                 // that enum would change identifiers for files already stored.
-                yield return new(FileTypeCategory.DocumentIdentification, ((byte)formData.IdVerificationType).ToString());
+                yield return new(FileTypeCategory.PhotoIdentification, ((byte)formData.IdVerificationType).ToString());
             }
             else
             {

@@ -13,7 +13,7 @@ namespace Prilaren.Abstractions.DebtorFiles.Interfaces.FileIdentifier.Applicatio
         /// Gets the file identifiers for the specified form data.
         /// </summary>
         /// <remarks>This method inspects the owned assets in the provided form data. Only assets of type
-        /// <see cref="Forms.AssetType.Shares"/> yield a <see cref="FileTypeCategory.Shares"/> identifier, holding the
+        /// <see cref="Forms.AssetType.Shares"/> yield a <see cref="FileTypeCategory.StatementOfShares"/> identifier, holding the
         /// asset's identifier.</remarks>
         /// <param name="formData">The form data model containing the information needed to determine the file identifiers.</param>
         /// <returns>An enumerable collection of key-value pairs, where each key represents a <see cref="FileTypeCategory"/> and
@@ -29,7 +29,7 @@ namespace Prilaren.Abstractions.DebtorFiles.Interfaces.FileIdentifier.Applicatio
                 {
                     // The key is the asset Id as text, so each shares holding gets its own
                     // statement slot.
-                    yield return new(FileTypeCategory.Shares, asset.Id.ToString());
+                    yield return new(FileTypeCategory.StatementOfShares, asset.Id.ToString());
                 }
             }
         }

@@ -29,7 +29,7 @@ namespace Prilaren.Abstractions.DebtorFiles.Interfaces.FileIdentifier.Bankruptcy
             {
                 // The value is null: one receipt category is requested for the whole form,
                 // whatever the number of gifted assets.
-                yield return new(FileTypeCategory.GiftedAssetsReceipt, null);
+                yield return new(FileTypeCategory.AssetSoldReceipt, null);
             }
         }
     }

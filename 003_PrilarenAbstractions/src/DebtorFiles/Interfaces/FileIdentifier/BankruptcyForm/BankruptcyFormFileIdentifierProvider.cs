@@ -7,7 +7,7 @@ public class PriorIncomeFileIdentifierProvider : IBankruptcyFormFileIdentifierPr
 {
     public IEnumerable<KeyValuePair<FileTypeCategory, string>> GetFileIdentifiers(BankruptcyFormModel bankruptcyForm, AppFormDataModel formData)
     {
-        yield return new KeyValuePair<FileTypeCategory, string>(FileTypeCategory.IncomeStatements, null);
+        yield return new KeyValuePair<FileTypeCategory, string>(FileTypeCategory.PriorIncome, null);
     }
 }
 

@@ -24,7 +24,7 @@ namespace Prilaren.Abstractions.DebtorFiles.Interfaces.FileIdentifier.Bankruptcy
             {
                 // The value is null because a single statement request is not tied to a specific
                 // record.
-                yield return new(FileTypeCategory.CompanyFinancialStatement, null);
+                yield return new(FileTypeCategory.CompanyFinancialStatements, null);
             }
         }
     }

@@ -37,6 +37,6 @@ public class ZALVOROAdditionalDocumentsFileIdentifierProvider : ITemporaryHardsh
 {
     public IEnumerable<KeyValuePair<FileTypeCategory, string>> GetFileIdentifiers()
     {
-        yield return new KeyValuePair<FileTypeCategory, string>(FileTypeCategory.Additional, null);
+        yield return new KeyValuePair<FileTypeCategory, string>(FileTypeCategory.ZALVOROAdditionalDocuments, null);
     }
 }

@@ -1,0 +1,50 @@
+using Prilaren.Abstractions.Enums;
+using Prilaren.Abstractions.Forms;
+using Prilaren.Abstractions.Web;
+using ProtoBuf;
+
+namespace Prilaren.Abstractions.AppFormModels;
+
+/// <summary>
+/// Protobuf contract for one secured debt on the application form, linked to the asset that
+/// secures it. The field numbers are the wire identity, so never renumber or reuse one.
+/// </summary>
+[ProtoContract]
+public class SecuredDebtsModel : ILoa, IDebtIdentifier, IUserDebt
+{
+    [ProtoMember(1)] public Guid Id { get; set; } = Guid.NewGuid();
+    [ProtoMember(2)] public string CreditorName { get; set; }
+    [ProtoMember(3)] public int? CreditorCntId { get; set; }
+    [ProtoMember(4)] public NatureOfDebt NatureOfDebt { get; set; } = NatureOfDebt.None;
+    [ProtoMember(5)] public string AccountNumber { get; set; }
+    [ProtoMember(6)] public double? AmountOwing { get; set; }
+    [ProtoMember(7)] public double? RepaymentAmount { get; set; }
+    [ProtoMember(8)] public Frequency RepaymentFrequency { get; set; } = Frequency.None;
+    [ProtoMember(9)] public bool? IsJoint { get; set; }
+    [ProtoMember(10)] public double? PercentageOwned { get; set; }
+    [ProtoMember(11)] public bool? IsHardship { get; set; }
+    [ProtoMember(12)] public SecuredStatusOfDebt StatusOfDebt { get; set; } = SecuredStatusOfDebt.None;
+    [ProtoMember(13)] public Guid LinkedAssetId { get; set; }
+    [ProtoMember(14)] public int Priority { get; set; }
+    [ProtoMember(15)] public bool IsShortfallReallocated { get; set; }
+    [ProtoMember(16)] public double? AssetValue { get; set; }
+    [ProtoMember(17)] public string? AssetDescription { get; set; }
+    [ProtoMember(18)] public VehicleDescription VehicleDescription { get; set; } = new VehicleDescription();
+    [ProtoMember(19)] public bool LoaSent { get; set; }
+    [ProtoMember(20)] public LoaStatus LoaStatus { get; set; }
+    [ProtoMember(21)] public DebtType DebtType { get; set; } = DebtType.Secured;
+    [ProtoMember(22)] public bool? IsSecurityGuarantor { get; set; }
+    [ProtoMember(23)] public decimal? Arrears { get; set; }
+    [ProtoMember(24)] public string Security { get; set; }
+    [ProtoMember(25)] public string Guarantor { get; set; }
+    [ProtoMember(26)] public bool? IsRelatedCreditor { get; set; }
+    [ProtoMember(27)] public string? CreditorRelationship { get; set; }
+    [ProtoMember(28)] public bool? IsPurchasedDebt { get; set; }
+    [ProtoMember(29)] public double? DebtAmount { get; set; }
+    [ProtoMember(30)] public double? AmountPaid { get; set; }
+
+    /// <summary>
+    /// An unset balance counts as 0.
+    /// </summary>
+    public double GetAmountOwing => AmountOwing ?? 0;
+}
