@@ -30,7 +30,6 @@ using Microsoft.Extensions.Logging;
 using Mindscape.Raygun4Net;
 using MudBlazor;
 using MudBlazor.Services;
-using PatrickJahr.Blazor.GrpcWeb.DevTools;
 using BreadcrumbItem = MudBlazor.BreadcrumbItem;
 using Color = MudBlazor.Color;
 
@@ -126,7 +125,7 @@ public static class PortalModelExtensions
         services.AddSingleton(new MudTheme
         {
 
-            Palette = new PaletteLight()
+            PaletteLight = new PaletteLight()
             {
                 Black = "#000000",
                 White = "#ffffff",
@@ -152,7 +151,7 @@ public static class PortalModelExtensions
                 WarningDarken = "#bb6a1c",
                 Error = "#f25244",
                 ActionDefault = "#109fda",
-                BackgroundGrey = "#cccccc",
+                BackgroundGray = "#cccccc",
 
                 TableHover = "#eaf9ff",
                 Divider = "#cccccc",
@@ -253,8 +252,8 @@ public static class PortalModelExtensions
     {
         return status.State switch
         {
-            State.ActionReq => "fa-duotone fa-circle-exclamation",
-            State.Complete => "fa-duotone fa-check",
+            State.Current => "fa-duotone fa-circle-exclamation",
+            State.Past => "fa-duotone fa-check",
             _ => string.Empty
         };
     }
@@ -264,15 +263,15 @@ public static class PortalModelExtensions
     /// </summary>
     public static Color GetTextColour(this StatusDto status)
     {
-        return status.State == State.ActionReq ? Color.Info : Color.Secondary;
+        return status.State == State.Current ? Color.Info : Color.Secondary;
     }
 
     public static Color GetDotColour(this StatusDto status)
     {
         return status.State switch
         {
-            State.ActionReq => Color.Info,
-            State.Complete => Color.Primary,
+            State.Current => Color.Info,
+            State.Past => Color.Primary,
             _ => Color.Secondary
         };
     }
@@ -311,7 +310,7 @@ public static class PortalModelExtensions
     /// Replaces any Fill, Markers, DataLabels and Tooltip settings already on the options object;
     /// Stroke is only overwritten when hiding it.
     /// </summary>
-    public static void SetColorOptions(ApexChartOptions<ChartPoint> chartOption, bool strokeEnabled)
+    public static void SetColorOptions(this ApexChartOptions<ChartPoint> chartOption, bool strokeEnabled)
     {
         chartOption.Fill = new Fill
         {
@@ -354,14 +353,14 @@ public static class PortalModelExtensions
         this ProposalResponseType response, DateTime? deadline = null) => response switch
         {
             ProposalResponseType.Accepted => ("Accepted", "accepted outcome", "fa-solid fa-circle-check"),
-            ProposalResponseType.Declined => ("Rejected", "rejected outcome", "fa-solid fa-circle-xmark"),
-            ProposalResponseType.NoResponse when deadline != null && deadline.Value.Date > DateTime.Now.Date =>
+            ProposalResponseType.Rejected => ("Rejected", "rejected outcome", "fa-solid fa-circle-xmark"),
+            ProposalResponseType.DidntVote when deadline != null && deadline.Value.Date > DateTime.Now.Date =>
                 ("Pending", "pending outcome", "fa-solid fa-arrows-rotate"),
-            ProposalResponseType.NoResponse =>
+            ProposalResponseType.DidntVote =>
                 ("No Response", "no-response outcome", "fa-solid fa-circle-xmark"),
             ProposalResponseType.NotLegal =>
                 ("No Response", "rejected outcome", "fa-solid fa-diamond-exclamation"),
-            ProposalResponseType.IncorrectAccount =>
+            ProposalResponseType.WrongCreditor =>
                 ("Incorrect", "rejected outcome", "fa-solid fa-diamond-exclamation"),
 
             _ => ("Unknown Status", "rejected outcome", "fa-solid fa-diamond-exclamation")
@@ -384,7 +383,7 @@ public static class PortalModelExtensions
     /// Pre-active users see application and setup tabs, others see the dashboard set; each tab is
     /// still added only when HasAccessTo allows it, and the list order is the tab order.
     /// </summary>
-    public static List<PageRoutes> GetTabBarList(System.Security.Claims.ClaimsPrincipal user, ReviveDataStoreDto store)
+    public static List<PageRoutes> GetTabBarList(this System.Security.Claims.ClaimsPrincipal user, ReviveDataStoreDto store)
     {
         var tabList = new List<PageRoutes>();
 
@@ -398,23 +397,23 @@ public static class PortalModelExtensions
 
         if (store.IsPreActive)
         {
-            AddTabIfAccessible(PageRoutes.OnlineApplication);
-            AddTabIfAccessible(PageRoutes.OnlineAccounts);
-            AddTabIfAccessible(PageRoutes.RepaymentCalc);
+            AddTabIfAccessible(PageRoutes.ApplicationForm);
+            AddTabIfAccessible(PageRoutes.PreAccount);
+            AddTabIfAccessible(PageRoutes.Calculators);
             // Debits appears only while the ZALVORORelease2Payments feature flag is on.
             if (store.Features.ZALVORORelease2Payments)
             {
-                AddTabIfAccessible(PageRoutes.Debits);
+                AddTabIfAccessible(PageRoutes.DirectDebitDetails);
             }
-            AddTabIfAccessible(PageRoutes.Documents);
+            AddTabIfAccessible(PageRoutes.Upload);
         }
         else
         {
-            AddTabIfAccessible(PageRoutes.Dashboard);
+            AddTabIfAccessible(PageRoutes.Summary);
             // After activation, Documents is offered only once the chosen solution is Proposed.
             if (store.FormData.SelectedSolution == ReviveSuggestion.Proposed)
             {
-                AddTabIfAccessible(PageRoutes.Documents);
+                AddTabIfAccessible(PageRoutes.Upload);
             }
             AddTabIfAccessible(PageRoutes.Messages);
             AddTabIfAccessible(PageRoutes.Account);

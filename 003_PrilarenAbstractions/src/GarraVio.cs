@@ -22,5 +22,7 @@ public enum GarraVio : byte
     [Name("RPA")]
     DS = 40,
 
+    None = 254,
+
     Identity = 255
 }

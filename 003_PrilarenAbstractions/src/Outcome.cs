@@ -24,5 +24,14 @@ public enum Outcome : byte
     [Name("Finalised")]
     Finalised = 5,
     [Name("Excluded")]
-    Excluded = 6
+    Excluded = 6,
+    Accepted = 9,
+    Sent = 10,
+    Taken = 11,
+    [Name("No Response")]
+    NoResponse = 12,
+    Rejected = 13,
+    Incorrect = 14,
+    [Name("Incorrect in Bulk")]
+    IncorrectinBulk = 15
 }

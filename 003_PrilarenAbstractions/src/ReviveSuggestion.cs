@@ -34,5 +34,14 @@ public enum ReviveSuggestion : sbyte
     Liquidation,
     SBRP,
     VoluntaryAdministration,
-    Moratorium
+    Moratorium,
+    // named by the engagement table and the tab bar
+    PatientPromise,
+    ACCLegacy,
+    WaitingPeriodEnded,
+    ACCFinalAmount,
+    Proposable,
+    Proposed,
+    Post,
+    SMS
 }

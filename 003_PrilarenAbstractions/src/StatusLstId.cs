@@ -49,6 +49,7 @@ namespace Prilaren.Abstractions
         IACompleted559 = 45,
         IATerminatedBeforeActive590 = 46,
 
+        Pending = 65,
         ZALVOROCreditorsVoting631 = 54,
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace Prilaren.Client.Portal.AdminControls;
 /// </summary>
 public class AssumeIndicator : ComponentBase
 {
-    [Inject] Services.AllServices services { get; set; }
+    [Inject] AllServices services { get; set; }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

@@ -72,7 +72,7 @@ namespace Prilaren.Client.Portal.AdminPages
             }
             catch (Exception ex)
             {
-                await services.App.DisplayMessage(ex, null, OkayLevel.Exception);
+                await services.App.DisplayMessage(ex, null, OkayLevel.Error);
             }
             finally
             {

@@ -1,6 +1,5 @@
 using Prilaren.Client.Interfaces;
 using Prilaren.Client.Portal.FormViewModels;
-using Prilaren.Client.Portal.Shared;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Logging;
 using Microsoft.JSInterop;

@@ -120,7 +120,7 @@ public class AdminLoa : LoaBase
         {
             // On failure the table gets an empty page with TotalItems left at zero, so the pager
             // resets instead of showing stale totals.
-            await services.App.DisplayMessage(ex, null, Models.OkayLevel.Danger);
+            await services.App.DisplayMessage(ex, null, Models.OkayLevel.Error);
             return new TableData<LoaDto>()
             {
                 Items = []
@@ -147,7 +147,7 @@ public class AdminLoa : LoaBase
         }
         catch (Exception ex)
         {
-            await services.App.DisplayMessage(ex, debtor.Email, Models.OkayLevel.Danger);
+            await services.App.DisplayMessage(ex, debtor.Email, Models.OkayLevel.Error);
         }
         finally
         {

@@ -63,7 +63,7 @@ public class AdminZALVORO : ZALVOROProposalBase
     [
         StatusLstId.DocumentsReceived,
         StatusLstId.Sent,
-        StatusLstId.Voting,
+        StatusLstId.ZALVOROCreditorsVoting631,
         StatusLstId.Plan,
         StatusLstId.Accepted,
         StatusLstId.OutOfLimits,
@@ -320,7 +320,7 @@ public class AdminZALVORO : ZALVOROProposalBase
             await services.Javascript.TriggerClick("#destination-link");
             // The debtor built from a table row carries only an IdentityId, so Email may be empty
             // in these messages.
-            await services.App.DisplayMessage($"Logged in as {debtor.Email}", OkayLevel.Okay);
+            await services.App.DisplayMessage($"Logged in as {debtor.Email}", OkayLevel.OK);
         }
         catch (Exception ex)
         {

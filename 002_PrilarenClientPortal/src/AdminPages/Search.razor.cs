@@ -2,7 +2,6 @@ using Prilaren.Abstractions;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Extensions;
 using Prilaren.Client.Models;
-using Prilaren.Client.Models.Admin;
 using Prilaren.Client.Portal.AdminControls;
 using Prilaren.Client.Portal.Controls;
 using Prilaren.Client.Portal.Layouts;
@@ -18,7 +17,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using ProtoBuf.Grpc;
-using Prilaren.Client.Constants;
 using Prilaren.Client.Extensions;
 
 namespace Prilaren.Client.Portal.AdminPages
@@ -104,7 +102,7 @@ namespace Prilaren.Client.Portal.AdminPages
 
                 await this.services.Users.AdminAssumeUser(contact);
 
-                await this.services.App.DisplayMessage($"Logged in as {contact.Email}", okayLevel: OkayLevel.Success);
+                await this.services.App.DisplayMessage($"Logged in as {contact.Email}", severity: OkayLevel.Success);
 
                 // Opens the loading page in a new tab through the hidden anchor, after the assumed
                 // login has completed.
@@ -138,7 +136,7 @@ namespace Prilaren.Client.Portal.AdminPages
 
                 await this.services.AdminClient.RelinkAccountClientFolder(req.contact);
 
-                await this.services.App.DisplayMessage($"Reconfigured client folder for {req.contact.Email}", okayLevel: OkayLevel.Warning);
+                await this.services.App.DisplayMessage($"Reconfigured client folder for {req.contact.Email}", severity: OkayLevel.Warning);
             }
             catch (Exception ex)
             {

@@ -594,7 +594,7 @@ public class Super : ComponentBase
         {
             await client.AddNewAdminUser(new LoginDto(AdminEmail, AdminName));
 
-            await services.App.DisplayMessage($"Added {AdminEmail} as admin", Models.OkayLevel.Okay);
+            await services.App.DisplayMessage($"Added {AdminEmail} as admin", Models.OkayLevel.OK);
         }
         catch (Exception e)
         {
@@ -624,7 +624,7 @@ public class Super : ComponentBase
             if (RemoveRole)
                 await services.App.DisplayMessage($"Removed role {RoleName} from {RoleEmail}", Models.OkayLevel.Warning);
             else
-                await services.App.DisplayMessage($"Role {RoleName} added to {RoleEmail}", Models.OkayLevel.Okay);
+                await services.App.DisplayMessage($"Role {RoleName} added to {RoleEmail}", Models.OkayLevel.OK);
         }
         catch (Exception e)
         {
@@ -672,7 +672,7 @@ public class Super : ComponentBase
             // The returned address is copied to the clipboard and also shown as JSON in a silent
             // message.
             await services.Javascript.SetClipboard(result.AbsoluteUri);
-            await services.App.DisplayMessage(result.ToJson(false), Models.OkayLevel.Silent);
+            await services.App.DisplayMessage(result.ToJson(false), Models.OkayLevel.OK);
         }
         catch (Exception e)
         {
@@ -721,7 +721,7 @@ public class Super : ComponentBase
                 // surfaces through the catch.
                 await services.Javascript.OpenInNewTab((string)redirect);
 
-                await services.App.DisplayMessage($"Successfully uploaded: {browserFile.Name}", Models.OkayLevel.Silent);
+                await services.App.DisplayMessage($"Successfully uploaded: {browserFile.Name}", Models.OkayLevel.OK);
 
             }
 

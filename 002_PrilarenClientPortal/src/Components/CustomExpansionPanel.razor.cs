@@ -4,8 +4,6 @@ using Prilaren.Abstractions.Enums;
 using Prilaren.Abstractions.Extensions.Compliance;
 using Prilaren.Client.Extensions;
 using Prilaren.Client.Interfaces;
-using Prilaren.Client.Portal.Components.ReferenceBox;
-using Prilaren.Client.Portal.Components.Verification;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Logging;
@@ -251,7 +249,7 @@ public partial class CustomExpansionPanel<T> : MudComponentBase, IDisposable
         var componentId = ComponentId ?? "";
         try
         {
-            await Javascript.ScrollToElementWithOffsetInDiv($"{componentId}");
+            await Javascript.ScrollToElementWithOffsetInDiv($"{componentId}", 0);
         }
         catch (Exception e)
         {

@@ -162,7 +162,7 @@ public class CustomRadio<T> : MudComponentBase, IDisposable
     {
         // Not awaited. Unlike OnClickHandler, it never raises OnClick, so selecting by keyboard
         // does not notify OnClick handlers.
-        CustomRadioGroup?.SetSelectedRadioFromGroup(this).AndForget();
+        CustomRadioGroup?.SetSelectedRadioFromGroup(this).SafeFireAndForget();
     }
 
     internal async Task OnClickHandler()
@@ -194,7 +194,7 @@ public class CustomRadio<T> : MudComponentBase, IDisposable
                 break;
             // Backspace clears the selection of the whole group, not just this radio.
             case "Backspace":
-                CustomRadioGroup?.Reset();
+                CustomRadioGroup?.ResetAsync().SafeFireAndForget();
                 break;
         }
     }

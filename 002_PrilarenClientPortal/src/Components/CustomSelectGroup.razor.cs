@@ -54,7 +54,7 @@ public class CustomSelectGroup<T> : CustomFormComponent<T, T>
     
     [Parameter] public string DefaultTitleContent { get; set; } = "Select an option";
 
-    public CustomSelectGroup() : base(new Converter<T, T>())
+    public CustomSelectGroup() : base(new MudBlazor.Converter<T, T>())
     {
     }
 

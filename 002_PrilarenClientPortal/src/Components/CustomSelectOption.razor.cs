@@ -109,7 +109,7 @@ namespace Prilaren.Client.Portal.Components {
         internal bool Checked { get; private set; }
 
         [Parameter]
-        public Placement Placement { get; set; } = Placement.Center;
+        public Placement Placement { get; set; }
 
         [Parameter]
         public Size Size { get; set; } = Size.Medium;
@@ -135,7 +135,7 @@ namespace Prilaren.Client.Portal.Components {
         /// <summary>
         /// Selects this option by notifying the parent group, without awaiting the result
         /// </summary>
-        public void Select() => CustomSelectGroup?.TriggerCallback(Option).AndForget();
+        public void Select() => CustomSelectGroup?.TriggerCallback(Option).SafeFireAndForget();
 
         /// <summary>
         /// Returns a completed task when there is no group, so a click outside a group does
@@ -157,7 +157,7 @@ namespace Prilaren.Client.Portal.Components {
                     Select();
                     break;
                 case "Backspace":
-                    CustomSelectGroup.Reset();
+                    CustomSelectGroup?.ResetAsync().SafeFireAndForget();
                     break;
             }
         }

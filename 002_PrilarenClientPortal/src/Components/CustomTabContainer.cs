@@ -52,7 +52,7 @@ public class CustomTabContainer<T> : MudFormComponent<T, T>, ICustomTabContainer
         // The setter cannot await, so the work runs detached. When a two-way binding sets back the
         // value it was just given, SetActiveTabAsync sees the equal value and returns at once, so
         // no second change event fires.
-        set => SetActiveTabAsync(value, true).AndForget();
+        set => SetActiveTabAsync(value, true).SafeFireAndForget();
     }
     
     [Parameter]

@@ -108,7 +108,7 @@ public class CustomTabPanel<T> : MudComponentBase, IDisposable
     public void Select()
     {
         // Fire-and-forget, because this entry point is synchronous.
-        CustomTabContainer?.SetActiveTabAsync(this).AndForget();
+        CustomTabContainer?.SetActiveTabAsync(this).SafeFireAndForget();
     }
 
     private string TabClass =>

@@ -33,7 +33,7 @@ public class CustomTextField<T> : CustomDebouncedInput<T>
     [Category(CategoryTypes.FormComponent.Behavior)]
     public InputType InputType { get; set; } = InputType.Text;
 
-    internal override InputType GetInputType() => InputType;
+    internal InputType GetInputType() => InputType;
 
     /// <summary>
     /// Counter null gives no text and Counter 0 gives only the length. Otherwise it shows length
@@ -80,22 +80,6 @@ public class CustomTextField<T> : CustomDebouncedInput<T>
         _mask is null ?
             InputReference.SelectRangeAsync(pos1, pos2) :
             _maskReference!.SelectRangeAsync(pos1, pos2);
-
-    [Obsolete("Use ResetValueAsync instead. This will be removed in v7")]
-    [ExcludeFromCodeCoverage]
-    protected override void ResetValue()
-    {
-        if (_mask is null)
-        {
-            InputReference.Reset();
-        }
-        else
-        {
-            _maskReference!.Reset();
-        }
-
-        base.ResetValue();
-    }
 
     /// <summary>
     /// The rendered child is reset before the base resets its own value and text.
@@ -209,7 +193,7 @@ public class CustomTextField<T> : CustomDebouncedInput<T>
     {
         builder.OpenComponent<CascadingValue<bool>>(0);
         builder.AddComponentParameter(1, "Name", "SubscribeToParentForm");
-        builder.AddComponentParameter(2, "Value", SubscribeToParentForm);
+        builder.AddComponentParameter(2, "Value", true);
         builder.AddComponentParameter(3, "IsFixed", true);
         builder.AddComponentParameter(4, "ChildContent", (RenderFragment)BuildInputControl);
         builder.CloseComponent();
@@ -271,7 +255,7 @@ public class CustomTextField<T> : CustomDebouncedInput<T>
             builder.AddComponentParameter(38, "ValueChanged", EventCallback.Factory.Create<string>(this, s => SetTextAsync(s, true)));
             builder.AddComponentParameter(39, "Placeholder", Placeholder);
             builder.AddComponentParameter(40, "Disabled", GetDisabledState());
-            builder.AddComponentParameter(41, "DisableUnderLine", DisableUnderLine);
+            builder.AddComponentParameter(41, "Underline", Underline);
             builder.AddComponentParameter(42, "ReadOnly", GetReadOnlyState());
             builder.AddComponentParameter(43, "MaxLength", MaxLength);
             builder.AddComponentParameter(44, "Adornment", Adornment);
@@ -295,7 +279,7 @@ public class CustomTextField<T> : CustomDebouncedInput<T>
             builder.AddComponentParameter(62, "Clearable", Clearable);
             builder.AddComponentParameter(63, "OnClearButtonClick", EventCallback.Factory.Create<MouseEventArgs>(this, OnClearButtonClick));
             builder.AddComponentParameter(64, "Pattern", Pattern);
-            builder.AddComponentParameter(65, "Spellcheck", SpellCheck);
+            builder.AddComponentParameter(65, "spellcheck", SpellCheck ? "true" : "false");
             // InputReference keeps its default until this branch has rendered.
             builder.AddComponentReferenceCapture(66, reference => InputReference = (CustomInput<string>)reference);
             builder.CloseComponent();
@@ -317,7 +301,7 @@ public class CustomTextField<T> : CustomDebouncedInput<T>
         builder.AddComponentParameter(77, "ValueChanged", EventCallback.Factory.Create<string>(this, OnMaskedValueChanged));
         builder.AddComponentParameter(78, "Placeholder", Placeholder);
         builder.AddComponentParameter(79, "Disabled", GetDisabledState());
-        builder.AddComponentParameter(80, "DisableUnderLine", DisableUnderLine);
+        builder.AddComponentParameter(80, "Underline", Underline);
         builder.AddComponentParameter(81, "ReadOnly", GetReadOnlyState());
         builder.AddComponentParameter(82, "MaxLength", MaxLength);
         builder.AddComponentParameter(83, "Adornment", Adornment);

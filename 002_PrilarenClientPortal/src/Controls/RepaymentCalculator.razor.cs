@@ -113,15 +113,15 @@ public class RepaymentCalculator : BaseBlazorPage<RepaymentCalculatorViewModel> 
         builder.CloseComponent();
         builder.AddMarkupContent(56, "\n        ");
 
-        builder.OpenComponent<MudSlider<double?>>(57);
-        builder.AddComponentParameter(58, "Min", (double?)BindingContext.SliderMin);
-        builder.AddComponentParameter(59, "Max", (double?)BindingContext.SliderMax);
+        builder.OpenComponent<MudSlider<double>>(57);
+        builder.AddComponentParameter(58, "Min", BindingContext.SliderMin);
+        builder.AddComponentParameter(59, "Max", BindingContext.SliderMax);
         builder.AddComponentParameter(60, "Color", Color.Primary);
         // Same binding as the numeric field above. Both controls must keep pointing at the same
         // property to stay in step.
-        builder.AddComponentParameter(61, "Value", BindingContext.RepaymentAmountAdjuster);
+        builder.AddComponentParameter(61, "Value", BindingContext.RepaymentAmountAdjuster ?? 0);
         builder.AddComponentParameter(62, "ValueChanged",
-            EventCallback.Factory.Create<double?>(this, value => BindingContext.RepaymentAmountAdjuster = value));
+            EventCallback.Factory.Create<double>(this, value => BindingContext.RepaymentAmountAdjuster = value));
         builder.CloseComponent();
     }
 

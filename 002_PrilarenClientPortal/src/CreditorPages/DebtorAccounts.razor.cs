@@ -2,8 +2,6 @@ using Prilaren.Abstractions;
 using Prilaren.Client.Models;
 using Prilaren.Client.Portal.Layouts;
 using Prilaren.Client.Services;
-using Prilaren.Client.Services.CreditorServices;
-using Prilaren.Client.Services.UiServices;
 using MudBlazor;
 using System;
 using System.Threading.Tasks;

@@ -93,12 +93,12 @@ public class DebtorListForCreditors : BaseRevivePage
     {
         if (item.Field == CreditorField.DebtorName && identifier == AllFields)
         {
-            Services.App.DisplayMessage("Debtor Name must be included.", OkayLevel.Information);
+            Services.App.DisplayMessage("Debtor Name must be included.", OkayLevel.OK);
             return false;
         }
         else if (item.Field == CreditorField.AccountNumber && identifier == AllFields)
         {
-            Services.App.DisplayMessage("Account Number must be included.", OkayLevel.Information);
+            Services.App.DisplayMessage("Account Number must be included.", OkayLevel.OK);
             return false;
         }
         else { return true; }
@@ -149,7 +149,7 @@ public class DebtorListForCreditors : BaseRevivePage
         // A name of zero or one character is refused. "AB" passes.
         if (SavePresetName.Length < 2)
         {
-            await Services.App.DisplayMessage("Preset name too short.", OkayLevel.Information);
+            await Services.App.DisplayMessage("Preset name too short.", OkayLevel.OK);
             return;
         }
 
@@ -168,7 +168,7 @@ public class DebtorListForCreditors : BaseRevivePage
         }
         catch (Exception ex)
         {
-            await Services.App.DisplayMessage(ex, null, OkayLevel.Danger);
+            await Services.App.DisplayMessage(ex, null, OkayLevel.Error);
             return;
         }
 
@@ -249,7 +249,7 @@ public class DebtorListForCreditors : BaseRevivePage
     /// </summary>
     private string FilterDesc(int value)
     {
-        if (Solution == ReviveSuggestion.TemporaryHardshipPlan)
+        if (Solution == ReviveSuggestion.STHA)
         {
             return ((StatusLstId)value).GetZALVORODescription();
         }
@@ -303,7 +303,7 @@ public class DebtorListForCreditors : BaseRevivePage
         }
         catch (Exception ex)
         {
-            await Services.App.DisplayMessage(ex, null, OkayLevel.Danger);
+            await Services.App.DisplayMessage(ex, null, OkayLevel.Error);
             // On failure an empty page is returned with TotalItems left at its default value.
             return new()
             {
@@ -325,7 +325,7 @@ public class DebtorListForCreditors : BaseRevivePage
     /// </summary>
     protected override async Task OnParametersSetAsync()
     {
-        if (Solution == ReviveSuggestion.TemporaryHardshipPlan)
+        if (Solution == ReviveSuggestion.STHA)
         {
             _defaultFields = new(5)
             {
@@ -441,7 +441,7 @@ public class DebtorListForCreditors : BaseRevivePage
         }
         catch (Exception ex)
         {
-            await Services.App.DisplayMessage(ex, null, OkayLevel.Danger);
+            await Services.App.DisplayMessage(ex, null, OkayLevel.Error);
         }
 
         // The Default preset is kept first, and the stored presets follow it.
@@ -489,7 +489,7 @@ public class DebtorListForCreditors : BaseRevivePage
         {
             // The error message is prefixed with the account number, so the user can tell which
             // row failed.
-            await Services.App.DisplayMessage(((AccountDto)debtor).AccountNumber + " " + ex.Message, OkayLevel.Danger);
+            await Services.App.DisplayMessage(((AccountDto)debtor).AccountNumber + " " + ex.Message, OkayLevel.Error);
         }
         finally
         {
@@ -521,7 +521,7 @@ public class DebtorListForCreditors : BaseRevivePage
         }
         catch (Exception ex)
         {
-            await Services.App.DisplayMessage(ex, "There was a problem generating your PDF.", OkayLevel.Danger);
+            await Services.App.DisplayMessage(ex, "There was a problem generating your PDF.", OkayLevel.Error);
         }
         finally { IsBusy = false; }
     }
@@ -961,7 +961,7 @@ public class DebtorListForCreditors : BaseRevivePage
 
     private void BuildStatusItems(RenderTreeBuilder builder)
     {
-        if (Solution == ReviveSuggestion.TemporaryHardshipPlan)
+        if (Solution == ReviveSuggestion.STHA)
         {
             // These items have no label, so the select shows each one through FilterDesc, which
             // reads them as StatusLstId values with the hardship-plan descriptions.

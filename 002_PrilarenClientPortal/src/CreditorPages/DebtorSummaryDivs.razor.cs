@@ -1,12 +1,10 @@
 using Prilaren.Abstractions.Creditor;
 using Prilaren.Abstractions.Extensions;
-using Prilaren.Abstractions.ReviveEnums;
 using Prilaren.Client.Services;
 using Prilaren.Client.Extensions;
 using Prilaren.Client.Models;
 using Prilaren.Client.Portal.Controls;
 using Prilaren.Client.Portal.Extensions;
-using Prilaren.Client.Shared;
 using Jacko1394.Csv;
 using Jacko1394.Extensions;
 using Microsoft.AspNetCore.Components;

@@ -1,5 +1,4 @@
 using Prilaren.Abstractions.Creditor.ZALVORO;
-using Prilaren.Client.Grpc.Jwt;
 using Prilaren.Client.Models;
 using Prilaren.Client.Portal.Components.ZALVOROProposal;
 using Prilaren.Client.Portal.Components.Table;

@@ -22,27 +22,27 @@ public static class TemporaryHardshipPlanEnumExtensions
     {
         return field switch
         {
-            ZALVOROField.CustomerName => "Customer Name",
+            ZALVOROField.FullName => "Customer Name",
             ZALVOROField.Email => "Email",
-            ZALVOROField.Reason => "Hardship Reason(s)",
-            ZALVOROField.DebtAmount => "Debt Amount",
+            ZALVOROField.HardshipReasons => "Hardship Reason(s)",
+            ZALVOROField.UnsecuredDebt => "Debt Amount",
             ZALVOROField.Documents => "Documents",
             ZALVOROField.ResponseDeadline => "Response Deadline",
-            ZALVOROField.CommencementDate => "Expected End Date",
-            ZALVOROField.ZalvoroStatusId => "Plan Status",
-            ZALVOROField.AccountDate => "Accounting Date",
+            ZALVOROField.ExpectedEndDate => "Expected End Date",
+            ZALVOROField.PlanStatus => "Plan Status",
+            ZALVOROField.AccountingDate => "Accounting Date",
             ZALVOROField.CreditorName => "Creditor Name",
             ZALVOROField.Account => "Account",
-            ZALVOROField.AccountNumber => "Account Number",
+            ZALVOROField.AccountNo => "Account Number",
             ZALVOROField.Outcome => "Outcome",
             ZALVOROField.OfferAmount => "Offer Amount",
             ZALVOROField.DebitAmount => "Debit Amount",
             ZALVOROField.CreditAmount => "Credit Amount",
             ZALVOROField.StartDate => "Start Date",
-            ZALVOROField.Voting => "Voting",
+            ZALVOROField.VotingButton => "Voting",
             ZALVOROField.Term => "Term",
-            ZALVOROField.AcceptanceDate => "Date Accepted",
-            ZALVOROField.RejectedDate => "Date Rejected",
+            ZALVOROField.DateAccepted => "Date Accepted",
+            ZALVOROField.DateRejected => "Date Rejected",
             _ => throw new ReviveException("Missing ZALVORO Field Description")
         };
     }
@@ -57,13 +57,13 @@ public static class TemporaryHardshipPlanEnumExtensions
         // date gives null.
         return field switch
         {
-            ZALVOROField.CustomerName => plan.FullName,
+            ZALVOROField.FullName => plan.FullName,
             ZALVOROField.Email => plan.Email,
             ZALVOROField.ResponseDeadline => plan.ResponseDeadline?.ToString("d MMM yyyy"),
             ZALVOROField.StartDate => plan.CommencementDate?.ToString("d MMM yyyy"),
-            ZALVOROField.CommencementDate => 
+            ZALVOROField.ExpectedEndDate => 
                 plan.CommencementDate?.GetEndDate(plan.Frequency, plan.Term - 1).ToString("d MMM yyyy"),
-            ZALVOROField.ZalvoroStatusId => GetZALVORODescription(plan.Status),
+            ZALVOROField.PlanStatus => GetZALVORODescription(plan.Status),
             _ => throw new ReviveException("ZALVORO Field value is not implemented/mapped.")
         };
     }
@@ -80,15 +80,15 @@ public static class TemporaryHardshipPlanEnumExtensions
         return field switch
         {
             ZALVOROField.CreditorName => expandedProposal.CreditorName,
-            ZALVOROField.CustomerName => expandedProposal.FullName,
-            ZALVOROField.AccountNumber => expandedProposal.AccountNumber,
-            ZALVOROField.Reason => string.Join(", ", expandedProposal.HardshipReasons.Select(x => x.GetDescription())),
+            ZALVOROField.FullName => expandedProposal.FullName,
+            ZALVOROField.AccountNo => expandedProposal.AccountNumber,
+            ZALVOROField.HardshipReasons => string.Join(", ", expandedProposal.HardshipReasons.Select(x => x.GetDescription())),
             ZALVOROField.OfferAmount => expandedProposal.OfferAmount.ToStringCurrency("$0.00"),
-            ZALVOROField.DebtAmount => expandedProposal.UnsecuredDebt.ToStringCurrency("$0.00"),
+            ZALVOROField.UnsecuredDebt => expandedProposal.UnsecuredDebt.ToStringCurrency("$0.00"),
             ZALVOROField.ResponseDeadline => expandedProposal.ResponseDeadline.HumanizeDateRange(null, TimeUnit.Day, TimeUnit.Day),
             ZALVOROField.StartDate => expandedProposal.CommencementDate?.ToString("dd/MM/yyyy"),
-            ZALVOROField.AcceptanceDate => expandedProposal.VotingDate?.ToString("dd/MM/yyyy"),
-            ZALVOROField.RejectedDate => expandedProposal.VotingDate?.ToString("dd/MM/yyyy"),
+            ZALVOROField.DateAccepted => expandedProposal.VotingDate?.ToString("dd/MM/yyyy"),
+            ZALVOROField.DateRejected => expandedProposal.VotingDate?.ToString("dd/MM/yyyy"),
             ZALVOROField.Term => $"{expandedProposal.Term} months",
             _ => throw new NotImplementedException("Proposal Field value not implemented.")
         };
@@ -102,14 +102,14 @@ public static class TemporaryHardshipPlanEnumExtensions
         return value switch
         {
             StatusLstId.Pending => "Pending",
-            StatusLstId.Voting => "Voting",
-            StatusLstId.RejectedByAllCreditors => "Rejected by all Creditors",
-            StatusLstId.AwaitingCustomerApproval => "Awaiting Customer Approval",
-            StatusLstId.CustomerApproved => "Customer Approved",
-            StatusLstId.CustomerRejected => "Customer Rejected",
-            StatusLstId.ActivePlan => "Active",
-            StatusLstId.TerminatedPlan => "Terminated",
-            StatusLstId.CompletedPlan => "Completed",
+            StatusLstId.ZALVOROCreditorsVoting631 => "Voting",
+            StatusLstId.ZALVOROCreditorsRejected6322 => "Rejected by all Creditors",
+            StatusLstId.ZALVOROAwaitingApproval633 => "Awaiting Customer Approval",
+            StatusLstId.ZALVOROCustomerApproved6331 => "Customer Approved",
+            StatusLstId.ZALVOROCustomerDidntApprove6332 => "Customer Rejected",
+            StatusLstId.ZALVOROActive641 => "Active",
+            StatusLstId.ZALVOROTerminated643 => "Terminated",
+            StatusLstId.ZALVOROCompleted642 => "Completed",
             _ => throw new NotImplementedException($"Status Id: {value} is not implemented for ZALVORO description.")
         };
     }
@@ -123,18 +123,18 @@ public static class TemporaryHardshipPlanEnumExtensions
     {
         return description switch
         {
-            "Customer Name" => ZALVOROField.CustomerName,
-            "Debt Amount" => ZALVOROField.DebtAmount,
+            "Customer Name" => ZALVOROField.FullName,
+            "Debt Amount" => ZALVOROField.UnsecuredDebt,
             "Response Deadline" => ZALVOROField.ResponseDeadline,
             "Email" => ZALVOROField.Email,
             "Start Date" => ZALVOROField.StartDate,
-            "Expected End Date" => ZALVOROField.CommencementDate,
-            "Plan Status" => ZALVOROField.ZalvoroStatusId,
+            "Expected End Date" => ZALVOROField.ExpectedEndDate,
+            "Plan Status" => ZALVOROField.PlanStatus,
             "Creditor Name" => ZALVOROField.CreditorName,
             "Account" => ZALVOROField.Account,
             "Outcome" => ZALVOROField.Outcome,
             "Amount Offered" => ZALVOROField.OfferAmount,
-            "Accounting Date" => ZALVOROField.AccountDate,
+            "Accounting Date" => ZALVOROField.AccountingDate,
             "Debit Amount" => ZALVOROField.DebitAmount,
             "Credit Amount" => ZALVOROField.CreditAmount,
             _ => throw new ReviveException("Missing proposal field name.")

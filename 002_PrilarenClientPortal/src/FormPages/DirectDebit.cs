@@ -7,7 +7,6 @@ using Prilaren.Client.Portal.Components;
 using Prilaren.Client.Portal.Controls;
 using Prilaren.Client.Portal.FormViewModels;
 using Prilaren.Client.Portal.Layouts;
-using Prilaren.Client.Portal.Models.AppFormFlux.Actions;
 using Prilaren.Client.Portal.Models.PageRouteFlux;
 using Prilaren.Client.Services;
 using Fluxor.Blazor.Web.Components;
@@ -188,7 +187,7 @@ public class DirectDebit : MainLayoutRevised
 		// Monthly payment from the form data and the release feature flag; "C2" gives two
 		// decimals, for example 123.5 renders as 123.50 with the currency symbol.
 		builder.AddContent(44, ClientModelExtensions.ToStringCurrency(
-			TemporaryHardshipPlanCalcExtensions.CalculateHardshipPayment(Store.FormData, Store.Features.ZALVORORelease2Payments, Frequency.Monthly),
+			TemporaryHardshipPlanCalcExtensions.CalculateHardshipPayment(Store.FormData, Store.Features.ZALVORORelease2Payments, Frequency.M),
 			"",
 			"C2"));
 		builder.AddContent(45, " each | First due 28 days post-submission");

@@ -3,13 +3,11 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Prilaren.Abstractions.Dtos;
 using Microsoft.Extensions.Logging;
-using Prilaren.Client.Portal.Shared.HTML;
 using Prilaren.Client.Services;
 using Prilaren.Abstractions.Forms;
 using Microsoft.AspNetCore.Authorization;
 using Prilaren.Abstractions.Exceptions;
 using Prilaren.Client.Portal.Pages;
-using Prilaren.Client.Portal.FormPages.Upload;
 using Grpc.Core;
 using MudBlazor;
 
@@ -85,7 +83,7 @@ namespace Prilaren.Client.Portal.FormPages
                             (new ReviveContactDto { Id = new IdDto { IdentityId = linkToken } });
                         //users service replaces local storage with the client's account
                         await services.Users.PageNavigation();
-                        await services.App.DisplayMessage("Logged in as debtor.", Client.Models.OkayLevel.Info);
+                        await services.App.DisplayMessage("Logged in as debtor.", Client.Models.OkayLevel.OK);
                         return;
                     }
 

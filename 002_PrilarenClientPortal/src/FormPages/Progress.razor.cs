@@ -77,7 +77,7 @@ public class Progress : MainLayoutRevised
             // expense-analyst solution is selected, documents are recorded as completed, and no
             // envelope exists yet for that solution. The "is false or null" test counts a null
             // envelope list as having none.
-            if (!Store.Features.ZALVORORelease2Payments && Store.FormData.SelectedSolution is ReviveSuggestion.ZALVOROExpenseAnalyst && ProgressTracker.Any(x => x.Progress is Prilaren.Abstractions.Progress.DocumentsRequired && x.When is not null && x.State is State.Completed) && Store.AnnatureEnvelopes?.Any(x => x.Solution == Store.FormData.SelectedSolution) is false or null)
+            if (!Store.Features.ZALVORORelease2Payments && Store.FormData.SelectedSolution is ReviveSuggestion.ZALVOROExpenseAnalyst && ProgressTracker.Any(x => x.Progress is Prilaren.Abstractions.Progress.DocumentsRequired && x.When is not null && x.State is State.Past) && Store.AnnatureEnvelopes?.Any(x => x.Solution == Store.FormData.SelectedSolution) is false or null)
             {
                 try
                 {
@@ -207,7 +207,7 @@ public class Progress : MainLayoutRevised
             // Unknown.
             if (Store.CurrentFolderStatus.GetByOrder(Prilaren.Abstractions.Progress.ApplicationSubmitted) || !selectedSolution.CheckSolutionRequiresAnnatureSigning())
             {
-                await this.Services.App.DisplayMessage($"{Store.CurrentFolderStatus} does not require signature.", level: OkayLevel.Default);
+                await this.Services.App.DisplayMessage($"{Store.CurrentFolderStatus} does not require signature.", level: OkayLevel.OK);
                 return;
             }
 
@@ -515,7 +515,7 @@ public class Progress : MainLayoutRevised
         }));
         builder.CloseComponent();
 
-        if (item.State == State.InProgress && item.Progress == Prilaren.Abstractions.Progress.ApplicationSent)
+        if (item.State == State.Current && item.Progress == Prilaren.Abstractions.Progress.ApplicationSent)
         {
             builder.OpenComponent<MudText>(5);
             builder.AddAttribute(6, "ChildContent", (RenderFragment)(text => text.AddContent(0, "Typically takes 21 - 35 Days")));
@@ -534,7 +534,7 @@ public class Progress : MainLayoutRevised
 
         // Steps that are not in progress show only their subtitle. Continue buttons and the
         // document count appear only on the current step.
-        if (item.State != State.InProgress)
+        if (item.State != State.Current)
         {
             AddSubtitle(builder, 10, item.SubtitleDescription(), gutterBottom: false);
             return;

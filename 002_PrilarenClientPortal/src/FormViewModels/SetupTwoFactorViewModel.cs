@@ -67,7 +67,7 @@ public class SetupTwoFactorViewModel : LoginViewModel
         // number exists.
         if (IsTermsOrCodeInvalid() || Store.Contact?.Phone is null)
         {
-            await _services.App.DisplayMessage("Please accept the Terms of Use and enter your 2FA code.", Models.OkayLevel.Warn);
+            await _services.App.DisplayMessage("Please accept the Terms of Use and enter your 2FA code.", Client.Models.OkayLevel.Warning);
             return;
         }
 

@@ -14,7 +14,7 @@ using MudBlazor;
 
 using System.Diagnostics.CodeAnalysis;
 
-using static Prilaren.Client.Portal.Models.PageRouteFlux;
+using Prilaren.Client.Portal.Models.PageRouteFlux;
 
 
 namespace Prilaren.Client.Portal.Layouts

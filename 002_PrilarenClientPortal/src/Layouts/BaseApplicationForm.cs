@@ -3,13 +3,11 @@ using System.Text;
 
 using Prilaren.Abstractions;
 using Prilaren.Abstractions.AppFormModels;
-using Prilaren.Abstractions.Calcs;
 using Prilaren.Abstractions.Constants.ApplicationForm;
 using Prilaren.Abstractions.Content.ApplicationForm;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Extensions;
 using Prilaren.Abstractions.Forms;
-using Prilaren.Abstractions.PrintMethods.ProposalDocument;
 using Prilaren.Client.Models;
 using Prilaren.Client.Services;
 

@@ -3,7 +3,6 @@ using Prilaren.Abstractions.Constants.ApplicationForm;
 using Prilaren.Abstractions.Content.ApplicationForm;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Forms;
-using Prilaren.Abstractions.GrpcService.Requests.App;
 using Prilaren.Client.Portal.Services;
 using Prilaren.Client.Services;
 using Microsoft.AspNetCore.Components;

@@ -147,39 +147,39 @@ namespace Prilaren.Client.Portal.Layouts
             if (Store.IsPreActive)
             {
                 // MAIN TABS ONLY
-                AddMenuItemIfAccessible(PageRoutes.Biographical);
+                AddMenuItemIfAccessible(PageRoutes.ApplicationForm);
                 // The order of these calls is the order of the menu. Pre-active users get only the
                 // application-form tabs.
-                AddMenuItemIfAccessible(PageRoutes.Household);
-                AddMenuItemIfAccessible(PageRoutes.Accounts);
-                AddMenuItemIfAccessible(PageRoutes.Contacts);
+                AddMenuItemIfAccessible(PageRoutes.BankruptcyForm);
+                AddMenuItemIfAccessible(PageRoutes.Creditors);
+                AddMenuItemIfAccessible(PageRoutes.Faq);
                 AddMenuItemIfAccessible(PageRoutes.Account);
             }
             //ACTIVE
             else
             {
-                AddMenuItemIfAccessible(PageRoutes.Home);
-                AddMenuItemIfAccessible(PageRoutes.Profile);
-                AddMenuItemIfAccessible(PageRoutes.Documents);
+                AddMenuItemIfAccessible(PageRoutes.Summary);
+                AddMenuItemIfAccessible(PageRoutes.Account);
+                AddMenuItemIfAccessible(PageRoutes.Upload);
 
                 // For SettlementILLD, the form tabs plus the ILLD income and expense tabs replace
                 // Payments and Activity. For example, Biographical sits between Documents and
                 // Accounts here, but comes first in the pre-active list.
-                if (Store.FormData.SelectedSolution == ReviveSuggestion.SettlementILLD)
+                if (Store.FormData.SelectedSolution == ReviveSuggestion.STHA)
                 {
-                    AddMenuItemIfAccessible(PageRoutes.Biographical);
-                    AddMenuItemIfAccessible(PageRoutes.Accounts);
-                    AddMenuItemIfAccessible(PageRoutes.Contacts);
-                    AddMenuItemIfAccessible(PageRoutes.IncomeILLD);
-                    AddMenuItemIfAccessible(PageRoutes.ExpensesILLD);
+                    AddMenuItemIfAccessible(PageRoutes.ApplicationForm);
+                    AddMenuItemIfAccessible(PageRoutes.Creditors);
+                    AddMenuItemIfAccessible(PageRoutes.Faq);
+                    AddMenuItemIfAccessible(PageRoutes.Payments);
+                    AddMenuItemIfAccessible(PageRoutes.DirectDebitDetails);
                 }
                 else
                 {
                     AddMenuItemIfAccessible(PageRoutes.Payments);
-                    AddMenuItemIfAccessible(PageRoutes.Activity);
+                    AddMenuItemIfAccessible(PageRoutes.Progress);
                 }
 
-                AddMenuItemIfAccessible(PageRoutes.MyDefense);
+                AddMenuItemIfAccessible(PageRoutes.Rewards);
             }
 
             // Return the menu list.
@@ -349,7 +349,7 @@ namespace Prilaren.Client.Portal.Layouts
 
                 // MyDefense and Account get a null IconColor, so they keep their own icon color.
                 // Every other tab uses Primary.
-                bool hasNoIconColor = menutab.PageRoute == PageRoutes.MyDefense || menutab.PageRoute == PageRoutes.Account;
+                bool hasNoIconColor = menutab.PageRoute == PageRoutes.Rewards || menutab.PageRoute == PageRoutes.Account;
 
                 builder.OpenComponent<CustomMenuItem>(48);
                 builder.AddComponentParameter(49, "OnClickHandler", new Func<Task>(() => Services.App.NavigateToPageAsync(UserRoutingExtensions.GetDestination(menutab.PageRoute))));

@@ -7,8 +7,6 @@ using Prilaren.Client.Portal.Components;
 using Prilaren.Client.Portal.Components.Header;
 using Prilaren.Client.Portal.Models.PageRouteFlux;
 using Prilaren.Client.Services;
-using Prilaren.Extensions;
-using Prilaren.Protos;
 using Fluxor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -96,7 +94,7 @@ namespace Prilaren.Client.Portal.Layouts
                 await Services.Users.UpdateStoreToLocalStorage();
                 StateHasChanged();
 
-                await Services.SendGAEvent(ReviveEvents.AcceptRAF);
+                await Services.SendGAEvent(ReviveEvents.RewardsAcceptTerms);
 
             }
             catch (Exception ex)
@@ -110,10 +108,10 @@ namespace Prilaren.Client.Portal.Layouts
         {
             try
             {
-                await Services.SendGAEvent(ReviveEvents.ReferAFriendOnClick);
+                await Services.SendGAEvent(ReviveEvents.Rewards);
                 // ActiveTabNavigation is set before navigating, so the rewards page opens on the
                 // RAF tab.
-                Store.ActiveTabNavigation = ActiveTabs.RAF;
+                Store.ActiveTabNavigation = ActiveTabs.Rewards;
                 await Services.App.NavigateToPageAsync("rewards");
             }
             catch (Exception ex)

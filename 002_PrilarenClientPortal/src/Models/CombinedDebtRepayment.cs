@@ -17,7 +17,7 @@ public class CombinedDebtRepayment : IRepeatingPayment
     {
         _frequency = initialFrequency;
         
-        Amount = debts.Sum(r => r.AmountPerFrequency(initialFrequency));           
+        Amount = debts.Sum(r => r.RepaymentTotalByFrequency(initialFrequency));           
     }
 
     public double? Amount { get; set; }

@@ -13,7 +13,6 @@ using Prilaren.Client.Models;
 using Prilaren.Client.Portal.Components;
 using Prilaren.Client.Portal.Components.ApplicationForm;
 using Prilaren.Client.Portal.Layouts;
-using Prilaren.Client.Portal.Models.FeatureFlux;
 using Prilaren.Client.Portal.Models.PageRouteFlux;
 using Prilaren.Client.Portal.Services;
 using Fluxor;

@@ -1,7 +1,6 @@
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Extensions;
 using Prilaren.Abstractions.Forms;
-using Prilaren.Abstractions.Models;
 using Prilaren.Abstractions.UI;
 using Prilaren.Client.Models;
 using Prilaren.Client.Portal.Layouts;

@@ -1,9 +1,6 @@
 using Prilaren.Abstractions;
-using Prilaren.Abstractions.Clients;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Extensions;
-using Prilaren.Abstractions.Requests;
-using Prilaren.Client.Portal.FunctionalExtensions;
 using Prilaren.Client.Portal.Layouts;
 using Prilaren.Client.Portal.ViewModels;
 using Microsoft.AspNetCore.Components;

@@ -125,7 +125,7 @@ public class Payments : MainLayoutRevised
         IsBusy = true;
         try
         {
-            await Services.SendGAEvent(ReviveEvents.ViewTransactionPdf);
+            await Services.SendGAEvent(ReviveEvents.DownloadPdfStatement);
 
             // The PDF is built from Store.Transactions, not from the Transactions shown on the
             // page. A missing contact is sent as an empty ContactDto, and missing transactions as

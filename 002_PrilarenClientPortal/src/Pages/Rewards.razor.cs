@@ -2,12 +2,9 @@ using Prilaren.Abstractions;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Client.Interfaces;
 using Prilaren.Client.Models;
-using Prilaren.Client.Models.Services;
 using Prilaren.Client.Portal.Layouts;
 using Prilaren.Client.Portal.Models.PageRouteFlux;
 using Prilaren.Client.Services;
-using Prilaren.Client.Store.Store;
-using Prilaren.Protobuf.Grpc;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
@@ -68,8 +65,8 @@ Sunmoor Credit has just allowed me to Take Back Control of my financial future. 
             await MainLayout.RemoveRAFBadge();
             
             await Services.Javascript.SetClipboard(ReferLink);
-            await Services.App.DisplayMessage("Link copied to clipboard!", OkayLevel.Okay);
-            await Services.SendGAEvent(ReviveEvents.RewardsCopyRFLinkClicked);
+            await Services.App.DisplayMessage("Link copied to clipboard!", OkayLevel.OK);
+            await Services.SendGAEvent(ReviveEvents.RewardsCopyRAFLink);
         }
         catch (Exception err)
         {

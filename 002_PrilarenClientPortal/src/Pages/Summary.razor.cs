@@ -9,7 +9,6 @@ using Prilaren.Abstractions.Exceptions;
 using Prilaren.Abstractions.Extensions;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Client.Interfaces;
-using Prilaren.Client.Models.Services;
 using Prilaren.Client.Portal.Components.Page;
 using Prilaren.Client.Portal.Layouts;
 using Humanizer;
@@ -18,7 +17,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Logging;
 using Prilaren.Client.Models;
 using Prilaren.Client.Portal.Models.PageRouteFlux;
-using Prilaren.Protobuf.Grpc;
 using MudBlazor;
 using ProtoBuf.Grpc;
 
@@ -91,7 +89,7 @@ public partial class Summary : MainLayoutRevised
             // Projects the finish date by stepping one period per payment until the balance is
             // used up. For example, a 1000 balance at 300 monthly takes four steps, giving today
             // plus four months.
-            if (summary.PaymentFrequency == Frequency.Monthly)
+            if (summary.PaymentFrequency == Frequency.M)
             {
                 while (redeemableAmount > 0)
                 {
@@ -143,7 +141,7 @@ public partial class Summary : MainLayoutRevised
             await Services.App.NavigateToPageAsync("account");
         }
 
-        await Services.SendGAEvent(ReviveEvents.SummaryAdjustPaymentClicked);
+        await Services.SendGAEvent(ReviveEvents.RequestPaymentUpdate);
     }
 
     public Task AddPayment()
@@ -196,7 +194,7 @@ public partial class Summary : MainLayoutRevised
 
                 // Uses a fresh CallContext with no cancellation or headers.
                 var test = await Services.Grpc.Setup1TimePayment(oneTimePayment, new CallContext());
-                await Services.App.DisplayMessage($"Additional payment of {oneTimePayment.PaymentAmount.ToStringCurrency()} was successfully scheduled for {oneTimePayment.PaymentDate:dd/MM/yyyy}", OkayLevel.Okay);
+                await Services.App.DisplayMessage($"Additional payment of {oneTimePayment.PaymentAmount.ToStringCurrency()} was successfully scheduled for {oneTimePayment.PaymentDate:dd/MM/yyyy}", OkayLevel.OK);
                 ShowAddPayment = false;
 
                 // Keeps only the 12 earliest payments, sorted, so First() below is the next due

@@ -2,7 +2,6 @@ using Prilaren.Abstractions.Exceptions;
 using Prilaren.Client.Interfaces;
 using Prilaren.Client.Models;
 using Prilaren.Client.Portal.Components;
-using Prilaren.Client.Portal.Components.Dialogs;
 using Grpc.Core;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Logging;
@@ -39,14 +38,14 @@ public class ApplicationService : IApplicationService
     /// Maps OkayLevel onto MudBlazor Severity; any value not listed falls back to Severity.Normal.
     /// Every message shown is also logged at Information level.
     /// </summary>
-    public Task DisplayMessage(string message, OkayLevel severity = OkayLevel.Okay)
+    public Task DisplayMessage(string message, OkayLevel severity = OkayLevel.OK)
     {
         Severity siverity = severity switch
         {
-            OkayLevel.Bad => Severity.Error,
-            OkayLevel.Okay => Severity.Info,
+            OkayLevel.Error => Severity.Error,
+            OkayLevel.OK => Severity.Info,
             OkayLevel.Warning => Severity.Warning,
-            OkayLevel.Critical => Severity.Success,
+            OkayLevel.Success => Severity.Success,
             _ => Severity.Normal
         };
 
@@ -61,7 +60,7 @@ public class ApplicationService : IApplicationService
     /// gRPC, the caller's message is put before the server detail; for other exceptions it replaces
     /// exception.Message.
     /// </summary>
-    public Task DisplayMessage(Exception exception, string? message = null, OkayLevel severity = OkayLevel.Bad)
+    public Task DisplayMessage(Exception exception, string? message = null, OkayLevel severity = OkayLevel.Error)
     {
         if (exception is RpcException rpc)
         {
@@ -120,7 +119,7 @@ public class ApplicationService : IApplicationService
 
                 new DialogOptions
                 {
-                    DisableBackdropClick = disableBackdropClick
+                    BackdropClick = !disableBackdropClick
                 });
 
             var result = await dialog.Result;

@@ -8,5 +8,5 @@ namespace Prilaren.Client.Portal.ViewModels;
 /// </summary>
 public class AdaViewModel(AllServices services) : IasViewModel(services)
 {
-    public override GarraVio TenantContext => GarraVio.Ada;
+    public override GarraVio TenantContext => GarraVio.ADA;
 }

@@ -8,5 +8,5 @@ namespace Prilaren.Client.Portal.ViewModels;
 /// </summary>
 public class AdaisViewModel(AllServices services) : IasViewModel(services)
 {
-    public override GarraVio TenantContext => GarraVio.Adais;
+    public override GarraVio TenantContext => GarraVio.ADAIS;
 }

@@ -8,5 +8,5 @@ namespace Prilaren.Client.Portal.ViewModels;
 /// </summary>
 public class DsViewModel(AllServices services) : IasViewModel(services)
 {
-    public override GarraVio TenantContext => GarraVio.Ds;
+    public override GarraVio TenantContext => GarraVio.DS;
 }

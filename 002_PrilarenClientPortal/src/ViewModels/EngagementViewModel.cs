@@ -82,7 +82,7 @@ public class EngagementViewModel : IasViewModel
         }
         catch (Exception ex)
         {
-            await _services.App.DisplayMessage(ex, okayLevel: OkayLevel.Error);
+            await _services.App.DisplayMessage(ex, severity: OkayLevel.Error);
         }
         finally
         {
@@ -100,7 +100,7 @@ public class EngagementViewModel : IasViewModel
         }
         catch (Exception ex)
         {
-            await _services.App.DisplayMessage(ex, "Failed to Open Proposal", okayLevel: OkayLevel.Warning);
+            await _services.App.DisplayMessage(ex, "Failed to Open Proposal", severity: OkayLevel.Warning);
         }
     }
 
@@ -118,7 +118,7 @@ public class EngagementViewModel : IasViewModel
         }
         catch (Exception ex)
         {
-            await _services.App.DisplayMessage(ex, "Failed to Create Proposal.", okayLevel: OkayLevel.Warning);
+            await _services.App.DisplayMessage(ex, "Failed to Create Proposal.", severity: OkayLevel.Warning);
         }
         finally { IsBusy = false; }
     }

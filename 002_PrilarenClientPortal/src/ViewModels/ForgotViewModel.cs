@@ -40,7 +40,7 @@ public class ForgotViewModel : BaseReviveViewModel
             }
             catch (Exception ex)
             { 
-                await _services.App.DisplayMessage(ex, okayLevel: OkayLevel.Error);
+                await _services.App.DisplayMessage(ex, severity: OkayLevel.Error);
             }
             finally
             {

@@ -77,7 +77,7 @@ namespace Prilaren.Client.Portal.ViewModels
                 // reaching the summary.
                 if (!string.IsNullOrEmpty(Store.Contact?.Phone) && Store.CredentialsSetup == CredentialsSetup.Verified)
                 {
-                    TwoFaSwitch = TwoFactorType.MustConfirmPhoneNumber;
+                    TwoFaSwitch = TwoFactorType.SMS;
 
                     return StartTwoFA();
                 }
@@ -111,7 +111,7 @@ namespace Prilaren.Client.Portal.ViewModels
                     {
                         _services.Logger.LogWarning("Reached TwoFAStart Skip Pwd");
 
-                        TwoFaSwitch = TwoFactorType.MustConfirmPhoneNumber;
+                        TwoFaSwitch = TwoFactorType.SMS;
                         await StartTwoFA();
                     }
                     else
@@ -175,14 +175,14 @@ namespace Prilaren.Client.Portal.ViewModels
                         {
                             // Admins and creditors always go through the ColdCall 2FA, which also
                             // requires accepting the creditor terms.
-                            TwoFaSwitch = TwoFactorType.ColdCall;
+                            TwoFaSwitch = TwoFactorType.Email;
                             await StartTwoFA();
                         }
                         else if (login.PhoneNumberConfirmed)
                         {
                             _services.Logger.LogWarning("Reached TwoFAStart");
 
-                            TwoFaSwitch = TwoFactorType.MustConfirmPhoneNumber;
+                            TwoFaSwitch = TwoFactorType.SMS;
                             await StartTwoFA();
                         }
                         else
@@ -235,7 +235,7 @@ namespace Prilaren.Client.Portal.ViewModels
             // The check runs before busy is set, so nothing needs resetting on an invalid entry.
             if (IsTermsOrCodeInvalid())
             {
-                await _services.App.DisplayMessage("Please accept the Terms of Use and enter your 2FA code.", OkayLevel.Info);
+                await _services.App.DisplayMessage("Please accept the Terms of Use and enter your 2FA code.", OkayLevel.OK);
                 return;
             }
 
@@ -250,7 +250,7 @@ namespace Prilaren.Client.Portal.ViewModels
 
                 await _services.Users.Login(token);
 
-                await _services.SendGAEvent(ReviveEvents.CompleteGoal);
+                await _services.SendGAEvent(ReviveEvents.Login);
             }
             catch (Exception e)
             {
@@ -270,7 +270,7 @@ namespace Prilaren.Client.Portal.ViewModels
         {
             return TwoFaSwitch switch
             {
-                TwoFactorType.ColdCall => !AcceptedCreditorTerms || TwoFactorCode.Length != 6,
+                TwoFactorType.Email => !AcceptedCreditorTerms || TwoFactorCode.Length != 6,
                 _ => TwoFactorCode.Length != 6,
             };
         }

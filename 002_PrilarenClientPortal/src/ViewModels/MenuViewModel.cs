@@ -46,7 +46,7 @@ public class MenuViewModel : BaseReviveViewModel
         Store.ActiveTabNavigation = ActiveTabs.Rewards;
         // The analytics event records whether the floating action button or the menu entry started
         // the referral.
-        var ev = isFAB ? ReviveEvents.ReferAFriendFAB : ReviveEvents.ReferAFriend;
+        var ev = isFAB ? ReviveEvents.RewardsFABIcon : ReviveEvents.Rewards;
         await _services.SendGAEvent(ev);
         await _services.App.NavigateToPageAsync("rewards");
     }
@@ -61,7 +61,7 @@ public class MenuViewModel : BaseReviveViewModel
     {
         // Picking the application-form tab while it is already active does not navigate; it opens
         // the menu instead.
-        if (PreActiveTabContainer?.ActiveTabPanel == PreActiveTabs.OnlineApplicationForm && selectedTab == PreActiveTabs.OnlineApplicationForm)
+        if (PreActiveTabContainer?.ActiveTabPanel == PreActiveTabs.Application && selectedTab == PreActiveTabs.Application)
         {
             // A one-millisecond yield before the click, so the click runs after the current render
             // pass.
@@ -105,14 +105,14 @@ public class MenuViewModel : BaseReviveViewModel
     public static string SubActiveNavigateToPage(SubActiveTabs selectedTab)
         => selectedTab switch
         {
-            SubActiveTabs.Home => "summary",
+            SubActiveTabs.Details => "summary",
             SubActiveTabs.Creditors => "creditors",
             SubActiveTabs.Payments => "payments",
             SubActiveTabs.Rewards => "rewards",
-            SubActiveTabs.FAQ => "faq",
+            SubActiveTabs.Faq => "faq",
             SubActiveTabs.Calculators => "calculators",
-            SubActiveTabs.Upload => "upload",
-            SubActiveTabs.OnlineApplicationForm => "online-application-form",
+            SubActiveTabs.SupportingDocuments => "upload",
+            SubActiveTabs.Application => "online-application-form",
             _ => "summary",
         };
 
@@ -133,10 +133,10 @@ public class MenuViewModel : BaseReviveViewModel
     public static string PreActiveNavigateToPage(PreActiveTabs selectedTab)
         => selectedTab switch
         {
-            PreActiveTabs.OnlineApplicationForm => "online-application-form",
-            PreActiveTabs.Questions => "additional-questions",
-            PreActiveTabs.IdUploads => "upload",
-            PreActiveTabs.ReadyToSubmit => "progress",
+            PreActiveTabs.Application => "online-application-form",
+            PreActiveTabs.Bankruptcy => "additional-questions",
+            PreActiveTabs.Upload => "upload",
+            PreActiveTabs.Progress => "progress",
             _ => "preaccount",
         };
 
@@ -147,7 +147,7 @@ public class MenuViewModel : BaseReviveViewModel
         var identifiers = new string[] { PreActiveTabContainer!.Id, PreActiveTabsMobile!.Id };
         // The form is saved only when leaving the questions tab and only if one is loaded; leaving
         // any other tab does not save.
-        if (PreActiveTabContainer?.ActiveTabPanel == PreActiveTabs.Questions && Store.BankruptcyForm is not null)
+        if (PreActiveTabContainer?.ActiveTabPanel == PreActiveTabs.Bankruptcy && Store.BankruptcyForm is not null)
         {
             // Saving ACF before moving away from current tab
             await _services.AppFormClient.UpdateBankruptcyForm(Store.BankruptcyForm);

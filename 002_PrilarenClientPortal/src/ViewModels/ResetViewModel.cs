@@ -47,7 +47,7 @@ public class ResetViewModel : LoginViewModel
         {
             await _services.App.NavigateToPageAsync("login");
             // Navigation happens before the message, so the warning shows on the login page.
-            await _services.App.DisplayMessage("Reset link has expired. Please try forgot password again after 1 minute.", OkayLevel.Warn);
+            await _services.App.DisplayMessage("Reset link has expired. Please try forgot password again after 1 minute.", OkayLevel.Warning);
             _services.Logger.LogError(e, "Reset Reload");
         }
         finally
@@ -85,7 +85,7 @@ public class ResetViewModel : LoginViewModel
                 // been confirmed; otherwise the full login is done directly.
                 if (twoFaDto.PhoneNumberConfirmed)  // Verify if user has verified number before
                 {
-                    TwoFaSwitch = TwoFactorType.Message;
+                    TwoFaSwitch = TwoFactorType.SMS;
                     await StartTwoFA();
                 }
                 else

@@ -12,6 +12,8 @@ public enum CredentialsSetup : byte
     SetPassword     = 1,
 	CurrentlyLoggingIn = 2,
 	Other              = 3,
+	Verified           = 4,
+	MfAInviteRecorded  = 5,
 }
 
 /// <summary>

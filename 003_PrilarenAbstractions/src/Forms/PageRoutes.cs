@@ -46,4 +46,5 @@ public enum PageRoutes
     CreditorFaqs = 2400,
     Faq = 2500,
     PaymentTermsAndConditions = 2600,
+    Messages = 2700,
 }

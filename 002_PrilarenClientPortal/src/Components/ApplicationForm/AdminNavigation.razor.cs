@@ -11,12 +11,7 @@ using Prilaren.Abstractions.Enums;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Abstractions.Extensions;
 using Prilaren.Abstractions.Extensions.Compliance;
-using Prilaren.Client.Components.Forms;
-using Prilaren.Client.Core.Abstraction.Models;
-using Prilaren.Client.Pages.Contacts;
-using Prilaren.Client.Pages.Contacts.ApplicationForm;
 using Prilaren.Client.Services;
-using Prilaren.Protobuf;
 using Grpc.Core;
 using Blazored.LocalStorage;
 using Microsoft.AspNetCore.Components;
@@ -27,7 +22,6 @@ using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
 using MudBlazor;
 using System.Text;
 using Prilaren.Client.Models;
-using Prilaren.Client.Portal.Common.Extensions;
 using Prilaren.Client.Portal.Components.Verification;
 using Prilaren.Client.Portal.Layouts;
 
@@ -258,12 +252,12 @@ public class AdminNavigation : BaseApplicationFormPages
                 return;
             }
 
-            await Services.App.DisplayMessage("Unexpected error, please notify the development team.", OkayLevel.Fatal);
+            await Services.App.DisplayMessage("Unexpected error, please notify the development team.", OkayLevel.Error);
         }
         catch (Exception)
         {
             // This is not an expected error type, show a generic message
-            await Services.App.DisplayMessage("Unexpected error, please notify the development team.", OkayLevel.Fatal);
+            await Services.App.DisplayMessage("Unexpected error, please notify the development team.", OkayLevel.Error);
         }
     }
 

@@ -49,7 +49,7 @@ public class CallDialogue : ComponentBase
 			CloseButton = false,
 			FullWidth = true,
 			MaxWidth = MaxWidth.ExtraLarge,
-			DisableBackdropClick = false,
+			BackdropClick = true,
 			NoHeader = true
 		});
 		builder.AddComponentParameter(3, "IsVisible", IsVisible);

@@ -123,11 +123,11 @@ public class RepeatingPaymentField : ComponentBase
         {
             // Each option uses two sequence numbers, one for the component and one for its Value.
             // That is why these numbers step by 2.
-            AddFrequencyOption(options, 46, Frequency.Weekly);
-            AddFrequencyOption(options, 48, Frequency.Fortnightly);
-            AddFrequencyOption(options, 50, Frequency.Monthly);
-            AddFrequencyOption(options, 52, Frequency.Quarterly);
-            AddFrequencyOption(options, 54, Frequency.Annually);
+            AddFrequencyOption(options, 46, Frequency.W);
+            AddFrequencyOption(options, 48, Frequency.F);
+            AddFrequencyOption(options, 50, Frequency.M);
+            AddFrequencyOption(options, 52, Frequency.Q);
+            AddFrequencyOption(options, 54, Frequency.Y);
         }));
         builder.CloseComponent();
         builder.CloseElement();

@@ -5,7 +5,6 @@ using Prilaren.Abstractions.Extensions.ApplicationForm;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Abstractions.Web;
 using Prilaren.Client.Models;
-using Prilaren.Client.Portal.ApplicationFormProgress;
 using Prilaren.Client.Portal.Layouts;
 using Microsoft.AspNetCore.Components;
 
@@ -51,9 +50,9 @@ public partial class Solution
         IACalculations();
 
         Console.WriteLine("[Calcs] Weekly Affordable Payment: " + Store.FormData.AffordablePayment
-            + "\n[Calcs] Weekly Surplus: " + Store.FormData.AmountPerFrequencySurplusPersonalDMP(Frequency.Weekly)
-            + "\nWeekly HEM Expenses: " + FormData.AmountPerFrequencyEstimatedExpensesPersonal(Frequency.Weekly)
-            + "\nWeekly Actual Expenses: " + FormData.Expenses.AmountPerFrequencyPersonal(FormData, Frequency.Weekly));
+            + "\n[Calcs] Weekly Surplus: " + Store.FormData.AmountPerFrequencySurplusPersonalDMP(Frequency.W)
+            + "\nWeekly HEM Expenses: " + FormData.AmountPerFrequencyEstimatedExpensesPersonal(Frequency.W)
+            + "\nWeekly Actual Expenses: " + FormData.Expenses.AmountPerFrequencyPersonal(FormData, Frequency.W));
     }
 
     private async Task Submit(ReviveSuggestion solution)
@@ -181,10 +180,10 @@ public partial class Solution
 
         // If the solution status is already complete, it is left alone, along with its timestamp
         // and the Submission state, so submitting again does not change them.
-        if (solutionStatus is null || solutionStatus.State == Dtos.State.Complete)
+        if (solutionStatus is null || solutionStatus.State == Dtos.State.Past)
             return;
 
-        solutionStatus.State = Dtos.State.Complete;
+        solutionStatus.State = Dtos.State.Past;
         solutionStatus.When = DateTime.Now;
 
         // Update Progress state to In Progress
@@ -196,11 +195,11 @@ public partial class Solution
 
     public void DACalculations()
     {
-        var annualAffPayment = FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.PartIX, Frequency.Monthly);
-        var length = FormData.GetAgreementNoPayments(ReviveSuggestion.PartIX, Frequency.Monthly);
+        var annualAffPayment = FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.PartIX, Frequency.M);
+        var length = FormData.GetAgreementNoPayments(ReviveSuggestion.PartIX, Frequency.M);
         // The comparison baseline uses the Proposal affordable payment, not the PartIX one, so DA
         // and IA savings are both measured against the same estimate.
-        var estimatedPayment = CalculateTotalExtraPayments(Store.FormData.UnsecuredDebts.TotalAmountOwing(), FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.Proposal, Frequency.Monthly));
+        var estimatedPayment = CalculateTotalExtraPayments(Store.FormData.UnsecuredDebts.TotalAmountOwing(), FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.Proposal, Frequency.M));
         
         // The monthly payment times the number of monthly payments gives the total repaid over the
         // agreement.
@@ -217,8 +216,8 @@ public partial class Solution
     
     public void IACalculations()
     {
-        var annualAffPayment = FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.Proposal, Frequency.Monthly);
-        var length = FormData.GetAgreementNoPayments(ReviveSuggestion.Proposal, Frequency.Monthly);
+        var annualAffPayment = FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.Proposal, Frequency.M);
+        var length = FormData.GetAgreementNoPayments(ReviveSuggestion.Proposal, Frequency.M);
         var estimatedPayment = CalculateTotalExtraPayments(Store.FormData.UnsecuredDebts.TotalAmountOwing(), annualAffPayment);
         
         IATotalRepayments = annualAffPayment * length;
@@ -295,9 +294,9 @@ public partial class Solution
         // frequency stays unchanged, and if no override was set the user's frequency is kept.
         BaseAffordableFrequency = AffordableFrequency switch
         {
-            Frequency.Fortnightly => Frequency.Monthly,
-            Frequency.Monthly => Frequency.Weekly,
-            Frequency.Weekly => Frequency.Fortnightly,
+            Frequency.F => Frequency.M,
+            Frequency.M => Frequency.W,
+            Frequency.W => Frequency.F,
             _ => BaseAffordableFrequency
         };
         return Task.CompletedTask;
@@ -313,7 +312,7 @@ public partial class Solution
         // This converts the current annual repayments on unsecured debts and the solution's annual
         // affordable payment to the displayed frequency, so the difference is the saving per
         // payment period.
-        var costanza = FormData.UnsecuredDebts.TotalByFrequency(x => x.RepaymentTotalByFrequency(Frequency.Annually), AffordableFrequency);
+        var costanza = FormData.UnsecuredDebts.TotalByFrequency(x => x.RepaymentTotalByFrequency(Frequency.Y), AffordableFrequency);
         var frank = FormData.AnnualAffordablePaymentDMP(solution).TotalByFrequency(AffordableFrequency);
         return costanza - frank;
     }

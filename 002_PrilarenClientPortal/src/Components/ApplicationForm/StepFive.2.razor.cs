@@ -1,15 +1,6 @@
-using Blazor.Analytics;
 using Prilaren.Abstractions.Content.ApplicationForm;
-using Prilaren.Abstractions.Content.Id;
-using Prilaren.Abstractions.Content.Id.Form;
 using Prilaren.Abstractions.Dtos;
-using Prilaren.Abstractions.Dtos.Measure;
-using Prilaren.Abstractions.Dtos.Measure.Forms;
-using Prilaren.Abstractions.Models;
 using Prilaren.Client.Portal.Layouts;
-using Prilaren.Client.Portal.Utils;
-using Prilaren.Client.Portal.Validators;
-using Prilaren.Shared.Utils;
 using Microsoft.AspNetCore.Components;
 
 namespace Prilaren.Client.Portal.Components.ApplicationForm;

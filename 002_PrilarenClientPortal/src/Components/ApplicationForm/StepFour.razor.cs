@@ -5,20 +5,14 @@ using Prilaren.Abstractions.Enums;
 using Prilaren.Abstractions.Extensions.ApplicationForm;
 using Prilaren.Abstractions.Extensions.Compliance;
 
-using Prilaren.Client.Portal.Store.Features.ApplicationForm.Client;
-using Prilaren.Client.Portal.Store.Features.ApplicationForm.DebtorSearch;
 
 using Prilaren.Client.Models;
-using Prilaren.Client.Models.ApplicationPages;
 using Prilaren.Client.Portal.Models;
 using Prilaren.Client.Portal.FormViewModels;
 using Prilaren.Client.Portal.Layouts;
-using Prilaren.Client.Portal.Pages.Admin;
-using Prilaren.Client.Portal.Store.Features.ApplicationForm.PartnerSearch;
 using Prilaren.Abstractions.Web;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Abstractions.AppFormModels;
-using Prilaren.Abstractions.Services;
 
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -30,7 +24,6 @@ using MudBlazor;
 using Prilaren.Abstractions.Extensions.ZALVORO;
 using Prilaren.Client.Portal.Components;
 using MudBlazor.Extensions;
-using Prilaren.Abstractions.Formatters;
 using Prilaren.Client.Portal.Components.ReferenceBox;
 using Prilaren.Client.Portal.Components.Verification;
 
@@ -42,7 +35,7 @@ public partial class StepFour : BaseApplicationFormPages
     /// Hardship proposals are always budgeted monthly, whatever frequency the user picked; every
     /// figure on the summary uses this value.
     /// </summary>
-    private Frequency BudgetFrequency => FormData.DefaultSolution == ReviveSuggestion.TemporaryHardshipProposal ? Frequency.Monthly : FormData.UserFrequency;
+    private Frequency BudgetFrequency => FormData.DefaultSolution == ReviveSuggestion.TemporaryHardshipProposal ? Frequency.M : FormData.UserFrequency;
     public static FluentValidator<ExpensesValidator> ExpensesValidation { get; set; } = new FluentValidator<ExpensesValidator>();
     /// <summary>
     /// A null validator counts as valid, so this step passes when the expenses form has not been
@@ -89,13 +82,13 @@ public partial class StepFour : BaseApplicationFormPages
     /// These three totals are annual. Mortgage, car loan and "everything else" split the secured
     /// debts so each debt is counted exactly once.
     /// </summary>
-    private IRepeatingPayment MortgagePayments => new CombinedDebtRepayment(FormData.SecuredDebts.Where(d => d.NatureOfDebt == NatureOfDebt.MortgagePayments), Frequency.Yearly);
-    private IRepeatingPayment CarPayments => new CombinedDebtRepayment(FormData.SecuredDebts.Where(d => d.NatureOfDebt == NatureOfDebt.CarLoan), Frequency.Yearly);
+    private IRepeatingPayment MortgagePayments => new CombinedDebtRepayment(FormData.SecuredDebts.Where(d => d.NatureOfDebt == NatureOfDebt.MortgagePayments), Frequency.Y);
+    private IRepeatingPayment CarPayments => new CombinedDebtRepayment(FormData.SecuredDebts.Where(d => d.NatureOfDebt == NatureOfDebt.CarLoan), Frequency.Y);
     /// <summary>
     /// This total takes every secured debt that is neither a mortgage nor a car loan, so a new debt
     /// nature falls here by default.
     /// </summary>
-    private IRepeatingPayment OtherPaymentsToSecuredCreditors => new CombinedDebtRepayment(FormData.SecuredDebts.Where(d => d.NatureOfDebt != NatureOfDebt.MortgagePayments && d.NatureOfDebt != NatureOfDebt.CarLoan), Frequency.Yearly);
+    private IRepeatingPayment OtherPaymentsToSecuredCreditors => new CombinedDebtRepayment(FormData.SecuredDebts.Where(d => d.NatureOfDebt != NatureOfDebt.MortgagePayments && d.NatureOfDebt != NatureOfDebt.CarLoan), Frequency.Y);
     /// <summary>
     /// Each income type maps to the reference note staff see beside it. Types not listed get
     /// IncomeNotSpecified.
@@ -277,7 +270,7 @@ public partial class StepFour : BaseApplicationFormPages
             // list sets the frequency.
             var singleContingentDebt = contingentDebts.OrderByDescending(x => x.AmountOwing).FirstOrDefault();
             // This falls back to Yearly if the chosen debt has no repayment frequency.
-            Frequency frequency = singleContingentDebt?.RepaymentFrequency ?? Frequency.Yearly;
+            Frequency frequency = singleContingentDebt?.RepaymentFrequency ?? Frequency.Y;
             var amount = contingentDebts.RepaymentTotalByFrequency(frequency);
             expense.Amount = amount;
             expense.Frequency = frequency;

@@ -1,9 +1,7 @@
 using Prilaren.Abstractions.Constants.ApplicationForm;
 using Prilaren.Abstractions.Dtos;
-using Prilaren.Abstractions.Extensions.Solution;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Client.Portal.FormViewModels;
-using Prilaren.Client.Portal.Utilities.General;
 using Jacko1394.Csv;
 using Jacko1394.Extensions;
 using Jacko1394.Json;

@@ -109,7 +109,7 @@ public partial class StepOne
         // Leaving a couple status while the partner-lost-employment answer is set first asks step
         // two to clear that answer. If it is still set afterwards, the marital status change is
         // abandoned.
-        if (FormData.IsPartnerLostEmployment && FormData.IsCouple && value is not (MaritalStatus.Married or MaritalStatus.DeFacto))
+        if (FormData.IsPartnerLostEmployment && FormData.IsCouple && value is not (MaritalStatus.Married or MaritalStatus.Defacto))
         {
             if (ApplicationFormSource.stepTwo is not null)
             {

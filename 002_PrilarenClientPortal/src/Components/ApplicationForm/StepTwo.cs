@@ -4,10 +4,8 @@ using Prilaren.Abstractions.Content.ApplicationForm;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Extensions;
 using Prilaren.Abstractions.Forms;
-using Prilaren.Abstractions.Services;
 using Prilaren.Abstractions.Validators.ApplicationForm;
 using Prilaren.Abstractions.Web;
-using Prilaren.Client.Features.Services;
 using Prilaren.Client.Portal.Extensions;
 using Prilaren.Client.Portal.FormViewModels;
 using Prilaren.Client.Portal.Layouts;
@@ -15,7 +13,6 @@ using Prilaren.Client.Services;
 using Fluxor;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
-using static ApexCharts.Range.Tooltip;
 
 namespace Prilaren.Client.Portal.Components.ApplicationForm;
 

@@ -198,7 +198,7 @@ public partial class StepTwo : BaseApplicationFormPages
         {
             if (HasOneOrLessCircumstancesSelected())
             {
-                await Services.App.DisplayMessage(RestrictedRemoveMessage, OkayLevel.Hint);
+                await Services.App.DisplayMessage(RestrictedRemoveMessage, OkayLevel.OK);
                 return;
             }
             else
@@ -265,7 +265,7 @@ public partial class StepTwo : BaseApplicationFormPages
         {
             if (HasOneOrLessCircumstancesSelected())
             {
-                await Services.App.DisplayMessage(RestrictedRemoveMessage, OkayLevel.Hint);
+                await Services.App.DisplayMessage(RestrictedRemoveMessage, OkayLevel.OK);
                 return;
             }
             else
@@ -335,7 +335,7 @@ public partial class StepTwo : BaseApplicationFormPages
         {
             if (HasOneOrLessCircumstancesSelected())
             {
-                await Services.App.DisplayMessage(RestrictedRemoveMessage, OkayLevel.Hint);
+                await Services.App.DisplayMessage(RestrictedRemoveMessage, OkayLevel.OK);
                 return;
             }
             else
@@ -403,7 +403,7 @@ public partial class StepTwo : BaseApplicationFormPages
         {
             if (HasOneOrLessCircumstancesSelected())
             {
-                await Services.App.DisplayMessage(RestrictedRemoveMessage, OkayLevel.Hint);
+                await Services.App.DisplayMessage(RestrictedRemoveMessage, OkayLevel.OK);
                 return;
             }
             else

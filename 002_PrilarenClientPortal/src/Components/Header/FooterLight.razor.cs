@@ -1,4 +1,3 @@
-using Prilaren.Abstractions.Models.Responses;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
 

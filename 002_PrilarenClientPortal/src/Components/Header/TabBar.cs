@@ -53,7 +53,7 @@ namespace Prilaren.Client.Portal.Components.Header
         {
             get => _value;
             // Fire-and-forget; updateTab true checks the tab matching the new value.
-            set => SetSelectedOptionAsync(value, true).AndForget();
+            set => SetSelectedOptionAsync(value, true).SafeFireAndForget();
         }
 
         /// <summary>
@@ -168,19 +168,6 @@ namespace Prilaren.Client.Portal.Components.Header
             {
                 _selectedTab = null;
             }
-        }
-
-        [Obsolete($"Use {nameof(ResetValueAsync)} instead. This will be removed in v7", false)]
-        [ExcludeFromCodeCoverage]
-        protected override void ResetValue()
-        {
-            if (_selectedTab is not null)
-            {
-                _selectedTab.SetChecked(false);
-                _selectedTab = null;
-            }
-
-            base.ResetValue();
         }
 
         protected override Task ResetValueAsync()

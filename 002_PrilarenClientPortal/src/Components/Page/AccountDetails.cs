@@ -1,8 +1,6 @@
 using Prilaren.Abstractions;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Enums;
-using Prilaren.Abstractions.Requests;
-using Prilaren.Abstractions.Validation;
 using Prilaren.Client.Interfaces;
 using Prilaren.Client.Portal.Controls;
 using Prilaren.Client.ViewModels;

@@ -2,7 +2,6 @@ using Prilaren.Abstractions;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Enums;
 using Prilaren.Abstractions.Extensions;
-using Prilaren.Abstractions.Http;
 using Prilaren.Client.Extensions;
 using Prilaren.Client.Services;
 using Fluxor;

@@ -1,5 +1,4 @@
 using Prilaren.Abstractions.Enums;
-using Prilaren.Client.Components.Builders;
 using Prilaren.Client.Portal.Controls;
 using Prilaren.Client.Services;
 using Microsoft.AspNetCore.Components;

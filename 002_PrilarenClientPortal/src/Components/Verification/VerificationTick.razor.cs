@@ -1,7 +1,6 @@
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Enums;
 using Prilaren.Abstractions.Extensions.Compliance;
-using Prilaren.Abstractions.Helpers;
 using Prilaren.Client.Models;
 using Prilaren.Client.Portal.Pages;
 using Microsoft.AspNetCore.Components;

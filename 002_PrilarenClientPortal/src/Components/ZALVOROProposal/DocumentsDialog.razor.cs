@@ -154,7 +154,7 @@ namespace Prilaren.Client.Portal.Components.ZALVOROProposal
 			builder.AddAttribute(29, Scope);
 			// Files in the Additional category never get a tab. They can still be the active file
 			// shown in the viewer.
-			foreach (var file in Files.Where(x => x.Category != FileTypeCategory.Additional))
+			foreach (var file in Files.Where(x => x.Category != FileTypeCategory.ZALVOROAdditionalDocuments))
 			{
 				// Proposal and revised proposal tabs get the secondary style, and all other
 				// documents get the primary style.

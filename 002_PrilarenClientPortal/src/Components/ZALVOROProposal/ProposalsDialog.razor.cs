@@ -1,6 +1,5 @@
 using Prilaren.Abstractions.Creditor;
 using Prilaren.Abstractions.Creditor.ZALVORO;
-using Prilaren.Client.Resources;
 using Jacko1394.Extensions;
 using Humanizer;
 using Microsoft.AspNetCore.Components;

@@ -215,12 +215,12 @@ namespace Prilaren.Client.Portal.FormPages.Upload
                     {
                         // Every stage still in progress is closed first, so at most the next stage
                         // below is left InProgress.
-                        foreach (var item in Store.Contact.FolderStatuses.Where(x => x.State == State.InProgress))
+                        foreach (var item in Store.Contact.FolderStatuses.Where(x => x.State == State.Current))
                         {
-                            item.State = State.Complete;
+                            item.State = State.Past;
                         }
 
-                        status.State = State.Complete;
+                        status.State = State.Past;
                         status.When = DateTime.Now;
 
 
@@ -238,10 +238,10 @@ namespace Prilaren.Client.Portal.FormPages.Upload
 
                         if (status == null)
                         {
-                            status = Store.Contact.FolderStatuses.First(x => x.State == State.Ready);
+                            status = Store.Contact.FolderStatuses.First(x => x.State == State.Upcoming);
                         }
                         
-                        status.State = State.InProgress;
+                        status.State = State.Current;
                         status.When = DateTime.Now;
 
                         await Services.Users.UpdateStoreToLocalStorage();

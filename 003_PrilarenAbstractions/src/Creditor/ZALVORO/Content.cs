@@ -63,7 +63,8 @@ public enum ProposalResponseType : byte
     Accepted        = 10,
     Rejected        = 20,
     DidntVote       = 30,
-    WrongCreditor   = 40
+    WrongCreditor   = 40,
+    NotLegal        = 50
 }
 
 /// <summary>

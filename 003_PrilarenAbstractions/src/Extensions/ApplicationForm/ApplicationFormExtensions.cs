@@ -54,7 +54,7 @@ namespace Prilaren.Abstractions.Extensions.ApplicationForm
             assetsOwned.Sum(x => x.GetAssetValue().GetValueOrDefault());
 
         /// <summary>
-        /// The current residence is read only for renters and owners, and it must be set for them.
+        /// The current residence is read only for owners and buyers, and it must be set for them.
         /// The previous residence counts only when it was owned and is known not to be sold. A null
         /// answer to either of those excludes it.
         /// </summary>
@@ -62,7 +62,7 @@ namespace Prilaren.Abstractions.Extensions.ApplicationForm
         {
             double result = 0;
 
-            if (formData.Residency is Residency.Renting or Residency.Own)
+            if (formData.Residency is Residency.Own or Residency.Buying)
             {
                 result += formData.CurrentResidence!.AssetValue.GetValueOrDefault();
             }

@@ -6,7 +6,6 @@ using Prilaren.Abstractions.Extensions;
 using Prilaren.Abstractions.Extensions.ApplicationForm;
 using Prilaren.Abstractions.Extensions.ZALVORO;
 using Prilaren.Abstractions.Forms;
-using Prilaren.Client.Embedded.BarChart;
 using Prilaren.Client.Portal.Extensions;
 using Fluxor;
 using Microsoft.AspNetCore.Components;
@@ -70,7 +69,7 @@ public partial class TemporaryHardshipPlanSolutionCard : ComponentBase
         builder.OpenElement(15, "span");
         // The monthly amount depends on the ZALVORORelease2Payments feature flag, so the figure shown
         // can change when that flag is toggled.
-        builder.AddContent(16, FormData.CalculateHardshipPayment(Store.Features.ZALVORORelease2Payments, Frequency.Monthly).ToStringCurrency("$0.00", "C2"));
+        builder.AddContent(16, FormData.CalculateHardshipPayment(Store.Features.ZALVORORelease2Payments, Frequency.M).ToStringCurrency("$0.00", "C2"));
         builder.CloseElement();
         builder.CloseElement();
         // The term is fixed text, so it must be kept in step with the 3-month wording in the
@@ -90,12 +89,12 @@ public partial class TemporaryHardshipPlanSolutionCard : ComponentBase
         builder.AddComponentParameter(25, "Class", "appform-navigate-button medium primary");
         // Only reports the chosen solution to the parent. Navigation or saving is left to whoever
         // handles Submit.
-        builder.AddComponentParameter(26, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => Submit.InvokeAsync(ReviveSuggestion.TemporaryHardshipPlan)));
+        builder.AddComponentParameter(26, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => Submit.InvokeAsync(ReviveSuggestion.STHA)));
         builder.AddComponentParameter(27, "ChildContent", (RenderFragment)(content =>
         {
             // Shows "Agreed" only when this plan is the default solution and at least one envelope
             // passes IsAgreedEnvelope. A null envelope list counts as not agreed.
-            var agreed = FormData.DefaultSolution == ReviveSuggestion.TemporaryHardshipPlan
+            var agreed = FormData.DefaultSolution == ReviveSuggestion.STHA
                 && (Store.AnnatureEnvelopes?.Any(IsAgreedEnvelope) ?? false);
             content.OpenElement(28, "span");
             content.AddContent(29, agreed ? "Agreed" : "Agree and Continue");

@@ -9,7 +9,6 @@ using Prilaren.Abstractions.Validators.ApplicationForm;
 using Prilaren.Abstractions.Web;
 using Prilaren.Client.Portal.Controls;
 using Prilaren.Client.Portal.Layouts;
-using Prilaren.Client.Portal.Validators.ApplicationForm;
 using Microsoft.AspNetCore.Components;
 
 namespace Prilaren.Client.Portal.Components.ApplicationForm.StepThreeSections;

@@ -113,7 +113,7 @@ public partial class UnsecuredDebtSection : BaseStepThreeSections
 
             await Services.App.DisplayMessage(
                 "Unfortunately, tax debts, centrelink debts and other government debts cannot be included in a Temporary Hardship Plan. We suggest you contact us to explore alternative debt solutions.",
-                OkayLevel.Okay);
+                OkayLevel.OK);
         }
     }
 

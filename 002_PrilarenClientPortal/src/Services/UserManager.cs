@@ -1,0 +1,118 @@
+using Prilaren.Abstractions.Creditor;
+using Prilaren.Abstractions.Dtos;
+using Prilaren.Client.Interfaces;
+using Prilaren.Client.Models;
+using System.Security.Claims;
+
+namespace Prilaren.Client.Services;
+
+/// <summary>
+/// The signed-in user: opens and keeps the token, fills the shared store from the backend, keeps
+/// the store in local storage, and sends each role to its pages.
+/// </summary>
+public class UserManager(IJwtStore jwtStore, ICredentialService credentials, IApplicationService app,
+    IAccountClient account, IAdminClient admin, ICreditorClient creditor, ReviveDataStoreDto store)
+{
+    /// <summary>
+    /// Shared by every UserManager, so a view model waiting on one instance hears a login made
+    /// through another.
+    /// </summary>
+    private static EventHandler? loggedIn;
+
+    public event EventHandler? OnGetsLoggedIn
+    {
+        add => loggedIn += value;
+        remove => loggedIn -= value;
+    }
+
+    public ReviveDataStoreDto Store { get; } = store;
+
+    public ICredentialService Credentials { get; } = credentials;
+
+    public async Task Login(TokenDto token)
+    {
+        await OpenAndSaveJWT(token);
+        await RefreshDashboard();
+        loggedIn?.Invoke(this, EventArgs.Empty);
+        await PageNavigation();
+    }
+
+    public async Task Logout(bool navigateToLogin = true)
+    {
+        jwtStore.ClearToken();
+        Store.Clear();
+        await Credentials.Clear();
+        if (navigateToLogin)
+        {
+            await app.NavigateToPageAsync("login");
+        }
+    }
+
+    public Task OpenAndSaveJWT(TokenDto token)
+    {
+        jwtStore.OpenToken(token);
+        return Credentials.Save(token.Token);
+    }
+
+    /// <summary>
+    /// Replaces the store's contents with the backend's dashboard and the feature flags, then
+    /// saves it.
+    /// </summary>
+    public async Task RefreshDashboard()
+    {
+        var dashboard = await account.GetDashboardSummary() ?? new ReviveDataStoreDto();
+        foreach (var property in typeof(ReviveDataStoreDto).GetProperties().Where(x => x.CanWrite))
+        {
+            property.SetValue(Store, property.GetValue(dashboard));
+        }
+        Store.Features = await account.GetFeatures();
+        Store.DoAllCalculations();
+        await UpdateStoreToLocalStorage();
+    }
+
+    public Task UpdateStoreToLocalStorage() => Credentials.SetStore(Store);
+
+    /// <summary>
+    /// Sends the current user to the landing page of their role.
+    /// </summary>
+    public Task PageNavigation()
+    {
+        var user = jwtStore.GetCurrentUser();
+        if (user.IsInRole(CurrentRole.admin.ToString()))
+        {
+            return NavigateAdmin(user);
+        }
+        if (user.IsInRole(CurrentRole.creditor.ToString()))
+        {
+            return app.NavigateToPageAsync("accounts/debt-agreements");
+        }
+        return app.NavigateToPageAsync("summary");
+    }
+
+    /// <summary>
+    /// An admin lands on the search page, which also ends an assumed session's view of a customer.
+    /// </summary>
+    public Task NavigateAdmin(ClaimsPrincipal user) => app.NavigateToPageAsync("admin/search");
+
+    /// <summary>
+    /// Takes on the customer's claims so the admin sees the portal as that customer does.
+    /// </summary>
+    public async Task AdminAssumeUser(ReviveContactDto contact)
+    {
+        var token = await admin.AdminAssumeUserClaims(contact);
+        await OpenAndSaveJWT(token!);
+        await RefreshDashboard();
+    }
+
+    /// <summary>
+    /// Takes on the creditor login's claims and returns its creditor data.
+    /// </summary>
+    public async Task<CreditorLoginDataDto> AdminAssumeCreditor(IdDto creditorLogin)
+    {
+        var token = await admin.AdminAssumeUserClaims(new ReviveContactDto { Id = creditorLogin });
+        await OpenAndSaveJWT(token!);
+        Store.CP = await creditor.GetCreditorLoginData();
+        await UpdateStoreToLocalStorage();
+        return Store.CP;
+    }
+}

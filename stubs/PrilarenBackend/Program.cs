@@ -1,0 +1,59 @@
+// Stand-in for the portal's backend server, which is not part of this project: a gRPC-web server
+// (code-first, protobuf-net.Grpc) answering the portal's contracts from in-memory state loaded
+// from seed.json. Run: dotnet run --project stubs/PrilarenBackend (binds to "Urls" in
+// appsettings.json). Tests: BackendProgram.Build("--urls", "http://127.0.0.1:0"), StartAsync,
+// then read app.Urls for the bound address.
+
+using ProtoBuf.Grpc.Server;
+
+namespace Prilaren.Backend;
+
+public static class BackendProgram
+{
+    public const string CorsPolicy = "portal";
+
+    public static void Main(string[] args) => Build(args).Run();
+
+    /// <summary>
+    /// Builds the server, not started. Settings and seed.json are read from the folder of this
+    /// assembly; args override settings (for example "--urls", "--SeedFile").
+    /// </summary>
+    public static WebApplication Build(params string[] args)
+    {
+        var builder = WebApplication.CreateBuilder(new WebApplicationOptions
+        {
+            Args = args,
+            ContentRootPath = Path.GetDirectoryName(typeof(BackendProgram).Assembly.Location)
+        });
+        var config = builder.Configuration;
+
+        var state = BackendState.Load(Path.Combine(builder.Environment.ContentRootPath, config["SeedFile"] ?? "seed.json"));
+        builder.Services.AddSingleton(state);
+        builder.Services.AddSingleton<TokenService>();
+        builder.Services.AddCodeFirstGrpc();
+
+        var origins = config.GetSection("PortalOrigins").Get<string[]>() ?? ["http://127.0.0.1:5000"];
+        builder.Services.AddCors(options => options.AddPolicy(CorsPolicy, policy => policy
+            .WithOrigins(origins)
+            .AllowAnyHeader()
+            .AllowAnyMethod()
+            .WithExposedHeaders("grpc-status", "grpc-message", "grpc-encoding", "grpc-accept-encoding")));
+
+        var app = builder.Build();
+        app.UseGrpcWeb();
+        app.UseCors();
+        app.MapGrpcService<AccountService>().EnableGrpcWeb().RequireCors(CorsPolicy);
+        app.MapGrpcService<AppformService>().EnableGrpcWeb().RequireCors(CorsPolicy);
+
+        // The invite links the real server would email, so a person can open one.
+        var frontend = (config["FrontendUrl"] ?? "http://127.0.0.1:5000").TrimEnd('/');
+        app.Lifetime.ApplicationStarted.Register(() =>
+        {
+            foreach (var invite in state.Invites)
+            {
+                Console.WriteLine($"Invite link for {state.FindById(invite.UserId)?.Email}: {frontend}/app-form/{invite.Id}");
+            }
+        });
+        return app;
+    }
+}
