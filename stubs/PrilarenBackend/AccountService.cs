@@ -1,7 +1,8 @@
 // Stand-in for the portal's backend server, which is not part of this project: IAccountClient
-// (sign-in, 2FA, password reset, phone verification, the customer's dashboard), answered from the
-// request and the in-memory state. Codes the real server would send by SMS or email are written to
-// the console instead.
+// (sign-in, 2FA, password reset, phone verification, the customer's dashboard, creditors,
+// transactions and PDF statement, one-time payments, password and phone changes), answered from
+// the request and the in-memory state. Codes the real server would send by SMS or email are
+// written to the console instead.
 
 using System.Text.Json;
 using Grpc.Core;
@@ -173,9 +174,73 @@ public sealed class AccountService(BackendState state, TokenService tokens, ICon
         return new TokenDto(tokens.Issue(user));
     }
 
-    public Task StartUpdatePhone(UpdateDetailsRequestDto updateDetails, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task FinishUpdatePhone(ValidateUpdatedDetailsDto confirmDetails, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task ChangePassword(LoginDto update, CallContext context = default) => throw Rpc.Unimplemented();
+    /// <summary>Sends a code for changing the signed-in user's phone to Number.</summary>
+    public async Task StartUpdatePhone(UpdateDetailsRequestDto updateDetails, CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        var phone = CleanPhone(updateDetails?.Number);
+        lock (state.Sync)
+        {
+            user.PendingPhone = phone;
+        }
+        var code = state.IssueCode(CodeKind.Phone, user.Id);
+        Console.WriteLine($"Phone change code for {phone} ({user.Email}): {code}");
+    }
+
+    /// <summary>
+    /// Checks the code sent to the new number (NewPhoneNumber, when given, must be that number) and
+    /// makes it the user's and their contact's phone.
+    /// </summary>
+    public async Task FinishUpdatePhone(ValidateUpdatedDetailsDto confirmDetails, CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        string? pending;
+        lock (state.Sync)
+        {
+            pending = user.PendingPhone;
+        }
+        if (pending is null)
+        {
+            throw Rpc.Fail(StatusCode.FailedPrecondition, "Please send a code to the new number first.");
+        }
+        if (!string.IsNullOrWhiteSpace(confirmDetails?.NewPhoneNumber) && CleanPhone(confirmDetails.NewPhoneNumber) != pending)
+        {
+            throw Rpc.Fail(StatusCode.InvalidArgument, "The code was sent to a different number. Please send a code to the new number.");
+        }
+        if (!state.TryUseCode(CodeKind.Phone, user.Id, confirmDetails?.Code))
+        {
+            throw Rpc.Fail(StatusCode.InvalidArgument, BadCode);
+        }
+        lock (state.Sync)
+        {
+            user.Phone = pending;
+            user.PendingPhone = null;
+            user.PhoneNumberConfirmed = true;
+            if (user.Dashboard is { } dashboard)
+            {
+                dashboard.Contact.Phone = pending;
+                dashboard.IsPhoneNumberConfirmed = true;
+            }
+        }
+    }
+
+    /// <summary>The portal sends the old password in Email and the new one in Password.</summary>
+    public async Task ChangePassword(LoginDto update, CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        if (!user.HasPassword || user.Password != update?.Email)
+        {
+            throw Rpc.Fail(StatusCode.PermissionDenied, "The old password is incorrect.");
+        }
+        if (string.IsNullOrEmpty(update.Password) || update.Password.Length < 8)
+        {
+            throw Rpc.Fail(StatusCode.InvalidArgument, "The new password must be at least 8 characters long.");
+        }
+        lock (state.Sync)
+        {
+            user.Password = update.Password;
+        }
+    }
 
     public async Task<ContactDto?> GetContact(CallContext context = default)
     {
@@ -200,11 +265,90 @@ public sealed class AccountService(BackendState state, TokenService tokens, ICon
         };
     }
 
-    public Task<List<CreditorDto>?> GetCreditors(CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<List<TransactionDto>?> GetTransactions(CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<ExportDto?> GetPdfInvoice(TransactionPdfRequestDto request, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<EziDebitSummaryDto> Setup1TimePayment(SingleScheduledPaymentDto payment, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task AcceptRAFTerms(CallContext context = default) => throw Rpc.Unimplemented();
+    public async Task<List<CreditorDto>?> GetCreditors(CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        lock (state.Sync)
+        {
+            return user.Creditors.ToList();
+        }
+    }
+
+    public async Task<List<TransactionDto>?> GetTransactions(CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        lock (state.Sync)
+        {
+            return (user.Dashboard?.Transactions ?? []).OrderBy(t => t.AccountingDate).ToList();
+        }
+    }
+
+    /// <summary>A PDF statement of the transactions in the request.</summary>
+    public async Task<ExportDto?> GetPdfInvoice(TransactionPdfRequestDto request, CallContext context = default)
+    {
+        await tokens.RequireUser(context);
+        request ??= new TransactionPdfRequestDto();
+        var lastName = request.Contact?.FullName?.Split(' ', StringSplitOptions.RemoveEmptyEntries).LastOrDefault() ?? "Account";
+        return new ExportDto
+        {
+            FileName = $"{lastName}_Statement_{DateTime.Now:yyyyMMdd}.pdf",
+            Data = SimplePdf.Statement(request),
+            ExportCondition = true
+        };
+    }
+
+    /// <summary>
+    /// Adds a one-time payment to the active customer's scheduled payments (on a weekday, from
+    /// today up to 3 months ahead, no more than the balance remaining) and returns the schedule.
+    /// </summary>
+    public async Task<EziDebitSummaryDto> Setup1TimePayment(SingleScheduledPaymentDto payment, CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        if (user.Dashboard is not { } dashboard || dashboard.IsPreActive)
+        {
+            throw Rpc.Fail(StatusCode.FailedPrecondition, "Additional payments can be made once your agreement is active.");
+        }
+        var date = payment?.PaymentDate.Date ?? default;
+        var today = DateTime.UtcNow.Date;
+        if (payment is null || payment.PaymentAmount <= 0)
+        {
+            throw Rpc.Fail(StatusCode.InvalidArgument, "Please enter a payment amount.");
+        }
+        if (date < today || date > today.AddMonths(3))
+        {
+            throw Rpc.Fail(StatusCode.InvalidArgument, "The payment date must be from today up to 3 months ahead.");
+        }
+        if (date.DayOfWeek is DayOfWeek.Saturday or DayOfWeek.Sunday)
+        {
+            throw Rpc.Fail(StatusCode.InvalidArgument, "Date cannot be on the weekend.");
+        }
+
+        lock (state.Sync)
+        {
+            if (payment.PaymentAmount > dashboard.Summary.BalanceRemaining)
+            {
+                throw Rpc.Fail(StatusCode.InvalidArgument,
+                    $"The payment cannot be more than your balance remaining of {SimplePdf.Money(dashboard.Summary.BalanceRemaining)}.");
+            }
+            var ezi = dashboard.EziDebitSummary;
+            ezi.ScheduledPayments.Add(new ScheduledPaymentDto { PaymentAmount = payment.PaymentAmount, PaymentDate = date, IsOneTimePayment = true });
+            ezi.ScheduledPayments = ezi.ScheduledPayments.OrderBy(p => p.PaymentDate).ToList();
+            Console.WriteLine($"One-time payment of {SimplePdf.Money(payment.PaymentAmount)} on {SimplePdf.Date(date)} scheduled for {user.Email}");
+            return new EziDebitSummaryDto { StatusCode = ezi.StatusCode, ScheduledPayments = ezi.ScheduledPayments.ToList() };
+        }
+    }
+
+    public async Task AcceptRAFTerms(CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        lock (state.Sync)
+        {
+            if (user.Dashboard is { } dashboard)
+            {
+                dashboard.AcceptedRAF = true;
+            }
+        }
+    }
 
     /// <summary>For a tester: a token for the test customer of the tenant (made on first use).</summary>
     public async Task<TokenDto?> LoginTest(TenantDto tenant, CallContext context = default)
@@ -225,7 +369,28 @@ public sealed class AccountService(BackendState state, TokenService tokens, ICon
         return new TokenDto(tokens.Issue(customer));
     }
 
-    public Task<TokenDto?> GetFileAsync(FileDto file, CallContext context = default) => throw Rpc.Unimplemented();
+    /// <summary>
+    /// One of the user's files (by SharePointId, else FileName) as base64 PDF in Token. The
+    /// stand-in keeps no document contents, so the PDF is a page naming the file.
+    /// </summary>
+    public async Task<TokenDto?> GetFileAsync(FileDto file, CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        FileDto? found;
+        lock (state.Sync)
+        {
+            var files = (user.Dashboard?.Files?.FileSections ?? []).SelectMany(s => s.Files ?? []).ToList();
+            found = !string.IsNullOrEmpty(file?.SharePointId)
+                ? files.FirstOrDefault(f => f.SharePointId == file.SharePointId)
+                : files.FirstOrDefault(f => string.Equals(f.FileName, file?.FileName, StringComparison.OrdinalIgnoreCase));
+        }
+        if (found is null)
+        {
+            throw Rpc.Fail(StatusCode.NotFound, "This file could not be found.");
+        }
+        var pdf = SimplePdf.Write([found.DisplayFileName ?? found.FileName, "", "A stand-in for this document: the stand-in backend keeps no file contents."]);
+        return new TokenDto(Convert.ToBase64String(pdf));
+    }
 
     /// <summary>A copy of the first seeded customer, under the given tenant. Call under state.Sync.</summary>
     private BackendUser NewTestCustomer(GarraVio company)
@@ -248,11 +413,24 @@ public sealed class AccountService(BackendState state, TokenService tokens, ICon
             CntId = 90000 + (int)company,
             ClnFldId = 90000 + (int)company,
             IsTestCustomer = true,
-            Dashboard = dashboard
+            Dashboard = dashboard,
+            Creditors = template.Creditors.Select(c => ProtoBuf.Serializer.DeepClone(c)).ToList()
         };
         BackendState.Normalise(customer);
         state.Users.Add(customer);
         return customer;
+    }
+
+    /// <summary>The number without spaces, dashes or brackets; refused unless 8 to 15 digits, with an optional leading +.</summary>
+    private static string CleanPhone(string? number)
+    {
+        var phone = new string((number ?? string.Empty).Where(c => c is not (' ' or '-' or '(' or ')')).ToArray());
+        var digits = phone.StartsWith('+') ? phone[1..] : phone;
+        if (digits.Length is < 8 or > 15 || !digits.All(char.IsAsciiDigit))
+        {
+            throw Rpc.Fail(StatusCode.InvalidArgument, "Please enter a valid phone number.");
+        }
+        return phone;
     }
 
     /// <summary>A customer whose phone is confirmed and who has no password signs in by code alone.</summary>

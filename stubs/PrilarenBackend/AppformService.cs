@@ -1,7 +1,9 @@
 // Stand-in for the portal's backend server, which is not part of this project: IAppformClient
-// (application form, uploads, signing). So far only the invite link that sets up a login.
+// (application form, uploads, signing). So far only the invite link that sets up a login and a
+// ZALVORO customer's approval of their final payment.
 
 using Grpc.Core;
+using Prilaren.Abstractions;
 using Prilaren.Abstractions.AppFormModels;
 using Prilaren.Abstractions.Creditor;
 using Prilaren.Abstractions.Creditor.ZALVORO;
@@ -48,7 +50,21 @@ public sealed class AppformService(BackendState state, TokenService tokens) : IA
     public Task<List<OccupationCodeDto>?> GetOccupationCodes(CallContext context = default) => throw Rpc.Unimplemented();
     public Task<List<ValidCreditorDto>?> GetCreditorPrefill(CallContext context = default) => throw Rpc.Unimplemented();
     public Task<List<ValidCreditorDto>?> GetIACreditorPrefill(CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<PlanDto?> UpdateFinalPaymentApproved(PlanDto planDto, CallContext context = default) => throw Rpc.Unimplemented();
+    /// <summary>The customer approves the (reduced) final payment of their own ZALVORO plan.</summary>
+    public async Task<PlanDto?> UpdateFinalPaymentApproved(PlanDto planDto, CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        lock (state.Sync)
+        {
+            if (user.Dashboard?.Plan is not { } plan || plan.PlanId != planDto?.PlanId)
+            {
+                throw Rpc.Fail(StatusCode.NotFound, "Your ZALVORO could not be found.");
+            }
+            plan.FinalPaymentApproved = DateTime.UtcNow;
+            plan.Status = StatusLstId.ZALVOROCustomerApproved6331;
+            return plan;
+        }
+    }
     public Task<FileCategoryCollectionDto?> GetUploadDocuments(CallContext context = default) => throw Rpc.Unimplemented();
     public Task<FileDto?> UploadFile(UploadFileDto upload, CallContext context = default) => throw Rpc.Unimplemented();
     public Task DeleteFile(FileDto upload, CallContext context = default) => throw Rpc.Unimplemented();

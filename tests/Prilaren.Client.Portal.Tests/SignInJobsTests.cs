@@ -1,0 +1,161 @@
+using System.Text.RegularExpressions;
+using Bunit;
+using Grpc.Core;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
+using MudBlazor;
+using Prilaren.Abstractions;
+using Prilaren.Abstractions.Dtos;
+using Prilaren.Backend;
+using Prilaren.Client.Interfaces;
+using Prilaren.Client.Portal.FormPages;
+using Prilaren.Client.Portal.FormViewModels;
+using Prilaren.Client.Portal.ViewModels;
+using Prilaren.Client.Services;
+
+namespace Prilaren.Client.Portal.Tests;
+
+// Console.SetOut is process-wide: these tests run alone.
+[CollectionDefinition("backend", DisableParallelization = true)]
+public class BackendCollection;
+
+/// <summary>The sign-in jobs, through the portal's own view models against the backend stand-in.</summary>
+[Collection("backend")]
+public sealed class SignInJobsTests : IAsyncLifetime
+{
+    private const string Customer = "customer@example.com";
+    private readonly TextWriter stdout = Console.Out;
+    private readonly StringWriter sent = new();
+    private TextWriter console = null!;
+    private WebApplication backend = null!;
+    private BunitContext ctx = null!;
+
+    public async Task InitializeAsync()
+    {
+        Console.SetOut(console = TextWriter.Synchronized(sent));
+        backend = BackendProgram.Build("--urls", "http://127.0.0.1:0");
+        await backend.StartAsync();
+        ctx = Portal.Host(backend.Urls.First(), http11: true);
+    }
+
+    public async Task DisposeAsync()
+    {
+        await ctx.DisposeAsync();
+        await backend.StopAsync();
+        await backend.DisposeAsync();
+        Console.SetOut(stdout);
+    }
+
+    /// <summary>The last code or link the stand-in "sent" that matches the pattern's group.</summary>
+    private string Sent(string pattern)
+    {
+        lock (console) return Regex.Matches(sent.ToString(), pattern).Last().Groups[1].Value;
+    }
+
+    /// <summary>Runs a view model's action on the renderer, as the page's event handler would.</summary>
+    private Task Run(Func<Task> action) => ctx.Renderer.Dispatcher.InvokeAsync(action);
+
+    private LoginViewModel LoginAs(string email)
+    {
+        var login = ctx.Render<LoginPage>().Instance.Vm;
+        login.Credentials.Email = email;
+        return login;
+    }
+
+    private void AssertSignedIn(string role)
+    {
+        var jwt = ctx.Services.GetRequiredService<IJwtStore>();
+        Assert.True(jwt.HasToken);
+        Assert.True(jwt.GetCurrentUser().IsInRole(role));
+        Assert.Equal("http://localhost/summary", ctx.Services.GetRequiredService<NavigationManager>().Uri);
+    }
+
+    private IEnumerable<string> Messages => ctx.Services.GetRequiredService<ISnackbar>().ShownSnackbars.Select(s => s.Message);
+
+    [Fact]
+    public async Task Customer_signs_in_with_password_and_sms_code()
+    {
+        var login = LoginAs(Customer);
+        await Run(login.PerformLogin);
+        login.Credentials.Password = "Customer123";
+        await Run(login.PerformLogin);
+
+        login.TwoFactorCode = Sent(@"2FA code for customer@example\.com: (\d{6})");
+        await Run(login.FinishTwoFA);
+
+        AssertSignedIn("debtor");
+    }
+
+    [Fact]
+    public async Task Customer_resets_a_forgotten_password()
+    {
+        var forgot = ctx.Render<ForgotPage>().Instance.Vm;
+        forgot.Credentials.Email = Customer;
+        await Run(forgot.RequestResetLink);
+
+        var link = Sent(@"Password reset link for customer@example\.com: \S+/reset/(\S+)");
+        var reset = ctx.Render<ResetPage>("ResetLinkParameter", link).Instance.Vm;
+        reset.Credentials.Password = reset.Credentials.ConfirmPassword = "NewPassword9";
+        await Run(reset.PerformLogin);
+
+        var account = ctx.Services.GetRequiredService<IAccountClient>();
+        await Assert.ThrowsAsync<RpcException>(() => account.PartialLogin(new LoginDto(Customer, "Customer123")));
+        Assert.True((await account.PartialLogin(new LoginDto(Customer, "NewPassword9"))).PhoneNumberConfirmed);
+        Assert.Equal(TwoFactorType.SMS, reset.TwoFaSwitch);
+    }
+
+    [Fact]
+    public async Task Invited_customer_sets_up_a_login()
+    {
+        var invite = Sent(@"Invite link for invited@example\.com: \S+/app-form/(\S+)");
+        var page = ctx.Render<InviteAppForm>("LinkParameter", invite);
+        page.WaitForAssertion(() => Assert.EndsWith("/setup-login", ctx.Services.GetRequiredService<NavigationManager>().Uri),
+            TimeSpan.FromSeconds(10));
+
+        var setup = ctx.Services.GetRequiredService<SetupTwoFactorViewModel>();
+        await Run(setup.RefreshCommand.ExecuteAsync);
+        setup.TwoFactorCode = Sent(@"Phone verification code for 0498765432 \(invited@example\.com\): (\d{6})");
+        setup.AcceptedIdSharingTerms = true;
+        await Run(setup.FinishTwoFA);
+
+        AssertSignedIn("debtor");
+    }
+
+    [Fact]
+    public async Task Wrong_password_is_refused_with_a_message()
+    {
+        var login = LoginAs(Customer);
+        await Run(login.PerformLogin);
+        login.Credentials.Password = "Wrong12345";
+        await Run(login.PerformLogin);
+
+        Assert.False(ctx.Services.GetRequiredService<IJwtStore>().HasToken);
+        Assert.Contains(Messages, m => m.Contains("Incorrect email or password."));
+    }
+
+    [Fact]
+    public async Task Unknown_email_is_told_no_account_was_found()
+    {
+        var login = LoginAs("nobody@example.com");
+        await Run(login.PerformLogin);
+
+        Assert.True(login.AccountNotFound);
+        Assert.False(login.ShowPasswordField);
+    }
+
+    [Fact]
+    public async Task Tester_signs_in_as_a_test_customer()
+    {
+        var login = LoginAs("tester@example.com");
+        await Run(login.PerformLogin);
+        login.Credentials.Password = "Tester1234";
+        await Run(login.PerformLogin);
+        Assert.True(login.ShowTesterUI);
+
+        await Run(() => login.LoginTestFinish(GarraVio.DS));
+
+        AssertSignedIn("debtor");
+        Assert.Equal("test.ds@example.com", ctx.Services.GetRequiredService<IJwtStore>().GetCurrentUser().FindFirst("email")?.Value);
+    }
+}
