@@ -105,13 +105,16 @@ public class App : ComponentBase
         builder.OpenComponent<MudSnackbarProvider>(3);
         builder.CloseComponent();
 
-        builder.OpenComponent<StoreInitializer>(4);
+        builder.OpenComponent<MudPopoverProvider>(4);
         builder.CloseComponent();
 
-        builder.OpenComponent<Router>(5);
-        builder.AddComponentParameter(6, "AppAssembly", typeof(App).Assembly);
-        builder.AddAttribute(7, "Found", found);
-        builder.AddAttribute(8, "NotFound", notFound);
+        builder.OpenComponent<StoreInitializer>(5);
+        builder.CloseComponent();
+
+        builder.OpenComponent<Router>(6);
+        builder.AddComponentParameter(7, "AppAssembly", typeof(App).Assembly);
+        builder.AddAttribute(8, "Found", found);
+        builder.AddAttribute(9, "NotFound", notFound);
         // Applies the interactive WebAssembly render mode to the router, which puts everything it
         // renders in that mode.
         builder.AddComponentRenderMode(RenderMode.InteractiveWebAssembly);

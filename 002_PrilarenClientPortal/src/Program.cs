@@ -1,5 +1,6 @@
 using Prilaren.Abstractions;
 using Prilaren.Client.Portal;
+using Prilaren.Client.Services;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
 
@@ -10,4 +11,6 @@ builder.RootComponents.Add<HeadOutlet>("head::after");
 var reviveConfig = builder.Configuration.GetSection(nameof(ReviveConfig)).Get<ReviveConfig>() ?? new ReviveConfig();
 builder.Services.ConfigureBlazorServices(builder.Configuration, reviveConfig);
 
-await builder.Build().RunAsync();
+var host = builder.Build();
+await host.Services.GetRequiredService<UserManager>().RestoreFromLocalStorage();
+await host.RunAsync();

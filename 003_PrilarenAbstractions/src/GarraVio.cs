@@ -22,6 +22,8 @@ public enum GarraVio : byte
     [Name("RPA")]
     DS = 40,
 
+    NewZealand = 50,
+
     None = 254,
 
     Identity = 255

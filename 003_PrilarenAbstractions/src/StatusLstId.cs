@@ -51,6 +51,7 @@ namespace Prilaren.Abstractions
 
         Pending = 65,
         ZALVOROCreditorsVoting631 = 54,
+        ZALVOROVotingBalanceRemaining = 66,
 
         /// <summary>
         /// Obsolete; the value 61 stays reserved for rows already stored.

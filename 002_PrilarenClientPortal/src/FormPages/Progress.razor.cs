@@ -200,7 +200,7 @@ public class Progress : MainLayoutRevised
     {
         try
         {
-            var selectedSolution = Store.FormData.SelectedSolution ?? ReviveSuggestion.Unknown;
+            var selectedSolution = Store.FormData.SelectedSolution ?? ReviveSuggestion.NoSolutionSelected;
 
             // Skip signing when the folder has already reached ApplicationSubmitted in order, or
             // when the selected solution needs no signature. A missing solution is treated as

@@ -265,7 +265,7 @@ namespace Prilaren.Client.Portal.Pages {
                         body.OpenComponent<MudText>(0);
                         body.AddAttribute(1, "ChildContent", (RenderFragment)(text => text.AddContent(0, "The Debt Agreement listing will remain on the credit file, until the later of:")));
                         body.CloseComponent();
-                        body.OpenComponent<MudList>(2);
+                        body.OpenComponent<MudList<string>>(2);
                         body.AddComponentParameter(3, "Clickable", true);
                         body.AddAttribute(4, "ChildContent", (RenderFragment)(list => {
                             RenderListItem(list, 0, "•\u00A0 5 years from date of acceptance");
@@ -338,7 +338,7 @@ namespace Prilaren.Client.Portal.Pages {
             // Wrapping the component in a region gives each call its own sequence scope. This lets
             // helpers reuse inner numbers 0 to N while callers pass distinct outer sequences.
             builder.OpenRegion(sequence);
-            builder.OpenComponent<MudListItem>(0);
+            builder.OpenComponent<MudListItem<string>>(0);
             builder.AddComponentParameter(1, "Text", text);
             builder.CloseComponent();
             builder.CloseRegion();

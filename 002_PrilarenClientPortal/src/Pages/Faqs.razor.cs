@@ -33,7 +33,7 @@ public partial class Faqs : MainLayoutRevised
 
     protected override void OnInitialized()
     {
-        Dispatcher.Dispatch(new PageRouteFlux.SetPageRouteAction(Prilaren.Abstractions.Forms.PageRoutes.ContactFAQ));
+        Dispatcher.Dispatch(new Models.PageRouteFlux.SetPageRouteAction(Prilaren.Abstractions.Forms.PageRoutes.Faq));
         base.OnInitialized();
     }
 
@@ -46,7 +46,7 @@ public partial class Faqs : MainLayoutRevised
             // The management-plan set is chosen once, at initialization; a later change of
             // SelectedSolution does not reload the list, though the title style in the markup
             // follows it on re-render.
-            var stream = Store.FormData.SelectedSolution is Abstractions.ReviveSuggestion.ManagementProgram 
+            var stream = Store.FormData.SelectedSolution is Abstractions.ReviveSuggestion.STHA 
                 ? GeneralExtensions.GetEmbeddedStream("THPfaq", typeof(ServiceCollectionExtensionsClient).Assembly)
                 : GeneralExtensions.GetEmbeddedStream("faq", typeof(ServiceCollectionExtensionsClient).Assembly);
             
@@ -81,6 +81,6 @@ public partial class Faqs : MainLayoutRevised
     public void FAQOpened(bool isExpanded)
     {
         if (isExpanded) // Only track when opening, not closing
-            Services.SendGAEvent(Abstractions.ReviveEvents.PageClick_Faq);
+            Services.SendGAEvent(Abstractions.ReviveEvents.FAQOpen);
     }
 }

@@ -3,9 +3,9 @@ using Microsoft.AspNetCore.Components;
 namespace Prilaren.Client.Portal.Pages
 {
     /// <summary>
-    /// Inbox has no route and no markup, so it renders nothing.
+    /// The inbox tab; its markup is Inbox.razor.
     /// </summary>
-    public class Inbox : ComponentBase
+    public partial class Inbox : ComponentBase
     {
     }
 }

@@ -60,17 +60,36 @@ public class UserManager(IJwtStore jwtStore, ICredentialService credentials, IAp
     /// </summary>
     public async Task RefreshDashboard()
     {
-        var dashboard = await account.GetDashboardSummary() ?? new ReviveDataStoreDto();
-        foreach (var property in typeof(ReviveDataStoreDto).GetProperties().Where(x => x.CanWrite))
-        {
-            property.SetValue(Store, property.GetValue(dashboard));
-        }
+        CopyToStore(await account.GetDashboardSummary() ?? new ReviveDataStoreDto());
         Store.Features = await account.GetFeatures();
         Store.DoAllCalculations();
         await UpdateStoreToLocalStorage();
     }
 
     public Task UpdateStoreToLocalStorage() => Credentials.SetStore(Store);
+
+    /// <summary>
+    /// When the app starts, reopens the token and the store saved by an earlier visit; with none
+    /// saved, the store starts empty.
+    /// </summary>
+    public async Task RestoreFromLocalStorage()
+    {
+        Store.Clear();
+        var token = await Credentials.Load();
+        if (!string.IsNullOrEmpty(token))
+        {
+            jwtStore.OpenToken(new TokenDto(token));
+            CopyToStore(await Credentials.LoadStore());
+        }
+    }
+
+    private void CopyToStore(ReviveDataStoreDto source)
+    {
+        foreach (var property in typeof(ReviveDataStoreDto).GetProperties().Where(x => x.CanWrite))
+        {
+            property.SetValue(Store, property.GetValue(source));
+        }
+    }
 
     /// <summary>
     /// Sends the current user to the landing page of their role.

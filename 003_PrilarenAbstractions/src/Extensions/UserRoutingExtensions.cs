@@ -44,6 +44,7 @@ public static class UserRoutingExtensions
             PageRoutes.CreditorFaqs              => "tools-tips-faq",
             PageRoutes.Faq                       => "faq",
             PageRoutes.PaymentTermsAndConditions => "payment-terms-and-conditions",
+            PageRoutes.Messages                  => "inbox",
             _                                    => throw new NotImplementedException($"{page} does not have an implemented destination.")
         };
     }
@@ -247,6 +248,7 @@ public static class UserRoutingExtensions
             PageRoutes.PaymentTermsAndConditions => "Payment T&Cs",
             PageRoutes.Account => "Account",
             PageRoutes.PreAccount => "Account",
+            PageRoutes.Messages => "Inbox",
             _ => throw new NotImplementedException($"Main Customer tab has not been gived a description yet.")
         };
     }
@@ -280,6 +282,7 @@ public static class UserRoutingExtensions
             PageRoutes.PaymentTermsAndConditions => "fa-duotone fa-file-signature",
             PageRoutes.Account => "fa-duotone fa-user-shield",
             PageRoutes.PreAccount => "fa-duotone fa-user-shield",
+            PageRoutes.Messages => "fa-duotone fa-inbox",
             _ => StringNotFound($"Page Route {tab} has not been given an Icon yet.")
         };
     }

@@ -49,7 +49,7 @@ public partial class ZALVOROSummary : ComponentBase
 	public static List<ProposalDto> GetIncludedDebts(List<ProposalDto> proposals)
 	{
 		// Pending (None) responses count as included alongside accepted arrangements.
-		return proposals.Where(x => x.Response is ProposalResponseType.None or ProposalResponseType.Arrangement)
+		return proposals.Where(x => x.Response is ProposalResponseType.None or ProposalResponseType.Accepted)
 			.ToList();
 	}
 
@@ -66,7 +66,7 @@ public partial class ZALVOROSummary : ComponentBase
 	{
 		// This returns null when the store or proposals are null, so callers compare with true.
 		return BindingContext.Store?.Proposals?.Any(x =>
-			x.Response is ProposalResponseType.None or ProposalResponseType.Arrangement);
+			x.Response is ProposalResponseType.None or ProposalResponseType.Accepted);
 	}
 
 	public bool? HasExcludedDebts()
@@ -118,7 +118,7 @@ public partial class ZALVOROSummary : ComponentBase
 
 	public bool IsInVoting()
 	{
-		return BindingContext.Store.Plan?.Status == StatusLstId.ZALVOROVoting;
+		return BindingContext.Store.Plan?.Status == StatusLstId.ZALVOROCreditorsVoting631;
 	}
 
 	public string IsPaid(int paymentNumber)

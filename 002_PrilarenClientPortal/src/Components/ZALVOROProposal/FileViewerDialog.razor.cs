@@ -59,7 +59,7 @@ namespace Prilaren.Client.Portal.Components.ZALVOROProposal
 				CloseButton = false,
 				FullWidth = true,
 				MaxWidth = MaxWidth.Medium,
-				DisableBackdropClick = true,
+				BackdropClick = false,
 				NoHeader = true
 			});
 			builder.AddComponentParameter(3, "IsVisible", IsVisible);

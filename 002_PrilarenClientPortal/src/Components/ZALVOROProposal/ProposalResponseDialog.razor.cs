@@ -229,7 +229,7 @@ public class ProposalResponseDialog : ComponentBase
                         TextField(() => Proposal.PaymentDetails.CrnReferenceNumber, Proposal.PaymentDetails.CrnReferenceNumber,
                             value => Proposal.PaymentDetails.CrnReferenceNumber = value));
                 }
-                else if (Proposal.PaymentDetails.PaymentMethod == AccountType.DirectDeposit)
+                else if (Proposal.PaymentDetails.PaymentMethod == AccountType.Bank)
                 {
                     BuildField(form, 20, "large", "Account Name",
                         TextField(() => Proposal.PaymentDetails.AccountName, Proposal.PaymentDetails.AccountName,
@@ -410,7 +410,7 @@ public class ProposalResponseDialog : ComponentBase
         builder.AddComponentParameter(3, "SelectedOptionChanged", EventCallback.Factory.Create<AccountType>(this, value => Proposal.PaymentDetails.PaymentMethod = value));
         builder.AddComponentParameter(4, "ChildContent", (RenderFragment)(options =>
         {
-            BuildRadio(options, 0, AccountType.DirectDeposit, "Direct Deposit");
+            BuildRadio(options, 0, AccountType.Bank, "Direct Deposit");
             BuildRadio(options, 1, AccountType.BPay, "BPay");
         }));
         builder.CloseComponent();

@@ -64,7 +64,9 @@ public enum ProposalResponseType : byte
     Rejected        = 20,
     DidntVote       = 30,
     WrongCreditor   = 40,
-    NotLegal        = 50
+    NotLegal        = 50,
+    Postponed       = 60,
+    RejectedWithCounterOffer = 70
 }
 
 /// <summary>
