@@ -102,8 +102,8 @@ namespace Prilaren.Client.Portal.Pages {
             builder.OpenComponent<MudDialog>(0);
             // Visibility is two-way bound, so closing the dialog from MudBlazor clears
             // ChangingPassword in the view model.
-            builder.AddComponentParameter(1, "IsVisible", BindingContext.ChangingPassword);
-            builder.AddComponentParameter(2, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, value => BindingContext.ChangingPassword = value));
+            builder.AddComponentParameter(1, "Visible", BindingContext.ChangingPassword);
+            builder.AddComponentParameter(2, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => BindingContext.ChangingPassword = value));
             builder.AddAttribute(3, "TitleContent", (RenderFragment)(title => title.AddMarkupContent(0, "<h3 style=\"color: var(--mud-palette-secondary);\">Change Password</h3>")));
             builder.AddAttribute(4, "DialogContent", (RenderFragment)(content => {
                 content.OpenElement(0, "div");
@@ -117,8 +117,8 @@ namespace Prilaren.Client.Portal.Pages {
             builder.CloseComponent();
 
             builder.OpenComponent<MudDialog>(6);
-            builder.AddComponentParameter(7, "IsVisible", BindingContext.ChangingPhone);
-            builder.AddComponentParameter(8, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, value => BindingContext.ChangingPhone = value));
+            builder.AddComponentParameter(7, "Visible", BindingContext.ChangingPhone);
+            builder.AddComponentParameter(8, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => BindingContext.ChangingPhone = value));
             builder.AddAttribute(9, "TitleContent", (RenderFragment)(title => title.AddMarkupContent(0, "<h3 style=\"color: var(--mud-palette-secondary);\">Change Phone Number</h3>")));
             builder.AddAttribute(10, "DialogContent", (RenderFragment)(content => {
                 content.OpenElement(0, "div");
@@ -392,11 +392,11 @@ namespace Prilaren.Client.Portal.Pages {
             builder.CloseRegion();
         }
 
-        private static void RenderUpdateButton(RenderTreeBuilder builder, ICommand command) {
+        private void RenderUpdateButton(RenderTreeBuilder builder, ICommand command) {
             builder.OpenComponent<MudButton>(0);
             builder.AddComponentParameter(1, "Color", Color.Primary);
             builder.AddComponentParameter(2, "Variant", Variant.Filled);
-            builder.AddComponentParameter(3, "Command", command);
+            builder.AddComponentParameter(3, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => command.Execute(null)));
             builder.AddAttribute(4, "ChildContent", (RenderFragment)(text => text.AddContent(0, "Update")));
             builder.CloseComponent();
         }

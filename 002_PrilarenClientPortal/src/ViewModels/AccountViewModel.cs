@@ -11,7 +11,7 @@ namespace Prilaren.Client.ViewModels;
 
 /// <summary>
 /// The customer's account details: contact details, password and phone changes, and the FAQs shown
-/// beside them.
+/// beside them. Each change re-renders the page through RunStateHasChanged.
 /// </summary>
 public class AccountViewModel : BaseReviveViewModel
 {
@@ -37,8 +37,8 @@ public class AccountViewModel : BaseReviveViewModel
 
     public AccountViewModel(AllServices services) : base(services)
     {
-        PresentPasswordCommand = new Command(() => ChangingPassword = !ChangingPassword);
-        UpdatePhoneCommand = new Command(() => EditPhone = true);
+        PresentPasswordCommand = new Command(() => { ChangingPassword = !ChangingPassword; RunStateHasChanged?.Execute(null); });
+        UpdatePhoneCommand = new Command(() => { EditPhone = true; RunStateHasChanged?.Execute(null); });
         UpdateEmailCommand = new AsyncCommand(() => AskCaseManager(ReviveEvents.UpdateEmail, "email address"));
         UpdateAddressCommand = new AsyncCommand(() => AskCaseManager(ReviveEvents.UpdateAddress, "address"));
         ChangePasswordCommand = new AsyncCommand(ChangePassword);
@@ -87,6 +87,7 @@ public class AccountViewModel : BaseReviveViewModel
         finally
         {
             IsBusy = false;
+            RunStateHasChanged?.Execute(null);
         }
     }
 
@@ -100,6 +101,7 @@ public class AccountViewModel : BaseReviveViewModel
             await _services.Grpc.StartUpdatePhone(new UpdateDetailsRequestDto { Number = ContactDetails.Phone });
             EditPhone = false;
             ChangingPhone = true;
+            RunStateHasChanged?.Execute(null);
         }
         catch (Exception ex)
         {
@@ -126,6 +128,7 @@ public class AccountViewModel : BaseReviveViewModel
         finally
         {
             IsBusy = false;
+            RunStateHasChanged?.Execute(null);
         }
     }
 }

@@ -52,9 +52,9 @@ public class CallDialogue : ComponentBase
 			BackdropClick = true,
 			NoHeader = true
 		});
-		builder.AddComponentParameter(3, "IsVisible", IsVisible);
+		builder.AddComponentParameter(3, "Visible", IsVisible);
 		// MudDialog closing itself flows through the IsVisible setter, which notifies the parent.
-		builder.AddComponentParameter(4, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, value => IsVisible = value));
+		builder.AddComponentParameter(4, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => IsVisible = value));
 		builder.AddComponentParameter(5, "DialogContent", (RenderFragment)(content =>
 		{
 			content.OpenElement(6, "div");

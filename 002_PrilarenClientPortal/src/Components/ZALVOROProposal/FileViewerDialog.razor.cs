@@ -62,8 +62,8 @@ namespace Prilaren.Client.Portal.Components.ZALVOROProposal
 				BackdropClick = false,
 				NoHeader = true
 			});
-			builder.AddComponentParameter(3, "IsVisible", IsVisible);
-			builder.AddComponentParameter(4, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, value => { IsVisible = value; }));
+			builder.AddComponentParameter(3, "Visible", IsVisible);
+			builder.AddComponentParameter(4, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => { IsVisible = value; }));
 			builder.AddComponentParameter(5, "DialogContent", (RenderFragment)BuildDialogContent);
 			builder.CloseComponent();
 		}
