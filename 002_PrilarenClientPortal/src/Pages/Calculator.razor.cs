@@ -29,14 +29,14 @@ public class Calculator : MainLayoutRevised
     private static readonly (SelectCalculator Calculator, string Image, string Label)[] CalculatorTiles =
     {
         (SelectCalculator.DebtConsolidation, "2021/06/Debt-Consolidation-Calc.png", "Debt Consolidation"),
-        (SelectCalculator.Lending, "2021/06/Lending-Calc.png", "Loan Repayment"),
+        (SelectCalculator.LoanRepayment, "2021/06/Lending-Calc.png", "Loan Repayment"),
         (SelectCalculator.Budgeting, "2021/06/Budgeting-Calc.png", "Budgeting"),
-        (SelectCalculator.HomeLoans, "2021/06/Mortgage-Calc.png", "Home Loans"),
-        (SelectCalculator.CreditCardDebt, "2021/07/Credit-Card-Calc.png", "Credit Card Debt"),
+        (SelectCalculator.HomeLoan, "2021/06/Mortgage-Calc.png", "Home Loans"),
+        (SelectCalculator.CreditCard, "2021/07/Credit-Card-Calc.png", "Credit Card Debt"),
         (SelectCalculator.IncomeTax, "2021/06/Tax-Debt-Calc.png", "Income Tax"),
-        (SelectCalculator.PersonalLoans, "2021/07/Personal-Loan-Calc.png", "Personal Loans"),
-        (SelectCalculator.CarLoans, "2021/07/Car-Loans.png", "Car Loans"),
-        (SelectCalculator.BusinessLoans, "2021/07/Business-Loan-Calc.png", "Business Loans"),
+        (SelectCalculator.PersonalLoan, "2021/07/Personal-Loan-Calc.png", "Personal Loans"),
+        (SelectCalculator.CarLoan, "2021/07/Car-Loans.png", "Car Loans"),
+        (SelectCalculator.BusinessLoan, "2021/07/Business-Loan-Calc.png", "Business Loans"),
     };
 
     /// <summary>
@@ -85,7 +85,7 @@ public class Calculator : MainLayoutRevised
             case SelectCalculator.DebtConsolidation:
                 BuildDebtConsolidationSection(builder);
                 break;
-            case SelectCalculator.Lending:
+            case SelectCalculator.LoanRepayment:
                 // Several cases reuse RepaymentCalculators. Since each case uses its own sequence
                 // range, switching between two of them is treated as a new component instance
                 // rather than an update of the old one.
@@ -98,12 +98,12 @@ public class Calculator : MainLayoutRevised
                     "Breakdown your budget in detail with our calculator to understand how you can better manage your money and make positive steps towards financial freedom. We’ll even provide you with a downloadable summary so you can keep it close by and stay on track.",
                     typeof(BudgetCalculator));
                 break;
-            case SelectCalculator.HomeLoans:
+            case SelectCalculator.HomeLoan:
                 BuildCalculatorSection(builder, 34, "Home Loan Calculator",
                     "Sinking into mortgage debt? Unsure how much interest you’re paying on your home loan? If you are thinking about refinancing your mortgage for a better interest rate, our Home Loan Calculator can help.",
                     typeof(RepaymentCalculators));
                 break;
-            case SelectCalculator.CreditCardDebt:
+            case SelectCalculator.CreditCard:
                 BuildCalculatorSection(builder, 43, "Credit Card Calculator",
                     "Making minimum repayments on your credit card means you’re just paying off the interest which doesn’t make a dent in your actual balance. Use our Credit Card Calculator to see how much your credit card debt is costing you in interest.",
                     typeof(CreditCardCalculator));
@@ -113,17 +113,17 @@ public class Calculator : MainLayoutRevised
                     "Input your income details into our income tax calculator to understand how much tax you will need to pay on your earnings. This calculator has been built in accordance with the official Australian Tax Office rates and formulas.",
                     typeof(IncomeTaxCalculator));
                 break;
-            case SelectCalculator.PersonalLoans:
+            case SelectCalculator.PersonalLoan:
                 BuildCalculatorSection(builder, 61, "Personal Loan Calculator",
                     "Our personal loan calculator can help you understand what your monthly, fortnightly or weekly personal loan repayments could be. Simply enter the amount, loan term, interest rate, repayment frequency and type.",
                     typeof(RepaymentCalculators));
                 break;
-            case SelectCalculator.CarLoans:
+            case SelectCalculator.CarLoan:
                 BuildCalculatorSection(builder, 70, "Car Loan Calculator",
                     "Want to find out how long it could take to pay off that car you’ve always wanted? Use our Car Loan Repayment Calculator by adjusting the amount, loan term and interest rate to estimate what your repayments might be.",
                     typeof(RepaymentCalculators));
                 break;
-            case SelectCalculator.BusinessLoans:
+            case SelectCalculator.BusinessLoan:
                 BuildCalculatorSection(builder, 79, "Business Loan Calculator",
                     "Use our Business Loan Calculator to work out the total cost of your business loan including monthly, fortnightly or weekly repayments.",
                     typeof(RepaymentCalculators));
