@@ -1,15 +1,24 @@
 using System.Net;
+using System.Text.RegularExpressions;
 using Bunit;
 using Grpc.Net.Client;
 using Grpc.Net.Client.Web;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using MudBlazor;
+using Prilaren.Backend;
+using Prilaren.Client.Interfaces;
+using Prilaren.Client.Portal.Layouts;
 using Prilaren.Abstractions;
+using Prilaren.Abstractions.Dtos;
 using Prilaren.Client.Portal.FormPages;
 using Prilaren.Client.Portal.Pages;
 using Prilaren.Client.Portal.Services;
 using Prilaren.Client.Portal.ViewModels;
+using Prilaren.Client.Services;
 
 namespace Prilaren.Client.Portal.Tests;
 
@@ -21,6 +30,9 @@ public static class Portal
         var ctx = new BunitContext();
         ctx.JSInterop.Mode = JSRuntimeMode.Loose;
         ctx.Services.ConfigureBlazorServices(new ConfigurationBuilder().Build(), new ReviveConfig { BackendUrl = backendUrl });
+        // bunit's placeholders come before the app's TryAdd: the ones AddAuthorizationCore would add.
+        ctx.Services.AddTransient<IAuthorizationService, DefaultAuthorizationService>();
+        ctx.Services.AddTransient<IAuthorizationPolicyProvider, DefaultAuthorizationPolicyProvider>();
         if (http11)
         {
             // The portal's channel with the JwtHandler chain, but over HTTP/1.1 (see the report).
@@ -46,3 +58,70 @@ public static class Portal
 public class LoginPage : Login { public LoginViewModel Vm => BindingContext; }
 public class ForgotPage : ForgotPassword { public ForgotViewModel Vm => BindingContext; }
 public class ResetPage : ResetPassword { public ResetViewModel Vm => BindingContext; }
+
+// Console.SetOut is process-wide: these tests run alone.
+[CollectionDefinition("backend", DisableParallelization = true)]
+public class BackendCollection;
+
+/// <summary>A portal host against a fresh backend stand-in in-process, its console captured for codes.</summary>
+public abstract class BackendTests : IAsyncLifetime
+{
+    protected const string Customer = "customer@example.com";
+    private readonly TextWriter stdout = Console.Out;
+    private readonly StringWriter sent = new();
+    private TextWriter console = null!;
+    private WebApplication backend = null!;
+    protected BunitContext ctx = null!;
+
+    public virtual async Task InitializeAsync()
+    {
+        Console.SetOut(console = TextWriter.Synchronized(sent));
+        backend = BackendProgram.Build("--urls", "http://127.0.0.1:0");
+        await backend.StartAsync();
+        ctx = Portal.Host(backend.Urls.First(), http11: true);
+    }
+
+    public async Task DisposeAsync()
+    {
+        await ctx.DisposeAsync();
+        await backend.StopAsync();
+        await backend.DisposeAsync();
+        Console.SetOut(stdout);
+    }
+
+    /// <summary>The last code or link the stand-in "sent" that matches the pattern's group.</summary>
+    protected string Sent(string pattern)
+    {
+        lock (console) return Regex.Matches(sent.ToString(), pattern).Last().Groups[1].Value;
+    }
+
+    /// <summary>Runs a view model's action on the renderer, as the page's event handler would.</summary>
+    protected Task Run(Func<Task> action) => ctx.Renderer.Dispatcher.InvokeAsync(action);
+
+    protected T Get<T>() where T : notnull => ctx.Services.GetRequiredService<T>();
+
+    protected IEnumerable<string> Messages => Get<ISnackbar>().ShownSnackbars.Select(s => s.Message);
+
+    /// <summary>Signs the customer in with password and code, as the login page ends: UserManager.Login.</summary>
+    protected async Task SignIn()
+    {
+        var account = Get<IAccountClient>();
+        await account.StartTwoFactor(new UpdateDetailsRequestDto { Email = Customer, Password = "Customer123" });
+        var token = await account.Finish2FALogin(new UpdateDetailsRequestDto { Email = Customer, Number = Sent(@"2FA code for customer@example\.com: (\d{6})") });
+        await Run(() => Get<UserManager>().Login(token));
+    }
+
+    /// <summary>A page inside MainLayoutRevised, as the router lays it out.</summary>
+    protected IRenderedComponent<App> Open(string route)
+    {
+        Get<NavigationManager>().NavigateTo(route);
+        return ctx.Render<App>();
+    }
+
+    protected IRenderedComponent<T> Open<T>(string route) where T : IComponent
+    {
+        var app = Open(route);
+        app.WaitForAssertion(() => app.FindComponent<T>(), TimeSpan.FromSeconds(10));
+        return app.FindComponent<T>();
+    }
+}

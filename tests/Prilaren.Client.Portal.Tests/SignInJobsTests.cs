@@ -1,13 +1,9 @@
-using System.Text.RegularExpressions;
 using Bunit;
 using Grpc.Core;
-using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
-using MudBlazor;
 using Prilaren.Abstractions;
 using Prilaren.Abstractions.Dtos;
-using Prilaren.Backend;
 using Prilaren.Client.Interfaces;
 using Prilaren.Client.Portal.FormPages;
 using Prilaren.Client.Portal.FormViewModels;
@@ -16,46 +12,10 @@ using Prilaren.Client.Services;
 
 namespace Prilaren.Client.Portal.Tests;
 
-// Console.SetOut is process-wide: these tests run alone.
-[CollectionDefinition("backend", DisableParallelization = true)]
-public class BackendCollection;
-
 /// <summary>The sign-in jobs, through the portal's own view models against the backend stand-in.</summary>
 [Collection("backend")]
-public sealed class SignInJobsTests : IAsyncLifetime
+public sealed class SignInJobsTests : BackendTests
 {
-    private const string Customer = "customer@example.com";
-    private readonly TextWriter stdout = Console.Out;
-    private readonly StringWriter sent = new();
-    private TextWriter console = null!;
-    private WebApplication backend = null!;
-    private BunitContext ctx = null!;
-
-    public async Task InitializeAsync()
-    {
-        Console.SetOut(console = TextWriter.Synchronized(sent));
-        backend = BackendProgram.Build("--urls", "http://127.0.0.1:0");
-        await backend.StartAsync();
-        ctx = Portal.Host(backend.Urls.First(), http11: true);
-    }
-
-    public async Task DisposeAsync()
-    {
-        await ctx.DisposeAsync();
-        await backend.StopAsync();
-        await backend.DisposeAsync();
-        Console.SetOut(stdout);
-    }
-
-    /// <summary>The last code or link the stand-in "sent" that matches the pattern's group.</summary>
-    private string Sent(string pattern)
-    {
-        lock (console) return Regex.Matches(sent.ToString(), pattern).Last().Groups[1].Value;
-    }
-
-    /// <summary>Runs a view model's action on the renderer, as the page's event handler would.</summary>
-    private Task Run(Func<Task> action) => ctx.Renderer.Dispatcher.InvokeAsync(action);
-
     private LoginViewModel LoginAs(string email)
     {
         var login = ctx.Render<LoginPage>().Instance.Vm;
@@ -70,8 +30,6 @@ public sealed class SignInJobsTests : IAsyncLifetime
         Assert.True(jwt.GetCurrentUser().IsInRole(role));
         Assert.Equal("http://localhost/summary", ctx.Services.GetRequiredService<NavigationManager>().Uri);
     }
-
-    private IEnumerable<string> Messages => ctx.Services.GetRequiredService<ISnackbar>().ShownSnackbars.Select(s => s.Message);
 
     [Fact]
     public async Task Customer_signs_in_with_password_and_sms_code()
