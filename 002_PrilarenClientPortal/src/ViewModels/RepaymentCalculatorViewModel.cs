@@ -62,16 +62,19 @@ public class RepaymentCalculatorViewModel : BaseReviveViewModel
     }
 
     /// <summary>
-    /// Whether the chosen repayment finishes after the expected finish date.
+    /// Payments from today up to the expected finish date, counting a part period as a payment.
     /// </summary>
-    public bool Overdue => RepaymentDateAdjuster > Store.Summary.DateToComplete;
+    private int PaymentsToExpectedFinish => (int)Math.Ceiling((Store.Summary.DateToComplete.Date - DateTime.Today).TotalDays / DaysPerPayment);
+
+    /// <summary>
+    /// Whether the chosen repayment needs more payments than fit before the expected finish date.
+    /// </summary>
+    public bool Overdue => PaymentsLeft > PaymentsToExpectedFinish;
 
     /// <summary>
     /// How many payment periods the chosen repayment's finish lies from the expected finish date.
     /// </summary>
-    public int RelativeFrequencyDistance => RepaymentDateAdjuster is { } finish
-        ? (int)Math.Abs((finish - Store.Summary.DateToComplete.Date).TotalDays / DaysPerPayment)
-        : 0;
+    public int RelativeFrequencyDistance => PaymentsLeft > 0 ? Math.Abs(PaymentsLeft - PaymentsToExpectedFinish) : 0;
 
     protected override Task Reload()
     {
