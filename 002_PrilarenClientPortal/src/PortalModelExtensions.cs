@@ -245,7 +245,7 @@ public static class PortalModelExtensions
     }
 
     /// <summary>
-    /// Returns an empty string for states other than ActionReq and Complete, so callers should
+    /// Returns an empty string for states other than Current and Past, so callers should
     /// expect no icon.
     /// </summary>
     public static string GetIcon(this StatusDto status)
@@ -259,7 +259,7 @@ public static class PortalModelExtensions
     }
 
     /// <summary>
-    /// Only ActionReq gets the Info colour; every other state, Complete included, uses Secondary.
+    /// Only Current gets the Info colour; every other state, Past included, uses Secondary.
     /// </summary>
     public static Color GetTextColour(this StatusDto status)
     {

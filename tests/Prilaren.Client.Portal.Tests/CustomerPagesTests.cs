@@ -1,5 +1,4 @@
 using System.Text;
-using System.Text.RegularExpressions;
 using Bunit;
 using Grpc.Core;
 using Jacko1394.Extensions;

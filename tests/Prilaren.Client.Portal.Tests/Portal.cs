@@ -11,7 +11,6 @@ using Microsoft.Extensions.DependencyInjection;
 using MudBlazor;
 using Prilaren.Backend;
 using Prilaren.Client.Interfaces;
-using Prilaren.Client.Portal.Layouts;
 using Prilaren.Abstractions;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Client.Portal.FormPages;
@@ -111,7 +110,7 @@ public abstract class BackendTests : IAsyncLifetime
         await Run(() => Get<UserManager>().Login(token));
     }
 
-    /// <summary>A page inside MainLayoutRevised, as the router lays it out.</summary>
+    /// <summary>The app opened at a route: its router lays the page out in MainLayoutRevised.</summary>
     protected IRenderedComponent<App> Open(string route)
     {
         Get<NavigationManager>().NavigateTo(route);
