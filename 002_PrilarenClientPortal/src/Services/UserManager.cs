@@ -70,11 +70,12 @@ public class UserManager(IJwtStore jwtStore, ICredentialService credentials, IAp
 
     /// <summary>
     /// When the app starts, reopens the token and the store saved by an earlier visit; with none
-    /// saved, the store starts empty.
+    /// saved, the store starts empty, with no features switched on.
     /// </summary>
     public async Task RestoreFromLocalStorage()
     {
         Store.Clear();
+        Store.Features ??= new ReviveFeatureFlag();
         var token = await Credentials.Load();
         if (!string.IsNullOrEmpty(token))
         {
