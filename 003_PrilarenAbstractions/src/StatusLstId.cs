@@ -67,6 +67,11 @@ namespace Prilaren.Abstractions
         ZALVOROActive641 = 55,
         ZALVOROCompleted642 = 56,
         ZALVOROTerminated643 = 57,
-        ReadyToBeDeleted999 = 50
+        ReadyToBeDeleted999 = 50,
+
+        // named by the admin lists' status chips and SMS page
+        DocumentsSent = 67,
+        DocumentsSigned = 68,
+        FOS_ARR = 69
     }
 }

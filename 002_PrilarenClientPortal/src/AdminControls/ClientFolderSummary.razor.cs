@@ -163,7 +163,7 @@ public class ClientFolderSummary : ComponentBase
                         ));
                         __builder3.CloseComponent();
                         __builder3.AddMarkupContent(60, "\n                    ");
-                        __builder3.OpenComponent<MudChipSet>(61);
+                        __builder3.OpenComponent<MudChipSet<string>>(61);
                         __builder3.AddComponentParameter(62, "Style", "margin: 6px;");
                         __builder3.AddAttribute(63, "ChildContent", (RenderFragment)((__builder4) =>
                         {
@@ -183,7 +183,7 @@ public class ClientFolderSummary : ComponentBase
                                 // The same sequence number is reused on every loop pass. Blazor
                                 // expects this for repeated content. Chips are matched by position
                                 // because no key is set.
-                                __builder4.OpenComponent<MudChip>(64);
+                                __builder4.OpenComponent<MudChip<string>>(64);
                                 __builder4.AddAttribute(65, "ChildContent", (RenderFragment)((__builder5) =>
                                 {
                                     __builder5.AddContent(66, item);
@@ -205,7 +205,7 @@ public class ClientFolderSummary : ComponentBase
                         ));
                         __builder3.CloseComponent();
                         __builder3.AddMarkupContent(70, "\n                    ");
-                        __builder3.OpenComponent<MudChipSet>(71);
+                        __builder3.OpenComponent<MudChipSet<string>>(71);
                         __builder3.AddComponentParameter(72, "Style", "margin: 6px;");
                         __builder3.AddAttribute(73, "ChildContent", (RenderFragment)((__builder4) =>
                         {
@@ -216,7 +216,7 @@ public class ClientFolderSummary : ComponentBase
                             for (var i = 0; i < strArray.Length; i++)
                             {
                                 var item = strArray[i];
-                                __builder4.OpenComponent<MudChip>(74);
+                                __builder4.OpenComponent<MudChip<string>>(74);
                                 __builder4.AddAttribute(75, "ChildContent", (RenderFragment)((__builder5) =>
                                 {
                                     __builder5.AddContent(76, item);
@@ -238,7 +238,7 @@ public class ClientFolderSummary : ComponentBase
                         ));
                         __builder3.CloseComponent();
                         __builder3.AddMarkupContent(80, "\n                    ");
-                        __builder3.OpenComponent<MudChipSet>(81);
+                        __builder3.OpenComponent<MudChipSet<string>>(81);
                         __builder3.AddComponentParameter(82, "Style", "margin: 6px;");
                         __builder3.AddAttribute(83, "ChildContent", (RenderFragment)((__builder4) =>
                         {
@@ -249,7 +249,7 @@ public class ClientFolderSummary : ComponentBase
                             for (var i = 0; i < strArray.Length; i++)
                             {
                                 var item = strArray[i];
-                                __builder4.OpenComponent<MudChip>(84);
+                                __builder4.OpenComponent<MudChip<string>>(84);
                                 __builder4.AddAttribute(85, "ChildContent", (RenderFragment)((__builder5) =>
                                 {
                                     __builder5.AddContent(86, item);

@@ -38,7 +38,7 @@ public class FolderStatusChip : ComponentBase
         if ((status is StatusLstId.DocumentsSent or StatusLstId.DocumentsSigned)
             && (Context.Solution is ReviveSuggestion.DebtAgreement or ReviveSuggestion.PersonalInsolvencyAgreement))
         {
-            builder.OpenComponent<MudChip>(0);
+            builder.OpenComponent<MudChip<string>>(0);
             builder.AddComponentParameter(1, "Variant", Variant.Filled);
             builder.AddComponentParameter(2, "ChildContent", (RenderFragment)(content => content.AddContent(3, description)));
             builder.CloseComponent();
@@ -47,7 +47,7 @@ public class FolderStatusChip : ComponentBase
             // only.
             if (Context.DateComplianceApproved.HasValue)
             {
-                builder.OpenComponent<MudChip>(4);
+                builder.OpenComponent<MudChip<string>>(4);
                 builder.AddComponentParameter(5, "title", "Compliance approved");
                 builder.AddComponentParameter(6, "Color", Color.Primary);
                 builder.AddComponentParameter(7, "Class", "compliance-check");
@@ -57,7 +57,7 @@ public class FolderStatusChip : ComponentBase
             }
             else if (Context.DateComplianceVerified.HasValue)
             {
-                builder.OpenComponent<MudChip>(10);
+                builder.OpenComponent<MudChip<string>>(10);
                 builder.AddComponentParameter(11, "title", "Ready for compliance review");
                 builder.AddComponentParameter(12, "Class", "compliance-check");
                 builder.AddComponentParameter(13, "Color", Color.Warning);
@@ -68,7 +68,7 @@ public class FolderStatusChip : ComponentBase
             else
             {
                 // Neither compliance date is set, so the chip flags that review is still needed.
-                builder.OpenComponent<MudChip>(16);
+                builder.OpenComponent<MudChip<string>>(16);
                 builder.AddComponentParameter(17, "title", "Needs CST review");
                 builder.AddComponentParameter(18, "Color", Color.Error);
                 builder.AddComponentParameter(19, "Class", "compliance-check");
@@ -77,13 +77,13 @@ public class FolderStatusChip : ComponentBase
                 builder.CloseComponent();
             }
         }
-        else if (Context.FolderStatus == StatusLstId.DocumentsSigned && Context.Solution == ReviveSuggestion.Zalvoro)
+        else if (Context.FolderStatus == StatusLstId.DocumentsSigned && Context.Solution == ReviveSuggestion.STHA)
         {
             // The lodge button is offered only once creditors are valid; otherwise a warning chip
             // carries the status text.
             if (!Context.ValidCreditors)
             {
-                builder.OpenComponent<MudChip>(22);
+                builder.OpenComponent<MudChip<string>>(22);
                 builder.AddComponentParameter(23, "title", "Creditors NOT Verified");
                 builder.AddComponentParameter(24, "Color", Color.Warning);
                 builder.AddComponentParameter(25, "Variant", Variant.Filled);
@@ -92,13 +92,13 @@ public class FolderStatusChip : ComponentBase
             }
             else
             {
-                builder.OpenComponent<MudChip>(28);
+                builder.OpenComponent<MudChip<string>>(28);
                 builder.AddComponentParameter(29, "Variant", Variant.Filled);
                 builder.AddComponentParameter(30, "ChildContent", (RenderFragment)(content => content.AddContent(31, description)));
                 builder.CloseComponent();
                 // Whitespace between the two chips keeps them spaced as the markup version would.
                 builder.AddMarkupContent(32, "\n        ");
-                builder.OpenComponent<MudChip>(33);
+                builder.OpenComponent<MudChip<string>>(33);
                 builder.AddComponentParameter(34, "Variant", Variant.Filled);
                 // Clicking raises the parent's lodge callback; this component does not open the
                 // proposal itself.
@@ -112,9 +112,9 @@ public class FolderStatusChip : ComponentBase
         }
         else if (Context.FolderStatus == StatusLstId.DocumentsSent
             && (Context.IsPaymentUserSetup
-                || (Context.Solution == ReviveSuggestion.Zalvoro && !store.Features.ZALVORORelease2Payments)))
+                || (Context.Solution == ReviveSuggestion.STHA && !store.Features.ZALVORORelease2Payments)))
         {
-            builder.OpenComponent<MudChip>(40);
+            builder.OpenComponent<MudChip<string>>(40);
             builder.AddComponentParameter(41, "title", "Envelope created, user needs to sign!");
             builder.AddComponentParameter(42, "Color", Color.Info);
             builder.AddComponentParameter(43, "Variant", Variant.Filled);
@@ -125,7 +125,7 @@ public class FolderStatusChip : ComponentBase
         {
             // Fallback for every other status and solution: a plain chip with the truncated status
             // text.
-            builder.OpenComponent<MudChip>(46);
+            builder.OpenComponent<MudChip<string>>(46);
             builder.AddComponentParameter(47, "Variant", Variant.Filled);
             builder.AddComponentParameter(48, "ChildContent", (RenderFragment)(content => content.AddContent(49, description)));
             builder.CloseComponent();

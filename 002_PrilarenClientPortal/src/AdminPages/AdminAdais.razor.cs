@@ -1,4 +1,3 @@
-using Prilaren.Client.Portal.CreditorPages;
 using Prilaren.Client.Portal.Layouts;
 using Prilaren.Client.Portal.Pages;
 using Prilaren.Client.Portal.ViewModels;

@@ -7,6 +7,7 @@ using Prilaren.Abstractions.UI;
 using Prilaren.Client.Models;
 using Prilaren.Client.Portal.AdminControls;
 using Prilaren.Client.Portal.Components;
+using Prilaren.Client.Portal.Components.Table;
 using Prilaren.Client.Portal.Controls;
 using Prilaren.Client.Portal.Layouts;
 using Prilaren.Client.Portal.Pages;
@@ -73,13 +74,13 @@ public class Engagement : BaseBlazorPage<EngagementViewModel>
             CloseButton = false,
             FullWidth = true,
             MaxWidth = MaxWidth.Medium,
-            DisableBackdropClick = true,
+            BackdropClick = false,
             NoHeader = true
         });
         // Visibility is two-way bound to the view model flag. The dialog closing itself and the
         // close button both end up setting IsOpenProposalPackagePanel to false.
-        builder.AddAttribute(4, "IsVisible", BindingContext.IsOpenProposalPackagePanel);
-        builder.AddAttribute(5, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, value => BindingContext.IsOpenProposalPackagePanel = value));
+        builder.AddAttribute(4, "Visible", BindingContext.IsOpenProposalPackagePanel);
+        builder.AddAttribute(5, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => BindingContext.IsOpenProposalPackagePanel = value));
         builder.AddAttribute(6, "DialogContent", (RenderFragment)ProposalPackageContent);
         builder.CloseComponent();
 
@@ -317,14 +318,14 @@ public class Engagement : BaseBlazorPage<EngagementViewModel>
         builder.AddMarkupContent(2, "<h2 style=\"color: var(--mud-palette-tertiary);\">Engagements</h2>");
         builder.OpenComponent<MudSpacer>(3);
         builder.CloseComponent();
-        builder.OpenComponent<MudChipSet>(4);
+        builder.OpenComponent<MudChipSet<string>>(4);
         builder.AddAttribute(5, "ChildContent", (RenderFragment)(chips =>
         {
             // One chip is drawn for each selected folder status. With nothing selected, the chip
             // set renders empty.
             foreach (var item in BindingContext.SelectedFolderStatus)
             {
-                chips.OpenComponent<MudChip>(6);
+                chips.OpenComponent<MudChip<string>>(6);
                 chips.AddAttribute(7, "Style", "margin-left: 6px;");
                 chips.AddAttribute(8, "Variant", Variant.Filled);
                 chips.AddAttribute(9, "Color", Color.Tertiary);
@@ -630,15 +631,13 @@ public class Engagement : BaseBlazorPage<EngagementViewModel>
         buttons.OpenComponent<MudIconButton>(17);
         buttons.AddAttribute(18, "Title", "Download PDF App Form Data");
         buttons.AddAttribute(19, "Icon", "fa-regular fa-file-pdf");
-        buttons.AddAttribute(20, "Command", BindingContext.PDFCommand);
-        buttons.AddAttribute(21, "CommandParameter", debtor);
+        buttons.AddAttribute(20, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => BindingContext.PDFCommand.ExecuteAsync(debtor)));
         buttons.CloseComponent();
 
         buttons.OpenComponent<MudIconButton>(22);
         buttons.AddAttribute(23, "Title", "Open Details and Notes");
         buttons.AddAttribute(24, "Icon", "fa-regular fa-file-circle-info");
-        buttons.AddAttribute(25, "Command", BindingContext.LoadNotesCommand);
-        buttons.AddAttribute(26, "CommandParameter", debtor);
+        buttons.AddAttribute(25, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => BindingContext.LoadNotesCommand.ExecuteAsync(debtor)));
         buttons.CloseComponent();
 
         if (debtor.IsPaymentUserSetup)
@@ -659,8 +658,7 @@ public class Engagement : BaseBlazorPage<EngagementViewModel>
             buttons.AddAttribute(34, "Title", "Copy App Form Invite Link");
             buttons.AddAttribute(35, "Icon", "fa-regular fa-link");
             buttons.AddAttribute(36, "Color", Color.Default);
-            buttons.AddAttribute(37, "Command", BindingContext.GenerateLinkCommand);
-            buttons.AddAttribute(38, "CommandParameter", debtor);
+            buttons.AddAttribute(37, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => BindingContext.GenerateLinkCommand.ExecuteAsync(debtor)));
             buttons.CloseComponent();
         }
 
@@ -668,8 +666,7 @@ public class Engagement : BaseBlazorPage<EngagementViewModel>
         // sequence numbers carry on from the branches above, so every button keeps a unique
         // number.
         buttons.OpenComponent<MudButton>(39);
-        buttons.AddAttribute(40, "Command", BindingContext.AssumeDebtorInNewTabCommand);
-        buttons.AddAttribute(41, "CommandParameter", debtor);
+        buttons.AddAttribute(40, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => BindingContext.AssumeDebtorInNewTabCommand.ExecuteAsync(debtor)));
         buttons.AddAttribute(42, "Style", "font-size: 14px;");
         buttons.AddAttribute(43, "ChildContent", (RenderFragment)(button => button.AddContent(44, "Login")));
         buttons.CloseComponent();
@@ -699,7 +696,7 @@ public class Engagement : BaseBlazorPage<EngagementViewModel>
         }
 
         var solution = ModelExtensions.GetDebtorSolution(debtor);
-        cell.OpenComponent<MudChip>(10);
+        cell.OpenComponent<MudChip<string>>(10);
         cell.AddAttribute(11, "Variant", Variant.Filled);
         cell.AddAttribute(12, "Color", PortalModelExtensions.GetSolutionColor(solution));
         cell.AddAttribute(13, "Text", ReviveSuggestions.GetShortDescription(solution));

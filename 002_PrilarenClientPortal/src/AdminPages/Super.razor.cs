@@ -377,7 +377,7 @@ public class Super : ComponentBase
         builder.OpenComponent<MudTextField<string>>(0);
         builder.AddComponentParameter(1, "Variant", Variant.Outlined);
         builder.AddComponentParameter(2, "Label", label);
-        builder.AddComponentParameter(3, "OnKeyPress", EventCallback.Factory.Create<KeyboardEventArgs>(this, onKeyPress));
+        builder.AddComponentParameter(3, "OnKeyDown", EventCallback.Factory.Create<KeyboardEventArgs>(this, onKeyPress));
         builder.AddComponentParameter(4, "Value", value);
         builder.AddComponentParameter(5, "ValueChanged", EventCallback.Factory.Create<string>(this, setValue));
         builder.CloseComponent();
@@ -585,7 +585,7 @@ public class Super : ComponentBase
         // is shown.
         if (string.IsNullOrWhiteSpace(AdminEmail) || string.IsNullOrWhiteSpace(AdminName))
         {
-            await services.App.DisplayMessage("Blank user email / name", Models.OkayLevel.Warning);
+            await services.App.DisplayMessage("Blank user email / name", Client.Models.OkayLevel.Warning);
             return;
         }
         IsBusy = true;
@@ -594,11 +594,11 @@ public class Super : ComponentBase
         {
             await client.AddNewAdminUser(new LoginDto(AdminEmail, AdminName));
 
-            await services.App.DisplayMessage($"Added {AdminEmail} as admin", Models.OkayLevel.OK);
+            await services.App.DisplayMessage($"Added {AdminEmail} as admin", Client.Models.OkayLevel.OK);
         }
         catch (Exception e)
         {
-            await services.App.DisplayMessage($"{AdminEmail} {e.Message}", Models.OkayLevel.Error);
+            await services.App.DisplayMessage($"{AdminEmail} {e.Message}", Client.Models.OkayLevel.Error);
         }
         finally
         {
@@ -609,7 +609,7 @@ public class Super : ComponentBase
     {
         if (string.IsNullOrWhiteSpace(RoleEmail) || string.IsNullOrWhiteSpace(RoleName))
         {
-            await services.App.DisplayMessage("Blank user email / name", Models.OkayLevel.Warning);
+            await services.App.DisplayMessage("Blank user email / name", Client.Models.OkayLevel.Warning);
             return;
         }
         IsBusy = true;
@@ -622,13 +622,13 @@ public class Super : ComponentBase
             await client.AddRoleToUser(dto);
 
             if (RemoveRole)
-                await services.App.DisplayMessage($"Removed role {RoleName} from {RoleEmail}", Models.OkayLevel.Warning);
+                await services.App.DisplayMessage($"Removed role {RoleName} from {RoleEmail}", Client.Models.OkayLevel.Warning);
             else
-                await services.App.DisplayMessage($"Role {RoleName} added to {RoleEmail}", Models.OkayLevel.OK);
+                await services.App.DisplayMessage($"Role {RoleName} added to {RoleEmail}", Client.Models.OkayLevel.OK);
         }
         catch (Exception e)
         {
-            await services.App.DisplayMessage($"{RoleEmail} {e.Message}", Models.OkayLevel.Error);
+            await services.App.DisplayMessage($"{RoleEmail} {e.Message}", Client.Models.OkayLevel.Error);
         }
         finally
         {
@@ -672,7 +672,7 @@ public class Super : ComponentBase
             // The returned address is copied to the clipboard and also shown as JSON in a silent
             // message.
             await services.Javascript.SetClipboard(result.AbsoluteUri);
-            await services.App.DisplayMessage(result.ToJson(false), Models.OkayLevel.OK);
+            await services.App.DisplayMessage(result.ToJson(false), Client.Models.OkayLevel.OK);
         }
         catch (Exception e)
         {
@@ -710,9 +710,9 @@ public class Super : ComponentBase
                 {
                     Title = browserFile.ContentType,
                     FileName = browserFile.LastModified.ToString(),
-                    DisplayFileName = browserFile.Name
+                    DisplayFileName = browserFile.Name,
+                    Data = data
                 };
-                dto.Data = data;
 
                 // grpc service returns redirect url
                 var redirect = await client.PublicHolidayComms(dto);
@@ -721,7 +721,7 @@ public class Super : ComponentBase
                 // surfaces through the catch.
                 await services.Javascript.OpenInNewTab((string)redirect);
 
-                await services.App.DisplayMessage($"Successfully uploaded: {browserFile.Name}", Models.OkayLevel.OK);
+                await services.App.DisplayMessage($"Successfully uploaded: {browserFile.Name}", Client.Models.OkayLevel.OK);
 
             }
 

@@ -14,7 +14,7 @@ public class CustomTablePager : MudTablePager
     [CascadingParameter]
     public TableContext TableContext { get; set; }
     
-    public CustomTableBase CustomTable => TableContext?.Table;
+    public CustomTableBase CustomTable => TableContext?.Table as CustomTableBase;
     
     /// <summary>
     /// Fills the InfoFormat placeholders. Example: page 2 (zero-based), 10 rows per page, 25
@@ -126,10 +126,10 @@ public class CustomTablePager : MudTablePager
             // Each button gets its own region, so the sequence numbers 0 to 5 inside
             // AddNavigationButton can repeat across the four calls. The step of 7 keeps the region
             // starts apart.
-            AddNavigationButton(builder, 41, FirstIcon, BackButtonsDisabled, Page.First, "First page");
-            AddNavigationButton(builder, 48, BeforeIcon, BackButtonsDisabled, Page.Previous, "Previous page");
-            AddNavigationButton(builder, 55, NextIcon, ForwardButtonsDisabled, Page.Next, "Next page");
-            AddNavigationButton(builder, 62, LastIcon, ForwardButtonsDisabled, Page.Last, "Last page");
+            AddNavigationButton(builder, 41, FirstIcon, BackButtonsDisabled, MudBlazor.Page.First, "First page");
+            AddNavigationButton(builder, 48, BeforeIcon, BackButtonsDisabled, MudBlazor.Page.Previous, "Previous page");
+            AddNavigationButton(builder, 55, NextIcon, ForwardButtonsDisabled, MudBlazor.Page.Next, "Next page");
+            AddNavigationButton(builder, 62, LastIcon, ForwardButtonsDisabled, MudBlazor.Page.Last, "Last page");
             builder.CloseElement();
         }
 
@@ -148,7 +148,7 @@ public class CustomTablePager : MudTablePager
         builder.AddComponentParameter(20, "ValueChanged", EventCallback.Factory.Create<int>(this, SetRowsPerPage));
         builder.AddComponentParameter(21, "Value", CustomTable?.RowsPerPage ?? 0);
         builder.AddComponentParameter(22, "Class", "mud-table-pagination-select");
-        builder.AddComponentParameter(23, "DisableUnderLine", true);
+        builder.AddComponentParameter(23, "Underline", false);
         builder.AddComponentParameter(24, "Dense", true);
         builder.AddComponentParameter(25, "ChildContent", (RenderFragment)(optionsBuilder =>
         {
@@ -164,7 +164,7 @@ public class CustomTablePager : MudTablePager
         builder.CloseComponent();
     }
 
-    private void AddNavigationButton(RenderTreeBuilder builder, int sequence, string icon, bool disabled, Page page, string label)
+    private void AddNavigationButton(RenderTreeBuilder builder, int sequence, string icon, bool disabled, MudBlazor.Page page, string label)
     {
         builder.OpenRegion(sequence);
         builder.OpenComponent<MudIconButton>(0);

@@ -1,4 +1,5 @@
 using Prilaren.Abstractions;
+using Prilaren.Abstractions.Dtos;
 using Prilaren.Client.Portal.Controls;
 using Prilaren.Client.Portal.Pages;
 using Prilaren.Client.Portal.ViewModels;
@@ -107,7 +108,7 @@ public class AdminLayout : BaseBlazorLayout<MenuViewModel>
     private void BuildDrawerHeader(RenderTreeBuilder header)
     {
         header.OpenComponent<MudToolBar>(19);
-        header.AddComponentParameter(20, "DisableGutters", true);
+        header.AddComponentParameter(20, "Gutters", false);
         header.AddAttribute(21, "ChildContent", (RenderFragment)(toolbar =>
         {
             // Two build variants pick the logo files: tertiary-coloured images outside production,
