@@ -244,7 +244,7 @@ public sealed class AccountService(BackendState state, TokenService tokens, ICon
 
     public async Task<ContactDto?> GetContact(CallContext context = default)
     {
-        var (user, _) = await tokens.RequireUser(context);
+        var user = await tokens.RequireSubject(context);
         return user.Dashboard?.Contact ?? new ContactDto { FullName = user.DisplayName, Email = user.Email, Phone = user.Phone };
     }
 
@@ -254,7 +254,7 @@ public sealed class AccountService(BackendState state, TokenService tokens, ICon
     /// </summary>
     public async Task<ReviveDataStoreDto?> GetDashboardSummary(CallContext context = default)
     {
-        var (user, _) = await tokens.RequireUser(context);
+        var user = await tokens.RequireSubject(context);
         return user.Dashboard ?? new ReviveDataStoreDto
         {
             Contact = new ContactDto { FullName = user.DisplayName, Email = user.Email, Phone = user.Phone },
@@ -267,7 +267,7 @@ public sealed class AccountService(BackendState state, TokenService tokens, ICon
 
     public async Task<List<CreditorDto>?> GetCreditors(CallContext context = default)
     {
-        var (user, _) = await tokens.RequireUser(context);
+        var user = await tokens.RequireSubject(context);
         lock (state.Sync)
         {
             return user.Creditors.ToList();
@@ -276,7 +276,7 @@ public sealed class AccountService(BackendState state, TokenService tokens, ICon
 
     public async Task<List<TransactionDto>?> GetTransactions(CallContext context = default)
     {
-        var (user, _) = await tokens.RequireUser(context);
+        var user = await tokens.RequireSubject(context);
         lock (state.Sync)
         {
             return (user.Dashboard?.Transactions ?? []).OrderBy(t => t.AccountingDate).ToList();
@@ -303,7 +303,7 @@ public sealed class AccountService(BackendState state, TokenService tokens, ICon
     /// </summary>
     public async Task<EziDebitSummaryDto> Setup1TimePayment(SingleScheduledPaymentDto payment, CallContext context = default)
     {
-        var (user, _) = await tokens.RequireUser(context);
+        var user = await tokens.RequireSubject(context);
         if (user.Dashboard is not { } dashboard || dashboard.IsPreActive)
         {
             throw Rpc.Fail(StatusCode.FailedPrecondition, "Additional payments can be made once your agreement is active.");
@@ -340,7 +340,7 @@ public sealed class AccountService(BackendState state, TokenService tokens, ICon
 
     public async Task AcceptRAFTerms(CallContext context = default)
     {
-        var (user, _) = await tokens.RequireUser(context);
+        var user = await tokens.RequireSubject(context);
         lock (state.Sync)
         {
             if (user.Dashboard is { } dashboard)
@@ -375,7 +375,7 @@ public sealed class AccountService(BackendState state, TokenService tokens, ICon
     /// </summary>
     public async Task<TokenDto?> GetFileAsync(FileDto file, CallContext context = default)
     {
-        var (user, _) = await tokens.RequireUser(context);
+        var user = await tokens.RequireSubject(context);
         FileDto? found;
         lock (state.Sync)
         {

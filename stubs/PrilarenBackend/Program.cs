@@ -4,6 +4,7 @@
 // appsettings.json). Tests: BackendProgram.Build("--urls", "http://127.0.0.1:0"), StartAsync,
 // then read app.Urls for the bound address.
 
+using Prilaren.Abstractions.Dtos;
 using ProtoBuf.Grpc.Server;
 
 namespace Prilaren.Backend;
@@ -44,6 +45,31 @@ public static class BackendProgram
         app.UseCors();
         app.MapGrpcService<AccountService>().EnableGrpcWeb().RequireCors(CorsPolicy);
         app.MapGrpcService<AppformService>().EnableGrpcWeb().RequireCors(CorsPolicy);
+        app.MapGrpcService<AdminService>().EnableGrpcWeb().RequireCors(CorsPolicy);
+        app.MapGrpcService<SuperService>().EnableGrpcWeb().RequireCors(CorsPolicy);
+
+        // The files the admin pages download (an export's link opens here in a new tab).
+        app.MapGet("/exports/{id:guid}", (Guid id) =>
+        {
+            ExportDto? export;
+            lock (state.Sync)
+            {
+                state.Exports.TryGetValue(id, out export);
+            }
+            return export is null ? Results.NotFound() : Results.File(export.Data, "text/csv", export.FileName);
+        });
+
+        // Stands in for the job dashboard the real server links to: the stand-in's log.
+        app.MapGet("/hangfire", () =>
+        {
+            List<LogDto> logs;
+            lock (state.Sync)
+            {
+                logs = state.Logs.AsEnumerable().Reverse().ToList();
+            }
+            return Results.Text("Stand-in backend: no scheduled jobs run here. What it recorded, newest first:\n\n"
+                + string.Join("\n", logs.Select(l => $"{l.Timestamp:yyyy-MM-dd HH:mm:ss}  {l.Request}: {l.Message}")));
+        });
 
         // The invite links the real server would email, so a person can open one.
         var frontend = (config["FrontendUrl"] ?? "http://127.0.0.1:5000").TrimEnd('/');

@@ -43,7 +43,15 @@ public sealed class TokenService
     }
 
     /// <summary>A token for the user, with their roles unless others are given.</summary>
-    public string Issue(BackendUser user, IEnumerable<string>? roles = null)
+    public string Issue(BackendUser user, IEnumerable<string>? roles = null) => Issue(user, user, roles ?? user.Roles);
+
+    /// <summary>
+    /// An admin's token acting as another user (AdminAssumeUserClaims): the admin's own sub, name,
+    /// email and roles, with the other user's ids (cntId, clnFldId, ccid, dwcd) and name (dn).
+    /// </summary>
+    public string IssueAssumed(BackendUser admin, BackendUser assumed) => Issue(admin, assumed, admin.Roles, assumed.DisplayName);
+
+    private string Issue(BackendUser user, BackendUser ids, IEnumerable<string> roles, string? displayName = null)
     {
         var claims = new List<Claim>
         {
@@ -51,11 +59,12 @@ public sealed class TokenService
             new("name", user.DisplayName),
             new("email", user.Email)
         };
-        claims.AddRange((roles ?? user.Roles).Select(role => new Claim("role", role)));
-        if (user.CntId is { } cntId) claims.Add(new("cntId", cntId.ToString()));
-        if (user.ClnFldId is { } clnFldId) claims.Add(new("clnFldId", clnFldId.ToString()));
-        if (user.Ccid is { } ccid) claims.Add(new("ccid", ccid.ToString()));
-        if (user.Dwcd is { } dwcd) claims.Add(new("dwcd", dwcd.ToString()));
+        claims.AddRange(roles.Select(role => new Claim("role", role)));
+        if (ids.CntId is { } cntId) claims.Add(new("cntId", cntId.ToString()));
+        if (ids.ClnFldId is { } clnFldId) claims.Add(new("clnFldId", clnFldId.ToString()));
+        if (ids.Ccid is { } ccid) claims.Add(new("ccid", ccid.ToString()));
+        if (ids.Dwcd is { } dwcd) claims.Add(new("dwcd", dwcd.ToString()));
+        if (displayName is not null) claims.Add(new("dn", displayName));
 
         var now = DateTime.UtcNow;
         return _handler.CreateToken(new SecurityTokenDescriptor
@@ -93,6 +102,33 @@ public sealed class TokenService
                 "Your sign-in has expired or is not valid. Please sign in again."));
         }
         return (user, result.ClaimsIdentity);
+    }
+
+    /// <summary>The signed-in user, who must hold the role in their token; otherwise PermissionDenied.</summary>
+    public async Task<(BackendUser User, ClaimsIdentity Claims)> RequireRole(CallContext context, string role)
+    {
+        var signedIn = await RequireUser(context);
+        if (!signedIn.Claims.HasClaim("role", role))
+        {
+            throw new RpcException(new Status(StatusCode.PermissionDenied, $"This needs the {role} role."));
+        }
+        return signedIn;
+    }
+
+    /// <summary>
+    /// The user whose data a call is about: the signed-in user, or for an admin acting as a
+    /// customer (a token from IssueAssumed) the customer whose clnFldId the token carries.
+    /// </summary>
+    public async Task<BackendUser> RequireSubject(CallContext context)
+    {
+        var (user, claims) = await RequireUser(context);
+        if (claims.HasClaim("role", "admin") && !user.IsDebtor
+            && int.TryParse(claims.FindFirst("clnFldId")?.Value, out var clnFldId)
+            && _state.FindByClnFldId(clnFldId) is { } customer)
+        {
+            return customer;
+        }
+        return user;
     }
 
     /// <summary>The signed-in user if the call carries a valid token, else null.</summary>

@@ -1,5 +1,6 @@
 using Prilaren.Abstractions.Creditor;
 using Prilaren.Abstractions.Dtos;
+using Prilaren.Client.Extensions;
 using Prilaren.Client.Interfaces;
 using Prilaren.Client.Models;
 using System.Security.Claims;
@@ -99,7 +100,13 @@ public class UserManager(IJwtStore jwtStore, ICredentialService credentials, IAp
         var user = jwtStore.GetCurrentUser();
         if (user.IsInRole(CurrentRole.admin.ToString()))
         {
-            return NavigateAdmin(user);
+            // An admin acting as a creditor or a customer (AdminAssumeCreditor, AdminAssumeUser:
+            // the token carries their ids) lands on that person's pages.
+            if (user.GetCreditorCompanyId() is not null)
+            {
+                return app.NavigateToPageAsync("accounts/debt-agreements");
+            }
+            return user.GetClnFldId() is null ? NavigateAdmin(user) : app.NavigateToPageAsync("summary");
         }
         if (user.IsInRole(CurrentRole.creditor.ToString()))
         {
