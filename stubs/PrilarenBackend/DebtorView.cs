@@ -39,7 +39,7 @@ public static class DebtorView
             LoginStats = new EventStatDto { When = admin.LastLogin },
             SMSResponses = admin.SmsResponses.ToList(),
             SharePointLink = admin.SharePointLink,
-            Suggestion = dashboard.FormData?.SelectedSuggestion ?? ReviveSuggestion.NoSolutionSelected,
+            Suggestion = dashboard.FormData?.SelectedSuggestion ?? dashboard.FormData?.SelectedSolution ?? ReviveSuggestion.NoSolutionSelected,
             Solution = dashboard.FormData?.SelectedSolution,
             AvailableSolutions = dashboard.FormData?.AvailableSolutions?.ToList() ?? [],
             IsSelectedZALVORO = dashboard.FormData?.IsSelectedZALVORO ?? false,

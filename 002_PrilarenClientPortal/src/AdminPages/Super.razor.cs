@@ -377,7 +377,7 @@ public class Super : ComponentBase
         builder.OpenComponent<MudTextField<string>>(0);
         builder.AddComponentParameter(1, "Variant", Variant.Outlined);
         builder.AddComponentParameter(2, "Label", label);
-        builder.AddComponentParameter(3, "OnKeyDown", EventCallback.Factory.Create<KeyboardEventArgs>(this, onKeyPress));
+        builder.AddComponentParameter(3, "OnKeyUp", EventCallback.Factory.Create<KeyboardEventArgs>(this, onKeyPress));
         builder.AddComponentParameter(4, "Value", value);
         builder.AddComponentParameter(5, "ValueChanged", EventCallback.Factory.Create<string>(this, setValue));
         builder.CloseComponent();

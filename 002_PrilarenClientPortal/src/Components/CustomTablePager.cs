@@ -27,7 +27,7 @@ public class CustomTablePager : MudTablePager
         {
             var filteredItemsCount = CustomTable?.GetFilteredItemsCount() ?? 0;
             return CustomTable is not null
-                    ? InfoFormat.Replace("{first_item}", (0 == filteredItemsCount
+                    ? (string.IsNullOrEmpty(InfoFormat) ? "{first_item}-{last_item} of {all_items}" : InfoFormat).Replace("{first_item}", (0 == filteredItemsCount
                             ? 0 : CustomTable.CurrentPage * CustomTable.RowsPerPage + 1)
                         .ToString()).Replace("{last_item}", Math.Min(
                             (CustomTable.CurrentPage + 1) * CustomTable.RowsPerPage, filteredItemsCount).ToString())
