@@ -19,6 +19,15 @@ namespace Prilaren.Abstractions
         NotStarted = 9,
         AppFormConvertPDF = 10,
         Payment = 11,
-        ReviewEmail = 12
+        ReviewEmail = 12,
+        UserAccepted = 13,
+        AdminLoggedIn = 14,
+        OnlineFormComplete = 15,
+        OnlineFormSubmit = 16,
+        TemporaryHardshipPlan = 17,
+        BankruptcyProposalOrAlternative = 18,
+        Solution = 19,
+        Submission = 20,
+        ConditionalAgreement = 21
     }
 }

@@ -43,5 +43,9 @@ public enum ReviveSuggestion : sbyte
     Proposable,
     Proposed,
     Post,
-    SMS
+    SMS,
+    Capponi,
+    DairyFarm,
+    Unavailable,
+    RTP_Abnormal,
 }

@@ -27,6 +27,7 @@ public partial class CustomExpansionPanels<T> : MudComponentBase
     protected string Classname =>
         new CssBuilder("mud-expansion-panels")
             .AddClass("mud-expansion-panels-square", Square)
+            .AddClass("mud-expansion-panels-borders", Outlined)
             .AddClass(TableView ? "table-view" : "")
             .AddClass(Class)
             .Build();        
@@ -93,6 +94,18 @@ public partial class CustomExpansionPanels<T> : MudComponentBase
     
     [Parameter]
     public bool Square { get; set; }
+
+    /// <summary>
+    /// Draws borders between the panels (MudBlazor 7's name for the borders switch).
+    /// </summary>
+    [Parameter]
+    public bool Outlined { get; set; }
+
+    /// <summary>
+    /// Shows a button above the panels that opens or closes them all at once.
+    /// </summary>
+    [Parameter]
+    public bool ShowExpandAll { get; set; }
 
     [Parameter]
     public bool MultiExpansion { get; set; }

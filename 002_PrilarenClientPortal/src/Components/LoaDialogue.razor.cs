@@ -192,7 +192,7 @@ public class LoaDialogue : ComponentBase
             CloseButton = false,
             FullWidth = true,
             MaxWidth = MaxWidth.ExtraLarge,
-            DisableBackdropClick = false,
+            BackdropClick = true,
             NoHeader = true
         });
         builder.AddComponentParameter(3, "IsVisible", IsVisible);

@@ -56,7 +56,7 @@ public class LoaPDFViewer : ComponentBase
             CloseButton = false,
             FullWidth = true,
             MaxWidth = MaxWidth.ExtraLarge,
-            DisableBackdropClick = true,
+            BackdropClick = false,
             NoHeader = true
         });
         builder.AddComponentParameter(3, "IsVisible", IsVisible);

@@ -18,7 +18,7 @@ using MudBlazor;
 
 using System.Diagnostics.CodeAnalysis;
 
-using static Prilaren.Client.Portal.Models.PageRouteFlux;
+using Prilaren.Client.Portal.Models.PageRouteFlux;
 
 namespace Prilaren.Client.Portal.Layouts
 {
@@ -49,7 +49,7 @@ namespace Prilaren.Client.Portal.Layouts
         [SuppressMessage("ReSharper", "HeapView.ClosureAllocation", Justification = "Fix in MudBlazor 8.0")]
         public Task PageRouteTabChanged(PageRoutes pageRoute)
         {
-            Dispatcher.Dispatch(new PageRouteFlux.SetPageRouteAction(pageRoute));
+            Dispatcher.Dispatch(new SetPageRouteAction(pageRoute));
             return Services.App.NavigateToPageAsync(pageRoute.GetDestination());
         }
 
@@ -97,11 +97,11 @@ namespace Prilaren.Client.Portal.Layouts
         /// Step order passed to the page script; it matches the five header tabs, Step 1 to Step 5.
         /// </summary>
         private static readonly ProgressAppForm[] NavArray = [
-            ProgressAppForm.IdVerification,
-            ProgressAppForm.Personal,
-            ProgressAppForm.Living,
-            ProgressAppForm.Financial,
-            ProgressAppForm.Proposal
+            ProgressAppForm.YourDetails,
+            ProgressAppForm.YourCircumstances,
+            ProgressAppForm.AssetsDebts,
+            ProgressAppForm.YourIncome,
+            ProgressAppForm.Review
         ];
 
         /// <summary>
@@ -135,7 +135,7 @@ namespace Prilaren.Client.Portal.Layouts
 
         protected async Task GoToDefault()
         {
-            var firstItem = FormProgress.FirstOrDefault(x => CheckIsRequired(x.Id) && !x.IsCompleted)?.Id ?? ProgressAppForm.Proposal;
+            var firstItem = FormProgress.FirstOrDefault(x => CheckIsRequired(x.Id) && !x.IsCompleted)?.Id ?? ProgressAppForm.Review;
             await ScrollTo(firstItem);
         }
     }

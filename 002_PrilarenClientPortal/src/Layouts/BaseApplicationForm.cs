@@ -105,7 +105,7 @@ namespace Prilaren.Client.Portal.Layouts
                 Progress.OnlineFormComplete => true,
                 Progress.OnlineFormSubmit => true,
                 _ => false,
-            }) && IsAdmin && (FormData.DefaultSolution == ReviveSuggestion.DAP || FormData.DefaultSolution == ReviveSuggestion.IDR);
+            }) && IsAdmin && (FormData.DefaultSolution == ReviveSuggestion.DebtAgreement || FormData.DefaultSolution == ReviveSuggestion.InformalAgreement);
         }
 
         [SuppressMessage("Resource", "DSP0505:Service disposable objects before losing scope", Justification = "<Pending>")]
@@ -122,10 +122,10 @@ namespace Prilaren.Client.Portal.Layouts
                 // of descriptions, and once all four labels are used, later blocks get no label.
                 List<ReviveSuggestion> dafCalculations =
                 [
-                    ReviveSuggestion.DAP,
-                    ReviveSuggestion.IDR,
-                    ReviveSuggestion.PART_IX,
-                    ReviveSuggestion.BKR
+                    ReviveSuggestion.DebtAgreement,
+                    ReviveSuggestion.InformalAgreement,
+                    ReviveSuggestion.DebtAgreement,
+                    ReviveSuggestion.Bankruptcy
                 ];
                 var count = 0;
                 var stringBuilder = new StringBuilder();

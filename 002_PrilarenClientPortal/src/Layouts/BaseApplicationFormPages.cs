@@ -143,7 +143,29 @@ public abstract partial class BaseApplicationFormPages : BaseApplicationForm
     {
         // Only the unsecured debts section has a confirmation step; every other section passes
         // straight through.
-        return progressId != ProgressAppForm.FACTFIND_UNSECURED_DEBTS || await UnsecuredDebtsConfirmationDialog();
+        return progressId != ProgressAppForm.UnsecuredDebts || await UnsecuredDebtsConfirmationDialog();
+    }
+
+    /// <summary>
+    /// Written from its caller: the work a section needs once it is completed, before the form is
+    /// saved; ID checks after your details, tidying after assets, the hardship-plan offer and the
+    /// solution calculations after the budget summary.
+    /// </summary>
+    private async Task ProgressSpecificUpdates(ProgressAppForm progressId)
+    {
+        switch (progressId)
+        {
+            case ProgressAppForm.YourDetails:
+                await RapidIdVerificationHandler();
+                break;
+            case ProgressAppForm.AssetsDebts:
+                await ApplicationFormAssetsAndDebts();
+                break;
+            case ProgressAppForm.BudgetSummary:
+                await UpdateZALVOROSolution();
+                await TriggerCalc();
+                break;
+        }
     }
 
     private async Task UpdateZALVOROSolution()
@@ -151,7 +173,7 @@ public abstract partial class BaseApplicationFormPages : BaseApplicationForm
         var solution = FormData.SelectedSuggestion;
         // The hardship plan offer is made only when no suggestion exists, no solution has been
         // chosen, the default is not Capponi, and the plan has not already been taken.
-        if (solution is null or ReviveSuggestion.None)
+        if (solution is null or ReviveSuggestion.NoSolutionSelected)
         {
             if (!FormData.SelectedSolution.HasValue && FormData.DefaultSolution != ReviveSuggestion.Capponi && !FormData.IsSelectedZALVORO)
             {
@@ -240,12 +262,12 @@ public abstract partial class BaseApplicationFormPages : BaseApplicationForm
         var status = await Services!.AppFormClient.IdVerificationRapidId(FormData);
 
         // Any status other than Passed, including pending results, clears the verified flag.
-        Store.FormData.IsRapidIdVerified = status.Status == RapidIdStatus.Passed;
+        Store.FormData.IsRapidIdVerified = status.Status == RapidIdStatus.Verified;
     }
 
 
     /// <summary>
-    /// Tidies the Form Data when submitting <see cref="ProgressAppForm.FACTFIND_ASSETS_DEBTS" />
+    /// Tidies the Form Data when submitting <see cref="ProgressAppForm.AssetsDebts" />
     /// </summary>
     private Task ApplicationFormAssetsAndDebts()
     {
@@ -264,11 +286,11 @@ public abstract partial class BaseApplicationFormPages : BaseApplicationForm
 
         var pageNumbers = new List<ProgressAppForm>()
         {
-            ProgressAppForm.UNDERSTAND_REVIVE,
-            ProgressAppForm.FACTFIND_ASSETS_DEBTS,
-            ProgressAppForm.FACTFIND_INCOME_AND_EXPENSE,
-            ProgressAppForm.DOCUMENT_REVIEW,
-            ProgressAppForm.ADDITIONAL_INFORMATION
+            ProgressAppForm.YourCircumstances,
+            ProgressAppForm.AssetsDebts,
+            ProgressAppForm.YourIncome,
+            ProgressAppForm.Review,
+            ProgressAppForm.Solutions
         };
 
         // Positions are counted among visible sections only, in FormProgress order, so hidden
@@ -378,7 +400,7 @@ public abstract partial class BaseApplicationFormPages : BaseApplicationForm
     /// </summary>
     /// <param name="assetId"></param>
     /// <param name="natureOfDebt"></param>
-    protected void AddSecuredDebt(Guid assetId, NatureOfDebt natureOfDebt = NatureOfDebt.Unspecified)
+    protected void AddSecuredDebt(Guid assetId, NatureOfDebt natureOfDebt = NatureOfDebt.None)
     {
         var id = Guid.NewGuid();
         FormData.SecuredDebts.Add(new SecuredDebtsModel
@@ -387,14 +409,14 @@ public abstract partial class BaseApplicationFormPages : BaseApplicationForm
             LinkedAssetId = assetId,
             NatureOfDebt = natureOfDebt,
             Priority = SecuredDebtsModelExtensions.AddPriority(assetId, FormData),
-            DebtType = DebtType.SecuredDebt
+            DebtType = DebtType.Secured
         });
 
         // In compliance mode each new secured debt gets its own verification ticks, keyed by the
         // new debt id.
         if (IsCompliance()) ComplianceChecklistManager.AddVerificationTicks(ApplicationFormSource!.VerificationTicks, ComplianceItem.SecuredDebt, id);
 
-        TriggerProgressUpdate(ProgressAppForm.FACTFIND_ASSETS_DEBTS);
+        TriggerProgressUpdate(ProgressAppForm.AssetsDebts);
 
         FormLayout.NotifyStateHasChanged();
     }
@@ -412,7 +434,7 @@ public abstract partial class BaseApplicationFormPages : BaseApplicationForm
                 "Please Confirm"
                 , "Are you sure you want to select this option? It will remove all secured debts tied to this asset."
                 , "Remove", "Cancel",
-                allowBackDropExit: false, noIsCancel: false);
+                disableBackdropClick: true);
 
             if (!result)
             {
@@ -434,7 +456,7 @@ public abstract partial class BaseApplicationFormPages : BaseApplicationForm
             {
                 ItemName = default,
                 LinkedEntityId = x,
-                Status = VerificationStatus.NotVerified
+                Status = VerificationStatus.Unverified
             }));
 
             // Ticks with no linked entity are compared as Guid.Empty and are kept.
@@ -442,7 +464,7 @@ public abstract partial class BaseApplicationFormPages : BaseApplicationForm
         }
 
         FormData.SecuredDebts.RemoveAll(x => x.LinkedAssetId == assetId);
-        TriggerProgressUpdate(ProgressAppForm.FACTFIND_ASSETS_DEBTS);
+        TriggerProgressUpdate(ProgressAppForm.AssetsDebts);
         FormLayout.NotifyStateHasChanged();
 
         return true;
@@ -462,7 +484,7 @@ public abstract partial class BaseApplicationFormPages : BaseApplicationForm
         if (securedDebt.RepaymentAmount.HasValue || securedDebt.RepaymentFrequency != Frequency.None) return true;
         if (securedDebt.IsJoint.HasValue) return true;
         if (securedDebt.IsHardship.HasValue) return true;
-        if (securedDebt.StatusOfDebt != StatusOfDebt.None) return true;
+        if (securedDebt.StatusOfDebt != SecuredStatusOfDebt.None) return true;
 
         return false;
     }

@@ -1,3 +1,4 @@
+using Prilaren.Abstractions;
 using Prilaren.Abstractions.AppFormModels;
 using Prilaren.Abstractions.Constants.ApplicationForm;
 using Prilaren.Abstractions.Content;
@@ -107,7 +108,7 @@ namespace Prilaren.Client.Portal.Pages
                 }
 
                 // The chart totals are calculated before the missing IDs below are filled in.
-                if (IsVisible(ProgressAppForm.viewChart))
+                if (IsVisible(ProgressAppForm.Review))
                 {
                     await TriggerCalc();
                 }
@@ -212,7 +213,7 @@ namespace Prilaren.Client.Portal.Pages
 
         protected override void OnInitialized()
         {
-            Dispatcher.Dispatch(new SetPageRouteAction(PageRoutes.OnlineApplicationForm));
+            Dispatcher.Dispatch(new SetPageRouteAction(PageRoutes.ApplicationForm));
             base.OnInitialized();
             // Guards against subscribing a second time, because Dispose only unsubscribes the one
             // stored ID.

@@ -10,7 +10,7 @@ namespace Prilaren.Abstractions.AppFormModels;
 /// identity, so never renumber or reuse one.
 /// </summary>
 [ProtoContract]
-public class UnsecuredDebtsModel : ILoa, IDebtIdentifier, IUserDebt
+public class UnsecuredDebtsModel : ILoa, IDebtIdentifier, IUserDebt, IHasCreditor, IHasRelatedCreditor, ILoaConfirmation
 {
     [ProtoMember(1)] public Guid Id { get; set; } = Guid.NewGuid();
     [ProtoMember(2)] public string CreditorName { get; set; }
@@ -43,4 +43,12 @@ public class UnsecuredDebtsModel : ILoa, IDebtIdentifier, IUserDebt
     /// An unset balance counts as 0.
     /// </summary>
     public double GetAmountOwing => AmountOwing ?? 0;
+
+    /// <summary>
+    /// Whether the form shows the help text beside the account number, joint debt and hardship
+    /// questions; screen state only, not sent over the wire.
+    /// </summary>
+    public bool AccountNumberInfo { get; set; }
+    public bool JointDebtInfo { get; set; }
+    public bool HardshipInfo { get; set; }
 }

@@ -40,4 +40,10 @@ public class EnvelopeDto
     /// </summary>
     [ProtoMember(9)]
     public string? DeclinedReason { get; set; } = default!;
+
+    /// <summary>
+    /// Marks an envelope for the temporary hardship plan's documents.
+    /// </summary>
+    [ProtoMember(10)]
+    public bool IsQueenStreet { get; set; }
 }

@@ -17,4 +17,9 @@ public enum ItemReference : byte
     D = 8,
     F2 = 9,
     F3 = 10,
+    AssetsOwned = 11,
+    SecuredDebt = 12,
+    UnsecuredDebt = 13,
+    Value = 14,
+    current_residence_1 = 15,
 }

@@ -49,5 +49,11 @@ public enum ReferenceItem : byte
 
     // AFSA forms
     AFSAForms = 28,
-    SendPack = 29
+    SendPack = 29,
+    AssetsOwned = 30,
+    SecuredDebts = 31,
+    UnsecuredDebt = 32,
+    CustomerSolution = 33,
+    PreviousPropertyValue = 34,
+    total = 35,
 }

@@ -14,4 +14,8 @@ public enum AssetType : byte
     Shares = 7,
     Investment = 8,
     Property = 9,
+    Collectables = 10,
+    Other = 11,
+    Superannuation = 12,
+    PersonalItems = 13,
 }

@@ -7,4 +7,7 @@ public enum DebtType : byte
 {
     Secured = 1,
     Unsecured = 2,
+    Finance = 3,
+    Creditor = 4,
+    Collection = 5,
 }

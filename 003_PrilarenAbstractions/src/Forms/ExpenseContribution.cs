@@ -8,4 +8,7 @@ public enum ExpenseContribution : byte
     TotalHouseholdExpenses = 0,
     DebtorsEqualShare = 1,
     DebtorsContributionTowards = 2,
+    NotSpecified = 3,
+    Increase = 4,
+    Decrease = 5,
 }

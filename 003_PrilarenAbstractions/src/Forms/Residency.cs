@@ -11,4 +11,6 @@ public enum Residency : sbyte
     Renting = 2,
     FreeAccommodation = 3,
     Lease = 4,
+    BoardingAndLodging = 5,
+    JointlyOwn = 6,
 }

@@ -13,4 +13,7 @@ public enum SecuredStatusOfDebt : sbyte
     Judgement = 5,
     OverdrawnAccount = 6,
     LoanPackageIssued = 7,
+    Default = 8,
+    Repossessed = 9,
+    Sold = 10,
 }

@@ -6,5 +6,7 @@ namespace Prilaren.Abstractions.Forms;
 public enum SupportType : byte
 {
     PaymentsFromDependantsTowardSecuredDebts = 2,
-    Other = 3
+    Other = 3,
+    DomesticSupport = 4,
+    ChildsSupport = 5,
 }

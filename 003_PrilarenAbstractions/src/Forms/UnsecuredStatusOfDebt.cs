@@ -13,5 +13,6 @@ public enum UnsecuredStatusOfDebt : sbyte
     CollectionAgent = 4,
     Judgement = 5,
     OverdrawnAccount = 6,
-    MultipleStatus = 7
+    MultipleStatus = 7,
+    Defaulted = 8,
 }

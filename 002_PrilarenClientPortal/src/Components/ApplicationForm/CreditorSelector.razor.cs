@@ -136,7 +136,7 @@ public class CreditorSelector : ComponentBase
 		builder.AddAttribute(10, "class", "verification-container");
 
 		builder.OpenComponent<CustomAutocomplete<string>>(11);
-		builder.AddComponentParameter(12, "SearchFunc", new Func<string?, Task<IEnumerable<string?>>>(AutoCompleteSearch));
+		builder.AddComponentParameter(12, "SearchFunc", new Func<string?, CancellationToken, Task<IEnumerable<string?>>>((value, _) => AutoCompleteSearch(value)));
 		builder.AddComponentParameter(13, "ResetValueOnEmptyText", true);
 		builder.AddComponentParameter(14, "Class", "appform-autocomplete");
 		builder.AddComponentParameter(15, "Adornment", Adornment.None);

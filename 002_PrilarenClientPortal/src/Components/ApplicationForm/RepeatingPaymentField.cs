@@ -112,16 +112,16 @@ public class RepeatingPaymentField : ComponentBase
         builder.AddComponentParameter(37, "Disabled", Disabled);
         builder.AddComponentParameter(38, "onfocusout", EventCallback.Factory.Create<FocusEventArgs>(this, () => FocusOutCallback.InvokeAsync()));
         builder.AddComponentParameter(39, "For", (Expression<Func<Frequency>>)(() => Payment.Frequency));
-        builder.AddComponentParameter(40, "ToStringFunc", (Func<Frequency, string>)FrequencyExtensions.GetDescription);
+        builder.AddComponentParameter(40, "TextConverter", (Func<Frequency, string>)FrequencyExtensions.GetDescription);
         // Frequency.None is the fallback value but is not offered as an option, so the user has to
         // pick one of the five frequencies.
-        builder.AddComponentParameter(41, "DefaultValue", Frequency.None);
-        builder.AddComponentParameter(42, "Size", "small");
-        builder.AddComponentParameter(43, "Value", Payment.Frequency);
-        builder.AddComponentParameter(44, "ValueChanged", EventCallback.Factory.Create<Frequency>(this, value => Payment.Frequency = value));
+        builder.AddComponentParameter(41, "BadOption", Frequency.None);
+        builder.AddComponentParameter(42, "Class", "small");
+        builder.AddComponentParameter(43, "SelectedOption", Payment.Frequency);
+        builder.AddComponentParameter(44, "SelectedOptionChanged", EventCallback.Factory.Create<Frequency>(this, value => Payment.Frequency = value));
         builder.AddComponentParameter(45, "ChildContent", (RenderFragment)(options =>
         {
-            // Each option uses two sequence numbers, one for the component and one for its Value.
+            // Each option uses two sequence numbers, one for the component and one for its Option.
             // That is why these numbers step by 2.
             AddFrequencyOption(options, 46, Frequency.W);
             AddFrequencyOption(options, 48, Frequency.F);
@@ -136,13 +136,13 @@ public class RepeatingPaymentField : ComponentBase
     }
 
     /// <summary>
-    /// Uses sequence for the component and sequence + 1 for its Value. Callers must leave that next
+    /// Uses sequence for the component and sequence + 1 for its Option. Callers must leave that next
     /// number free.
     /// </summary>
     private static void AddFrequencyOption(RenderTreeBuilder builder, int sequence, Frequency frequency)
     {
         builder.OpenComponent<CustomSelectOption<Frequency>>(sequence);
-        builder.AddComponentParameter(sequence + 1, "Value", frequency);
+        builder.AddComponentParameter(sequence + 1, "Option", frequency);
         builder.CloseComponent();
     }
 }

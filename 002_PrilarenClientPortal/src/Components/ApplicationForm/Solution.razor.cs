@@ -1,6 +1,7 @@
 using Prilaren.Abstractions;
 using Prilaren.Abstractions.Content.ApplicationForm;
 using Prilaren.Abstractions.Dtos;
+using Prilaren.Abstractions.Extensions;
 using Prilaren.Abstractions.Extensions.ApplicationForm;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Abstractions.Web;
@@ -33,7 +34,7 @@ public partial class Solution
         {
             // Cards are active only when the default is the hardship plan and an envelope flagged
             // IsQueenStreet exists. With no envelopes they are inactive.
-            if (FormData.DefaultSolution.Equals(ReviveSuggestion.Pause))
+            if (FormData.DefaultSolution.Equals(ReviveSuggestion.STHA))
                 return Store.AnnatureEnvelopes?.Any(x => x.IsQueenStreet) ?? false;
 
             return false;
@@ -72,19 +73,19 @@ public partial class Solution
 
             // Moving away from a hardship-plan default sends the user back through AdjustSolution
             // to this step instead of submitting.
-            if (solution != ReviveSuggestion.Pause && Store.FormData.DefaultSolution == ReviveSuggestion.Pause)
+            if (solution != ReviveSuggestion.STHA && Store.FormData.DefaultSolution == ReviveSuggestion.STHA)
             {
-                await AdjustSolution(solution, ProgressAppForm.Solution);
+                await AdjustSolution(solution, ProgressAppForm.Solutions);
                 return;
             }
 
-            if (solution == ReviveSuggestion.Pause)
+            if (solution == ReviveSuggestion.STHA)
             {
                 // The hardship plan needs an account number for every non-Revive unsecured debt.
                 // Without one, the user is sent back to the debt summary.
                 if (FormData.UnsecuredDebts.ExcludeReviveCreditor().Any(x => String.IsNullOrEmpty(x.AccountNumber)))
                 {
-                    await AdjustSolution(solution, ProgressAppForm.DebtSummary);
+                    await AdjustSolution(solution, ProgressAppForm.UnsecuredDebts);
                     return;
                 }
             }
@@ -97,8 +98,8 @@ public partial class Solution
             await StepFive.ToggleOverlay();
 
             // Progress and page number are set before the form data is saved.
-            UpdateFormProgress(ProgressAppForm.Submitted);
-            await SetApplicationFormPageNo(ProgressAppForm.Submitted);
+            UpdateFormProgress(ProgressAppForm.Solutions);
+            await SetApplicationFormPageNo(ProgressAppForm.Solutions);
 
             await UpdateApplicationFormDataAsync();
             await PrepareNextStep();
@@ -139,7 +140,7 @@ public partial class Solution
 
     private void UpdateSolution(ReviveSuggestion solution)
     {
-        FormData.UpdateUnsecuredCreditorsBasedOnSolution(solution, ApplicationFormSource.DaCreditorsRegister, ApplicationFormSource.InformalCreditorsRegister);
+        Abstractions.Constants.ApplicationForm.ApplicationFormExtensions.UpdateUnsecuredCreditorsBasedOnSolution(FormData, solution, ApplicationFormSource.DaCreditorsRegister, ApplicationFormSource.InformalCreditorsRegister);
 
         FormData.SelectedSolution = solution;
         FormLayout.NotifyStateHasChanged();
@@ -163,11 +164,11 @@ public partial class Solution
             return;
         
         // If the temporary hardship plan is the default solution, add it to the folder statuses
-        if (Store.FormData.DefaultSolution == ReviveSuggestion.Pause)
+        if (Store.FormData.DefaultSolution == ReviveSuggestion.STHA)
         {
             if(!folderStatuses.Any(x => x.Progress == Progress.TemporaryHardshipPlan))
             {
-                StatusDto queenStreetStatus = new() { Progress = Progress.TemporaryHardshipPlan, State = Dtos.State.Inactive };
+                StatusDto queenStreetStatus = new() { Progress = Progress.TemporaryHardshipPlan, State = Abstractions.Dtos.State.Upcoming };
                 // The hardship plan status goes in just before BankruptcyProposalOrAlternative. If
                 // that entry is missing, FindIndex returns -1 and Insert throws.
                 var index = folderStatuses.FindIndex(x => x.Progress == Progress.BankruptcyProposalOrAlternative);
@@ -180,26 +181,26 @@ public partial class Solution
 
         // If the solution status is already complete, it is left alone, along with its timestamp
         // and the Submission state, so submitting again does not change them.
-        if (solutionStatus is null || solutionStatus.State == Dtos.State.Past)
+        if (solutionStatus is null || solutionStatus.State == Abstractions.Dtos.State.Past)
             return;
 
-        solutionStatus.State = Dtos.State.Past;
+        solutionStatus.State = Abstractions.Dtos.State.Past;
         solutionStatus.When = DateTime.Now;
 
         // Update Progress state to In Progress
         var progressStatus = folderStatuses.FirstOrDefault(x => x.Progress == Progress.Submission);
 
         if (progressStatus is not null)
-            progressStatus.State = Dtos.State.Active;
+            progressStatus.State = Abstractions.Dtos.State.Current;
     }
 
     public void DACalculations()
     {
-        var annualAffPayment = FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.PartIX, Frequency.M);
-        var length = FormData.GetAgreementNoPayments(ReviveSuggestion.PartIX, Frequency.M);
+        var annualAffPayment = FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.DebtAgreement, Frequency.M);
+        var length = FormData.GetAgreementNoPayments(ReviveSuggestion.DebtAgreement, Frequency.M);
         // The comparison baseline uses the Proposal affordable payment, not the PartIX one, so DA
         // and IA savings are both measured against the same estimate.
-        var estimatedPayment = CalculateTotalExtraPayments(Store.FormData.UnsecuredDebts.TotalAmountOwing(), FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.Proposal, Frequency.M));
+        var estimatedPayment = CalculateTotalExtraPayments(Store.FormData.UnsecuredDebts.TotalAmountOwing(), FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.InformalAgreement, Frequency.M));
         
         // The monthly payment times the number of monthly payments gives the total repaid over the
         // agreement.
@@ -216,8 +217,8 @@ public partial class Solution
     
     public void IACalculations()
     {
-        var annualAffPayment = FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.Proposal, Frequency.M);
-        var length = FormData.GetAgreementNoPayments(ReviveSuggestion.Proposal, Frequency.M);
+        var annualAffPayment = FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.InformalAgreement, Frequency.M);
+        var length = FormData.GetAgreementNoPayments(ReviveSuggestion.InformalAgreement, Frequency.M);
         var estimatedPayment = CalculateTotalExtraPayments(Store.FormData.UnsecuredDebts.TotalAmountOwing(), annualAffPayment);
         
         IATotalRepayments = annualAffPayment * length;

@@ -11,7 +11,6 @@ namespace Prilaren.Client.Portal.Components.ApplicationForm;
 public partial class StepFive : BaseApplicationFormPages
 {
 
-    private string OccupationCodeDescription;
     private async Task<string> OccupationCodeToString()
 		=> (await Services.AppFormClient.GetOccupationCodes()).FirstOrDefault(occ => occ.Code == FormData.OccupationCode)?.Description ?? string.Empty;
 

@@ -35,7 +35,7 @@ public partial class StepFour : BaseApplicationFormPages
     /// Hardship proposals are always budgeted monthly, whatever frequency the user picked; every
     /// figure on the summary uses this value.
     /// </summary>
-    private Frequency BudgetFrequency => FormData.DefaultSolution == ReviveSuggestion.TemporaryHardshipProposal ? Frequency.M : FormData.UserFrequency;
+    private Frequency BudgetFrequency => FormData.DefaultSolution == ReviveSuggestion.STHA ? Frequency.M : FormData.UserFrequency;
     public static FluentValidator<ExpensesValidator> ExpensesValidation { get; set; } = new FluentValidator<ExpensesValidator>();
     /// <summary>
     /// A null validator counts as valid, so this step passes when the expenses form has not been
@@ -43,7 +43,7 @@ public partial class StepFour : BaseApplicationFormPages
     /// </summary>
     protected override Dictionary<ProgressAppForm, Func<bool>> ValidationMethods { get; set; } = new Dictionary<ProgressAppForm, Func<bool>>
     {
-        { ProgressAppForm.SetNonHEM, () => ExpensesValidation?.Validate() ?? true }
+        { ProgressAppForm.LivingExpenses, () => ExpensesValidation?.Validate() ?? true }
     };
     /// <summary>
     /// Hardship proposals use the separate hardship surplus calculation; every other solution uses
@@ -53,7 +53,7 @@ public partial class StepFour : BaseApplicationFormPages
     {
         get
         {
-            return FormData.DefaultSolution != ReviveSuggestion.TemporaryHardshipProposal
+            return FormData.DefaultSolution != ReviveSuggestion.STHA
                 ? FormData.AmountPerFrequencySurplusPersonal(BudgetFrequency)
                 : FormData.AmountPerFrequencySurplusPersonalZALVORO(BudgetFrequency);
         }
@@ -82,13 +82,13 @@ public partial class StepFour : BaseApplicationFormPages
     /// These three totals are annual. Mortgage, car loan and "everything else" split the secured
     /// debts so each debt is counted exactly once.
     /// </summary>
-    private IRepeatingPayment MortgagePayments => new CombinedDebtRepayment(FormData.SecuredDebts.Where(d => d.NatureOfDebt == NatureOfDebt.MortgagePayments), Frequency.Y);
-    private IRepeatingPayment CarPayments => new CombinedDebtRepayment(FormData.SecuredDebts.Where(d => d.NatureOfDebt == NatureOfDebt.CarLoan), Frequency.Y);
+    private IRepeatingPayment MortgagePayments => new CombinedDebtRepayment(FormData.SecuredDebts.Where(d => d.NatureOfDebt == NatureOfDebt.HouseMortgage), Frequency.Y);
+    private IRepeatingPayment CarPayments => new CombinedDebtRepayment(FormData.SecuredDebts.Where(d => d.NatureOfDebt == NatureOfDebt.MotorVehicleSecurity), Frequency.Y);
     /// <summary>
     /// This total takes every secured debt that is neither a mortgage nor a car loan, so a new debt
     /// nature falls here by default.
     /// </summary>
-    private IRepeatingPayment OtherPaymentsToSecuredCreditors => new CombinedDebtRepayment(FormData.SecuredDebts.Where(d => d.NatureOfDebt != NatureOfDebt.MortgagePayments && d.NatureOfDebt != NatureOfDebt.CarLoan), Frequency.Y);
+    private IRepeatingPayment OtherPaymentsToSecuredCreditors => new CombinedDebtRepayment(FormData.SecuredDebts.Where(d => d.NatureOfDebt != NatureOfDebt.HouseMortgage && d.NatureOfDebt != NatureOfDebt.MotorVehicleSecurity), Frequency.Y);
     /// <summary>
     /// Each income type maps to the reference note staff see beside it. Types not listed get
     /// IncomeNotSpecified.
@@ -234,7 +234,7 @@ public partial class StepFour : BaseApplicationFormPages
             case "Payments to secured creditors":
                 return ReferenceName.ConfirmSecuredCreditorPayments;
             default:
-                return ReferenceName.NotSpecified;
+                return ReferenceName.None;
         }
     }
     /// <summary>

@@ -1,4 +1,5 @@
 using Prilaren.Abstractions.Constants.ApplicationForm;
+using Prilaren.Abstractions.Content.ApplicationForm;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Client.Portal.FormViewModels;
@@ -15,8 +16,25 @@ namespace Prilaren.Client.Portal.Components.ApplicationForm
         /// Starts as Unknown until a simulated ID-check status is chosen; nothing in this class
         /// sets it.
         /// </summary>
-        public RapidIdStatus RapidIdStatusSimulated { get; set; } = RapidIdStatus.Unknown;
+        public RapidIdStatus RapidIdStatusSimulated { get; set; } = RapidIdStatus.None;
         private List<OccupationCodeDto> _occCodes = [];
+
+        /// <summary>
+        /// Written from its caller: the sections of step one, in form order, each with its own
+        /// validator in IntializeValidationMethods.
+        /// </summary>
+        private static readonly List<ProgressAppForm> StepOneProgresses =
+        [
+            ProgressAppForm.YourDetails,
+            ProgressAppForm.LivingArrangements,
+            ProgressAppForm.CurrentResidence,
+            ProgressAppForm.PreviousResidence,
+            ProgressAppForm.Employment,
+            ProgressAppForm.BusinessDealings,
+            ProgressAppForm.BusinessDetails,
+            ProgressAppForm.CompanyDetails,
+            ProgressAppForm.TrustDetails
+        ];
         private List<CountryDto> _countries = [];
 
         /// <summary>

@@ -48,7 +48,7 @@ public partial class StepOne
     {
         return progress switch
         {
-            ProgressAppForm.IdVerification => IsAdmin
+            ProgressAppForm.YourDetails => IsAdmin
                 ? () => AdminIdVerificationValidation?.Validate() ?? true
                 : () => IdVerificationValidation?.Validate() ?? true,
             ProgressAppForm.LivingArrangements => () => LivingArrangementsValidation?.Validate() ?? true,
@@ -59,7 +59,7 @@ public partial class StepOne
             ProgressAppForm.Employment => () => EmploymentValidation?.Validate() ?? true,
             ProgressAppForm.BusinessDealings => () => BusinessDealingsValidation?.Validate() ?? true,
             ProgressAppForm.BusinessDetails => () => BusinessDetailsValidation?.Validate() ?? true,
-            ProgressAppForm.GovIdVerification => IsAdmin
+            ProgressAppForm.CompanyDetails => IsAdmin
                 ? () => AdminCompanyDetailsValidation?.Validate() ?? true
                 : () => CompanyDetailsValidation?.Validate() ?? true,
             ProgressAppForm.TrustDetails => () => TrustDetailsValidation?.Validate() ?? true,
@@ -160,12 +160,12 @@ public partial class StepOne
     {
         // Only the first Primary income is updated. If there is none, the input is ignored, and a
         // cleared amount is stored as 0.
-        if (FormData.Incomes.FirstOrDefault(x => x.IncomeDetailType == IncomeDetailType.Primary) is { } income1)
+        if (FormData.Incomes.FirstOrDefault(x => x.IncomeDetailType == IncomeDetailType.WagesJob1) is { } income1)
             income1.Amount = amount ?? 0;
     }
     public void EmploymentIncomeFrequency(Frequency payPeriod)
     {
-        if (FormData.Incomes.FirstOrDefault(x => x.IncomeDetailType == IncomeDetailType.Primary) is { } income)
+        if (FormData.Incomes.FirstOrDefault(x => x.IncomeDetailType == IncomeDetailType.WagesJob1) is { } income)
             income.Frequency = payPeriod;
     }
 
@@ -305,14 +305,14 @@ public partial class StepOne
         switch (value)
         {
             case Residency.Own:
-            case Residency.Mortgaged:
+            case Residency.Buying:
                 // An owned or mortgaged home marks the residence as secured and adds a mortgage
                 // debt linked to the residence id. Compliance users also get a verification tick
                 // for it.
                 if (IsCompliance())
                     ApplicationFormSource.VerificationTicks.AddVerificationTicks(ComplianceItem.CurrentResidence, FormData.CurrentResidenceId);
                 FormData.IsCurrentResidenceSecured = true;
-                AddSecuredDebt(FormData.CurrentResidenceId, NatureOfDebt.Mortgage);
+                AddSecuredDebt(FormData.CurrentResidenceId, NatureOfDebt.HouseMortgage);
                 break;
             default:
                 // Secured debts linked to the residence are removed before anything else. If that

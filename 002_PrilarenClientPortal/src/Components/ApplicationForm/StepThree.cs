@@ -161,7 +161,7 @@ namespace Prilaren.Client.Portal.Components.ApplicationForm
                 if (IsCompliance())
                 {
                     // Add New Item
-                    ComplianceChecklistManager.AddVerificationTicks(ApplicationFormSource.VerificationTicks, Prilaren.Abstractions.Enums.ComplianceItem.UnsecuredDebts, unsecuredDebt.Id);
+                    ComplianceChecklistManager.AddVerificationTicks(ApplicationFormSource.VerificationTicks, Prilaren.Abstractions.Enums.ComplianceItem.UnsecuredDebt, unsecuredDebt.Id);
                 }
 
                 // Set collection

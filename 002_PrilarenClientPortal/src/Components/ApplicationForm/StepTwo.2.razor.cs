@@ -40,15 +40,15 @@ public partial class StepTwo : BaseApplicationFormPages
                 dataToCheck.Add(() => FormData.IsIncomeReduction
                     && FormData.IncomeReduction.IsPartnerLostEmployment, ProgressAppForm.IncomeReduction);
                 dataToCheck.Add(() => FormData.IsOverCommitment
-                    && FormData.Overcommitment.IsPartnerLostEmployment, ProgressAppForm.OverCommittedPastTwelveMonths);
+                    && FormData.Overcommitment.IsPartnerLostEmployment, ProgressAppForm.Overcommitment);
                 dataToCheck.Add(() => FormData.IsMedicalCircumstances 
-                    && FormData.MedicalCircumstances.IsPartnerLostEmployment, ProgressAppForm.LetterForMedicalCircumstances);
+                    && FormData.MedicalCircumstances.IsPartnerLostEmployment, ProgressAppForm.MedicalCircumstances);
                 dataToCheck.Add(() => FormData.IsBirthOfChild
-                    && FormData.BirthOfChild.IsPartnerLostEmployment, ProgressAppForm.LetterOfCertification);
+                    && FormData.BirthOfChild.IsPartnerLostEmployment, ProgressAppForm.BirthOfChild);
                 dataToCheck.Add(() => FormData.IsLostFamilyMember
-                    && FormData.LostFamilyMember.IsPartnerLostEmployment, ProgressAppForm.LetterForFinanceProfile);
+                    && FormData.LostFamilyMember.IsPartnerLostEmployment, ProgressAppForm.LostFamilyMember);
                 dataToCheck.Add(() => FormData.IsNaturalDisaster
-                    && FormData.NaturalDisaster.IsPartnerLostEmployment, ProgressAppForm.LetterFromEmployer);
+                    && FormData.NaturalDisaster.IsPartnerLostEmployment, ProgressAppForm.NaturalDisaster);
                 List<ProgressAppForm> references = new List<ProgressAppForm>();
 
                 // The names shown in the dialog follow the enumeration order of dataToCheck. Each
@@ -135,19 +135,19 @@ public partial class StepTwo : BaseApplicationFormPages
                 Dictionary<Func<bool>, ProgressAppForm> dataToCheck = new Dictionary<Func<bool>, ProgressAppForm>();
 
                 dataToCheck.Add(() => FormData.IsMedicalCircumstances
-                    && FormData.MedicalCircumstances.IsOvercommitment, ProgressAppForm.LetterForMedicalCircumstances);
+                    && FormData.MedicalCircumstances.IsOvercommitment, ProgressAppForm.MedicalCircumstances);
                 dataToCheck.Add(() => FormData.IsBirthOfChild
-                    && FormData.BirthOfChild.IsOvercommitment, ProgressAppForm.LetterOfCertification);
+                    && FormData.BirthOfChild.IsOvercommitment, ProgressAppForm.BirthOfChild);
                 dataToCheck.Add(() => FormData.IsLostFamilyMember
-                    && FormData.LostFamilyMember.IsOvercommitment, ProgressAppForm.LetterForFinanceProfile);
+                    && FormData.LostFamilyMember.IsOvercommitment, ProgressAppForm.LostFamilyMember);
                 dataToCheck.Add(() => FormData.IsBusinessChallenges
-                    && FormData.BusinessChallenges.IsOvercommitment, ProgressAppForm.LetterOfOwnership);
+                    && FormData.BusinessChallenges.IsOvercommitment, ProgressAppForm.BusinessChallenges);
                 dataToCheck.Add(() => FormData.IsNaturalDisaster
-                    && FormData.NaturalDisaster.IsOvercommitment, ProgressAppForm.LetterFromEmployer);
+                    && FormData.NaturalDisaster.IsOvercommitment, ProgressAppForm.NaturalDisaster);
                 dataToCheck.Add(() => FormData.IsAddiction
-                    && FormData.Addiction.IsOvercommitment, ProgressAppForm.LetterFromProvider);
+                    && FormData.Addiction.IsOvercommitment, ProgressAppForm.Addiction);
                 dataToCheck.Add(() => FormData.IsIncarceration
-                    && FormData.Incarceration.IsOvercommitment, ProgressAppForm.LetterOfSentence);
+                    && FormData.Incarceration.IsOvercommitment, ProgressAppForm.Incarceration);
                 List<ProgressAppForm> references = new List<ProgressAppForm>();
 
                 foreach (var item in dataToCheck)
@@ -189,7 +189,7 @@ public partial class StepTwo : BaseApplicationFormPages
                     // The own section leads the list so its progress is refreshed even when no
                     // references were found.
                     IEnumerable<ProgressAppForm> forms =
-                       new List<ProgressAppForm>() { ProgressAppForm.OverCommittedPastTwelveMonths }.Concat(references);
+                       new List<ProgressAppForm>() { ProgressAppForm.Overcommitment }.Concat(references);
                     ManualProgressUpdate(forms);
                 }
             }
@@ -222,17 +222,17 @@ public partial class StepTwo : BaseApplicationFormPages
                 Dictionary<Func<bool>, ProgressAppForm> dataToCheck = new Dictionary<Func<bool>, ProgressAppForm>();
 
                 dataToCheck.Add(() => FormData.IsOverCommitment
-                    && FormData.Overcommitment.IsUnexpectedExpenses, ProgressAppForm.OverCommittedPastTwelveMonths);
+                    && FormData.Overcommitment.IsUnexpectedExpenses, ProgressAppForm.Overcommitment);
                 dataToCheck.Add(() => FormData.IsBirthOfChild
-                    && FormData.BirthOfChild.IsUnexpectedExpenses, ProgressAppForm.LetterOfCertification);
+                    && FormData.BirthOfChild.IsUnexpectedExpenses, ProgressAppForm.BirthOfChild);
                 dataToCheck.Add(() => FormData.IsLostFamilyMember
-                    && FormData.LostFamilyMember.IsUnexpectedExpenses, ProgressAppForm.LetterForFinanceProfile);
+                    && FormData.LostFamilyMember.IsUnexpectedExpenses, ProgressAppForm.LostFamilyMember);
                 dataToCheck.Add(() => FormData.IsBusinessChallenges
-                    && FormData.BusinessChallenges.IsUnexpectedExpenses, ProgressAppForm.LetterOfOwnership);
+                    && FormData.BusinessChallenges.IsUnexpectedExpenses, ProgressAppForm.BusinessChallenges);
                 dataToCheck.Add(() => FormData.IsNaturalDisaster
-                    && FormData.NaturalDisaster.IsUnexpectedExpenses, ProgressAppForm.LetterFromEmployer);
+                    && FormData.NaturalDisaster.IsUnexpectedExpenses, ProgressAppForm.NaturalDisaster);
                 dataToCheck.Add(() => FormData.IsIncarceration
-                    && FormData.Incarceration.IsUnexpectedExpenses, ProgressAppForm.LetterOfSentence);
+                    && FormData.Incarceration.IsUnexpectedExpenses, ProgressAppForm.Incarceration);
 
                 List<ProgressAppForm> references = new List<ProgressAppForm>();
 
@@ -300,27 +300,27 @@ public partial class StepTwo : BaseApplicationFormPages
                 Dictionary<Func<bool>, ProgressAppForm> dataToCheck = new Dictionary<Func<bool>, ProgressAppForm>();
 
                 dataToCheck.Add(() => FormData.IsLivingCostsIncreased
-                    && FormData.LivingCostsIncreased.IsMedicalCircumstances, ProgressAppForm.LetterDetailingIncrease);
+                    && FormData.LivingCostsIncreased.IsMedicalCircumstances, ProgressAppForm.LivingCostsIncreased);
                 // Unlike the other entries, this one has no section-selected guard. LostEmployment
                 // is listed whenever its own flag is true.
-                dataToCheck.Add(() => FormData.LostEmployment.IsMedicalCircumstances, ProgressAppForm.LetterConfirmingLossOfEmployment);
+                dataToCheck.Add(() => FormData.LostEmployment.IsMedicalCircumstances, ProgressAppForm.LostEmployment);
                 // Income reduction can refer to medical circumstances in two separate answers.
                 // Either one being set lists the section, and both are cleared below.
                 dataToCheck.Add(() => FormData.IsIncomeReduction
                     && (FormData.IncomeReduction.IsMedicalCircumstances || FormData.IncomeReduction.IsMedicalCircumstancesReason), 
                     ProgressAppForm.IncomeReduction);
                 dataToCheck.Add(() => FormData.IsLostSecondJob
-                    && FormData.LostSecondJob.IsMedicalCircumstances, ProgressAppForm.LetterOfConfirmation);
+                    && FormData.LostSecondJob.IsMedicalCircumstances, ProgressAppForm.LostSecondJob);
                 dataToCheck.Add(() => FormData.IsPartnerLostEmployment
                     && FormData.PartnerLostEmployment.IsMedicalCircumstances, ProgressAppForm.LostEmployment);
                 dataToCheck.Add(() => FormData.IsOverCommitment
-                    && FormData.Overcommitment.IsMedicalCircumstances, ProgressAppForm.OverCommittedPastTwelveMonths);
+                    && FormData.Overcommitment.IsMedicalCircumstances, ProgressAppForm.Overcommitment);
                 dataToCheck.Add(() => FormData.IsUnexpectedExpenses
                     && FormData.UnexpectedExpenses.IsMedicalCircumstances, ProgressAppForm.UnexpectedExpenses);
                 dataToCheck.Add(() => FormData.IsBirthOfChild
-                    && FormData.BirthOfChild.IsMedicalCircumstances, ProgressAppForm.LetterOfCertification);
+                    && FormData.BirthOfChild.IsMedicalCircumstances, ProgressAppForm.BirthOfChild);
                 dataToCheck.Add(() => FormData.IsLostFamilyMember
-                    && FormData.LostFamilyMember.IsMedicalCircumstances, ProgressAppForm.LetterForFinanceProfile);
+                    && FormData.LostFamilyMember.IsMedicalCircumstances, ProgressAppForm.LostFamilyMember);
                 List<ProgressAppForm> references = new List<ProgressAppForm>();
 
                 foreach (var item in dataToCheck)
@@ -364,7 +364,7 @@ public partial class StepTwo : BaseApplicationFormPages
                     // Up to ten sections can be recalculated here: the own section plus the nine
                     // possible references.
                     IEnumerable<ProgressAppForm> forms =
-                       new List<ProgressAppForm>() { ProgressAppForm.LetterForMedicalCircumstances }.Concat(references);
+                       new List<ProgressAppForm>() { ProgressAppForm.MedicalCircumstances }.Concat(references);
                     ManualProgressUpdate(forms);
                 }
             }
@@ -394,15 +394,15 @@ public partial class StepTwo : BaseApplicationFormPages
                 Dictionary<Func<bool>, ProgressAppForm> dataToCheck = new Dictionary<Func<bool>, ProgressAppForm>();
 
                 dataToCheck.Add(() => FormData.IsLivingCostsIncreased 
-                    && FormData.LivingCostsIncreased.IsBirthOfChild, ProgressAppForm.LetterDetailingIncrease);
+                    && FormData.LivingCostsIncreased.IsBirthOfChild, ProgressAppForm.LivingCostsIncreased);
                 // Income reduction refers here through two answers, and either one lists the
                 // section.
                 dataToCheck.Add(() => FormData.IsIncomeReduction
                     && (FormData.IncomeReduction.IsBirthOfChild || FormData.IncomeReduction.IsBirthOfChildReason), ProgressAppForm.IncomeReduction);
                 dataToCheck.Add(() => FormData.IsLostSecondJob
-                    && FormData.LostSecondJob.IsBirthOfChild, ProgressAppForm.LetterOfConfirmation);
+                    && FormData.LostSecondJob.IsBirthOfChild, ProgressAppForm.LostSecondJob);
                 dataToCheck.Add(() => FormData.IsOverCommitment
-                    && FormData.Overcommitment.IsBirthOfChild, ProgressAppForm.OverCommittedPastTwelveMonths);
+                    && FormData.Overcommitment.IsBirthOfChild, ProgressAppForm.Overcommitment);
                 dataToCheck.Add(() => FormData.IsUnexpectedExpenses
                     && FormData.UnexpectedExpenses.IsBirthOfChild, ProgressAppForm.UnexpectedExpenses);
 
@@ -444,7 +444,7 @@ public partial class StepTwo : BaseApplicationFormPages
                     // LetterOfCertification is the progress entry for this section, matching how
                     // other methods reference it.
                     IEnumerable<ProgressAppForm> forms =
-                       new List<ProgressAppForm>() { ProgressAppForm.LetterOfCertification }.Concat(references);
+                       new List<ProgressAppForm>() { ProgressAppForm.BirthOfChild }.Concat(references);
                     ManualProgressUpdate(forms);
                 }
             }
@@ -478,9 +478,9 @@ public partial class StepTwo : BaseApplicationFormPages
                     && (FormData.IncomeReduction.IsLostFamilyMember || FormData.IncomeReduction.IsLostFamilyMemberReason), 
                     ProgressAppForm.IncomeReduction);
                 dataToCheck.Add(() => FormData.IsLostSecondJob
-                    && FormData.LostSecondJob.IsLostFamilyMember, ProgressAppForm.LetterOfConfirmation);
+                    && FormData.LostSecondJob.IsLostFamilyMember, ProgressAppForm.LostSecondJob);
                 dataToCheck.Add(() => FormData.IsOverCommitment
-                    && FormData.Overcommitment.IsLostFamilyMember, ProgressAppForm.OverCommittedPastTwelveMonths);
+                    && FormData.Overcommitment.IsLostFamilyMember, ProgressAppForm.Overcommitment);
                 dataToCheck.Add(() => FormData.IsUnexpectedExpenses 
                     && FormData.UnexpectedExpenses.IsLostFamilyMember, ProgressAppForm.UnexpectedExpenses);
 
@@ -519,7 +519,7 @@ public partial class StepTwo : BaseApplicationFormPages
                     // LetterForFinanceProfile is the progress entry used for this section
                     // throughout this class.
                     IEnumerable<ProgressAppForm> forms =
-                       new List<ProgressAppForm>() { ProgressAppForm.LetterForFinanceProfile }.Concat(references);
+                       new List<ProgressAppForm>() { ProgressAppForm.LostFamilyMember }.Concat(references);
                     ManualProgressUpdate(forms);
                 }
             }

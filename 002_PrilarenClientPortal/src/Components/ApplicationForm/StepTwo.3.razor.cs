@@ -30,15 +30,15 @@ public partial class StepTwo : BaseApplicationFormPages
             // Get Values to Check
             var referenceList = new Dictionary<Func<bool>, ProgressAppForm>()
             {
-                { () => FormData.IsLivingCostsIncreased && FormData.LivingCostsIncreased.IsRelationshipBreakdown, ProgressAppForm.LivingCosts },
-                { () => FormData.IsIncomeReduction && (FormData.IncomeReduction.IsRelationshipBreakdown || FormData.IncomeReduction.IsRelationshipBreakdownReason), ProgressAppForm.IncomeReductions },
+                { () => FormData.IsLivingCostsIncreased && FormData.LivingCostsIncreased.IsRelationshipBreakdown, ProgressAppForm.LivingCostsIncreased },
+                { () => FormData.IsIncomeReduction && (FormData.IncomeReduction.IsRelationshipBreakdown || FormData.IncomeReduction.IsRelationshipBreakdownReason), ProgressAppForm.IncomeReduction },
                 { () => FormData.IsLostSecondJob && FormData.LostSecondJob.IsRelationshipBreakdown, ProgressAppForm.LostSecondJob },
-                { () => FormData.IsOverCommitment && FormData.Overcommitment.IsRelationshipBreakdown, ProgressAppForm.Overcommitments },
+                { () => FormData.IsOverCommitment && FormData.Overcommitment.IsRelationshipBreakdown, ProgressAppForm.Overcommitment },
                 { () => FormData.IsUnexpectedExpenses && FormData.UnexpectedExpenses.IsRelationshipBreakdown, ProgressAppForm.UnexpectedExpenses },
                 { () => FormData.IsLostFamilyMember && FormData.LostFamilyMember.IsRelationshipBreakdown, ProgressAppForm.LostFamilyMember },
-                { () => FormData.IsBusinessChallenges && FormData.BusinessChallenges.IsRelationshipBreakdown, ProgressAppForm.BusinessChallenge },
-                { () => FormData.IsAddiction && FormData.Addiction.IsRelationshipBreakdown, ProgressAppForm.Addictions },
-                { () => FormData.IsIncarceration && FormData.Incarceration.IsRelationshipBreakdown, ProgressAppForm.Incarcerated }
+                { () => FormData.IsBusinessChallenges && FormData.BusinessChallenges.IsRelationshipBreakdown, ProgressAppForm.BusinessChallenges },
+                { () => FormData.IsAddiction && FormData.Addiction.IsRelationshipBreakdown, ProgressAppForm.Addiction },
+                { () => FormData.IsIncarceration && FormData.Incarceration.IsRelationshipBreakdown, ProgressAppForm.Incarceration }
             };
 
             // Check for Matches
@@ -60,7 +60,7 @@ public partial class StepTwo : BaseApplicationFormPages
                 // When the client answers no, proceed is false and nothing in FormData changes.
                 // The state notification below still runs, so the step renders again from the
                 // unchanged data and the box stays ticked.
-                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences));
+                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences), "Yes", "No");
             }
 
             // If true, remove all selected items in list above
@@ -129,8 +129,8 @@ public partial class StepTwo : BaseApplicationFormPages
             // Get Values to Check
             var referenceList = new Dictionary<Func<bool>, ProgressAppForm>()
             {
-                { () => FormData.IsIncomeReduction && FormData.IncomeReduction.IsBusinessChallenges, ProgressAppForm.IncomeReductions },
-                { () => FormData.IsOverCommitment && FormData.Overcommitment.IsBusinessChallenges, ProgressAppForm.Overcommitments },
+                { () => FormData.IsIncomeReduction && FormData.IncomeReduction.IsBusinessChallenges, ProgressAppForm.IncomeReduction },
+                { () => FormData.IsOverCommitment && FormData.Overcommitment.IsBusinessChallenges, ProgressAppForm.Overcommitment },
                 { () => FormData.IsUnexpectedExpenses && FormData.UnexpectedExpenses.IsBusinessChallenges, ProgressAppForm.UnexpectedExpenses }
             };
 
@@ -147,7 +147,7 @@ public partial class StepTwo : BaseApplicationFormPages
             if (references.Count > 0)
             {
                 var messageReferences = references.Select(x => x.GetDescription()).ToList();
-                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences));
+                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences), "Yes", "No");
             }
 
             // If true, remove all selected items in list above
@@ -163,7 +163,7 @@ public partial class StepTwo : BaseApplicationFormPages
                 FormData.UnexpectedExpenses.IsBusinessChallenges = false;
 
                 // FormType Reset for Business Challenges contributing factor
-                var resetForms = new List<ProgressAppForm> { ProgressAppForm.BusinessChallenge };
+                var resetForms = new List<ProgressAppForm> { ProgressAppForm.BusinessChallenges };
                 // The business challenge form is reset first, then any linked forms that were
                 // found.
                 var formsToReset = resetForms.Concat(references);
@@ -204,10 +204,10 @@ public partial class StepTwo : BaseApplicationFormPages
             // Get Values to Check
             var referenceList = new Dictionary<Func<bool>, ProgressAppForm>()
             {
-                { () => FormData.IsIncomeReduction && FormData.IncomeReduction.IsNaturalDisaster, ProgressAppForm.IncomeReductions },
-                { () => FormData.IsOverCommitment && FormData.Overcommitment.IsNaturalDisaster, ProgressAppForm.Overcommitments },
+                { () => FormData.IsIncomeReduction && FormData.IncomeReduction.IsNaturalDisaster, ProgressAppForm.IncomeReduction },
+                { () => FormData.IsOverCommitment && FormData.Overcommitment.IsNaturalDisaster, ProgressAppForm.Overcommitment },
                 { () => FormData.IsUnexpectedExpenses && FormData.UnexpectedExpenses.IsNaturalDisaster, ProgressAppForm.UnexpectedExpenses },
-                { () => FormData.IsBusinessChallenges && FormData.BusinessChallenges.IsNaturalDisaster, ProgressAppForm.BusinessChallenge }
+                { () => FormData.IsBusinessChallenges && FormData.BusinessChallenges.IsNaturalDisaster, ProgressAppForm.BusinessChallenges }
             };
 
             // Check for Matches
@@ -223,7 +223,7 @@ public partial class StepTwo : BaseApplicationFormPages
             if (references.Count > 0)
             {
                 var messageReferences = references.Select(x => x.GetDescription()).ToList();
-                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences));
+                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences), "Yes", "No");
             }
 
             // If true, remove all selected items in list above
@@ -279,8 +279,8 @@ public partial class StepTwo : BaseApplicationFormPages
             // Get Values to Check
             var referenceList = new Dictionary<Func<bool>, ProgressAppForm>()
             {
-                { () => FormData.IsOverCommitment && FormData.Overcommitment.IsAddiction, ProgressAppForm.Overcommitments },
-                { () => FormData.IsBusinessChallenges && FormData.BusinessChallenges.IsAddiction, ProgressAppForm.BusinessChallenge }
+                { () => FormData.IsOverCommitment && FormData.Overcommitment.IsAddiction, ProgressAppForm.Overcommitment },
+                { () => FormData.IsBusinessChallenges && FormData.BusinessChallenges.IsAddiction, ProgressAppForm.BusinessChallenges }
             };
 
             // Check for Matches
@@ -296,7 +296,7 @@ public partial class StepTwo : BaseApplicationFormPages
             if (references.Count > 0)
             {
                 var messageReferences = references.Select(x => x.GetDescription()).ToList();
-                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences));
+                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences), "Yes", "No");
             }
 
             // If true, remove all selected items in list above
@@ -310,7 +310,7 @@ public partial class StepTwo : BaseApplicationFormPages
                 FormData.BusinessChallenges.IsAddiction = false;
 
                 // FormType Reset for Addiction contributing factor
-                var resetForms = new List<ProgressAppForm> { ProgressAppForm.Addictions };
+                var resetForms = new List<ProgressAppForm> { ProgressAppForm.Addiction };
                 // The addictions form is reset first, then the matches.
                 var formsToReset = resetForms.Concat(references);
 
@@ -348,9 +348,9 @@ public partial class StepTwo : BaseApplicationFormPages
             // Get Values to Check
             var referenceList = new Dictionary<Func<bool>, ProgressAppForm>()
             {
-                { () => FormData.IsIncomeReduction && FormData.IncomeReduction.IsIncarceration, ProgressAppForm.IncomeReductions },
-                { () => FormData.IsOverCommitment && FormData.Overcommitment.IsIncarceration, ProgressAppForm.Overcommitments },
-                { () => FormData.IsBusinessChallenges && FormData.BusinessChallenges.IsIncarceration, ProgressAppForm.BusinessChallenge }
+                { () => FormData.IsIncomeReduction && FormData.IncomeReduction.IsIncarceration, ProgressAppForm.IncomeReduction },
+                { () => FormData.IsOverCommitment && FormData.Overcommitment.IsIncarceration, ProgressAppForm.Overcommitment },
+                { () => FormData.IsBusinessChallenges && FormData.BusinessChallenges.IsIncarceration, ProgressAppForm.BusinessChallenges }
             };
 
             // Check for Matches
@@ -366,7 +366,7 @@ public partial class StepTwo : BaseApplicationFormPages
             if (references.Count > 0)
             {
                 var messageReferences = references.Select(x => x.GetDescription()).ToList();
-                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences));
+                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences), "Yes", "No");
             }
 
             // If true, remove all selected items in list above
@@ -381,7 +381,7 @@ public partial class StepTwo : BaseApplicationFormPages
                 FormData.BusinessChallenges.IsIncarceration = false;
 
                 // FormType Reset for Incarceration contributing factor
-                var resetForms = new List<ProgressAppForm> { ProgressAppForm.Incarcerated };
+                var resetForms = new List<ProgressAppForm> { ProgressAppForm.Incarceration };
                 // The incarcerated form is reset first, then any linked forms that matched.
                 var formsToReset = resetForms.Concat(references);
 

@@ -57,7 +57,7 @@ public partial class StepTwo : BaseApplicationFormPages
             ()=> YourCircumstancesValidation?.Validate() ?? true
         },
         {
-            ProgressAppForm.LivingCostIncreased,
+            ProgressAppForm.LivingCostsIncreased,
             ()=> LivingCostIncreasedModelValidation?.Validate() ?? true
         },
         {
@@ -65,11 +65,11 @@ public partial class StepTwo : BaseApplicationFormPages
             ()=> LostEmploymentModelValidation?.Validate() ?? true
         },
         {
-            ProgressAppForm.ReductionOfIncome,
+            ProgressAppForm.IncomeReduction,
             ()=> ReductionOfIncomeModelValidation?.Validate() ?? true
         },
         {
-            ProgressAppForm.LossOfSecondJob,
+            ProgressAppForm.LostSecondJob,
             ()=> LossOfSecondJobModelValidation?.Validate() ?? true
         },
         {
@@ -77,7 +77,7 @@ public partial class StepTwo : BaseApplicationFormPages
             ()=> PartnerLostEmploymentModelValidation?.Validate() ?? true
         },
         {
-            ProgressAppForm.OvercommitmentOnCredit,
+            ProgressAppForm.Overcommitment,
             ()=> OvercommitmentOnCreditModelValidation?.Validate() ?? true
         },
         {
@@ -89,7 +89,7 @@ public partial class StepTwo : BaseApplicationFormPages
             ()=> MedicalCircumstancesModelValidation?.Validate() ?? true
         },
         {
-            ProgressAppForm.AdditionToTheFamily,
+            ProgressAppForm.BirthOfChild,
             ()=> AdditionToTheFamilyModelValidation?.Validate() ?? true
         },
         {
@@ -97,7 +97,7 @@ public partial class StepTwo : BaseApplicationFormPages
             ()=> RelationshipBreakdownModelValidation?.Validate() ?? true
         },
         {
-            ProgressAppForm.BusinessFailure,
+            ProgressAppForm.BusinessChallenges,
             ()=> BusinessFailureModelValidation?.Validate() ?? true
         },
         {

@@ -29,7 +29,7 @@ public partial class StepTwo : BaseApplicationFormPages
         if (FormData.YearBankruptcyFinalised != value)
         {
             FormData.YearBankruptcyFinalised = value;
-            ApplicationFormSource.UpdateFormProgressUpdateTracker(ProgressAppForm.YearBankruptcyFinalised);
+            ApplicationFormSource.UpdateFormProgressUpdateTracker(ProgressAppForm.YourCircumstances);
         }
     }
 
@@ -205,14 +205,14 @@ public partial class StepTwo : BaseApplicationFormPages
             {
                 var dictionary = new Dictionary<Func<bool>, ProgressAppForm>
                 {
-                    { () => FormData.IsSacrificedLivingCosts == true && FormData.IsLivingCostsIncreased, ProgressAppForm.YearBankruptcyFinalised },
-                    { () => FormData.IsOverCommitment && FormData.Overcommitment.IsLivingCostsIncreased, ProgressAppForm.IsOverCommitmentToggle },
-                    { () => FormData.IsMedicalCircumstances && FormData.MedicalCircumstances.IsLivingCostsIncreased, ProgressAppForm.IsMedicalCircumstancesToggle },
-                    { () => FormData.IsBirthOfChild && FormData.BirthOfChild.IsLivingCostsIncreased, ProgressAppForm.IsBirthOfChildToggle },
-                    { () => FormData.IsLostFamilyMember && FormData.LostFamilyMember.IsLivingCostsIncreased, ProgressAppForm.IsLostFamilyMemberToggle },
-                    { () => FormData.IsRelationshipBreakdown && FormData.RelationshipBreakdown.IsHigherLivingCost == true, ProgressAppForm.IsRelationshipBreakdownToggle },
-                    { () => FormData.IsBusinessChallenges && FormData.BusinessChallenges.IsLivingCostsIncreased, ProgressAppForm.IsBusinessChallengesToggle },
-                    { () => FormData.IsNaturalDisaster && FormData.NaturalDisaster.IsLivingCostsIncreased, ProgressAppForm.IsNaturalDisasterToggle }
+                    { () => FormData.IsSacrificedLivingCosts == true && FormData.IsLivingCostsIncreased, ProgressAppForm.YourCircumstances },
+                    { () => FormData.IsOverCommitment && FormData.Overcommitment.IsLivingCostsIncreased, ProgressAppForm.Overcommitment },
+                    { () => FormData.IsMedicalCircumstances && FormData.MedicalCircumstances.IsLivingCostsIncreased, ProgressAppForm.MedicalCircumstances },
+                    { () => FormData.IsBirthOfChild && FormData.BirthOfChild.IsLivingCostsIncreased, ProgressAppForm.BirthOfChild },
+                    { () => FormData.IsLostFamilyMember && FormData.LostFamilyMember.IsLivingCostsIncreased, ProgressAppForm.LostFamilyMember },
+                    { () => FormData.IsRelationshipBreakdown && FormData.RelationshipBreakdown.IsHigherLivingCost == true, ProgressAppForm.RelationshipBreakdown },
+                    { () => FormData.IsBusinessChallenges && FormData.BusinessChallenges.IsLivingCostsIncreased, ProgressAppForm.BusinessChallenges },
+                    { () => FormData.IsNaturalDisaster && FormData.NaturalDisaster.IsLivingCostsIncreased, ProgressAppForm.NaturalDisaster }
                 };
 
                 var references = new List<ProgressAppForm>();
@@ -228,7 +228,7 @@ public partial class StepTwo : BaseApplicationFormPages
                 if (references.Count > 0)
                 {
                     List<string> valueDescriptions = references.Select(x => x.GetDescription()).ToList(); 
-                    delete = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Increased Living Costs", valueDescriptions));
+                    delete = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Increased Living Costs", valueDescriptions), "Yes", "No");
                 }
                 if (delete)
                 {
@@ -245,7 +245,7 @@ public partial class StepTwo : BaseApplicationFormPages
                     
                     IEnumerable<ProgressAppForm> array = new List<ProgressAppForm>
                     {
-                        ProgressAppForm.IsLivingCostsIncreasedToggle
+                        ProgressAppForm.LivingCostsIncreased
                     }.Concat(references);
             
                     ManualProgressUpdate(array);
@@ -272,15 +272,15 @@ public partial class StepTwo : BaseApplicationFormPages
             {
                 var dictionary = new Dictionary<Func<bool>, ProgressAppForm>
                 {
-                    { () => FormData.IsIncomeReduction && FormData.IncomeReduction.IsLostEmployment, ProgressAppForm.IsIncomeReductionToggle },
-                    { () => FormData.IsOverCommitment && FormData.Overcommitment.IsLostEmployment, ProgressAppForm.IsOverCommitmentToggle },
-                    { () => FormData.IsMedicalCircumstances && FormData.MedicalCircumstances.IsLostEmployment, ProgressAppForm.IsMedicalCircumstancesToggle },
-                    { () => FormData.IsBirthOfChild && FormData.BirthOfChild.IsLostEmployment, ProgressAppForm.IsBirthOfChildToggle },
-                    { () => FormData.IsLostFamilyMember && FormData.LostFamilyMember.IsLostEmployment, ProgressAppForm.IsLostFamilyMemberToggle },
-                    { () => FormData.IsRelationshipBreakdown && FormData.RelationshipBreakdown.IsLostEmployment, ProgressAppForm.IsRelationshipBreakdownToggle },
-                    { () => FormData.IsNaturalDisaster && FormData.NaturalDisaster.IsLostEmployment, ProgressAppForm.IsNaturalDisasterToggle },
-                    { () => FormData.IsAddiction && FormData.Addiction.IsLostEmployment, ProgressAppForm.IsAddictionToggle },
-                    { () => FormData.IsIncarceration && FormData.Incarceration.IsLostEmployment, ProgressAppForm.IsIncarcerationToggle }
+                    { () => FormData.IsIncomeReduction && FormData.IncomeReduction.IsLostEmployment, ProgressAppForm.IncomeReduction },
+                    { () => FormData.IsOverCommitment && FormData.Overcommitment.IsLostEmployment, ProgressAppForm.Overcommitment },
+                    { () => FormData.IsMedicalCircumstances && FormData.MedicalCircumstances.IsLostEmployment, ProgressAppForm.MedicalCircumstances },
+                    { () => FormData.IsBirthOfChild && FormData.BirthOfChild.IsLostEmployment, ProgressAppForm.BirthOfChild },
+                    { () => FormData.IsLostFamilyMember && FormData.LostFamilyMember.IsLostEmployment, ProgressAppForm.LostFamilyMember },
+                    { () => FormData.IsRelationshipBreakdown && FormData.RelationshipBreakdown.IsLostEmployment, ProgressAppForm.RelationshipBreakdown },
+                    { () => FormData.IsNaturalDisaster && FormData.NaturalDisaster.IsLostEmployment, ProgressAppForm.NaturalDisaster },
+                    { () => FormData.IsAddiction && FormData.Addiction.IsLostEmployment, ProgressAppForm.Addiction },
+                    { () => FormData.IsIncarceration && FormData.Incarceration.IsLostEmployment, ProgressAppForm.Incarceration }
                 };
 
                 var references = new List<ProgressAppForm>();
@@ -296,7 +296,7 @@ public partial class StepTwo : BaseApplicationFormPages
                 if (references.Count > 0)
                 {
                     List<string> valueDescriptions = references.Select(x => x.GetDescription()).ToList(); 
-                    delete = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Lost Employment", valueDescriptions));
+                    delete = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Lost Employment", valueDescriptions), "Yes", "No");
                 }
                 if (delete)
                 {
@@ -314,7 +314,7 @@ public partial class StepTwo : BaseApplicationFormPages
                     
                     IEnumerable<ProgressAppForm> array = new List<ProgressAppForm>
                     {
-                        ProgressAppForm.IsLostEmploymentToggle
+                        ProgressAppForm.LostEmployment
                     }.Concat(references);
             
                     ManualProgressUpdate(array);
@@ -342,14 +342,14 @@ public partial class StepTwo : BaseApplicationFormPages
             {
                 var dictionary = new Dictionary<Func<bool>, ProgressAppForm>
                 {
-                    { () => FormData.IsOverCommitment && FormData.Overcommitment.IsIncomeReduction, ProgressAppForm.IsOverCommitmentToggle },
-                    { () => FormData.IsMedicalCircumstances && FormData.MedicalCircumstances.IsIncomeReduction, ProgressAppForm.IsMedicalCircumstancesToggle },
-                    { () => FormData.IsBirthOfChild && FormData.BirthOfChild.IsIncomeReduction, ProgressAppForm.IsBirthOfChildToggle },
-                    { () => FormData.IsLostFamilyMember && FormData.LostFamilyMember.IsIncomeReduction, ProgressAppForm.IsLostFamilyMemberToggle },
-                    { () => FormData.IsRelationshipBreakdown && FormData.RelationshipBreakdown.IsIncomeReduction, ProgressAppForm.IsRelationshipBreakdownToggle },
-                    { () => FormData.IsNaturalDisaster && FormData.NaturalDisaster.IsIncomeReduction, ProgressAppForm.IsNaturalDisasterToggle },
-                    { () => FormData.IsAddiction && FormData.Addiction.IsIncomeReduction, ProgressAppForm.IsAddictionToggle },
-                    { () => FormData.IsIncarceration && FormData.Incarceration.IsIncomeReduction, ProgressAppForm.IsIncarcerationToggle }
+                    { () => FormData.IsOverCommitment && FormData.Overcommitment.IsIncomeReduction, ProgressAppForm.Overcommitment },
+                    { () => FormData.IsMedicalCircumstances && FormData.MedicalCircumstances.IsIncomeReduction, ProgressAppForm.MedicalCircumstances },
+                    { () => FormData.IsBirthOfChild && FormData.BirthOfChild.IsIncomeReduction, ProgressAppForm.BirthOfChild },
+                    { () => FormData.IsLostFamilyMember && FormData.LostFamilyMember.IsIncomeReduction, ProgressAppForm.LostFamilyMember },
+                    { () => FormData.IsRelationshipBreakdown && FormData.RelationshipBreakdown.IsIncomeReduction, ProgressAppForm.RelationshipBreakdown },
+                    { () => FormData.IsNaturalDisaster && FormData.NaturalDisaster.IsIncomeReduction, ProgressAppForm.NaturalDisaster },
+                    { () => FormData.IsAddiction && FormData.Addiction.IsIncomeReduction, ProgressAppForm.Addiction },
+                    { () => FormData.IsIncarceration && FormData.Incarceration.IsIncomeReduction, ProgressAppForm.Incarceration }
                 };
 
                 var references = new List<ProgressAppForm>();
@@ -365,7 +365,7 @@ public partial class StepTwo : BaseApplicationFormPages
                 if (references.Count > 0)
                 {
                     List<string> valueDescriptions = references.Select(x => x.GetDescription()).ToList(); 
-                    delete = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", valueDescriptions));
+                    delete = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", valueDescriptions), "Yes", "No");
                 }
                 if (delete)
                 {
@@ -382,7 +382,7 @@ public partial class StepTwo : BaseApplicationFormPages
                     
                     IEnumerable<ProgressAppForm> array = new List<ProgressAppForm>
                     {
-                        ProgressAppForm.IsIncomeReductionToggle
+                        ProgressAppForm.IncomeReduction
                     }.Concat(references);
             
                     ManualProgressUpdate(array);
@@ -410,15 +410,15 @@ public partial class StepTwo : BaseApplicationFormPages
             {
                 var dictionary = new Dictionary<Func<bool>, ProgressAppForm>
                 {
-                    { () => FormData.IsIncomeReduction && FormData.IncomeReduction.IsLostSecondJob, ProgressAppForm.IsIncomeReductionToggle },
-                    { () => FormData.IsOverCommitment && FormData.Overcommitment.IsLostSecondJob, ProgressAppForm.IsOverCommitmentToggle },
-                    { () => FormData.IsMedicalCircumstances && FormData.MedicalCircumstances.IsLostSecondJob, ProgressAppForm.IsMedicalCircumstancesToggle },
-                    { () => FormData.IsBirthOfChild && FormData.BirthOfChild.IsLostSecondJob, ProgressAppForm.IsBirthOfChildToggle },
-                    { () => FormData.IsLostFamilyMember && FormData.LostFamilyMember.IsLostSecondJob, ProgressAppForm.IsLostFamilyMemberToggle },
-                    { () => FormData.IsRelationshipBreakdown && FormData.RelationshipBreakdown.IsLostSecondJob, ProgressAppForm.IsRelationshipBreakdownToggle },
-                    { () => FormData.IsNaturalDisaster && FormData.NaturalDisaster.IsLostSecondJob, ProgressAppForm.IsNaturalDisasterToggle },
-                    { () => FormData.IsAddiction && FormData.Addiction.IsLostSecondJob, ProgressAppForm.IsAddictionToggle },
-                    { () => FormData.IsIncarceration && FormData.Incarceration.IsLostSecondJob, ProgressAppForm.IsIncarcerationToggle }
+                    { () => FormData.IsIncomeReduction && FormData.IncomeReduction.IsLostSecondJob, ProgressAppForm.IncomeReduction },
+                    { () => FormData.IsOverCommitment && FormData.Overcommitment.IsLostSecondJob, ProgressAppForm.Overcommitment },
+                    { () => FormData.IsMedicalCircumstances && FormData.MedicalCircumstances.IsLostSecondJob, ProgressAppForm.MedicalCircumstances },
+                    { () => FormData.IsBirthOfChild && FormData.BirthOfChild.IsLostSecondJob, ProgressAppForm.BirthOfChild },
+                    { () => FormData.IsLostFamilyMember && FormData.LostFamilyMember.IsLostSecondJob, ProgressAppForm.LostFamilyMember },
+                    { () => FormData.IsRelationshipBreakdown && FormData.RelationshipBreakdown.IsLostSecondJob, ProgressAppForm.RelationshipBreakdown },
+                    { () => FormData.IsNaturalDisaster && FormData.NaturalDisaster.IsLostSecondJob, ProgressAppForm.NaturalDisaster },
+                    { () => FormData.IsAddiction && FormData.Addiction.IsLostSecondJob, ProgressAppForm.Addiction },
+                    { () => FormData.IsIncarceration && FormData.Incarceration.IsLostSecondJob, ProgressAppForm.Incarceration }
                 };
                 
                 var references = new List<ProgressAppForm>();
@@ -434,7 +434,7 @@ public partial class StepTwo : BaseApplicationFormPages
                 if (references.Count > 0)
                 {
                     List<string> valueDescriptions = references.Select(x => x.GetDescription()).ToList(); 
-                    delete = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Lost Second Job", valueDescriptions));
+                    delete = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Lost Second Job", valueDescriptions), "Yes", "No");
                 }
                 if (delete)
                 {
@@ -452,7 +452,7 @@ public partial class StepTwo : BaseApplicationFormPages
                     
                     IEnumerable<ProgressAppForm> array = new List<ProgressAppForm>
                     {
-                        ProgressAppForm.IsLostSecondJobToggle
+                        ProgressAppForm.LostSecondJob
                     }.Concat(references);
             
                     ManualProgressUpdate(array);

@@ -15,7 +15,7 @@ namespace Prilaren.Client.Portal.Components.Verification
         #region Injected Properties
 
         [Inject]
-        private Services.AllServices Services { get; set; } = null!;
+        private AllServices Services { get; set; } = null!;
 
         #endregion
 

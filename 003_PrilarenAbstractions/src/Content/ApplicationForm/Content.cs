@@ -210,6 +210,9 @@ public enum ProgressAppForm : short
     BudgetSummary                 = 3100, 
     Review                        = 3200,
     Solutions                     = 3300,
+    HomeOwnership                 = 3400,
+    SaveableDebts                 = 3500,
+    GovernmentDebt                = 3600,
 }
 
 public static class RelationshipBreakdownContent

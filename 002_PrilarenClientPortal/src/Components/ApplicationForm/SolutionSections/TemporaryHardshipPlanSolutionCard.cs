@@ -37,6 +37,11 @@ public partial class TemporaryHardshipPlanSolutionCard : ComponentBase
     /// FormData.
     /// </summary>
     public bool ShowDebts { get; set; } = false;
+
+    /// <summary>
+    /// Written from its caller: a hardship plan envelope that has been signed.
+    /// </summary>
+    private static bool IsAgreedEnvelope(EnvelopeDto envelope) => envelope.IsQueenStreet && envelope.Completed is not null;
     private void ToggleDebts()
     {
         ShowDebts = !ShowDebts;

@@ -69,7 +69,7 @@ public partial class CustomerSolutionReview : BaseApplicationFormPages
     /// Capped at the amount owing, so the debtor never pays more than the unsecured debts plus
     /// shortfall.
     /// </summary>
-    private double TotalDebtorPaymentsIA => Math.Min(PaymentIA * FormData.GetAgreementNoPayments(ReviveSuggestion.InformalArrangement), UnsecuredAmountOwingWithShortfall);
+    private double TotalDebtorPaymentsIA => Math.Min(PaymentIA * FormData.GetAgreementNoPayments(ReviveSuggestion.InformalAgreement), UnsecuredAmountOwingWithShortfall);
     /// <summary>
     /// Fees come off first, then 200 per unsecured debt. Example: 10,000 total, DSAdminFee 10, 5
     /// debts, owing 20,000 gives (9,000 - 1,000) / 20,000 = 0.40.

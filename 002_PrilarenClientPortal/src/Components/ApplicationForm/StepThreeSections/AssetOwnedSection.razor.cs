@@ -147,7 +147,7 @@ public class AssetOwnedSection : BaseStepThreeSections
 
         // Cash and HouseholdEffects cannot be secured. Moving a secured asset to either type first
         // requires its linked debts to be removed.
-        var shouldConfirmLinkedDebts = AssetOwned.IsAssetSecured == true && value is (AssetType.Cash or AssetType.HouseholdEffects);
+        var shouldConfirmLinkedDebts = AssetOwned.IsAssetSecured == true && value is (AssetType.BankAccounts or AssetType.HouseholdEffects);
 
         if (shouldConfirmLinkedDebts)
         {
@@ -240,18 +240,18 @@ public class AssetOwnedSection : BaseStepThreeSections
     }
 
     /// <summary>
-    /// Collectables and Unknown both map to ReferenceName.Unknown here.
+    /// Collectables and Unknown both map to ReferenceName.None here.
     /// </summary>
     public ReferenceName SetReferenceBoxName() => AssetOwned.AssetType switch
     {
-        AssetType.RealEstate => ReferenceName.ModifiedAssetRealEstate,
-        AssetType.Cash => ReferenceName.ModifiedAssetCash,
-        AssetType.Vehicle => ReferenceName.ModifiedAssetCars,
-        AssetType.Investments => ReferenceName.ModifiedAssetInvestments,
+        AssetType.Property => ReferenceName.ModifiedAssetRealEstate,
+        AssetType.BankAccounts => ReferenceName.ModifiedAssetCash,
+        AssetType.MotorVehicle => ReferenceName.ModifiedAssetCars,
+        AssetType.Investment => ReferenceName.ModifiedAssetInvestments,
         AssetType.HouseholdEffects => ReferenceName.ModifiedAssetHouseholdEffects,
-        AssetType.Boats => ReferenceName.ModifiedAssetBoats,
+        AssetType.Boat => ReferenceName.ModifiedAssetBoats,
         AssetType.Other => ReferenceName.ModifiedAssetOther,
-        _ => ReferenceName.Unknown
+        _ => ReferenceName.None
     };
 
     /// <summary>
@@ -271,7 +271,7 @@ public class AssetOwnedSection : BaseStepThreeSections
         builder.AddComponentParameter(5, "Class", "custom-expansion-panel");
         builder.AddComponentParameter(6, "MoveTopOnExpand", true);
         builder.AddComponentParameter(7, "Amount", ApplicationFormCalcExtensions.GetAssetValue(AssetOwned));
-        builder.AddComponentParameter(8, "VerificationTick", GetComplianceRef(ComplianceItem.AssetOwned, AssetOwned.Id));
+        builder.AddComponentParameter(8, "VerificationTick", GetComplianceRef(ComplianceItem.Asset, AssetOwned.Id));
         builder.AddComponentParameter(9, "Identifier", AssetOwned.Id);
         builder.AddComponentParameter(10, "Item", ReferenceItem.AssetsOwned);
         builder.AddComponentParameter(11, "ItemRef", ItemReference.AssetsOwned);
@@ -294,7 +294,7 @@ public class AssetOwnedSection : BaseStepThreeSections
         // The linked-debt panels and the add button only appear for a securable type that is
         // marked secured. When they are hidden, any existing linked debts stay in FormData but are
         // not rendered.
-        if (AssetOwned.AssetType is AssetType.Cash or AssetType.HouseholdEffects || AssetOwned.IsAssetSecured != true)
+        if (AssetOwned.AssetType is AssetType.BankAccounts or AssetType.HouseholdEffects || AssetOwned.IsAssetSecured != true)
             return;
 
         var linkedDebtCount = FormData.SecuredDebts.Count(x => x.LinkedAssetId == AssetOwned.Id);
@@ -377,7 +377,7 @@ public class AssetOwnedSection : BaseStepThreeSections
             BuildAssetTypeField(builder);
         }
 
-        if (AssetOwned.AssetType == AssetType.RealEstate)
+        if (AssetOwned.AssetType == AssetType.Property)
             BuildPropertyFields(builder);
         else
             BuildOtherAssetFields(builder);
@@ -385,8 +385,8 @@ public class AssetOwnedSection : BaseStepThreeSections
         // The secured question is hidden for Cash and HouseholdEffects. For real estate it also
         // needs IsStillOwn true and IsPropertyForSale exactly false, so a null answer still hides
         // it.
-        var canBeSecured = AssetOwned.AssetType is not (AssetType.Cash or AssetType.HouseholdEffects);
-        var propertyAllowsSecuring = AssetOwned.AssetType != AssetType.RealEstate
+        var canBeSecured = AssetOwned.AssetType is not (AssetType.BankAccounts or AssetType.HouseholdEffects);
+        var propertyAllowsSecuring = AssetOwned.AssetType != AssetType.Property
                                      || (AssetOwned.IsStillOwn == true && AssetOwned.IsPropertyForSale == false);
 
         if (canBeSecured && propertyAllowsSecuring)
@@ -406,28 +406,28 @@ public class AssetOwnedSection : BaseStepThreeSections
         builder.AddAttribute(37, "class", "verification-container");
 
         builder.OpenComponent<CustomSelectGroup<AssetType>>(38);
-        builder.AddComponentParameter(39, "Disabled", SetPermissions(ComplianceItem.AssetOwnedType, AssetOwned.Id));
+        builder.AddComponentParameter(39, "Disabled", SetPermissions(ComplianceItem.AssetType, AssetOwned.Id));
         builder.AddComponentParameter(40, "SelectedOption", AssetOwned.AssetType);
         builder.AddComponentParameter(41, "SelectedOptionChanged", EventCallback.Factory.Create<AssetType>(this, UpdateAssetType));
         builder.AddComponentParameter(42, "For", (Expression<Func<AssetType>>)(() => AssetOwned.AssetType));
         builder.AddComponentParameter(43, "TextConverter", (Func<AssetType, string>)ApplicationFormEnumExtensions.GetDescription);
-        builder.AddComponentParameter(44, "BadOption", AssetType.Unknown);
+        builder.AddComponentParameter(44, "BadOption", AssetType.None);
         builder.AddAttribute(45, "ChildContent", (RenderFragment)(options =>
         {
-            AddSelectOption(options, 46, AssetType.Cash, DisableAssetType());
-            AddSelectOption(options, 50, AssetType.Vehicle, DisableAssetType());
-            AddSelectOption(options, 54, AssetType.Investments, DisableAssetType());
+            AddSelectOption(options, 46, AssetType.BankAccounts, DisableAssetType());
+            AddSelectOption(options, 50, AssetType.MotorVehicle, DisableAssetType());
+            AddSelectOption(options, 54, AssetType.Investment, DisableAssetType());
             // HouseholdEffects is always selectable. It is the only option left enabled for the
             // locked asset.
             AddSelectOption(options, 58, AssetType.HouseholdEffects);
-            AddSelectOption(options, 61, AssetType.Boats, DisableAssetType());
+            AddSelectOption(options, 61, AssetType.Boat, DisableAssetType());
             AddSelectOption(options, 65, AssetType.Other, DisableAssetType());
             AddSelectOption(options, 69, AssetType.Collectables, DisableAssetType());
-            AddSelectOption(options, 73, AssetType.RealEstate, DisableAssetType());
+            AddSelectOption(options, 73, AssetType.Property, DisableAssetType());
         }));
         builder.CloseComponent();
 
-        AddVerificationTick(builder, 76, ComplianceItem.AssetOwnedType, () => AssetOwned.AssetType);
+        AddVerificationTick(builder, 76, ComplianceItem.AssetType, () => AssetOwned.AssetType);
         builder.CloseElement();
         // The validation message sits outside the verification container, so it renders below both
         // the select and the tick.
@@ -445,9 +445,9 @@ public class AssetOwnedSection : BaseStepThreeSections
         AddLabel(builder, 86, "Address Line");
         builder.OpenElement(89, "div");
         builder.AddAttribute(90, "class", "verification-container");
-        AddTextField(builder, 91, ComplianceItem.AssetOwnedAddressLine, () => AssetOwned.Property.StreetAddressLine1,
+        AddTextField(builder, 91, ComplianceItem.AssetPropertyAddressLine1, () => AssetOwned.Property.StreetAddressLine1,
             AssetOwned.Property.StreetAddressLine1, value => AssetOwned.Property.StreetAddressLine1 = value);
-        AddVerificationTick(builder, 98, ComplianceItem.AssetOwnedAddressLine, () => AssetOwned.Property.StreetAddressLine1);
+        AddVerificationTick(builder, 98, ComplianceItem.AssetPropertyAddressLine1, () => AssetOwned.Property.StreetAddressLine1);
         builder.CloseElement();
         builder.CloseElement();
 
@@ -506,9 +506,9 @@ public class AssetOwnedSection : BaseStepThreeSections
         AddLabel(builder, 148, "Do you still own this property?");
         builder.OpenElement(151, "div");
         builder.AddAttribute(152, "class", "verification-container");
-        AddYesNoRadioGroup(builder, 153, ComplianceItem.AssetOwnedStillOwn, () => AssetOwned.IsStillOwn,
+        AddYesNoRadioGroup(builder, 153, ComplianceItem.AssetPropertyStillOwn, () => AssetOwned.IsStillOwn,
             AssetOwned.IsStillOwn, EventCallback.Factory.Create<bool?>(this, UpdateIsStillOwn));
-        AddVerificationTick(builder, 168, ComplianceItem.AssetOwnedStillOwn, () => AssetOwned.IsStillOwn);
+        AddVerificationTick(builder, 168, ComplianceItem.AssetPropertyStillOwn, () => AssetOwned.IsStillOwn);
         builder.CloseElement();
         AddValidationMessage<bool?>(builder, 172, () => AssetOwned.IsStillOwn);
         builder.CloseElement();
@@ -525,9 +525,9 @@ public class AssetOwnedSection : BaseStepThreeSections
             AddLabel(builder, 178, "Property Value");
             builder.OpenElement(181, "div");
             builder.AddAttribute(182, "class", "verification-container");
-            AddCurrencyField(builder, 183, ComplianceItem.AssetOwnedPropertyValue, () => AssetOwned.Property.AssetValue,
+            AddCurrencyField(builder, 183, ComplianceItem.AssetPropertyValue, () => AssetOwned.Property.AssetValue,
                 AssetOwned.Property.AssetValue, value => AssetOwned.Property.AssetValue = value);
-            AddVerificationTick(builder, 196, ComplianceItem.AssetOwnedPropertyValue, () => AssetOwned.Property.AssetValue);
+            AddVerificationTick(builder, 196, ComplianceItem.AssetPropertyValue, () => AssetOwned.Property.AssetValue);
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();
@@ -539,9 +539,9 @@ public class AssetOwnedSection : BaseStepThreeSections
             AddLabel(builder, 203, "Is this Property for sale?");
             builder.OpenElement(206, "div");
             builder.AddAttribute(207, "class", "verification-container");
-            AddYesNoRadioGroup(builder, 208, ComplianceItem.AssetOwnedForSale, () => AssetOwned.IsPropertyForSale,
+            AddYesNoRadioGroup(builder, 208, ComplianceItem.AssetPropertyForSale, () => AssetOwned.IsPropertyForSale,
                 AssetOwned.IsPropertyForSale, EventCallback.Factory.Create<bool?>(this, UpdateIsPropertyForSale));
-            AddVerificationTick(builder, 223, ComplianceItem.AssetOwnedForSale, () => AssetOwned.IsPropertyForSale);
+            AddVerificationTick(builder, 223, ComplianceItem.AssetPropertyForSale, () => AssetOwned.IsPropertyForSale);
             builder.CloseElement();
             AddValidationMessage<bool?>(builder, 227, () => AssetOwned.IsPropertyForSale);
             builder.CloseElement();
@@ -559,7 +559,7 @@ public class AssetOwnedSection : BaseStepThreeSections
             builder.OpenElement(236, "div");
             builder.AddAttribute(237, "class", "verification-container");
             builder.OpenComponent<CustomDatePicker>(238);
-            builder.AddComponentParameter(239, "Disabled", SetPermissions(ComplianceItem.AssetOwnedDateSold, AssetOwned.Id));
+            builder.AddComponentParameter(239, "Disabled", SetPermissions(ComplianceItem.AssetPropertyDateSold, AssetOwned.Id));
             builder.AddComponentParameter(240, "Class", "revive-picker");
             builder.AddComponentParameter(241, "AnchorOrigin", Origin.BottomRight);
             builder.AddComponentParameter(242, "TransformOrigin", Origin.TopRight);
@@ -576,7 +576,7 @@ public class AssetOwnedSection : BaseStepThreeSections
             builder.AddComponentParameter(252, "Date", AssetOwned.DateSold);
             builder.AddComponentParameter(253, "DateChanged", EventCallback.Factory.Create<DateTime?>(this, value => AssetOwned.DateSold = value));
             builder.CloseComponent();
-            AddVerificationTick(builder, 254, ComplianceItem.AssetOwnedDateSold, () => AssetOwned.DateSold);
+            AddVerificationTick(builder, 254, ComplianceItem.AssetPropertyDateSold, () => AssetOwned.DateSold);
             builder.CloseElement();
             builder.CloseElement();
 
@@ -587,9 +587,9 @@ public class AssetOwnedSection : BaseStepThreeSections
             builder.AddAttribute(264, "class", "verification-container");
             // Both ownership branches bind the same Property.AssetValue, so switching between them
             // keeps the value that was entered.
-            AddCurrencyField(builder, 265, ComplianceItem.AssetOwnedPropertyValue, () => AssetOwned.Property.AssetValue,
+            AddCurrencyField(builder, 265, ComplianceItem.AssetPropertyValue, () => AssetOwned.Property.AssetValue,
                 AssetOwned.Property.AssetValue, value => AssetOwned.Property.AssetValue = value);
-            AddVerificationTick(builder, 278, ComplianceItem.AssetOwnedPropertyValue, () => AssetOwned.Property.AssetValue);
+            AddVerificationTick(builder, 278, ComplianceItem.AssetPropertyValue, () => AssetOwned.Property.AssetValue);
             builder.CloseElement();
             builder.CloseElement();
 
@@ -601,7 +601,7 @@ public class AssetOwnedSection : BaseStepThreeSections
     {
         // Vehicles skip the generic value block. BuildVehicleFields binds the same Value property
         // under the label "Resale Value".
-        if (AssetOwned.AssetType != AssetType.Vehicle)
+        if (AssetOwned.AssetType != AssetType.MotorVehicle)
         {
             builder.OpenElement(281, "div");
             builder.AddAttribute(282, "class", "revive-split-container");
@@ -622,16 +622,16 @@ public class AssetOwnedSection : BaseStepThreeSections
 
             // Other shows both Who and Asset Description. Investments, Boats and Collectables show
             // only the description. Cash and HouseholdEffects show the value alone.
-            if (AssetOwned.AssetType is AssetType.Investments or AssetType.Boats or AssetType.Other or AssetType.Collectables)
+            if (AssetOwned.AssetType is AssetType.Investment or AssetType.Boat or AssetType.Other or AssetType.Collectables)
             {
                 builder.OpenElement(299, "div");
                 builder.AddAttribute(300, "class", "field revive-split-medium");
                 AddLabel(builder, 301, "Asset Description");
                 builder.OpenElement(304, "div");
                 builder.AddAttribute(305, "class", "verification-container");
-                AddTextField(builder, 306, ComplianceItem.AssetOwnedDescription, () => AssetOwned.Description,
+                AddTextField(builder, 306, ComplianceItem.AssetDescription, () => AssetOwned.Description,
                     AssetOwned.Description, value => AssetOwned.Description = value);
-                AddVerificationTick(builder, 313, ComplianceItem.AssetOwnedDescription);
+                AddVerificationTick(builder, 313, ComplianceItem.AssetDescription);
                 builder.CloseElement();
                 builder.CloseElement();
             }
@@ -641,9 +641,9 @@ public class AssetOwnedSection : BaseStepThreeSections
             AddLabel(builder, 317, "Asset Value");
             builder.OpenElement(320, "div");
             builder.AddAttribute(321, "class", "verification-container");
-            AddCurrencyField(builder, 322, ComplianceItem.AssetOwnedValue, () => AssetOwned.Value,
+            AddCurrencyField(builder, 322, ComplianceItem.AssetValue, () => AssetOwned.Value,
                 AssetOwned.Value, value => AssetOwned.Value = value);
-            AddVerificationTick(builder, 335, ComplianceItem.AssetOwnedValue);
+            AddVerificationTick(builder, 335, ComplianceItem.AssetValue);
             builder.CloseElement();
             builder.CloseElement();
 
@@ -657,9 +657,9 @@ public class AssetOwnedSection : BaseStepThreeSections
         AddLabel(builder, 341, "Is this joint owned?");
         builder.OpenElement(344, "div");
         builder.AddAttribute(345, "class", "verification-container");
-        AddYesNoRadioGroup(builder, 346, ComplianceItem.AssetOwnedJointOwned, () => AssetOwned.IsJointOwned,
+        AddYesNoRadioGroup(builder, 346, ComplianceItem.AssetJoint, () => AssetOwned.IsJointOwned,
             AssetOwned.IsJointOwned, EventCallback.Factory.Create<bool?>(this, value => AssetOwned.IsJointOwned = value));
-        AddVerificationTick(builder, 361, ComplianceItem.AssetOwnedJointOwned);
+        AddVerificationTick(builder, 361, ComplianceItem.AssetJoint);
         builder.CloseElement();
         AddValidationMessage<bool?>(builder, 364, () => AssetOwned.IsJointOwned);
         builder.CloseElement();
@@ -675,7 +675,7 @@ public class AssetOwnedSection : BaseStepThreeSections
             builder.OpenElement(372, "div");
             builder.AddAttribute(373, "class", "verification-container");
             builder.OpenComponent<CustomTextField<double?>>(374);
-            builder.AddComponentParameter(375, "Disabled", SetPermissions(ComplianceItem.AssetOwnedPercentOwned, AssetOwned.Id));
+            builder.AddComponentParameter(375, "Disabled", SetPermissions(ComplianceItem.AssetPercentOwned, AssetOwned.Id));
             builder.AddComponentParameter(376, "For", (Expression<Func<double?>>)(() => AssetOwned.PercentOwned));
             builder.AddComponentParameter(377, "Variant", Variant.Outlined);
             builder.AddComponentParameter(378, "Immediate", false);
@@ -685,7 +685,7 @@ public class AssetOwnedSection : BaseStepThreeSections
             builder.AddComponentParameter(382, "Value", AssetOwned.PercentOwned);
             builder.AddComponentParameter(383, "ValueChanged", EventCallback.Factory.Create<double?>(this, value => AssetOwned.PercentOwned = value));
             builder.CloseComponent();
-            AddVerificationTick(builder, 384, ComplianceItem.AssetOwnedPercentOwned);
+            AddVerificationTick(builder, 384, ComplianceItem.AssetPercentOwned);
             builder.CloseElement();
             builder.CloseElement();
         }
@@ -693,7 +693,7 @@ public class AssetOwnedSection : BaseStepThreeSections
         // This closes the joint-owned container that was opened above the ownership question.
         builder.CloseElement();
 
-        if (AssetOwned.AssetType == AssetType.Vehicle)
+        if (AssetOwned.AssetType == AssetType.MotorVehicle)
             BuildVehicleFields(builder);
     }
 
@@ -706,9 +706,9 @@ public class AssetOwnedSection : BaseStepThreeSections
         AddLabel(builder, 390, "Resale Value");
         builder.OpenElement(393, "div");
         builder.AddAttribute(394, "class", "verification-container");
-        AddCurrencyField(builder, 395, ComplianceItem.AssetOwnedResaleValue, () => AssetOwned.Value,
+        AddCurrencyField(builder, 395, ComplianceItem.AssetResaleValue, () => AssetOwned.Value,
             AssetOwned.Value, value => AssetOwned.Value = value);
-        AddVerificationTick(builder, 408, ComplianceItem.AssetOwnedResaleValue);
+        AddVerificationTick(builder, 408, ComplianceItem.AssetResaleValue);
         builder.CloseElement();
         builder.CloseElement();
         builder.CloseElement();
@@ -724,10 +724,10 @@ public class AssetOwnedSection : BaseStepThreeSections
         builder.OpenElement(423, "div");
         builder.AddAttribute(424, "class", "verification-container");
         builder.OpenComponent<CustomAutocomplete<string>>(425);
-        builder.AddComponentParameter(426, "Disabled", SetPermissions(ComplianceItem.AssetOwnedVehicleDescription, AssetOwned.Id));
+        builder.AddComponentParameter(426, "Disabled", SetPermissions(ComplianceItem.AssetVehicleDetails, AssetOwned.Id));
         builder.AddComponentParameter(427, "For", (Expression<Func<string?>>)(() => AssetOwned.VehicleDescription.Make));
         builder.AddComponentParameter(428, "Immediate", false);
-        builder.AddComponentParameter(429, "SearchFunc", new Func<string?, Task<IEnumerable<string?>>>(AutoCompleteCar));
+        builder.AddComponentParameter(429, "SearchFunc", new Func<string?, CancellationToken, Task<IEnumerable<string?>>>((value, _) => AutoCompleteCar(value)));
         builder.AddComponentParameter(430, "Adornment", Adornment.None);
         builder.AddComponentParameter(431, "Variant", Variant.Outlined);
         // CoerceText true with CoerceValue false keeps the shown text matched to the chosen value.
@@ -741,7 +741,7 @@ public class AssetOwnedSection : BaseStepThreeSections
         builder.AddComponentParameter(437, "Value", AssetOwned.VehicleDescription.Make);
         builder.AddComponentParameter(438, "ValueChanged", EventCallback.Factory.Create<string?>(this, value => AssetOwned.VehicleDescription.Make = value));
         builder.CloseComponent();
-        AddVerificationTick(builder, 439, ComplianceItem.AssetOwnedVehicleDescription);
+        AddVerificationTick(builder, 439, ComplianceItem.AssetVehicleDetails);
         builder.CloseElement();
         // The hint appears only while the MakeInfo flag on the model is set. The same pattern is
         // used for Model and Year below.
@@ -752,7 +752,7 @@ public class AssetOwnedSection : BaseStepThreeSections
         builder.OpenElement(449, "div");
         builder.AddAttribute(450, "class", "field revive-split-third");
         AddInfoHeading(builder, 451, "Model", 6);
-        AddTextField(builder, 460, ComplianceItem.AssetOwnedVehicleDescription, () => AssetOwned.VehicleDescription.TypeOrModel,
+        AddTextField(builder, 460, ComplianceItem.AssetVehicleDetails, () => AssetOwned.VehicleDescription.TypeOrModel,
             AssetOwned.VehicleDescription.TypeOrModel, value => AssetOwned.VehicleDescription.TypeOrModel = value);
         if (AssetOwned.VehicleDescription.ModelInfo)
             AddInfoAlert(builder, 467, "The name of the car product i.e Corolla, Golf, Landcruiser etc.");
@@ -761,7 +761,7 @@ public class AssetOwnedSection : BaseStepThreeSections
         builder.OpenElement(475, "div");
         builder.AddAttribute(476, "class", "field revive-split-third");
         AddInfoHeading(builder, 477, "Year", 4);
-        AddTextField(builder, 486, ComplianceItem.AssetOwnedVehicleDescription, () => AssetOwned.VehicleDescription.Year,
+        AddTextField(builder, 486, ComplianceItem.AssetVehicleDetails, () => AssetOwned.VehicleDescription.Year,
             AssetOwned.VehicleDescription.Year, value => AssetOwned.VehicleDescription.Year = value);
         if (AssetOwned.VehicleDescription.YearInfo)
             AddInfoAlert(builder, 493, "The year your vehicle was made.");
@@ -777,17 +777,17 @@ public class AssetOwnedSection : BaseStepThreeSections
         builder.OpenElement(507, "div");
         builder.AddAttribute(508, "class", "verification-container");
         builder.OpenComponent<CustomRadioGroup<Transmission>>(509);
-        builder.AddComponentParameter(510, "Disabled", SetPermissions(ComplianceItem.AssetOwnedTransmission, AssetOwned.Id));
+        builder.AddComponentParameter(510, "Disabled", SetPermissions(ComplianceItem.AssetVehicleTransmission, AssetOwned.Id));
         builder.AddComponentParameter(511, "For", (Expression<Func<Transmission>>)(() => AssetOwned.VehicleDescription.Transmission));
         builder.AddComponentParameter(512, "SelectedOption", AssetOwned.VehicleDescription.Transmission);
         builder.AddComponentParameter(513, "SelectedOptionChanged", EventCallback.Factory.Create<Transmission>(this, value => AssetOwned.VehicleDescription.Transmission = value));
         builder.AddAttribute(514, "ChildContent", (RenderFragment)(options =>
         {
-            AddRadioOption(options, 515, Transmission.Automatic, Transmission.Automatic.ToString());
+            AddRadioOption(options, 515, Transmission.Auto, Transmission.Auto.ToString());
             AddRadioOption(options, 520, Transmission.Manual, Transmission.Manual.ToString());
         }));
         builder.CloseComponent();
-        AddVerificationTick(builder, 524, ComplianceItem.AssetOwnedTransmission);
+        AddVerificationTick(builder, 524, ComplianceItem.AssetVehicleTransmission);
         builder.CloseElement();
         AddValidationMessage<Transmission>(builder, 527, () => AssetOwned.VehicleDescription.Transmission);
         builder.CloseElement();
@@ -804,9 +804,9 @@ public class AssetOwnedSection : BaseStepThreeSections
         AddLabel(builder, 533, AssetsAndDebtsContent.IsAssetSecured(AssetOwned.AssetType));
         builder.OpenElement(536, "div");
         builder.AddAttribute(537, "class", "verification-container");
-        AddYesNoRadioGroup(builder, 538, ComplianceItem.AssetOwnedSecured, () => AssetOwned.IsAssetSecured,
+        AddYesNoRadioGroup(builder, 538, ComplianceItem.AssetSecured, () => AssetOwned.IsAssetSecured,
             AssetOwned.IsAssetSecured, EventCallback.Factory.Create<bool?>(this, UpdateIsAssetSecured));
-        AddVerificationTick(builder, 553, ComplianceItem.AssetOwnedSecured);
+        AddVerificationTick(builder, 553, ComplianceItem.AssetSecured);
         builder.CloseElement();
         AddValidationMessage<bool?>(builder, 556, () => AssetOwned.IsAssetSecured);
         builder.CloseElement();

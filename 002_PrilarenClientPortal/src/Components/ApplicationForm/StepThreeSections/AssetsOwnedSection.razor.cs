@@ -37,10 +37,10 @@ public class AssetsOwnedSection: BaseStepThreeSections
     {
         // A real-estate entry is always kept first in the list, so it is inserted at index 0 when
         // none exists yet.
-        if(!FormData.AssetsOwned.Any(x => x.AssetType == AssetType.RealEstate))
+        if(!FormData.AssetsOwned.Any(x => x.AssetType == AssetType.Property))
             FormData.AssetsOwned.Insert(0, new AssetsOwnedModel()
             {
-                AssetType = AssetType.RealEstate
+                AssetType = AssetType.Property
             });
         
         // Adds a blank starter entry when only the real-estate row exists and the form has not
@@ -70,7 +70,7 @@ public class AssetsOwnedSection: BaseStepThreeSections
 
         // These conditions must match the ones in BuildAssetPanels. Otherwise an id is selected
         // for a panel that is not rendered, or a rendered panel is never checked.
-        if (FormData.Residency is Residency.Rent or Residency.BoardingAndLodging)
+        if (FormData.Residency is Residency.Renting or Residency.BoardingAndLodging)
         {
             if (!currentShow.Validate(FormData).IsValid)
             {
@@ -105,7 +105,7 @@ public class AssetsOwnedSection: BaseStepThreeSections
 
                     // ZALVORO solutions use a separate secured-debt rule set, the same branching used
                     // by ValidateSecuredDebt in the base class.
-                    if (FormData.DefaultSolution == ReviveSuggestion.ZALVORO)
+                    if (FormData.DefaultSolution == ReviveSuggestion.STHA)
                     {
                         if (!zalvoroSecDebtValidator.Validate(secDebt).IsValid)
                         {
@@ -170,11 +170,11 @@ public class AssetsOwnedSection: BaseStepThreeSections
             if (IsCompliance())
             {
                 ComplianceChecklistManager.AddVerificationTicks(ApplicationFormSource.VerificationTicks,
-                    ComplianceItem.AssetsOwned, assetOwned.Id);
+                    ComplianceItem.Asset, assetOwned.Id);
             }
 
             SelectedAssets = accordionRef.AsEnumerable();
-            StepThreeParent.DirectNotifyUpdateTrigger(ProgressAppForm.SectionStepThree);
+            StepThreeParent.DirectNotifyUpdateTrigger(ProgressAppForm.AssetsDebts);
 
             try
             {
@@ -209,7 +209,7 @@ public class AssetsOwnedSection: BaseStepThreeSections
                 // are removed, so the two stay in step.
                 await Services.ComplianceClient.RemoveEntitiesComplianceChecks(new ComplianceVerificationDto()
                 {
-                    ItemName = ComplianceItem.Undefined,
+                    ItemName = ComplianceItem.None,
                     LinkedEntityId = assetOwned.Id,
                     Status = VerificationStatus.Undefined
                 });
@@ -219,7 +219,7 @@ public class AssetsOwnedSection: BaseStepThreeSections
             }
             
             FormData.AssetsOwned.Remove(assetOwned);
-            StepThreeParent.DirectNotifyUpdateTrigger(ProgressAppForm.SectionStepThree);
+            StepThreeParent.DirectNotifyUpdateTrigger(ProgressAppForm.AssetsDebts);
         }
     }
     
@@ -246,12 +246,12 @@ public class AssetsOwnedSection: BaseStepThreeSections
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenComponent<UpdateTrackingWrapper>(0);
-        builder.AddComponentParameter(1, "UpdateTrackingId", ProgressAppForm.SectionStepThree.ToString());
-        builder.AddComponentParameter(2, "IsUpdateTrackingSuppressed", CheckFlag(ProgressAppForm.SectionStepThree));
+        builder.AddComponentParameter(1, "UpdateTrackingId", ProgressAppForm.AssetsDebts.ToString());
+        builder.AddComponentParameter(2, "IsUpdateTrackingSuppressed", CheckFlag(ProgressAppForm.AssetsDebts));
         builder.AddAttribute(3, "ChildContent", (RenderFragment)(wrapper =>
         {
             wrapper.OpenComponent<CustomCard>(4);
-            wrapper.AddComponentParameter(5, "ComponentId", ProgressAppForm.SectionStepThree);
+            wrapper.AddComponentParameter(5, "ComponentId", ProgressAppForm.AssetsDebts);
             wrapper.AddAttribute(6, "ChildContent", (RenderFragment)BuildCardContent);
             wrapper.CloseComponent();
         }));
@@ -263,7 +263,7 @@ public class AssetsOwnedSection: BaseStepThreeSections
         builder.OpenElement(7, "span");
         builder.AddAttribute(8, "class", "previous-step");
         builder.AddAttribute(9, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this,
-            () => ScrollTo(ProgressAppForm.SectionStepThree, false)));
+            () => ScrollTo(ProgressAppForm.AssetsDebts, false)));
         builder.AddMarkupContent(10, "<i class=\"fa-solid fa-arrow-up\"></i> Previous Step");
         builder.CloseElement();
 
@@ -273,8 +273,8 @@ public class AssetsOwnedSection: BaseStepThreeSections
             builder.OpenComponent<VerificationTick>(13);
             builder.AddComponentParameter(14, "VerificationTickGrouping", new List<ComplianceItem>
             {
-                ComplianceItem.SectionStepThree,
-                ComplianceItem.AssetsOwned
+                ComplianceItem.Asset,
+                ComplianceItem.Asset
             });
             builder.AddComponentParameter(15, "Parent", true);
             builder.CloseComponent();
@@ -319,8 +319,8 @@ public class AssetsOwnedSection: BaseStepThreeSections
         builder.AddComponentParameter(37, "Dense", true);
         // Expand-all is hidden when there is only one panel.
         builder.AddComponentParameter(38, "ShowExpandAll", FormData.AssetsOwned.Count > 1);
-        builder.AddComponentParameter(39, "SelectedPanels", SelectedAssets);
-        builder.AddComponentParameter(40, "SelectedPanelsChanged",
+        builder.AddComponentParameter(39, "SelectedValues", SelectedAssets);
+        builder.AddComponentParameter(40, "SelectedValuesChanged",
             EventCallback.Factory.Create<IEnumerable<Guid>>(this, value => SelectedAssets = value));
         builder.AddComponentParameter(41, "ChildContent", (RenderFragment)BuildAssetPanels);
         builder.CloseComponent();
@@ -338,7 +338,7 @@ public class AssetsOwnedSection: BaseStepThreeSections
         builder.OpenComponent<CustomButton>(56);
         builder.AddComponentParameter(57, "Class", "appform-navigate-button primary");
         builder.AddComponentParameter(58, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this,
-            () => NextStepTrigger(ProgressAppForm.SectionStepThree)));
+            () => NextStepTrigger(ProgressAppForm.AssetsDebts)));
         builder.AddAttribute(59, "ChildContent", (RenderFragment)(buttonContent =>
             buttonContent.AddMarkupContent(60, "<span>Next Step</span>")));
         builder.CloseComponent();
@@ -354,7 +354,7 @@ public class AssetsOwnedSection: BaseStepThreeSections
         {
             // These residence panels appear under the same conditions used when choosing the
             // expanded panels in OpenAssetSections.
-            if (FormData.Residency is Residency.Rent or Residency.BoardingAndLodging)
+            if (FormData.Residency is Residency.Renting or Residency.BoardingAndLodging)
             {
                 panels.OpenComponent<CurrentResidenceSection>(45);
                 panels.AddComponentReferenceCapture(46, value => CurrentResidenceSection = (CurrentResidenceSection)value);

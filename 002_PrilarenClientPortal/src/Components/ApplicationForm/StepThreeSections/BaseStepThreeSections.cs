@@ -56,11 +56,11 @@ public class BaseStepThreeSections: BaseApplicationFormPages
     {
         return assetType switch
         {
-            AssetType.Furniture => NatureOfDebt.Furniture,
+            AssetType.HouseholdEffects => NatureOfDebt.Furniture,
             AssetType.Superannuation => NatureOfDebt.Superannuation,
             AssetType.PersonalItems => NatureOfDebt.Furniture,
-            AssetType.Vehicle => NatureOfDebt.Vehicle,
-            _ => NatureOfDebt.Undefined
+            AssetType.MotorVehicle => NatureOfDebt.MotorVehicleSecurity,
+            _ => NatureOfDebt.None
         };
     }
 
@@ -68,7 +68,7 @@ public class BaseStepThreeSections: BaseApplicationFormPages
     /// Keeps the secured debts in line with the asset's "secured" answer. A null value changes
     /// nothing. The result is false only when removing the linked debts reports false.
     /// </summary>
-    protected async Task<bool> HandleSecuredDebtUpdateAsync(Guid assetId, bool? value, NatureOfDebt natureOfDebt = NatureOfDebt.Undefined)
+    protected async Task<bool> HandleSecuredDebtUpdateAsync(Guid assetId, bool? value, NatureOfDebt natureOfDebt = NatureOfDebt.None)
     {
         var isSecuredApplied = FormData.SecuredDebts.Any(x => x.LinkedAssetId == assetId);
             
@@ -113,7 +113,7 @@ public class BaseStepThreeSections: BaseApplicationFormPages
     /// </summary>
     protected bool ValidateSecuredDebt(SecuredDebtsModel securedDebt)
     {
-        if (FormData.DefaultSolution == ReviveSuggestion.ZALVORO)
+        if (FormData.DefaultSolution == ReviveSuggestion.STHA)
             return new ZALVOROSecuredDebtValidator().Validate(securedDebt).IsValid;
         if (IsCompliance())
             return new AdminSecuredDebtValidator().Validate(securedDebt).IsValid;

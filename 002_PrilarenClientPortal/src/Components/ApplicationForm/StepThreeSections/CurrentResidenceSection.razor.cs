@@ -74,7 +74,7 @@ public partial class CurrentResidenceSection : BaseStepThreeSections
     {
         // If the secured-debt update returns false, the answer is left unchanged and the radio
         // keeps its previous value.
-        if (!await HandleSecuredDebtUpdateAsync(FormData.CurrentResidenceId, value, NatureOfDebt.MortgageOwnResidence))
+        if (!await HandleSecuredDebtUpdateAsync(FormData.CurrentResidenceId, value, NatureOfDebt.HouseMortgage))
         {
             return;
         }

@@ -73,7 +73,7 @@ public partial class PreviousResidenceSection : BaseStepThreeSections
     private async Task UpdateIsPreviousResidenceSecured(bool? value)
     {
         // If the secured-debt handler declines the change, the previous answer is kept.
-        if (!await HandleSecuredDebtUpdateAsync(FormData.PreviousResidenceId, value, NatureOfDebt.Mortgage))
+        if (!await HandleSecuredDebtUpdateAsync(FormData.PreviousResidenceId, value, NatureOfDebt.HouseMortgage))
         {
             return;
         }

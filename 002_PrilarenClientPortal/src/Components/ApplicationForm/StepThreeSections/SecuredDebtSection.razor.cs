@@ -77,7 +77,7 @@ public partial class SecuredDebtSection : BaseStepThreeSections
     {
         // The order matches the markup, which renders only one validator: hardship pace outranks
         // admin, and only the validator rendered is non-null here.
-        if (FormData.DefaultSolution == ReviveSuggestion.TemporaryHardshipPace)
+        if (FormData.DefaultSolution == ReviveSuggestion.STHA)
             return ZALVOROSecuredDebtValidator!.Validate();
 
         if (IsAdmin)
@@ -138,7 +138,7 @@ public partial class SecuredDebtSection : BaseStepThreeSections
         FormData.SecuredDebts.Remove(SecuredDebt);
         SecuredDebt.LinkedAssetId.ReorderPriorities(FormData);
 
-        TriggerProgressUpdate(ProgressAppForm.ExpSecuredStart);
+        TriggerProgressUpdate(ProgressAppForm.AssetsDebts);
 
         FormLayout.NotifyStateHasChanged();
     }

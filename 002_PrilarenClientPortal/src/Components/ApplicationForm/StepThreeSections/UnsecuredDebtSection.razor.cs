@@ -38,7 +38,7 @@ public partial class UnsecuredDebtSection : BaseStepThreeSections
     bool IsFieldDisabled(ComplianceItem itemName, Guid? linkedEntityId = null)
     {
         // Debts held by this creditor stay read-only except the amount owing.
-        if (IsReviveCreditor && itemName != ComplianceItem.AmountOwing)
+        if (IsReviveCreditor && itemName != ComplianceItem.UnsecuredAmountOwing)
         {
             return true;
         }
@@ -57,7 +57,7 @@ public partial class UnsecuredDebtSection : BaseStepThreeSections
         // Chooses the same validator the markup renders; the other two references stay unset.
         var valid = FormData.DefaultSolution switch
         {
-            ReviveSuggestion.SolutionNameZalvoro => ZALVOROUnsecuredDebtValidator.Validate(),
+            ReviveSuggestion.STHA => ZALVOROUnsecuredDebtValidator.Validate(),
             _ => IsAdmin ? AdminUnsecuredDebtValidator.Validate() : UnsecuredDebtValidator.Validate()
         };
 
@@ -71,11 +71,11 @@ public partial class UnsecuredDebtSection : BaseStepThreeSections
     {
         if (UnsecuredDebt.NatureOfDebt != value)
         {
-            if (value == NatureOfDebt.Ato)
+            if (value == NatureOfDebt.TaxDebt)
             {
                 await UpdateTaxDebtCreditorInformation();
             }
-            else if (UnsecuredDebt.NatureOfDebt == NatureOfDebt.Ato)
+            else if (UnsecuredDebt.NatureOfDebt == NatureOfDebt.TaxDebt)
             {
                 UnsecuredDebt.CreditorName = null;
                 UnsecuredDebt.CreditorCntId = null;
@@ -107,9 +107,9 @@ public partial class UnsecuredDebtSection : BaseStepThreeSections
         // Under the temporary hardship plan solution a tax debt cannot be included, so the
         // unsecured creditors are reworked as for an informal arrangement and the applicant is
         // told why.
-        if (FormData.DefaultSolution == ReviveSuggestion.SolutionNameZalvoro)
+        if (FormData.DefaultSolution == ReviveSuggestion.STHA)
         {
-            FormData.UpdateUnsecuredCreditorsBasedOnSolution(ReviveSuggestion.SolutionNameInformalArrangement, ApplicationFormSource.DaCreditorsRegister, ApplicationFormSource.InformalCreditorsRegister);
+            Abstractions.Constants.ApplicationForm.ApplicationFormExtensions.UpdateUnsecuredCreditorsBasedOnSolution(FormData, ReviveSuggestion.InformalAgreement, ApplicationFormSource.DaCreditorsRegister, ApplicationFormSource.InformalCreditorsRegister);
 
             await Services.App.DisplayMessage(
                 "Unfortunately, tax debts, centrelink debts and other government debts cannot be included in a Temporary Hardship Plan. We suggest you contact us to explore alternative debt solutions.",
@@ -144,7 +144,7 @@ public partial class UnsecuredDebtSection : BaseStepThreeSections
             FormLayout.NotifyStateHasChanged();
         }
 
-        StepThreeParent.DirectNotifyUpdateTrigger(ProgressAppForm.UnsecuredDebtSection);
+        StepThreeParent.DirectNotifyUpdateTrigger(ProgressAppForm.UnsecuredDebts);
     }
 
     protected override void OnInitialized()
@@ -162,7 +162,7 @@ public partial class UnsecuredDebtSection : BaseStepThreeSections
         return UnsecuredDebt.NatureOfDebt switch
         {
             NatureOfDebt.CreditProviders => ReferenceName.UnsecuredDebtCreditProvider,
-            NatureOfDebt.Ato => ReferenceName.UnsecuredDebtTaxDebt,
+            NatureOfDebt.TaxDebt => ReferenceName.UnsecuredDebtTaxDebt,
             _ => ReferenceName.UnsecuredDebtType,
         };
     }
