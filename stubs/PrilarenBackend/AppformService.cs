@@ -75,7 +75,8 @@ public sealed class AppformService(BackendState state, TokenService tokens) : IA
             dashboard.FormData = dto.ApplicationFormData;
             dashboard.AppFormProgress = dto.ProgressTracker ?? [];
         }
-        Console.WriteLine($"[appform] {user.Email} saved the application form (page {dto.ApplicationFormData.PageNum}).");
+        Console.WriteLine($"[appform] {user.Email} saved the application form (page {dto.ApplicationFormData.PageNum}, "
+                          + $"{dashboard.AppFormProgress.Count(p => p.IsCompleted)} sections done, solution {dto.ApplicationFormData.SelectedSolution?.ToString() ?? "none"}).");
         return new LogDto { Timestamp = DateTime.UtcNow, Loglevel = LogLevel.Information, Request = nameof(UpdateApplicationFormOFE) };
     }
 

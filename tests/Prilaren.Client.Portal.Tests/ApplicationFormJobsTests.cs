@@ -1,0 +1,128 @@
+using System.Text.RegularExpressions;
+using AngleSharp.Dom;
+using Bunit;
+using Bunit.Rendering;
+using Fluxor.Blazor.Web;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
+using MudBlazor;
+using Prilaren.Abstractions.Content.ApplicationForm;
+using Prilaren.Abstractions.Forms;
+using Prilaren.Backend;
+using Prilaren.Client.Portal.Components;
+using Prilaren.Client.Portal.FormPages;
+using Prilaren.Client.Portal.FormViewModels;
+using Prilaren.Client.Portal.Layouts;
+using Prilaren.Client.Portal.Pages;
+using Prilaren.Client.Services;
+
+namespace Prilaren.Client.Portal.Tests;
+
+/// <summary>The application form's job, through the form page and its steps against the backend stand-in.</summary>
+[Collection("backend")]
+public sealed class ApplicationFormJobsTests : IAsyncLifetime
+{
+    private readonly TextWriter stdout = Console.Out;
+    private readonly StringWriter sent = new();
+    private TextWriter console = null!;
+    private WebApplication backend = null!;
+    private BunitContext ctx = null!;
+
+    public async Task InitializeAsync()
+    {
+        Console.SetOut(console = TextWriter.Synchronized(sent));
+        backend = BackendProgram.Build("--urls", "http://127.0.0.1:0");
+        await backend.StartAsync();
+        ctx = Portal.Host(backend.Urls.First(), http11: true);
+        // The page checks its roles through AuthorizeView: the portal's own authorization, in place
+        // of bunit's placeholder.
+        ctx.Services.AddSingleton<IAuthorizationService, DefaultAuthorizationService>();
+    }
+
+    public async Task DisposeAsync()
+    {
+        await ctx.DisposeAsync();
+        await backend.StopAsync();
+        await backend.DisposeAsync();
+        Console.SetOut(stdout);
+    }
+
+    private string Sent(string pattern)
+    {
+        lock (console) return Regex.Matches(sent.ToString(), pattern).Last().Groups[1].Value;
+    }
+
+    /// <summary>Riley, the invited customer, sets up a login from the invite link.</summary>
+    private async Task SignInInvitedCustomer()
+    {
+        var page = ctx.Render<InviteAppForm>("LinkParameter", Sent(@"Invite link for invited@example\.com: \S+/app-form/(\S+)"));
+        page.WaitForAssertion(() => Assert.EndsWith("/setup-login", ctx.Services.GetRequiredService<NavigationManager>().Uri),
+            TimeSpan.FromSeconds(10));
+        var setup = ctx.Services.GetRequiredService<SetupTwoFactorViewModel>();
+        await ctx.Renderer.Dispatcher.InvokeAsync(setup.RefreshCommand.ExecuteAsync);
+        setup.TwoFactorCode = Sent(@"Phone verification code for 0498765432 \(invited@example\.com\): (\d{6})");
+        setup.AcceptedIdSharingTerms = true;
+        await ctx.Renderer.Dispatcher.InvokeAsync(setup.FinishTwoFA);
+    }
+
+    /// <summary>The form page inside its layout, with the providers App puts above every page.</summary>
+    private IRenderedComponent<ContainerFragment> RenderForm() => ctx.Render(b =>
+    {
+        b.OpenComponent<StoreInitializer>(0);
+        b.CloseComponent();
+        b.OpenComponent<MudPopoverProvider>(1);
+        b.CloseComponent();
+        b.OpenComponent<ApplicationFormLayout>(2);
+        b.AddComponentParameter(3, "Body", (RenderFragment)(body =>
+        {
+            body.OpenComponent<Application>(0);
+            body.CloseComponent();
+        }));
+        b.CloseComponent();
+    });
+
+    private static IElement Field(IElement card, string label) =>
+        card.QuerySelectorAll(".field").First(f => f.QuerySelector("p")?.TextContent.Trim().StartsWith(label) == true);
+
+    [Fact]
+    public async Task Customer_saves_her_details_and_a_missing_date_of_birth_stops_the_step()
+    {
+        await SignInInvitedCustomer();
+        var form = RenderForm();
+        IElement Card() => form.Find("#YourDetails");
+        form.WaitForAssertion(() => Card());
+
+        Field(Card(), "Identification").QuerySelectorAll("label").First(l => l.TextContent.Contains("Licence")).QuerySelector("input")!.Click();
+        form.WaitForAssertion(() => Field(Card(), "Licence State"));
+        Field(Card(), "Licence State").QuerySelectorAll("label").First(l => l.TextContent.Contains("QLD")).QuerySelector("input")!.Click();
+        Field(Card(), "Licence Number").QuerySelector("input")!.Change("12345678");
+        Field(Card(), "Licence Card Number").QuerySelector("input")!.Change("AB12345");
+
+        // Job 2: the date of birth is left empty, so the step stops with the validator's message.
+        Card().QuerySelectorAll("button").Single(b => b.TextContent.Contains("Next Step")).Click();
+        form.WaitForAssertion(() => Assert.Contains("Field empty. Please enter a date.", Card().TextContent));
+        Assert.Empty(form.FindAll("#LivingArrangements"));
+
+        // Job 1: with the date given the step is saved, and the backend gives back what was saved.
+        // The date picker's masked input types through script, so the date is picked through its binding.
+        var birthDate = form.FindComponents<CustomDatePicker>().First();
+        await form.InvokeAsync(() => birthDate.Instance.DateChanged.InvokeAsync(new DateTime(1990, 5, 14)));
+        Card().QuerySelectorAll("button").Single(b => b.TextContent.Contains("Next Step")).Click();
+        form.WaitForAssertion(() => form.Find("#LivingArrangements"), TimeSpan.FromSeconds(10));
+
+        // The step saves in the background; the backend is asked until the save has arrived.
+        var account = ctx.Services.GetRequiredService<IAccountClient>();
+        var saved = await account.GetDashboardSummary();
+        for (var i = 0; i < 50 && saved!.FormData.BirthDate is null; i++)
+        {
+            await Task.Delay(200);
+            saved = await account.GetDashboardSummary();
+        }
+        Assert.Equal(new DateTime(1990, 5, 14), saved!.FormData.BirthDate);
+        Assert.Equal(RapidIdVerificationType.DriversLicence, saved.FormData.IdVerificationType);
+        Assert.Equal("12345678", saved.FormData.DriversLicenceNo);
+        Assert.Contains(saved.AppFormProgress, p => p.Id == ProgressAppForm.YourDetails && p.IsCompleted);
+    }
+}
