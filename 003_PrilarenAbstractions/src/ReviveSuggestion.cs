@@ -44,6 +44,10 @@ public enum ReviveSuggestion : sbyte
     Proposed,
     Post,
     SMS,
+    Capponi,
+    DairyFarm,
+    Unavailable,
+    RTP_Abnormal,
     // named by the admin lists' status chips
     PersonalInsolvencyAgreement
 }
