@@ -33,5 +33,6 @@ public enum Outcome : byte
     Rejected = 13,
     Incorrect = 14,
     [Name("Incorrect in Bulk")]
-    IncorrectinBulk = 15
+    IncorrectinBulk = 15,
+    Settled = 16
 }

@@ -11,6 +11,9 @@ namespace Prilaren.Abstractions
         Admin,
         AdminAssumePersonal,
         AdminAssumeBusiness,
-        AdminAssumePartner
+        AdminAssumePartner,
+        // named by the creditor accounts pages
+        internet_unregistered,
+        Manager
     }
 }

@@ -43,5 +43,7 @@ public enum ReviveSuggestion : sbyte
     Proposable,
     Proposed,
     Post,
-    SMS
+    SMS,
+    // named by the creditor debtor summary
+    PaymentArrangement
 }

@@ -25,7 +25,7 @@ namespace Prilaren.Client.Portal.CreditorPages
         private bool IsBusy { get; set; }
         /// <summary>
         /// Drives the dialog's visibility. Three things write it: the command (toggle), the
-        /// dialog's own IsVisibleChanged, and a successful ChangePassword (close).
+        /// dialog's own VisibleChanged, and a successful ChangePassword (close).
         /// </summary>
         private bool ChangingPassword { get; set; }
         private ICommand PresentPasswordCommand { get; }
@@ -95,11 +95,11 @@ namespace Prilaren.Client.Portal.CreditorPages
             builder.AddAttribute(15, "ChildContent", (RenderFragment)(container =>
             {
                 container.OpenComponent<MudDialog>(16);
-                container.AddComponentParameter(17, "IsVisible", ChangingPassword);
+                container.AddComponentParameter(17, "Visible", ChangingPassword);
                 // When the dialog closes itself, this writes the new state back. Without it,
                 // ChangingPassword stays true, and the next command toggle would only set it to
                 // false, so the first click after dismissal would do nothing visible.
-                container.AddComponentParameter(18, "IsVisibleChanged",
+                container.AddComponentParameter(18, "VisibleChanged",
                     EventCallback.Factory.Create<bool>(this, value => ChangingPassword = value));
                 container.AddAttribute(19, "TitleContent", (RenderFragment)(dialogTitle =>
                 {

@@ -20,9 +20,9 @@ public partial class DebtorAccounts
         // Setter-only: any unrecognised or missing segment maps to none, meaning no plan filter.
         set => _solution = value switch
         {
-            "temporary-hardship-plans" => ReviveSuggestion.debtarrangementscheme,
-            "informal-agreements" => ReviveSuggestion.complexproposal,
-            _ => ReviveSuggestion.none
+            "temporary-hardship-plans" => ReviveSuggestion.STHA,
+            "informal-agreements" => ReviveSuggestion.InformalAgreement,
+            _ => ReviveSuggestion.NoSolutionSelected
         };
     }
 
@@ -31,7 +31,7 @@ public partial class DebtorAccounts
     {
         // Administrators never see the disclaimer; they browse as an impersonating user.
         if (services.JwtStore.GetCurrentUser().IsInRole(Roles.dwa))
-            _loginMode = PortalUser.dwadmin_impersonate;
+            _loginMode = PortalUser.AdminAssumePartner;
         else {
             // determine showdisclaimer...
             ShowDisclaimer = !services.Users.Store.AcceptedDisclaimer;

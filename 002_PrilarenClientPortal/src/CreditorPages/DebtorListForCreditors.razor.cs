@@ -91,7 +91,7 @@ public class DebtorListForCreditors : BaseRevivePage
     /// </summary>
     private bool CanDrop(DropItem item, string identifier)
     {
-        if (item.Field == CreditorField.DebtorName && identifier == AllFields)
+        if (item.Field == CreditorField.FullName && identifier == AllFields)
         {
             Services.App.DisplayMessage("Debtor Name must be included.", OkayLevel.OK);
             return false;
@@ -118,7 +118,7 @@ public class DebtorListForCreditors : BaseRevivePage
     private async Task ClearAllFields()
     {
         foreach (var item in _allFields)
-            if (item.Field != CreditorField.DebtorName && item.Field != CreditorField.AccountNumber)
+            if (item.Field != CreditorField.FullName && item.Field != CreditorField.AccountNumber)
                 item.Identifier = AllFields;
         _container.Refresh();
         await presetSelect.Clear();
@@ -253,7 +253,7 @@ public class DebtorListForCreditors : BaseRevivePage
         {
             return ((StatusLstId)value).GetZALVORODescription();
         }
-        if (Solution == ReviveSuggestion.MediationSettlements)
+        if (Solution == ReviveSuggestion.InformalAgreement)
         {
             return ((Outcome)value).GetDescription();
         }
@@ -329,10 +329,10 @@ public class DebtorListForCreditors : BaseRevivePage
         {
             _defaultFields = new(5)
             {
-                new() {Identifier = SelectedFields, Field = CreditorField.DebtorName},
+                new() {Identifier = SelectedFields, Field = CreditorField.FullName},
                 new() {Identifier = SelectedFields, Field = CreditorField.AccountNumber},
-                new() {Identifier = SelectedFields, Field = CreditorField.StatusDesc},
-                new() {Identifier = SelectedFields, Field = CreditorField.MissedPaymentBalance},
+                new() {Identifier = SelectedFields, Field = CreditorField.Status},
+                new() {Identifier = SelectedFields, Field = CreditorField.CustomerArrearsAmount},
                 new() {Identifier = SelectedFields, Field = CreditorField.StatusAssignedTo},
             };
 
@@ -342,49 +342,49 @@ public class DebtorListForCreditors : BaseRevivePage
             _allFields = new(_defaultFields)
             {
                 new() {Identifier = SelectedFields, Field = CreditorField.DALastContact},
-                new() {Identifier = AllFields, Field = CreditorField.LastPaymentDate},
+                new() {Identifier = AllFields, Field = CreditorField.CustomerPreviousPaymentDate},
             };
         }
-        else if (Solution == ReviveSuggestion.MediationSettlements)
+        else if (Solution == ReviveSuggestion.InformalAgreement)
         {
             _defaultFields = new(8)
             {
-                new() {Identifier = SelectedFields, Field = CreditorField.DebtorName},
+                new() {Identifier = SelectedFields, Field = CreditorField.FullName},
                 new() {Identifier = SelectedFields, Field = CreditorField.AccountNumber},
-                new() {Identifier = SelectedFields, Field = CreditorField.StatusDesc},
-                new() {Identifier = SelectedFields, Field = CreditorField.MediationStatus},
-                new() {Identifier = SelectedFields, Field = CreditorField.Balance},
-                new() {Identifier = SelectedFields, Field = CreditorField.MissedPaymentBalance},
+                new() {Identifier = SelectedFields, Field = CreditorField.Status},
+                new() {Identifier = SelectedFields, Field = CreditorField.Outcome},
+                new() {Identifier = SelectedFields, Field = CreditorField.DividendBalanceRemaining},
+                new() {Identifier = SelectedFields, Field = CreditorField.CustomerArrearsAmount},
                 new() {Identifier = SelectedFields, Field = CreditorField.StatusAssignedTo},
                 new() {Identifier = SelectedFields, Field = CreditorField.MediationAppArrearsActionBy},
             };
             _allFields = new(_defaultFields)
             {
                 new() {Identifier = AllFields, Field = CreditorField.NextReview},
-                new() {Identifier = AllFields, Field = CreditorField.OriginalBalance},
+                new() {Identifier = AllFields, Field = CreditorField.OwedBeforeDA},
                 new() {Identifier = AllFields, Field = CreditorField.StatusLastUpdated},
                 new() {Identifier = AllFields, Field = CreditorField.DALastContact},
                 new() {Identifier = AllFields, Field = CreditorField.MediationAppArrears},
-                new() {Identifier = AllFields, Field = CreditorField.LastPaymentDate},
+                new() {Identifier = AllFields, Field = CreditorField.CustomerPreviousPaymentDate},
             };
 
             if (LoginMode == PortalUser.Manager)
-                _allFields.Add(new() { Identifier = AllFields, Field = CreditorField.Monthly });
+                _allFields.Add(new() { Identifier = AllFields, Field = CreditorField.DividendAmount });
         }
         else
         {
             _defaultFields = new(10)
             {
-                new() {Identifier = SelectedFields, Field = CreditorField.DebtorName},
+                new() {Identifier = SelectedFields, Field = CreditorField.FullName},
                 new() {Identifier = SelectedFields, Field = CreditorField.AccountNumber},
-                new() {Identifier = SelectedFields, Field = CreditorField.StatusDesc},
+                new() {Identifier = SelectedFields, Field = CreditorField.Status},
                 new() {Identifier = SelectedFields, Field = CreditorField.ContactDate},
                 new() {Identifier = SelectedFields, Field = CreditorField.ArrangementId},
-                new() {Identifier = SelectedFields, Field = CreditorField.Monthly},
-                new() {Identifier = SelectedFields, Field = CreditorField.Balance},
-                new() {Identifier = SelectedFields, Field = CreditorField.OriginalBalance},
+                new() {Identifier = SelectedFields, Field = CreditorField.DividendAmount},
+                new() {Identifier = SelectedFields, Field = CreditorField.DividendBalanceRemaining},
+                new() {Identifier = SelectedFields, Field = CreditorField.OwedBeforeDA},
                 new() {Identifier = SelectedFields, Field = CreditorField.StatusLastUpdated},
-                new() {Identifier = SelectedFields, Field = CreditorField.LastPaymentDate},
+                new() {Identifier = SelectedFields, Field = CreditorField.CustomerPreviousPaymentDate},
             };
             _allFields = new(_defaultFields)
             {
@@ -401,7 +401,7 @@ public class DebtorListForCreditors : BaseRevivePage
                 new() {Identifier = AllFields, Field = CreditorField.DALoggedInContacts},
                 new() {Identifier = AllFields, Field = CreditorField.IncomeExpenditureDate},
                 new() {Identifier = AllFields, Field = CreditorField.ClientProgressDate},
-                new() {Identifier = AllFields, Field = CreditorField.DACloseDate},
+                new() {Identifier = AllFields, Field = CreditorField.FinalizedDate},
                 new() {Identifier = AllFields, Field = CreditorField.DALastContact},
                 new() {Identifier = AllFields, Field = CreditorField.MediationReason},
                 new() {Identifier = AllFields, Field = CreditorField.StatusAssignedTo},
@@ -565,8 +565,8 @@ public class DebtorListForCreditors : BaseRevivePage
     {
         builder.OpenComponent<MudDialog>(0);
         builder.AddComponentParameter(1, "Options", new DialogOptions { CloseButton = true, FullWidth = true, MaxWidth = MaxWidth.Medium });
-        builder.AddComponentParameter(2, "IsVisible", ShowEditFilters);
-        builder.AddComponentParameter(3, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, value => ShowEditFilters = value));
+        builder.AddComponentParameter(2, "Visible", ShowEditFilters);
+        builder.AddComponentParameter(3, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => ShowEditFilters = value));
         builder.AddComponentParameter(4, "TitleContent", DialogTitle("Edit Filters", Typo.h4));
         builder.AddComponentParameter(10, "DialogContent", (RenderFragment)(content =>
         {
@@ -594,8 +594,8 @@ public class DebtorListForCreditors : BaseRevivePage
     {
         builder.OpenComponent<MudDialog>(23);
         builder.AddComponentParameter(24, "Options", new DialogOptions { CloseButton = true, FullWidth = true, MaxWidth = MaxWidth.Medium });
-        builder.AddComponentParameter(25, "IsVisible", ShowEditColumns);
-        builder.AddComponentParameter(26, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, value => ShowEditColumns = value));
+        builder.AddComponentParameter(25, "Visible", ShowEditColumns);
+        builder.AddComponentParameter(26, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => ShowEditColumns = value));
         builder.AddComponentParameter(27, "TitleContent", DialogTitle("Edit Columns", Typo.h4));
         builder.AddComponentParameter(33, "DialogContent", (RenderFragment)BuildColumnsContainer);
         builder.AddComponentParameter(112, "DialogActions", (RenderFragment)BuildColumnsActions);
@@ -651,7 +651,7 @@ public class DebtorListForCreditors : BaseRevivePage
         }));
         builder.AddComponentParameter(108, "ItemRenderer", (RenderFragment<DropItem>)(context => item =>
         {
-            item.OpenComponent<MudListItem>(109);
+            item.OpenComponent<MudListItem<string>>(109);
             item.AddComponentParameter(110, "Text", context.Name);
             item.CloseComponent();
         }));
@@ -683,7 +683,7 @@ public class DebtorListForCreditors : BaseRevivePage
         builder.AddComponentParameter(sequence + 3, "Elevation", 5);
         builder.AddComponentParameter(sequence + 4, "ChildContent", (RenderFragment)(paper =>
         {
-            paper.OpenComponent<MudList>(0);
+            paper.OpenComponent<MudList<string>>(0);
             paper.AddComponentParameter(1, "Clickable", true);
             paper.AddComponentParameter(2, "Class", "d-flex flex-column mud-height-full");
             paper.AddComponentParameter(3, "Style", "overflow-y: scroll;");
@@ -746,8 +746,8 @@ public class DebtorListForCreditors : BaseRevivePage
     {
         builder.OpenComponent<MudDialog>(147);
         builder.AddComponentParameter(148, "Options", new DialogOptions { CloseButton = true, FullWidth = true, MaxWidth = MaxWidth.Small });
-        builder.AddComponentParameter(149, "IsVisible", ShowSavePreset);
-        builder.AddComponentParameter(150, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, value => ShowSavePreset = value));
+        builder.AddComponentParameter(149, "Visible", ShowSavePreset);
+        builder.AddComponentParameter(150, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => ShowSavePreset = value));
         builder.AddComponentParameter(151, "TitleContent", DialogTitle("Save Preset", Typo.h5));
         builder.AddComponentParameter(157, "DialogContent", (RenderFragment)(content =>
         {
@@ -929,7 +929,7 @@ public class DebtorListForCreditors : BaseRevivePage
         // Binding SelectedValues means the reset in OnParametersSetAsync also clears the chips on
         // screen.
         builder.AddComponentParameter(268, "SelectedValues", SelectedStatuses);
-        builder.AddComponentParameter(269, "Placeholder", Solution == ReviveSuggestion.MediationSettlements ? "All Outcomes" : "All Statuses");
+        builder.AddComponentParameter(269, "Placeholder", Solution == ReviveSuggestion.InformalAgreement ? "All Outcomes" : "All Statuses");
         builder.AddComponentParameter(270, "Adornment", Adornment.Start);
         builder.AddComponentParameter(271, "AdornmentIcon", "fa-duotone fa-filter-list");
         builder.AddComponentParameter(272, "ToStringFunc", new Func<int, string>(FilterDesc));
@@ -969,7 +969,7 @@ public class DebtorListForCreditors : BaseRevivePage
                 BuildStatusItem(builder, status, null);
             return;
         }
-        if (Solution == ReviveSuggestion.MediationSettlements)
+        if (Solution == ReviveSuggestion.InformalAgreement)
         {
             // Mediation filter values are cast to Outcome by FilterDesc, so this order is only the
             // order they appear in the list, not their sort order.
@@ -996,7 +996,7 @@ public class DebtorListForCreditors : BaseRevivePage
 
     private void BuildHeaderContent(RenderTreeBuilder builder)
     {
-        BuildSortHeader(builder, CreditorField.DebtorName.GetDescription(Solution));
+        BuildSortHeader(builder, CreditorField.FullName.GetDescription(Solution));
 
         // This condition must match the one in RowTemplate, or the header and body cells fall out
         // of step. With three partners and one picked, the partner column is hidden; with none or
@@ -1007,7 +1007,7 @@ public class DebtorListForCreditors : BaseRevivePage
         // DebtorName is skipped here because it is always drawn first, above. The order of the
         // remaining headers follows the order of _allFields.
         foreach (var item in SelectedFieldsCollection)
-            if (item.Field != CreditorField.DebtorName)
+            if (item.Field != CreditorField.FullName)
                 BuildSortHeader(builder, item.Name);
     }
 
@@ -1079,17 +1079,17 @@ public class DebtorListForCreditors : BaseRevivePage
                 case CreditorField.AccountNumber:
                     BuildCell(builder, 405, AccountNumberCell(field, context));
                     break;
-                case CreditorField.LastPaymentDate:
+                case CreditorField.CustomerPreviousPaymentDate:
                 case CreditorField.MediationAppArrearsActionBy:
                     BuildCell(builder, 415, DateCell(field, context));
                     break;
-                case CreditorField.MediationStatus:
+                case CreditorField.Outcome:
                     BuildCell(builder, 424, MediationStatusCell(field, context));
                     break;
-                case CreditorField.Balance:
+                case CreditorField.DividendBalanceRemaining:
                     BuildCell(builder, 434, BalanceCell(field, context));
                     break;
-                case CreditorField.DebtorName:
+                case CreditorField.FullName:
                     break;
                 default:
                     BuildCell(builder, 449, DefaultCell(field, context));

@@ -100,7 +100,7 @@ public class DebtorSummary : ComponentBase
         var sumc = Context.SummaryCalculated;
 
         // The chart is only filled for solutions other than DebtManagement.
-        if (dsum is not null && sumc is not null && Context.Solution != ReviveSuggestion.DebtManagement)
+        if (dsum is not null && sumc is not null && Context.Solution != ReviveSuggestion.DebtManagementSolution)
         {
             // DateTime.MinValue marks an unset date. Without payments and both dates set, the
             // series stay empty.
@@ -144,7 +144,7 @@ public class DebtorSummary : ComponentBase
             builder.AddComponentParameter(3, "ChildContent", (RenderFragment)RenderTreeItems);
             builder.CloseComponent();
         }
-        else if (Context.Solution is ReviveSuggestion.DebtManagement or ReviveSuggestion.PaymentArrangement)
+        else if (Context.Solution is ReviveSuggestion.DebtManagementSolution or ReviveSuggestion.PaymentArrangement)
         {
             builder.OpenComponent<DebtorSummaryDivs>(4);
             builder.AddComponentParameter(5, "Context", Context);

@@ -76,6 +76,19 @@ public static class CreditorExtensions
             CreditorField.Outcome => account.InformalCreditor?.Outcome.GetDescription(),
             CreditorField.InterestFrozen => account.InformalCreditor?.IsInterestFrozen.YesNo(),
             CreditorField.Status => account.InformalCreditor?.Outcome.GetDescription(),
+            // The account rows carry no value for these columns, so their cells show empty.
+            CreditorField.ContactDate or CreditorField.ArrangementId or CreditorField.StatusLastUpdated
+                or CreditorField.BrokenDate or CreditorField.BrokenReason or CreditorField.StartDate
+                or CreditorField.EndDate or CreditorField.RepaymentScheduleStatus
+                or CreditorField.NextReview or CreditorField.TSACaseManager
+                or CreditorField.DACaseManager or CreditorField.DADebtFrom or CreditorField.DADebtTo
+                or CreditorField.DALoggedInContacts or CreditorField.IncomeExpenditureDate
+                or CreditorField.ClientProgressDate or CreditorField.DALastContact
+                or CreditorField.MediationReason or CreditorField.StatusAssignedTo
+                or CreditorField.NextMediationAppointment or CreditorField.PaymentArrangementId
+                or CreditorField.MediationDate or CreditorField.MediationAppArrears
+                or CreditorField.MediationAppArrearsActionBy or CreditorField.ShareDataWithApplicant
+                or CreditorField.Agreed or CreditorField.AmountWaived => null,
             _ => throw new ReviveException($"Missing Creditor Value {field}")
         };
     }
@@ -128,6 +141,33 @@ public static class CreditorExtensions
             "Outcome" => CreditorField.Outcome,
             "Interest Frozen" => CreditorField.InterestFrozen,
             "Agreement Type" => CreditorField.Solution,
+            "Contact Date" => CreditorField.ContactDate,
+            "Arrangement Id" => CreditorField.ArrangementId,
+            "Status Last Updated" => CreditorField.StatusLastUpdated,
+            "Broken Date" => CreditorField.BrokenDate,
+            "Broken Reason" => CreditorField.BrokenReason,
+            "Start Date" => CreditorField.StartDate,
+            "End Date" => CreditorField.EndDate,
+            "Repayment Schedule Status" => CreditorField.RepaymentScheduleStatus,
+            "Next Review" => CreditorField.NextReview,
+            "TSA Case Manager" => CreditorField.TSACaseManager,
+            "DA Case Manager" => CreditorField.DACaseManager,
+            "DA Debt From" => CreditorField.DADebtFrom,
+            "DA Debt To" => CreditorField.DADebtTo,
+            "DA Logged In Contacts" => CreditorField.DALoggedInContacts,
+            "Income Expenditure Date" => CreditorField.IncomeExpenditureDate,
+            "Client Progress Date" => CreditorField.ClientProgressDate,
+            "DA Last Contact" => CreditorField.DALastContact,
+            "Mediation Reason" => CreditorField.MediationReason,
+            "Status Assigned To" => CreditorField.StatusAssignedTo,
+            "Next Mediation Appointment" => CreditorField.NextMediationAppointment,
+            "Payment Arrangement Id" => CreditorField.PaymentArrangementId,
+            "Mediation Date" => CreditorField.MediationDate,
+            "Mediation App Arrears" => CreditorField.MediationAppArrears,
+            "Mediation App Arrears Action By" => CreditorField.MediationAppArrearsActionBy,
+            "Share Data With Applicant" => CreditorField.ShareDataWithApplicant,
+            "Agreed" => CreditorField.Agreed,
+            "Amount Waived" => CreditorField.AmountWaived,
             _ => throw new ReviveException("Missing Creditor Field Name")
         };
     }

@@ -1,4 +1,5 @@
 using Prilaren.Abstractions;
+using Prilaren.Abstractions.Dtos;
 using Prilaren.Client.Interfaces;
 using Prilaren.Client.Portal.AdminControls;
 using Prilaren.Client.Portal.Controls;
@@ -106,7 +107,7 @@ public class PartnerLayout : LayoutComponentBase
     private void BuildDrawerHeader(RenderTreeBuilder header)
     {
         header.OpenComponent<MudToolBar>(0);
-        header.AddComponentParameter(1, "DisableGutters", true);
+        header.AddComponentParameter(1, "Gutters", false);
         header.AddAttribute(2, "ChildContent", (RenderFragment)BuildToolBar);
         header.CloseComponent();
 
