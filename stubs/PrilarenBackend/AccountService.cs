@@ -8,6 +8,7 @@ using System.Text.Json;
 using Grpc.Core;
 using Microsoft.IdentityModel.Tokens;
 using Prilaren.Abstractions;
+using Prilaren.Abstractions.Creditor;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Web;
 using Prilaren.Client.Services;
@@ -16,7 +17,7 @@ using CallContext = ProtoBuf.Grpc.CallContext;
 
 namespace Prilaren.Backend;
 
-public sealed class AccountService(BackendState state, TokenService tokens, IConfiguration config) : IAccountClient
+public sealed class AccountService(BackendState state, PartnerState partners, TokenService tokens, IConfiguration config) : IAccountClient
 {
     private const string BadLogin = "Incorrect email or password.";
     private const string BadCode = "The code is incorrect or has expired. Please try again or send another code.";
@@ -250,7 +251,8 @@ public sealed class AccountService(BackendState state, TokenService tokens, ICon
 
     /// <summary>
     /// A customer's own dashboard; for staff and partners an empty one that still has the parts
-    /// the portal's DoAllCalculations needs.
+    /// the portal's DoAllCalculations needs, and for a partner login its creditor data (CP) and
+    /// whether it has accepted the disclaimer.
     /// </summary>
     public async Task<ReviveDataStoreDto?> GetDashboardSummary(CallContext context = default)
     {
@@ -261,7 +263,9 @@ public sealed class AccountService(BackendState state, TokenService tokens, ICon
             Summary = new SummaryDto(),
             CreditorSummary = new CreditorSummaryDto(),
             FormData = new(),
-            IsPhoneNumberConfirmed = user.PhoneNumberConfirmed
+            IsPhoneNumberConfirmed = user.PhoneNumberConfirmed,
+            CP = PartnerData(user)!,
+            AcceptedDisclaimer = PartnerData(user)?.AcceptedDisclaimer ?? false
         };
     }
 
@@ -435,6 +439,15 @@ public sealed class AccountService(BackendState state, TokenService tokens, ICon
 
     /// <summary>A customer whose phone is confirmed and who has no password signs in by code alone.</summary>
     private static bool CanSkip(BackendUser user) => user.IsDebtor && user.PhoneNumberConfirmed && !user.HasPassword;
+
+    /// <summary>A partner login's creditor data; null for anyone else.</summary>
+    private CreditorLoginDataDto? PartnerData(BackendUser user)
+    {
+        lock (state.Sync)
+        {
+            return user.Roles.Contains("creditor") ? partners.LoginData(user) : null;
+        }
+    }
 
     private BackendUser CheckPassword(string? email, string? password)
     {

@@ -27,8 +27,11 @@ public static class BackendProgram
         });
         var config = builder.Configuration;
 
-        var state = BackendState.Load(Path.Combine(builder.Environment.ContentRootPath, config["SeedFile"] ?? "seed.json"));
+        var seedFile = Path.Combine(builder.Environment.ContentRootPath, config["SeedFile"] ?? "seed.json");
+        var state = BackendState.Load(seedFile);
+        var partners = PartnerState.Load(seedFile, state);
         builder.Services.AddSingleton(state);
+        builder.Services.AddSingleton(partners);
         builder.Services.AddSingleton<TokenService>();
         builder.Services.AddCodeFirstGrpc();
 
@@ -44,6 +47,18 @@ public static class BackendProgram
         app.UseCors();
         app.MapGrpcService<AccountService>().EnableGrpcWeb().RequireCors(CorsPolicy);
         app.MapGrpcService<AppformService>().EnableGrpcWeb().RequireCors(CorsPolicy);
+        app.MapGrpcService<CreditorService>().EnableGrpcWeb().RequireCors(CorsPolicy);
+
+        // The creditor exports (ExportAll's link opens here in a new tab).
+        app.MapGet("/creditor-exports/{id:guid}", (Guid id) =>
+        {
+            lock (state.Sync)
+            {
+                return partners.Exports.TryGetValue(id, out var export)
+                    ? Results.File(export.Data, "text/csv", export.FileName)
+                    : Results.NotFound();
+            }
+        });
 
         // The invite links the real server would email, so a person can open one.
         var frontend = (config["FrontendUrl"] ?? "http://127.0.0.1:5000").TrimEnd('/');

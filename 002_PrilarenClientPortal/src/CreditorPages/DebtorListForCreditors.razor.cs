@@ -819,7 +819,7 @@ public class DebtorListForCreditors : BaseRevivePage
         BuildToolbar(builder);
 
         builder.OpenComponent<MudTable<CreditorsDebtorDto>>(339);
-        builder.AddComponentParameter(340, "ServerData", new Func<TableState, Task<TableData<CreditorsDebtorDto>>>(GetFromServer));
+        builder.AddComponentParameter(340, "ServerData", new Func<TableState, CancellationToken, Task<TableData<CreditorsDebtorDto>>>((state, _) => GetFromServer(state)));
         builder.AddComponentParameter(341, "Height", "660px");
         builder.AddComponentParameter(342, "Style", "margin-top: 12px;");
         builder.AddComponentParameter(343, "Dense", true);

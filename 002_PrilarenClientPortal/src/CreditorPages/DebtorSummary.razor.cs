@@ -14,6 +14,9 @@ using Color = MudBlazor.Color;
 
 namespace Prilaren.Client.Portal.CreditorPages;
 
+[Microsoft.AspNetCore.Authorization.Authorize(Roles = "creditor,dwa")]
+[Layout(typeof(Layouts.PartnerLayout))]
+[Route("/debtor-summary")]
 public class DebtorSummary : ComponentBase
 {
     private bool Admin => services.JwtStore.GetCurrentUser().IsInRole("dwa");

@@ -1,0 +1,374 @@
+// Stand-in for the portal's backend server, which is not part of this project: ICreditorClient
+// (a creditor partner's accounts table, its groupings and export, a debtor's summary, column
+// presets, the disclaimer; an admin's view and reassignment of a contact's accounts), answered
+// from the request and the in-memory state. A partner login sees the accounts held by the
+// Prilaren creditor contacts of its departments, and only those.
+
+using System.Globalization;
+using System.Security.Claims;
+using CsvHelper;
+using Grpc.Core;
+using Prilaren.Abstractions;
+using Prilaren.Abstractions.Creditor;
+using Prilaren.Abstractions.Creditor.ZALVORO;
+using Prilaren.Abstractions.Dtos;
+using Prilaren.Abstractions.Extensions;
+using Prilaren.Abstractions.Forms;
+using Prilaren.Client.Services;
+using ProtoBuf.Grpc;
+using CallContext = ProtoBuf.Grpc.CallContext;
+
+namespace Prilaren.Backend;
+
+public sealed class CreditorService(BackendState state, PartnerState partners, TokenService tokens) : ICreditorClient
+{
+    public async Task AcceptDisclaimerTerms(CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        lock (state.Sync)
+        {
+            partners.LoginOf(user).AcceptedDisclaimer = true;
+        }
+    }
+
+    public async Task<CreditorLoginDataDto> GetCreditorLoginData(CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        lock (state.Sync)
+        {
+            return partners.LoginData(user);
+        }
+    }
+
+    /// <summary>
+    /// One page of the user's accounts for the table's solution, statuses (outcomes for informal
+    /// agreements), partners and search term (name or account number), sorted by SortField
+    /// (SortDirection true: descending), else by last name.
+    /// </summary>
+    public async Task<CreditorTableData> GetDAContacts(CreditorTableState table, CallContext context = default)
+    {
+        var (user, claims) = await tokens.RequireUser(context);
+        var rows = Filter(VisibleRows(user, claims), table);
+        if (table.SelectedCreditors.Count > 0)
+        {
+            rows = rows.Where(r => table.SelectedCreditors.Contains(r.CreditorCntId)).ToList();
+        }
+        if (!string.IsNullOrWhiteSpace(table.SearchTerm))
+        {
+            var term = table.SearchTerm.Trim();
+            rows = rows.Where(r => r.FullName().Contains(term, StringComparison.OrdinalIgnoreCase)
+                                   || r.AccountNumber.Contains(term, StringComparison.OrdinalIgnoreCase)).ToList();
+        }
+
+        Func<CreditorsDebtorDto, object?> key = table.SortField switch
+        {
+            CreditorField.AccountNumber => r => r.AccountNumber,
+            CreditorField.CreditorName => r => r.CreditorName,
+            CreditorField.Status => r => r.Status.GetDescriptionShort(),
+            CreditorField.OwedBeforeDA => r => r.OwedBeforeDA,
+            CreditorField.OwedAfterDA => r => r.OwedAfterDA,
+            CreditorField.DividendsPaid => r => r.DividendsPaid,
+            CreditorField.DividendBalanceRemaining => r => r.DividendBalanceRemaining,
+            CreditorField.DividendAmount => r => r.SummaryCalculated?.PaymentFrequencyAmount,
+            CreditorField.CustomerPreviousPaymentDate => r => r.CustomerPreviousPaymentDate,
+            _ => r => r.LastName + " " + r.FirstName
+        };
+        var sorted = table.SortDirection ? rows.OrderByDescending(key) : rows.OrderBy(key);
+        return new CreditorTableData
+        {
+            Items = sorted.Skip(table.Page * table.PageSize).Take(table.PageSize).ToList(),
+            TotalItems = rows.Count
+        };
+    }
+
+    /// <summary>The user's accounts for the table's solution, counted by the contact holding them.</summary>
+    public async Task<List<GroupByCountDto>> GetCreditorGroupings(CreditorTableState table, CallContext context = default)
+    {
+        var (user, claims) = await tokens.RequireUser(context);
+        return Filter(VisibleRows(user, claims), table)
+            .GroupBy(r => r.CreditorCntId)
+            .Select(g => new GroupByCountDto { Key = g.Key, Name = g.First().CreditorName, Count = g.Count(), Tenant = Contact(g.Key).Tenant })
+            .OrderBy(g => g.Name)
+            .ToList();
+    }
+
+    /// <summary>
+    /// The debtor's payments, the dividends paid on the accounts the user sees of theirs, those
+    /// accounts, and the debtor's explanatory statement.
+    /// </summary>
+    public async Task<DebtorSummaryDto> LoadDebtorSummary(LoadDebtorDto loadDebtor, CallContext context = default)
+    {
+        var (user, claims) = await tokens.RequireUser(context);
+        var clnFldId = loadDebtor?.Debtor?.Id?.ClnFldId ?? 0;
+        var accounts = VisibleRows(user, claims).Where(r => r.Id.ClnFldId == clnFldId).ToList();
+        if (accounts.Count == 0)
+        {
+            throw Rpc.Fail(StatusCode.NotFound, "This customer's accounts are not held by your organisation.");
+        }
+
+        lock (state.Sync)
+        {
+            var debtor = state.Users.First(u => u.IsDebtor && u.ClnFldId == clnFldId);
+            var transactions = (debtor.Dashboard?.Transactions ?? []).OrderBy(t => t.AccountingDate).ToList();
+            return new DebtorSummaryDto
+            {
+                ClnFldId = clnFldId,
+                DebtorPayments = transactions.Where(t => t.SourceType == SourceType.DDP).ToList(),
+                CreditorDivs = accounts.SelectMany(a => transactions
+                        .Where(t => t.SourceType == SourceType.CDV && t.AccountNumber == a.AccountNumber)
+                        .Select(t => new TransactionDto
+                        {
+                            SourceType = t.SourceType,
+                            AccountingDate = t.AccountingDate,
+                            CreditAmount = t.DebitAmount,
+                            AccountNumber = t.AccountNumber,
+                            CreditorName = a.CreditorName
+                        }))
+                    .OrderByDescending(t => t.AccountingDate)
+                    .ToList(),
+                Circumstances = partners.Statements.GetValueOrDefault(clnFldId, string.Empty),
+                Accounts = accounts.Select(a => new AccountDto
+                {
+                    CreditorName = a.CreditorName,
+                    AccountNumber = a.AccountNumber,
+                    OwedBeforeDA = a.OwedBeforeDA,
+                    OwedAfterDA = a.OwedAfterDA,
+                    PercentageOfTotalOwed = a.PercentageOfTotalOwed,
+                    DividendsPaid = a.DividendsPaid,
+                    DividendBalanceRemaining = a.DividendBalanceRemaining,
+                    InformalCreditor = a.InformalCreditor
+                }).ToList()
+            };
+        }
+    }
+
+    /// <summary>
+    /// A CSV of the user's accounts for the table's solution and statuses, kept for download; the
+    /// token holds its address on this server.
+    /// </summary>
+    public async Task<TokenDto> ExportAll(CreditorTableState table, CallContext context = default)
+    {
+        var (user, claims) = await tokens.RequireUser(context);
+        var rows = Filter(VisibleRows(user, claims), table).OrderBy(r => r.LastName).ThenBy(r => r.FirstName).ToList();
+
+        using var text = new StringWriter();
+        using (var csv = new CsvWriter(text, CultureInfo.InvariantCulture))
+        {
+            foreach (var header in new[] { "Customer Name", "Account Number", "Partner", "Status", "Agreement Type", "Owed Before Agreement",
+                         "Owed After Agreement", "Dividends Paid", "Dividend Balance Remaining", "Customer Previous Payment Date" })
+            {
+                csv.WriteField(header);
+            }
+            csv.NextRecord();
+            foreach (var r in rows)
+            {
+                csv.WriteField(r.FullName());
+                csv.WriteField(r.AccountNumber);
+                csv.WriteField(r.CreditorName);
+                csv.WriteField(r.Status.GetDescriptionShort());
+                csv.WriteField(r.Solution.GetDescription("Debt Management Solution"));
+                csv.WriteField(r.OwedBeforeDA.ToString("0.00", CultureInfo.InvariantCulture));
+                csv.WriteField(r.OwedAfterDA.ToString("0.00", CultureInfo.InvariantCulture));
+                csv.WriteField(r.DividendsPaid.ToString("0.00", CultureInfo.InvariantCulture));
+                csv.WriteField(r.DividendBalanceRemaining.ToString("0.00", CultureInfo.InvariantCulture));
+                csv.WriteField(r.CustomerPreviousPaymentDate?.ToString("yyyy-MM-dd"));
+                csv.NextRecord();
+            }
+        }
+
+        var id = Guid.NewGuid();
+        lock (state.Sync)
+        {
+            partners.Exports[id] = new ExportDto
+            {
+                FileName = $"Accounts_{DateTime.Now:yyyyMMdd}.csv",
+                Data = System.Text.Encoding.UTF8.GetBytes(text.ToString()),
+                ExportCondition = true
+            };
+        }
+        var request = context.ServerCallContext!.GetHttpContext().Request;
+        Console.WriteLine($"Export of {rows.Count} accounts for {user.Email}");
+        return new TokenDto($"{request.Scheme}://{request.Host}/creditor-exports/{id}");
+    }
+
+    /// <summary>Keeps the preset for the user, in place of one of the same name.</summary>
+    public async Task SaveColumnPreset(ColumnPresetDto preset, CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        if (string.IsNullOrWhiteSpace(preset?.Name))
+        {
+            throw Rpc.Fail(StatusCode.InvalidArgument, "Preset name is blank.");
+        }
+        lock (state.Sync)
+        {
+            var presets = partners.LoginOf(user).ColumnPresets;
+            presets.RemoveAll(p => p.Name == preset.Name);
+            presets.Add(new ColumnPresetDto { Name = preset.Name, Fields = preset.Fields.ToList() });
+        }
+    }
+
+    /// <summary>For an admin: the accounts the contact holds.</summary>
+    public async Task<List<CreditorsDebtorDto>> GetReassignAccounts(CreditorContactDto creditor, CallContext context = default)
+    {
+        var (user, claims) = await tokens.RequireUser(context);
+        RequireAdmin(claims);
+        return VisibleRows(user, claims).Where(r => r.CreditorCntId == creditor?.CntId).ToList();
+    }
+
+    /// <summary>For an admin: moves the listed accounts the old contact holds to the new one.</summary>
+    public async Task<CountDto> ReassignAccounts(ReassignCreditorDto request, CallContext context = default)
+    {
+        var (_, claims) = await tokens.RequireUser(context);
+        RequireAdmin(claims);
+        lock (state.Sync)
+        {
+            if (partners.Contacts.All(c => c.CntId != request.NewCreditor.CntId))
+            {
+                throw Rpc.Fail(StatusCode.NotFound, "The creditor to move the accounts to was not found.");
+            }
+            var moved = 0;
+            foreach (var account in request.Accounts)
+            {
+                var held = partners.Accounts.FirstOrDefault(a => a.ClnFldId == account.Id.ClnFldId
+                    && a.AccountNumber == account.AccountNumber && a.CreditorCntId == request.OldCreditor.CntId);
+                if (held is not null)
+                {
+                    held.CreditorCntId = request.NewCreditor.CntId;
+                    moved++;
+                }
+            }
+            Console.WriteLine($"Reassigned {moved} accounts from {request.OldCreditor.BusinessName} to {request.NewCreditor.BusinessName}");
+            return new CountDto { Count = moved };
+        }
+    }
+
+    public Task<ProposalTableData> GetProposals(ProposalTableState table, CallContext context = default) => throw Rpc.Unimplemented();
+    public Task UpdateProposalStatus(ProposalExpandedDto proposal, CallContext context = default) => throw Rpc.Unimplemented();
+    public Task<List<ReviveCreditorEntityDto>> GetCreditorEntities(CallContext context = default) => throw Rpc.Unimplemented();
+    public Task<ReviveCreditorEntityDto> AddReviveCreditorEntity(TokenDto creditorName, CallContext context = default) => throw Rpc.Unimplemented();
+    public Task<IdDto> AddCreditorDepartment(AddToCreditorDto request, CallContext context = default) => throw Rpc.Unimplemented();
+    public Task RemoveDepartmentFromCreditor(AddToCreditorDto request, CallContext context = default) => throw Rpc.Unimplemented();
+    public Task<IdDto> AddMasterLoginToCreditor(AddToCreditorDto request, CallContext context = default) => throw Rpc.Unimplemented();
+    public Task RemoveMasterLoginFromCreditor(IdDto master, CallContext context = default) => throw Rpc.Unimplemented();
+    public Task AddLoginToCreditorDepartment(AddToCreditorDto request, CallContext context = default) => throw Rpc.Unimplemented();
+    public Task RemoveLoginFromDepartment(IdDto login, CallContext context = default) => throw Rpc.Unimplemented();
+    public Task AddDWContactToCreditorDepartment(AddToCreditorDto request, CallContext context = default) => throw Rpc.Unimplemented();
+    public Task RemoveDWContactFromDepartment(AddToCreditorDto request, CallContext context = default) => throw Rpc.Unimplemented();
+    public Task AddDWCreditorToPrilaren(AddCreditorDto creditor, CallContext context = default) => throw Rpc.Unimplemented();
+    public Task<IEnumerable<CreditorContactDto>> GetPrilarenCreditorContacts(IdDto search, CallContext context = default) => throw Rpc.Unimplemented();
+
+    private static void RequireAdmin(ClaimsIdentity claims)
+    {
+        if (!claims.HasClaim("role", "admin"))
+        {
+            throw Rpc.Fail(StatusCode.PermissionDenied, "Only admins can manage partner accounts.");
+        }
+    }
+
+    private CreditorContactDto Contact(int cntId)
+    {
+        lock (state.Sync)
+        {
+            return partners.Contacts.Single(c => c.CntId == cntId);
+        }
+    }
+
+    /// <summary>The rows of the table's solution (none: every solution) and statuses.</summary>
+    private static List<CreditorsDebtorDto> Filter(List<CreditorsDebtorDto> rows, CreditorTableState table) => rows
+        .Where(r => table.Solution == ReviveSuggestion.NoSolutionSelected || r.Solution == table.Solution)
+        .Where(r => table.StatusFilter.Count == 0 || table.StatusFilter.Contains(table.Solution == ReviveSuggestion.InformalAgreement
+            ? (int)r.InformalCreditor.Outcome
+            : (int)r.Status))
+        .ToList();
+
+    /// <summary>
+    /// One row per account held by a contact of the user's departments; an admin with no
+    /// departments of their own sees every held account.
+    /// </summary>
+    private List<CreditorsDebtorDto> VisibleRows(BackendUser user, ClaimsIdentity claims)
+    {
+        lock (state.Sync)
+        {
+            var departments = partners.DepartmentsOf(user);
+            var contacts = departments.Count == 0 && claims.HasClaim("role", "admin")
+                ? partners.Contacts.Select(c => c.CntId).ToHashSet()
+                : departments.SelectMany(d => d.PrilarenContacts).Select(c => c.CntId).ToHashSet();
+            return partners.Accounts
+                .Select((held, index) => (held, index))
+                .Where(x => contacts.Contains(x.held.CreditorCntId))
+                .Select(x => ToRow(x.held, 7000 + x.index))
+                .OfType<CreditorsDebtorDto>()
+                .ToList();
+        }
+    }
+
+    /// <summary>
+    /// The held account as its row: the debtor's name, plan and figures, and the account's own
+    /// figures from the debtor's creditors. Null when the debtor or account is not in the state.
+    /// Call under the state's lock.
+    /// </summary>
+    private CreditorsDebtorDto? ToRow(HeldAccount held, int id)
+    {
+        var debtor = state.Users.FirstOrDefault(u => u.IsDebtor && u.ClnFldId == held.ClnFldId);
+        var account = debtor?.Creditors.FirstOrDefault(c => c.AccountNumber == held.AccountNumber);
+        var contact = partners.Contacts.FirstOrDefault(c => c.CntId == held.CreditorCntId);
+        if (debtor?.Dashboard is not { } dashboard || account is null || contact is null)
+        {
+            return null;
+        }
+
+        var statuses = dashboard.Contact?.FolderStatuses ?? [];
+        var active = statuses.FirstOrDefault(s => s.Progress == Progress.Active)?.When;
+        var finalised = statuses.FirstOrDefault(s => s.Progress == Progress.Finalised)?.When;
+        var transactions = dashboard.Transactions ?? [];
+        var lastPayment = transactions.Where(t => t.SourceType == SourceType.DDP).MaxBy(t => t.AccountingDate);
+        var lastDividend = transactions.Where(t => t.SourceType == SourceType.CDV && t.AccountNumber == account.AccountNumber).MaxBy(t => t.AccountingDate);
+        var owedTotal = debtor.Creditors.Sum(c => c.OwedBeforeDA);
+        var solution = dashboard.FormData?.SelectedSolution ?? ReviveSuggestion.NoSolutionSelected;
+        var summary = ProtoBuf.Serializer.DeepClone(dashboard.Summary);
+        summary.DoCalculations();
+        var name = debtor.DisplayName;
+        var space = name.LastIndexOf(' ');
+
+        return new CreditorsDebtorDto
+        {
+            Id = new IdDto { CntId = debtor.CntId ?? 0, ClnFldId = debtor.ClnFldId ?? 0, Tenant = dashboard.Tenant },
+            CreditorCntId = contact.CntId,
+            DAAccCrdId = id,
+            Tenant = dashboard.Tenant,
+            FirstName = space < 0 ? name : name[..space],
+            LastName = space < 0 ? string.Empty : name[(space + 1)..],
+            CreditorName = contact.BusinessName,
+            AccountNumber = account.AccountNumber,
+            OwedBeforeDA = (double)account.OwedBeforeDA,
+            OwedAfterDA = (double)account.OwedAfterDA,
+            PercentageOfTotalOwed = owedTotal == 0 ? 0 : (double)(account.OwedBeforeDA / owedTotal),
+            DividendsPaid = (double)account.PaymentsMade,
+            DividendBalanceRemaining = (double)account.BalanceToBePaid,
+            InformalCreditor = new InformalCreditorDto { CreditorName = contact.BusinessName, IsInterestFrozen = account.IsInterestFrozen, Outcome = account.Outcome },
+            Solution = solution,
+            Status = StatusOf(solution, dashboard.CurrentFolderStatus),
+            DividendFrequency = Frequency.Q,
+            AFSADateApproved = active,
+            DateSetActive = active,
+            FinalizedDate = finalised,
+            DatePreviousDividend = lastDividend?.AccountingDate,
+            DateNextDividend = finalised is null ? lastDividend?.AccountingDate.AddMonths(3) : null,
+            PercentageProposedDividend = summary.DebtPercent ?? 0,
+            CustomerPreviousPaymentDate = lastPayment?.AccountingDate,
+            CustomerPreviousPaymentAmount = (double)(lastPayment?.CreditAmount ?? 0),
+            SummaryCalculated = summary
+        };
+    }
+
+    private static StatusLstId StatusOf(ReviveSuggestion solution, Progress progress) => (solution, progress) switch
+    {
+        (ReviveSuggestion.InformalAgreement, Progress.Active) => StatusLstId.IAActive551,
+        (ReviveSuggestion.InformalAgreement, Progress.Finalised) => StatusLstId.IACompleted559,
+        (ReviveSuggestion.STHA, Progress.Active) => StatusLstId.ZALVOROActive641,
+        (ReviveSuggestion.STHA, Progress.Finalised) => StatusLstId.ZALVOROCompleted642,
+        (_, Progress.Active) => StatusLstId.DAActive441,
+        (_, Progress.Finalised) => StatusLstId.DAComplete442,
+        _ => StatusLstId.Pending
+    };
+}

@@ -1,0 +1,143 @@
+// Stand-in for the portal's backend server, which is not part of this project: the creditor
+// partners (entities, their departments and logins, Prilaren's creditor contacts, which contact
+// holds which debtor's account) and what each partner login has saved, loaded from the "Partners"
+// section of the seed file. The debtors seeded there join the state's users.
+
+using System.Text.Json;
+using Prilaren.Abstractions;
+using Prilaren.Abstractions.Creditor;
+using Prilaren.Abstractions.Dtos;
+
+namespace Prilaren.Backend;
+
+/// <summary>The "Partners" section of the seed file.</summary>
+public sealed class PartnerSeed
+{
+    public List<CreditorContactDto> Contacts { get; set; } = [];
+    public List<PartnerEntitySeed> Entities { get; set; } = [];
+    public List<HeldAccount> Accounts { get; set; } = [];
+    /// <summary>Debtors whose accounts partners hold, beyond the users seeded before.</summary>
+    public List<BackendUser> Debtors { get; set; } = [];
+    /// <summary>A debtor's explanatory statement, by ClnFldId.</summary>
+    public Dictionary<int, string> Statements { get; set; } = [];
+}
+
+public sealed class PartnerEntitySeed
+{
+    public long HubSpotCompanyId { get; set; }
+    public string Name { get; set; } = string.Empty;
+    public List<IdDto> MasterAccounts { get; set; } = [];
+    public List<PartnerDepartmentSeed> Departments { get; set; } = [];
+}
+
+public sealed class PartnerDepartmentSeed
+{
+    public Guid DepartmentId { get; set; }
+    public string Name { get; set; } = string.Empty;
+    public List<IdDto> PortalAccounts { get; set; } = [];
+    /// <summary>The CntIds of the Prilaren creditor contacts the department answers for.</summary>
+    public List<int> Contacts { get; set; } = [];
+}
+
+/// <summary>A debtor's account (their folder and the account number) and the contact holding it.</summary>
+public sealed class HeldAccount
+{
+    public int ClnFldId { get; set; }
+    public string AccountNumber { get; set; } = string.Empty;
+    public int CreditorCntId { get; set; }
+}
+
+/// <summary>What a partner login has agreed to and saved.</summary>
+public sealed class PartnerLogin
+{
+    public bool AcceptedDisclaimer { get; set; }
+    public List<ColumnPresetDto> ColumnPresets { get; } = [];
+}
+
+public sealed class PartnerState
+{
+    public List<CreditorContactDto> Contacts { get; }
+    public List<ReviveCreditorEntityDto> Entities { get; }
+    public List<HeldAccount> Accounts { get; }
+    public Dictionary<int, string> Statements { get; }
+    public Dictionary<Guid, PartnerLogin> Logins { get; } = new();
+    /// <summary>Files made by ExportAll, served at /creditor-exports/{id}.</summary>
+    public Dictionary<Guid, ExportDto> Exports { get; } = new();
+
+    private PartnerState(PartnerSeed seed)
+    {
+        Contacts = seed.Contacts;
+        Accounts = seed.Accounts;
+        Statements = seed.Statements;
+        Entities = seed.Entities.Select(e => new ReviveCreditorEntityDto
+        {
+            HubSpotCompanyId = e.HubSpotCompanyId,
+            Name = e.Name,
+            MasterAccounts = e.MasterAccounts,
+            Departments = e.Departments.Select(d => new ReviveCreditorDepartmentDto
+            {
+                DepartmentId = d.DepartmentId,
+                Name = d.Name,
+                PortalAccounts = d.PortalAccounts,
+                PrilarenContacts = d.Contacts.Select(id => Contacts.Single(c => c.CntId == id)).ToList()
+            }).ToList()
+        }).ToList();
+    }
+
+    /// <summary>Reads the "Partners" section of the seed file and adds its debtors to the users.</summary>
+    public static PartnerState Load(string path, BackendState state)
+    {
+        using var document = JsonDocument.Parse(File.ReadAllText(path), new JsonDocumentOptions
+        {
+            CommentHandling = JsonCommentHandling.Skip,
+            AllowTrailingCommas = true
+        });
+        var seed = document.RootElement.TryGetProperty("Partners", out var section)
+            ? section.Deserialize<PartnerSeed>(BackendState.JsonOptions) ?? new PartnerSeed()
+            : new PartnerSeed();
+        foreach (var debtor in seed.Debtors)
+        {
+            BackendState.Normalise(debtor);
+        }
+        lock (state.Sync)
+        {
+            state.Users.AddRange(seed.Debtors);
+        }
+        return new PartnerState(seed);
+    }
+
+    /// <summary>
+    /// The departments the user signs in for: every department of an entity they are a master
+    /// login of, and the departments they are a login of. Call under the state's lock.
+    /// </summary>
+    public List<ReviveCreditorDepartmentDto> DepartmentsOf(BackendUser user) => Entities
+        .SelectMany(e => e.MasterAccounts.Any(a => a.IdentityId == user.Id)
+            ? e.Departments
+            : e.Departments.Where(d => d.PortalAccounts.Any(a => a.IdentityId == user.Id)))
+        .ToList();
+
+    /// <summary>The user's disclaimer and presets, made on first use. Call under the state's lock.</summary>
+    public PartnerLogin LoginOf(BackendUser user)
+    {
+        if (!Logins.TryGetValue(user.Id, out var login))
+        {
+            Logins[user.Id] = login = new PartnerLogin();
+        }
+        return login;
+    }
+
+    /// <summary>What the creditor portal keeps of a partner login. Call under the state's lock.</summary>
+    public CreditorLoginDataDto LoginData(BackendUser user)
+    {
+        var login = LoginOf(user);
+        return new CreditorLoginDataDto
+        {
+            CreditorName = user.DisplayName,
+            CreditorEmail = user.Email,
+            CreditorPhone = user.Phone,
+            CreditorDepartments = DepartmentsOf(user),
+            ColumnPresets = login.ColumnPresets.ToList(),
+            AcceptedDisclaimer = login.AcceptedDisclaimer
+        };
+    }
+}
