@@ -1,0 +1,87 @@
+using Bunit;
+using Grpc.Core;
+using Jacko1394.Extensions;
+using MudBlazor;
+using Prilaren.Abstractions.Dtos;
+using Prilaren.Client.Portal.CreditorPages;
+using Prilaren.Client.Services;
+
+namespace Prilaren.Client.Portal.Tests;
+
+/// <summary>The creditor partner's pages, in the partner layout, against the backend stand-in.</summary>
+[Collection("backend")]
+public sealed class CreditorPagesTests : BackendTests
+{
+    private const string Creditor = "creditor@example.com";
+
+    public override async Task InitializeAsync()
+    {
+        await base.InitializeAsync();
+        var account = Get<IAccountClient>();
+        await account.StartTwoFactor(new UpdateDetailsRequestDto { Email = Creditor, Password = "Creditor123" });
+        var token = await account.Finish2FALogin(new UpdateDetailsRequestDto { Email = Creditor, Number = Sent(@"2FA code for creditor@example\.com: (\d{6})") });
+        await Run(() => Get<UserManager>().Login(token));
+    }
+
+    [Fact]
+    public async Task Accounts_list_the_held_accounts_by_partner_after_the_disclaimer_keeping_a_preset_and_exporting_them()
+    {
+        var app = Open("accounts/debt-agreements");
+        app.WaitForAssertion(() => Assert.Contains("I Agree", app.Markup), TimeSpan.FromSeconds(10));
+        app.FindAll("button").Single(b => b.TextContent.Trim() == "I Agree").Click();
+        app.WaitForAssertion(() => Assert.DoesNotContain("I Agree", app.Markup));
+
+        var rows = app.WaitForElements("#debtorTable tbody tr").Select(r => r.TextContent).ToList();
+        Assert.Equal(["Sam Customer", "Morgan Lee", "Jess Taylor", "Chris Wong"], app.FindAll("#debtorTable tbody tr a").Select(a => a.TextContent));
+        Assert.Contains(app.FindAll("#debtorTable thead th"), h => h.TextContent == "Partner");
+        Assert.Equal(2, rows.Count(r => r.Contains("Harbour Bank Credit Card")));
+        Assert.Equal(2, rows.Count(r => r.Contains("Harbour Bank Personal Loans")));
+
+        app.FindAll("button").First(b => b.TextContent.Trim() == "Edit Columns").Click();
+        app.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == "Save").Click();
+        app.FindComponents<MudTextField<string>>().Last().Find("input").Change("Short");
+        await app.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == "Confirm").ClickAsync(new());
+        var again = await Get<IAccountClient>().GetDashboardSummary();
+        Assert.True(again!.AcceptedDisclaimer);
+        Assert.Contains(again.CP.ColumnPresets, p => p.Name == "Short" && p.Fields.Count == 10);
+
+        app.FindAll("button").First(b => b.TextContent.Trim() == "Export All").Click();
+        app.WaitForAssertion(() => Assert.Single(ctx.JSInterop.Invocations["open"]));
+        var url = (string)ctx.JSInterop.Invocations["open"].Single().Arguments[0]!;
+        var csv = await new HttpClient().GetStringAsync(url);
+        Assert.Equal(5, csv.Trim().Split('\n').Length);
+        Assert.DoesNotContain("Robin Hart", csv);
+    }
+
+    [Fact]
+    public async Task Debtor_summary_shows_the_debtors_figures()
+    {
+        var app = Open("accounts/debt-agreements");
+        var name = app.WaitForElements("#debtorTable tbody tr a").First(a => a.TextContent == "Sam Customer");
+        await name.ClickAsync(new());
+        app.WaitForAssertion(() => Assert.NotEmpty(ctx.JSInterop.Invocations["triggerClick"]), TimeSpan.FromSeconds(10));
+
+        var summary = Open("debtor-summary");
+
+        summary.WaitForAssertion(() => Assert.All(new[] { "QLD 4817/25/1", 6900m.ToStringMoney(" - ", "C2"), "Hours cut at work in 2025", 1950m.ToStringMoney(" - ", "C2") },
+            figure => Assert.Contains(figure, summary.Markup)), TimeSpan.FromSeconds(10));
+    }
+
+    [Fact]
+    public async Task Manage_account_changes_the_password()
+    {
+        var app = Open("manageaccount");
+        app.WaitForAssertion(() => app.FindComponent<Account>(), TimeSpan.FromSeconds(10));
+        app.FindComponent<Account>().FindAll("button").Last().Click();
+        var fields = app.FindComponents<MudTextField<string>>().Select(f => f.Find("input")).ToList();
+        fields[0].Change("Creditor123");
+        fields[1].Change("Harbour2026");
+        fields[2].Change("Harbour2026");
+
+        await app.FindAll("button").Single(b => b.TextContent.Trim() == "Update").ClickAsync(new());
+
+        var account = Get<IAccountClient>();
+        await Assert.ThrowsAsync<RpcException>(() => account.PartialLogin(new LoginDto(Creditor, "Creditor123")));
+        Assert.Contains("creditor", (await account.PartialLogin(new LoginDto(Creditor, "Harbour2026"))).Roles);
+    }
+}
