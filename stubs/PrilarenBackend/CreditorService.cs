@@ -33,10 +33,10 @@ public sealed class CreditorService(BackendState state, PartnerState partners, T
 
     public async Task<CreditorLoginDataDto> GetCreditorLoginData(CallContext context = default)
     {
-        var (user, _) = await tokens.RequireUser(context);
+        var (user, claims) = await tokens.RequireUser(context);
         lock (state.Sync)
         {
-            return partners.LoginData(user);
+            return partners.LoginData(user, claims);
         }
     }
 
@@ -289,7 +289,7 @@ public sealed class CreditorService(BackendState state, PartnerState partners, T
     {
         lock (state.Sync)
         {
-            var departments = partners.DepartmentsOf(user);
+            var departments = partners.DepartmentsOf(user, claims);
             var contacts = departments.Count == 0 && claims.HasClaim("role", "admin")
                 ? partners.Contacts.Select(c => c.CntId).ToHashSet()
                 : departments.SelectMany(d => d.PrilarenContacts).Select(c => c.CntId).ToHashSet();

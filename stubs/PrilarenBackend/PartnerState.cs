@@ -3,6 +3,7 @@
 // holds which debtor's account) and what each partner login has saved, loaded from the "Partners"
 // section of the seed file. The debtors seeded there join the state's users.
 
+using System.Security.Claims;
 using System.Text.Json;
 using Prilaren.Abstractions;
 using Prilaren.Abstractions.Creditor;
@@ -108,13 +109,18 @@ public sealed class PartnerState
 
     /// <summary>
     /// The departments the user signs in for: every department of an entity they are a master
-    /// login of, and the departments they are a login of. Call under the state's lock.
+    /// login of, the departments they are a login of, and the department the token names (its
+    /// "dwcd" claim, which an admin acting as a partner login carries). Call under the state's lock.
     /// </summary>
-    public List<ReviveCreditorDepartmentDto> DepartmentsOf(BackendUser user) => Entities
-        .SelectMany(e => e.MasterAccounts.Any(a => a.IdentityId == user.Id)
-            ? e.Departments
-            : e.Departments.Where(d => d.PortalAccounts.Any(a => a.IdentityId == user.Id)))
-        .ToList();
+    public List<ReviveCreditorDepartmentDto> DepartmentsOf(BackendUser user, ClaimsIdentity? claims = null)
+    {
+        var dwcd = Guid.TryParse(claims?.FindFirst("dwcd")?.Value, out var id) ? id : user.Dwcd;
+        return Entities
+            .SelectMany(e => e.MasterAccounts.Any(a => a.IdentityId == user.Id)
+                ? e.Departments
+                : e.Departments.Where(d => d.DepartmentId == dwcd || d.PortalAccounts.Any(a => a.IdentityId == user.Id)))
+            .ToList();
+    }
 
     /// <summary>The user's disclaimer and presets, made on first use. Call under the state's lock.</summary>
     public PartnerLogin LoginOf(BackendUser user)
@@ -127,7 +133,7 @@ public sealed class PartnerState
     }
 
     /// <summary>What the creditor portal keeps of a partner login. Call under the state's lock.</summary>
-    public CreditorLoginDataDto LoginData(BackendUser user)
+    public CreditorLoginDataDto LoginData(BackendUser user, ClaimsIdentity? claims = null)
     {
         var login = LoginOf(user);
         return new CreditorLoginDataDto
@@ -135,7 +141,7 @@ public sealed class PartnerState
             CreditorName = user.DisplayName,
             CreditorEmail = user.Email,
             CreditorPhone = user.Phone,
-            CreditorDepartments = DepartmentsOf(user),
+            CreditorDepartments = DepartmentsOf(user, claims),
             ColumnPresets = login.ColumnPresets.ToList(),
             AcceptedDisclaimer = login.AcceptedDisclaimer
         };
