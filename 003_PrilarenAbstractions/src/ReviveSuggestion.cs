@@ -49,5 +49,7 @@ public enum ReviveSuggestion : sbyte
     Unavailable,
     RTP_Abnormal,
     // named by the admin lists' status chips
-    PersonalInsolvencyAgreement
+    PersonalInsolvencyAgreement,
+    // named by the creditor debtor summary
+    PaymentArrangement
 }

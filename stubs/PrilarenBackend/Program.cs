@@ -28,8 +28,11 @@ public static class BackendProgram
         });
         var config = builder.Configuration;
 
-        var state = BackendState.Load(Path.Combine(builder.Environment.ContentRootPath, config["SeedFile"] ?? "seed.json"));
+        var seedFile = Path.Combine(builder.Environment.ContentRootPath, config["SeedFile"] ?? "seed.json");
+        var state = BackendState.Load(seedFile);
+        var partners = PartnerState.Load(seedFile, state);
         builder.Services.AddSingleton(state);
+        builder.Services.AddSingleton(partners);
         builder.Services.AddSingleton<TokenService>();
         builder.Services.AddCodeFirstGrpc();
 
@@ -69,6 +72,18 @@ public static class BackendProgram
             }
             return Results.Text("Stand-in backend: no scheduled jobs run here. What it recorded, newest first:\n\n"
                 + string.Join("\n", logs.Select(l => $"{l.Timestamp:yyyy-MM-dd HH:mm:ss}  {l.Request}: {l.Message}")));
+        });
+        app.MapGrpcService<CreditorService>().EnableGrpcWeb().RequireCors(CorsPolicy);
+
+        // The creditor exports (ExportAll's link opens here in a new tab).
+        app.MapGet("/creditor-exports/{id:guid}", (Guid id) =>
+        {
+            lock (state.Sync)
+            {
+                return partners.Exports.TryGetValue(id, out var export)
+                    ? Results.File(export.Data, "text/csv", export.FileName)
+                    : Results.NotFound();
+            }
         });
 
         // The invite links the real server would email, so a person can open one.

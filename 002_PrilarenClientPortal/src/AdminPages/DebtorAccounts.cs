@@ -21,13 +21,13 @@ public class DebtorAccounts : ComponentBase
     [Parameter]
     public string Solution
     {
-        // Any unrecognised or missing route segment falls back to CreditorSupportPlan, so
+        // Any unrecognised or missing route segment falls back to debt agreements, so
         // "/admin/accounts" alone shows that solution.
         set => _solution = value switch
         {
-            "temporary-hardship-plans" => ReviveSuggestion.TemporaryHardshipPlans,
+            "temporary-hardship-plans" => ReviveSuggestion.STHA,
             "informal-agreements" => ReviveSuggestion.InformalAgreement,
-            _ => ReviveSuggestion.CreditorSupportPlan
+            _ => ReviveSuggestion.DebtAgreement
         };
     }
 
@@ -46,7 +46,7 @@ public class DebtorAccounts : ComponentBase
         __builder.OpenComponent<DebtorListForCreditors>(0);
         // Login mode is fixed here regardless of the signed-in administrator; only the solution
         // varies with the route.
-        __builder.AddComponentParameter(1, "LoginMode", PortalUser.SouthYorkshire);
+        __builder.AddComponentParameter(1, "LoginMode", PortalUser.Admin);
         __builder.AddComponentParameter(2, "Solution", _solution);
         __builder.CloseComponent();
     }

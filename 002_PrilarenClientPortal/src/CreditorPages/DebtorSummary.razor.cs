@@ -14,6 +14,9 @@ using Color = MudBlazor.Color;
 
 namespace Prilaren.Client.Portal.CreditorPages;
 
+[Microsoft.AspNetCore.Authorization.Authorize(Roles = "creditor,dwa")]
+[Layout(typeof(Layouts.PartnerLayout))]
+[Route("/debtor-summary")]
 public class DebtorSummary : ComponentBase
 {
     private bool Admin => services.JwtStore.GetCurrentUser().IsInRole("dwa");
@@ -100,7 +103,7 @@ public class DebtorSummary : ComponentBase
         var sumc = Context.SummaryCalculated;
 
         // The chart is only filled for solutions other than DebtManagement.
-        if (dsum is not null && sumc is not null && Context.Solution != ReviveSuggestion.DebtManagement)
+        if (dsum is not null && sumc is not null && Context.Solution != ReviveSuggestion.DebtManagementSolution)
         {
             // DateTime.MinValue marks an unset date. Without payments and both dates set, the
             // series stay empty.
@@ -144,7 +147,7 @@ public class DebtorSummary : ComponentBase
             builder.AddComponentParameter(3, "ChildContent", (RenderFragment)RenderTreeItems);
             builder.CloseComponent();
         }
-        else if (Context.Solution is ReviveSuggestion.DebtManagement or ReviveSuggestion.PaymentArrangement)
+        else if (Context.Solution is ReviveSuggestion.DebtManagementSolution or ReviveSuggestion.PaymentArrangement)
         {
             builder.OpenComponent<DebtorSummaryDivs>(4);
             builder.AddComponentParameter(5, "Context", Context);
