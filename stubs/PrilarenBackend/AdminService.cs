@@ -9,6 +9,7 @@ using Grpc.AspNetCore.Server;
 using Grpc.Core;
 using Jacko1394.Csv;
 using Prilaren.Abstractions;
+using Prilaren.Abstractions.Constants;
 using Prilaren.Abstractions.Creditor.ZALVORO;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Extensions;
@@ -107,7 +108,7 @@ public sealed class AdminService(BackendState state, TokenService tokens, IConfi
     public async Task<EngagementLists?> GetNewAccounts(CallContext context = default)
     {
         await tokens.RequireRole(context, Admin);
-        var fresh = Debtors().Where(u => !DebtorView.IsActive(u)).ToList();
+        var fresh = Debtors().Where(u => u.Dashboard!.CurrentFolderStatus.IsPreActive()).ToList();
         return new EngagementLists
         {
             DAs = fresh.Where(u => u.Dashboard!.Tenant != GarraVio.DS).Select(DebtorView.ToDebtor).ToList(),

@@ -129,22 +129,22 @@ public sealed class AdminJobsTests : IAsyncLifetime
     [Fact]
     public async Task Each_debtor_list_shows_and_exports_its_tenants_active_debtors()
     {
-        var lists = new (IasViewModel List, string Debtor)[]
+        var lists = new (IasViewModel List, string[] Debtors)[]
         {
-            (await Loaded<IasViewModel>(), "Jamie Rivers"),
-            (await Loaded<AdaViewModel>(), "Sam Customer"),
-            (await Loaded<AdaisViewModel>(), "Taylor Brooks"),
-            (await Loaded<DsViewModel>(), "Casey Nguyen")
+            (await Loaded<IasViewModel>(), ["Jamie Rivers"]),
+            (await Loaded<AdaViewModel>(), ["Sam Customer", "Morgan Lee", "Robin Hart"]),
+            (await Loaded<AdaisViewModel>(), ["Taylor Brooks"]),
+            (await Loaded<DsViewModel>(), ["Casey Nguyen", "Chris Wong"])
         };
         using var http = new HttpClient();
-        foreach (var (list, debtor) in lists)
+        foreach (var (list, debtors) in lists)
         {
-            Assert.Equal([debtor], list.Debtors.Select(d => d.FullName()));
+            Assert.Equal(debtors, list.Debtors.Select(d => d.FullName()));
 
             await Run(list.ExportCsv);
             var csv = await http.GetStringAsync((string)JsCalls("open").Last()[0]!);
-            Assert.Equal(2, csv.Trim().Split('\n').Length);
-            Assert.Contains(debtor, csv);
+            Assert.Equal(debtors.Length + 1, csv.Trim().Split('\n').Length);
+            Assert.All(debtors, debtor => Assert.Contains(debtor, csv));
         }
     }
 
