@@ -24,6 +24,15 @@ public enum GarraVio : byte
 
     NewZealand = 50,
 
+    // named by the admin partners page
+    Prilaren = 60,
+
+    DebtControl2024 = 70,
+
+    Griffin = 80,
+
+    Vault = 90,
+
     None = 254,
 
     Identity = 255

@@ -229,9 +229,10 @@ public sealed class CreditorService(BackendState state, PartnerState partners, T
             var moved = 0;
             foreach (var account in request.Accounts)
             {
-                var held = partners.Accounts.FirstOrDefault(a => a.ClnFldId == account.Id.ClnFldId
-                    && a.AccountNumber == account.AccountNumber && a.CreditorCntId == request.OldCreditor.CntId);
-                if (held is not null)
+                // The page sends the rows' ids (DAAccCrdId: the held account's place, as VisibleRows
+                // numbers them), not their account numbers.
+                var held = partners.Accounts.ElementAtOrDefault(account.DAAccCrdId - FirstRowId);
+                if (held is not null && held.ClnFldId == account.Id.ClnFldId && held.CreditorCntId == request.OldCreditor.CntId)
                 {
                     held.CreditorCntId = request.NewCreditor.CntId;
                     moved++;
@@ -244,18 +245,230 @@ public sealed class CreditorService(BackendState state, PartnerState partners, T
 
     public Task<ProposalTableData> GetProposals(ProposalTableState table, CallContext context = default) => throw Rpc.Unimplemented();
     public Task UpdateProposalStatus(ProposalExpandedDto proposal, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<List<ReviveCreditorEntityDto>> GetCreditorEntities(CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<ReviveCreditorEntityDto> AddReviveCreditorEntity(TokenDto creditorName, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<IdDto> AddCreditorDepartment(AddToCreditorDto request, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task RemoveDepartmentFromCreditor(AddToCreditorDto request, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<IdDto> AddMasterLoginToCreditor(AddToCreditorDto request, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task RemoveMasterLoginFromCreditor(IdDto master, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task AddLoginToCreditorDepartment(AddToCreditorDto request, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task RemoveLoginFromDepartment(IdDto login, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task AddDWContactToCreditorDepartment(AddToCreditorDto request, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task RemoveDWContactFromDepartment(AddToCreditorDto request, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task AddDWCreditorToPrilaren(AddCreditorDto creditor, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<IEnumerable<CreditorContactDto>> GetPrilarenCreditorContacts(IdDto search, CallContext context = default) => throw Rpc.Unimplemented();
+
+    /// <summary>For an admin: the creditor entities, their contacts counting the accounts they hold.</summary>
+    public async Task<List<ReviveCreditorEntityDto>> GetCreditorEntities(CallContext context = default)
+    {
+        await RequireAdmin(context);
+        lock (state.Sync)
+        {
+            foreach (var contact in partners.Contacts)
+            {
+                var held = partners.Accounts.Where(a => a.CreditorCntId == contact.CntId).ToList();
+                var active = held.Where(a => state.FindByClnFldId(a.ClnFldId)?.Dashboard?.CurrentFolderStatus == Progress.Active).ToList();
+                contact.AccountsCount = held.Count;
+                contact.ActiveAccountsCount = active.Count;
+                contact.CustomersCount = held.Select(a => a.ClnFldId).Distinct().Count();
+                contact.ActiveCustomersCount = active.Select(a => a.ClnFldId).Distinct().Count();
+            }
+            return partners.Entities.ToList();
+        }
+    }
+
+    /// <summary>For an admin: a new creditor entity (company) with the name given.</summary>
+    public async Task<ReviveCreditorEntityDto> AddReviveCreditorEntity(TokenDto creditorName, CallContext context = default)
+    {
+        await RequireAdmin(context);
+        if (string.IsNullOrWhiteSpace(creditorName?.Token))
+        {
+            throw Rpc.Fail(StatusCode.InvalidArgument, "Partner name is blank.");
+        }
+        lock (state.Sync)
+        {
+            var entity = new ReviveCreditorEntityDto
+            {
+                HubSpotCompanyId = partners.Entities.Select(e => e.HubSpotCompanyId).DefaultIfEmpty(500).Max() + 1,
+                Name = creditorName.Token.Trim()
+            };
+            partners.Entities.Add(entity);
+            return entity;
+        }
+    }
+
+    /// <summary>For an admin: a new department of the entity; the reply's IdentityId is its id.</summary>
+    public async Task<IdDto> AddCreditorDepartment(AddToCreditorDto request, CallContext context = default)
+    {
+        await RequireAdmin(context);
+        lock (state.Sync)
+        {
+            var department = new ReviveCreditorDepartmentDto { DepartmentId = Guid.NewGuid(), Name = request.CreditorDepartment.Name };
+            Entity(request.CreditorEntityId).Departments.Add(department);
+            return new IdDto { IdentityId = department.DepartmentId };
+        }
+    }
+
+    public async Task RemoveDepartmentFromCreditor(AddToCreditorDto request, CallContext context = default)
+    {
+        await RequireAdmin(context);
+        lock (state.Sync)
+        {
+            foreach (var entity in partners.Entities)
+            {
+                entity.Departments.RemoveAll(d => d.DepartmentId == request.CreditorDepartment.DepartmentId);
+            }
+        }
+    }
+
+    /// <summary>For an admin: links the login with the email (made if new) to every department of the entity.</summary>
+    public async Task<IdDto> AddMasterLoginToCreditor(AddToCreditorDto request, CallContext context = default)
+    {
+        await RequireAdmin(context);
+        lock (state.Sync)
+        {
+            var entity = Entity(request.CreditorEntityId);
+            var login = Login(request.ToAddOrRemove.Email, entity.HubSpotCompanyId, null);
+            entity.MasterAccounts.Add(login);
+            return login;
+        }
+    }
+
+    public async Task RemoveMasterLoginFromCreditor(IdDto master, CallContext context = default)
+    {
+        await RequireAdmin(context);
+        lock (state.Sync)
+        {
+            foreach (var entity in partners.Entities)
+            {
+                entity.MasterAccounts.RemoveAll(a => SameLogin(a, master));
+            }
+        }
+    }
+
+    /// <summary>For an admin: links the login with the email (made if new) to the department.</summary>
+    public async Task AddLoginToCreditorDepartment(AddToCreditorDto request, CallContext context = default)
+    {
+        await RequireAdmin(context);
+        lock (state.Sync)
+        {
+            var department = Department(request.CreditorDepartment.DepartmentId);
+            var entity = partners.Entities.First(e => e.Departments.Contains(department));
+            department.PortalAccounts.Add(Login(request.ToAddOrRemove.Email, entity.HubSpotCompanyId, department.DepartmentId));
+        }
+    }
+
+    public async Task RemoveLoginFromDepartment(IdDto login, CallContext context = default)
+    {
+        await RequireAdmin(context);
+        lock (state.Sync)
+        {
+            foreach (var department in partners.Entities.SelectMany(e => e.Departments))
+            {
+                department.PortalAccounts.RemoveAll(a => SameLogin(a, login));
+            }
+        }
+    }
+
+    /// <summary>For an admin: the department answers for the Prilaren creditor contact too.</summary>
+    public async Task AddDWContactToCreditorDepartment(AddToCreditorDto request, CallContext context = default)
+    {
+        await RequireAdmin(context);
+        lock (state.Sync)
+        {
+            var department = Department(request.CreditorDepartment.DepartmentId);
+            var contact = partners.Contacts.FirstOrDefault(c => c.CntId == request.ToAddOrRemove.CntId && c.Tenant == request.ToAddOrRemove.Tenant)
+                          ?? throw Rpc.Fail(StatusCode.NotFound, "The creditor contact was not found.");
+            if (!department.PrilarenContacts.Contains(contact))
+            {
+                department.PrilarenContacts.Add(contact);
+            }
+        }
+    }
+
+    public async Task RemoveDWContactFromDepartment(AddToCreditorDto request, CallContext context = default)
+    {
+        await RequireAdmin(context);
+        lock (state.Sync)
+        {
+            Department(request.CreditorDepartment.DepartmentId).PrilarenContacts
+                .RemoveAll(c => c.CntId == request.ToAddOrRemove.CntId && c.Tenant == request.ToAddOrRemove.Tenant);
+        }
+    }
+
+    /// <summary>For an admin: a new Prilaren creditor contact from the add-creditor form.</summary>
+    public async Task AddDWCreditorToPrilaren(AddCreditorDto creditor, CallContext context = default)
+    {
+        await RequireAdmin(context);
+        lock (state.Sync)
+        {
+            var contact = new CreditorContactDto
+            {
+                CntId = partners.Contacts.Select(c => c.CntId).DefaultIfEmpty(3000).Max() + 1,
+                Tenant = creditor.Tenant,
+                BusinessName = string.IsNullOrWhiteSpace(creditor.BusinessName) ? creditor.Name : creditor.BusinessName,
+                Email = creditor.Email,
+                ABN = creditor.ABN,
+                IsActive = true,
+                LoaEmail = creditor.Email,
+                AFSAId = 0
+            };
+            partners.Contacts.Add(contact);
+            Console.WriteLine($"Creditor contact {contact.CntId} added: {contact.BusinessName} ({contact.Tenant}) {contact.Email}");
+        }
+    }
+
+    /// <summary>
+    /// For an admin: the contacts whose business name, email or ABN holds the search (in Email),
+    /// of the tenant given (None: every tenant).
+    /// </summary>
+    public async Task<IEnumerable<CreditorContactDto>> GetPrilarenCreditorContacts(IdDto search, CallContext context = default)
+    {
+        await RequireAdmin(context);
+        var term = search?.Email?.Trim() ?? string.Empty;
+        lock (state.Sync)
+        {
+            return partners.Contacts
+                .Where(c => search?.Tenant is null or GarraVio.None || c.Tenant == search.Tenant)
+                .Where(c => c.BusinessName.Contains(term, StringComparison.OrdinalIgnoreCase)
+                            || c.Email.Contains(term, StringComparison.OrdinalIgnoreCase)
+                            || (c.ABN?.Contains(term) ?? false))
+                .ToList();
+        }
+    }
+
+    private async Task RequireAdmin(CallContext context)
+    {
+        var (_, claims) = await tokens.RequireUser(context);
+        RequireAdmin(claims);
+    }
+
+    /// <summary>Call under the state's lock.</summary>
+    private ReviveCreditorEntityDto Entity(long hubSpotCompanyId) =>
+        partners.Entities.FirstOrDefault(e => e.HubSpotCompanyId == hubSpotCompanyId)
+        ?? throw Rpc.Fail(StatusCode.NotFound, "The partner was not found.");
+
+    /// <summary>Call under the state's lock.</summary>
+    private ReviveCreditorDepartmentDto Department(Guid departmentId) =>
+        partners.Entities.SelectMany(e => e.Departments).FirstOrDefault(d => d.DepartmentId == departmentId)
+        ?? throw Rpc.Fail(StatusCode.NotFound, "The department was not found.");
+
+    /// <summary>
+    /// The login with the email, made a creditor of the company (and department) if new, with a
+    /// password written to the console. Call under the state's lock.
+    /// </summary>
+    private IdDto Login(string? email, long company, Guid? department)
+    {
+        email = email?.Trim();
+        if (string.IsNullOrEmpty(email) || !email.Contains('@'))
+        {
+            throw Rpc.Fail(StatusCode.InvalidArgument, "Please enter a valid email address.");
+        }
+        var user = state.FindByEmail(email);
+        if (user is null)
+        {
+            user = new BackendUser { Id = Guid.NewGuid(), Email = email, Roles = ["creditor"], Ccid = company, Dwcd = department };
+            user.Password = "Partner" + System.Security.Cryptography.RandomNumberGenerator.GetInt32(10_000, 100_000);
+            state.Users.Add(user);
+            Console.WriteLine($"Partner login {email} made, password {user.Password}");
+        }
+        return new IdDto { IdentityId = user.Id, Email = user.Email };
+    }
+
+    /// <summary>The same login: by id, or by email where the portal holds only that.</summary>
+    private static bool SameLogin(IdDto a, IdDto b) => b.IdentityId != Guid.Empty
+        ? a.IdentityId == b.IdentityId
+        : string.Equals(a.Email, b.Email, StringComparison.OrdinalIgnoreCase);
+
+    private const int FirstRowId = 7000;
 
     private static void RequireAdmin(ClaimsIdentity claims)
     {
@@ -296,7 +509,7 @@ public sealed class CreditorService(BackendState state, PartnerState partners, T
             return partners.Accounts
                 .Select((held, index) => (held, index))
                 .Where(x => contacts.Contains(x.held.CreditorCntId))
-                .Select(x => ToRow(x.held, 7000 + x.index))
+                .Select(x => ToRow(x.held, FirstRowId + x.index))
                 .OfType<CreditorsDebtorDto>()
                 .ToList();
         }

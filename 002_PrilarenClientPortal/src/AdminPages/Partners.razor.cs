@@ -302,13 +302,13 @@ namespace Prilaren.Client.Portal.AdminPages
             try
             {
                 // The selected accounts are sent with account number, creditor name and names
-                // blanked, keeping only the identifying fields. With records, `with` yields
-                // copies, so the rows shown in the table keep their display values.
+                // blanked, keeping only the identifying fields. New objects are sent, so the rows
+                // shown in the table keep their display values.
                 var updated = await services.CreditorClient.ReassignAccounts(new ReassignCreditorDto
                 {
                     NewCreditor = NewBulkCreditor,
                     OldCreditor = OldBulkCreditor,
-                    Accounts = SelectedBulkAccounts.Select(x => x with { AccountNumber = string.Empty, CreditorName = string.Empty, FirstName = string.Empty, LastName = string.Empty, DAAccCrdId = x.DAAccCrdId, CreditorCntId = x.CreditorCntId, Id = x.Id }).ToList()
+                    Accounts = SelectedBulkAccounts.Select(x => new CreditorsDebtorDto { AccountNumber = string.Empty, CreditorName = string.Empty, FirstName = string.Empty, LastName = string.Empty, DAAccCrdId = x.DAAccCrdId, CreditorCntId = x.CreditorCntId, Id = x.Id }).ToList()
                 });
 
                 // Dialog state is reset only after a successful call; on failure the selection
