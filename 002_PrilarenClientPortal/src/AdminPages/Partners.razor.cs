@@ -102,7 +102,7 @@ namespace Prilaren.Client.Portal.AdminPages
         }
         private async Task DeleteDepartment(ReviveCreditorDepartmentDto department, ReviveCreditorEntityDto removeFrom)
         {
-            var confirm = await services.App.AskYesNoQuestion("Delete " + department.Name, "Are you sure you wish to remove this department from " + removeFrom.Name + "?", "Delete");
+            var confirm = await services.App.AskYesNoQuestion("Delete " + department.Name, "Are you sure you wish to remove this department from " + removeFrom.Name + "?", "Delete", "Cancel");
             if (!confirm) return;
             IsBusy = true;
             try
@@ -123,7 +123,7 @@ namespace Prilaren.Client.Portal.AdminPages
         }
         private async Task DeleteMasterLogin(IdDto master, ReviveCreditorEntityDto removeFrom)
         {
-            var confirm = await services.App.AskYesNoQuestion("Un-Link " + master.Email, "Are you sure you wish to remove this master login from " + removeFrom.Name + "?", "Remove");
+            var confirm = await services.App.AskYesNoQuestion("Un-Link " + master.Email, "Are you sure you wish to remove this master login from " + removeFrom.Name + "?", "Remove", "Cancel");
             if (!confirm) return;
             IsBusy = true;
             try
@@ -142,7 +142,7 @@ namespace Prilaren.Client.Portal.AdminPages
         }
         private async Task DeleteDepartmentLogin(IdDto login, ReviveCreditorDepartmentDto removeFrom)
         {
-            var confirm = await services.App.AskYesNoQuestion("Un-Link " + login.Email, "Are you sure you wish to remove this department login from " + removeFrom.Name + "?", "Remove");
+            var confirm = await services.App.AskYesNoQuestion("Un-Link " + login.Email, "Are you sure you wish to remove this department login from " + removeFrom.Name + "?", "Remove", "Cancel");
             if (!confirm) return;
             IsBusy = true;
             try
@@ -242,7 +242,7 @@ namespace Prilaren.Client.Portal.AdminPages
 
         private async Task RemoveDWContactFromDepartment(CreditorContactDto contact, ReviveCreditorDepartmentDto removeFrom)
         {
-            var confirm = await services.App.AskYesNoQuestion("Un-Link " + ReviveConstants.GetNewTenantName(contact.Tenant, false) + " " + contact.Email, "Are you sure you wish to remove this Prilaren contact from " + removeFrom.Name + "?", "Remove");
+            var confirm = await services.App.AskYesNoQuestion("Un-Link " + ReviveConstants.GetNewTenantName(contact.Tenant, false) + " " + contact.Email, "Are you sure you wish to remove this Prilaren contact from " + removeFrom.Name + "?", "Remove", "Cancel");
             if (!confirm) return;
             IsBusy = true;
             try
@@ -293,7 +293,7 @@ namespace Prilaren.Client.Portal.AdminPages
 
         private async Task BulkReassign()
         {
-            var confirm = await services.App.AskYesNoQuestion("Re-Assign " + SelectedBulkAccounts.Count + " " + OldBulkCreditor?.BusinessName + " Accounts?", "Are you sure you want to re-assign these Accounts to " + NewBulkCreditor?.BusinessName + "?", "Update");
+            var confirm = await services.App.AskYesNoQuestion("Re-Assign " + SelectedBulkAccounts.Count + " " + OldBulkCreditor?.BusinessName + " Accounts?", "Are you sure you want to re-assign these Accounts to " + NewBulkCreditor?.BusinessName + "?", "Update", "Cancel");
             // The question is asked before the null checks, so the dialog can show blank names; a
             // cancelled answer or a missing old or new creditor both leave everything untouched.
             if (!confirm || NewBulkCreditor == null || OldBulkCreditor == null) return;
