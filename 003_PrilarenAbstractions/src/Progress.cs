@@ -28,6 +28,12 @@ namespace Prilaren.Abstractions
         BankruptcyProposalOrAlternative = 18,
         Solution = 19,
         Submission = 20,
-        ConditionalAgreement = 21
+        ConditionalAgreement = 21,
+        // named by the progress tracker and the upload page
+        ApplicationSent = 22,
+        Withdrawn = 23,
+        Enquiry = 24,
+        ThirdPartyRequest = 25,
+        Email = 26
     }
 }

@@ -51,5 +51,7 @@ public enum ReviveSuggestion : sbyte
     // named by the admin lists' status chips
     PersonalInsolvencyAgreement,
     // named by the creditor debtor summary
-    PaymentArrangement
+    PaymentArrangement,
+    // named by the upload page
+    SelfAdmin
 }

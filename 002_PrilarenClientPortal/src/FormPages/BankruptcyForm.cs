@@ -5,6 +5,7 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Logging;
 using Prilaren.Abstractions.AppFormModels;
+using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Client.Models;
 using Prilaren.Client.Portal.Layouts;
@@ -37,7 +38,7 @@ public partial class BankruptcyForm : MainLayoutRevised
 
 	protected override void OnInitialized()
 	{
-		Dispatcher.Dispatch(new SetPageRouteAction(PageRoutes.BankruptcyPage));
+		Dispatcher.Dispatch(new SetPageRouteAction(PageRoutes.BankruptcyForm));
 		base.OnInitialized();
 	}
 
@@ -124,7 +125,7 @@ public partial class BankruptcyForm : MainLayoutRevised
 					// thank-you page and reloads see the submitted state.
 					await Services.Users.UpdateStoreToLocalStorage();
 
-					await PageRouteTabChanged(PageRoutes.ThankYouPage);
+					await PageRouteTabChanged(PageRoutes.Progress);
 				}
 			}
 			else

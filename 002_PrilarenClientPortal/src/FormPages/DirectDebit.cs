@@ -48,7 +48,7 @@ public class DirectDebit : MainLayoutRevised
 	/// </summary>
 	protected override void OnInitialized()
 	{
-		this.Dispatcher.Dispatch(new SetPageRouteAction(PageRoutes.DirectDebit_Revised));
+		this.Dispatcher.Dispatch(new SetPageRouteAction(PageRoutes.DirectDebitDetails));
 
 		base.OnInitialized();
 	}
@@ -75,7 +75,7 @@ public class DirectDebit : MainLayoutRevised
 				await CreateEnvelope();
 
 				// We don't need to POST on the next page so no OnNextTab method needed.
-				await PageRouteTabChanged(PageRoutes.DocuSign);
+				await PageRouteTabChanged(PageRoutes.Progress);
 			}
 			else
 			{

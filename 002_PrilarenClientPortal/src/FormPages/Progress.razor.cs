@@ -49,7 +49,7 @@ public class Progress : MainLayoutRevised
 
     protected override void OnInitialized()
     {
-        Dispatcher.Dispatch(new SetPageRouteAction(PageRoutes.ProgressTracker));
+        Dispatcher.Dispatch(new SetPageRouteAction(PageRoutes.Progress));
         base.OnInitialized();
     }
 
@@ -58,7 +58,7 @@ public class Progress : MainLayoutRevised
         IsBusy = true;
         try
         {
-            if (Store.CredentialsSetup is CredentialsSetup.No)
+            if (Store.CredentialsSetup is CredentialsSetup.None)
             {
                 if (this.Services.JwtStore.GetCurrentUser().IsInRole("admin"))
                 {
@@ -77,7 +77,7 @@ public class Progress : MainLayoutRevised
             // expense-analyst solution is selected, documents are recorded as completed, and no
             // envelope exists yet for that solution. The "is false or null" test counts a null
             // envelope list as having none.
-            if (!Store.Features.ZALVORORelease2Payments && Store.FormData.SelectedSolution is ReviveSuggestion.ZALVOROExpenseAnalyst && ProgressTracker.Any(x => x.Progress is Prilaren.Abstractions.Progress.DocumentsRequired && x.When is not null && x.State is State.Past) && Store.AnnatureEnvelopes?.Any(x => x.Solution == Store.FormData.SelectedSolution) is false or null)
+            if (!Store.Features.ZALVORORelease2Payments && Store.FormData.SelectedSolution is ReviveSuggestion.STHA && ProgressTracker.Any(x => x.Progress is Prilaren.Abstractions.Progress.UploadingDocuments && x.When is not null && x.State is State.Past) && Store.AnnatureEnvelopes?.Any(x => x.Solution == Store.FormData.SelectedSolution) is false or null)
             {
                 try
                 {
@@ -104,7 +104,7 @@ public class Progress : MainLayoutRevised
         catch (Exception ex)
         {
             this.Services.Logger.LogError(ex, "Progress Tracker OnIntializedAsync Error");
-            await this.Services.App.DisplayMessage(ex, level: OkayLevel.Error);
+            await this.Services.App.DisplayMessage(ex, severity: OkayLevel.Error);
         }
         finally
         {
@@ -124,7 +124,7 @@ public class Progress : MainLayoutRevised
         if (Store.Contact is not null)
         {
             ProgressTracker.ReplaceRange(Store.Contact.FolderStatuses);
-            if (Store.FormData.SelectedSuggestion == ReviveSuggestion.InternalDMP)
+            if (Store.FormData.SelectedSuggestion == ReviveSuggestion.DebtManagementSolution)
             {
                 var annatureInProgress = ProgressTracker.FirstOrDefault(x => x.Progress == Prilaren.Abstractions.Progress.ApplicationSent);
                 if (annatureInProgress is not null)
@@ -132,7 +132,7 @@ public class Progress : MainLayoutRevised
                     _ = ProgressTracker.Remove(annatureInProgress);
                 }
 
-                var underReview = ProgressTracker.FirstOrDefault(x => x.Progress == Prilaren.Abstractions.Progress.ApplicationUnderReview);
+                var underReview = ProgressTracker.FirstOrDefault(x => x.Progress == Prilaren.Abstractions.Progress.ComplianceReview);
                 if (underReview is not null)
                 {
                     _ = ProgressTracker.Remove(underReview);
@@ -166,7 +166,7 @@ public class Progress : MainLayoutRevised
             }
         }
 
-        var check = ProgressTracker.FirstOrDefault(x => x.Progress == Prilaren.Abstractions.Progress.DocumentsRequired);
+        var check = ProgressTracker.FirstOrDefault(x => x.Progress == Prilaren.Abstractions.Progress.UploadingDocuments);
         return $"{count}/{max} {check?.SubtitleDescription()}";
     }
 
@@ -205,9 +205,9 @@ public class Progress : MainLayoutRevised
             // Skip signing when the folder has already reached ApplicationSubmitted in order, or
             // when the selected solution needs no signature. A missing solution is treated as
             // Unknown.
-            if (Store.CurrentFolderStatus.GetByOrder(Prilaren.Abstractions.Progress.ApplicationSubmitted) || !selectedSolution.CheckSolutionRequiresAnnatureSigning())
+            if (Store.CurrentFolderStatus.GetByOrder(Prilaren.Abstractions.Progress.AuthorizeConfirm, isGreaterThan: true) || !selectedSolution.CheckSolutionRequiresAnnatureSigning())
             {
-                await this.Services.App.DisplayMessage($"{Store.CurrentFolderStatus} does not require signature.", level: OkayLevel.OK);
+                await this.Services.App.DisplayMessage($"{Store.CurrentFolderStatus} does not require signature.", severity: OkayLevel.OK);
                 return;
             }
 
@@ -239,7 +239,7 @@ public class Progress : MainLayoutRevised
             // without signing on the client's behalf.
             if (Environment.IsProduction() && this.Services.JwtStore.GetCurrentUser().IsInRole("admin"))
             {
-                await this.Services.App.DisplayMessage("Admin user detected, not opening signing token.", level: OkayLevel.Warning);
+                await this.Services.App.DisplayMessage("Admin user detected, not opening signing token.", severity: OkayLevel.Warning);
                 return;
             }
 
@@ -270,7 +270,7 @@ public class Progress : MainLayoutRevised
         catch (Exception ex)
         {
             this.Services.Logger.LogError(ex, "Open Signing Documents Error");
-            await this.Services.App.DisplayMessage(ex, level: OkayLevel.Error);
+            await this.Services.App.DisplayMessage(ex, severity: OkayLevel.Error);
         }
     }
 
@@ -352,7 +352,7 @@ public class Progress : MainLayoutRevised
     {
         await this.Services.Users.RefreshDashboard();
         var callback = EventCallback.Factory.Create(this, () => this.Services.App.NavigateToPageAsync("summary"));
-        await this.Services.App.NotificationDialog("Congratulations", "Thank you for choosing us to prepare your Temporary Hardship Plan. We'll keep you updated, and you can check your Customer Account anytime for progress.", onOkay: callback);
+        await this.Services.App.NotificationDialog("Congratulations", "Thank you for choosing us to prepare your Temporary Hardship Plan. We'll keep you updated, and you can check your Customer Account anytime for progress.", eventCallback: callback);
     }
 
     private async Task AnnatureRecipientDeclinedHandler(EnvelopeDto envelope)
@@ -395,7 +395,7 @@ public class Progress : MainLayoutRevised
         }
         catch (Exception ex)
         {
-            await this.Services.App.DisplayMessage(ex, level: OkayLevel.Error);
+            await this.Services.App.DisplayMessage(ex, severity: OkayLevel.Error);
         }
         finally
         {
@@ -489,7 +489,7 @@ public class Progress : MainLayoutRevised
     {
         Prilaren.Abstractions.Progress.Enquiry => "Step 1",
         Prilaren.Abstractions.Progress.Assessment => "Step 2",
-        Prilaren.Abstractions.Progress.ApplicationUnderReview => "Step 3",
+        Prilaren.Abstractions.Progress.ComplianceReview => "Step 3",
         _ => null,
     };
 
@@ -542,12 +542,12 @@ public class Progress : MainLayoutRevised
 
         switch (item.Progress)
         {
-            case Prilaren.Abstractions.Progress.DocumentsRequired:
+            case Prilaren.Abstractions.Progress.UploadingDocuments:
                 AddSubtitle(builder, 20, GetUploadDocumentsCount(), gutterBottom: true);
                 AddContinueButton(builder, 21, "upload");
                 break;
 
-            case Prilaren.Abstractions.Progress.ApplicationSubmitted:
+            case Prilaren.Abstractions.Progress.AuthorizeConfirm:
                 AddSubtitle(builder, 30, item.SubtitleDescription(), gutterBottom: true);
                 // When envelopes exist, the button resumes signing. Otherwise the direct-debit
                 // link is shown only when the ZALVORORelease2Payments flag is on.
@@ -565,7 +565,7 @@ public class Progress : MainLayoutRevised
 
                 break;
 
-            case Prilaren.Abstractions.Progress.ApplicationForm:
+            case Prilaren.Abstractions.Progress.ApplicationInProgress:
                 AddContinueButton(builder, 40, "online-application-form");
                 break;
 

@@ -66,4 +66,8 @@ public enum FileTypeCategory : byte
     MisceHouseholdFurnitureMaterials = 46,
     StocksInTrade = 47,
     MotorVehicleList = 48,
+    // Upload page sections
+    DebtorStatements = 49,
+    LenderStatements = 50,
+    VerificationType = 51,
 }

@@ -58,13 +58,13 @@ public class ProposalReviewPanelDialog : ComponentBase
             CloseButton = false,
             FullWidth = true,
             MaxWidth = MaxWidth.ExtraLarge,
-            DisableBackdropClick = true,
+            BackdropClick = false,
             NoHeader = true
         });
-        builder.AddComponentParameter(3, "IsVisible", IsVisible);
+        builder.AddComponentParameter(3, "Visible", IsVisible);
         // Writes back into the parameter, so a re-render of the parent passing IsVisible will
         // overwrite this local value.
-        builder.AddComponentParameter(4, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, (Action<bool>)(value =>
+        builder.AddComponentParameter(4, "VisibleChanged", EventCallback.Factory.Create<bool>(this, (Action<bool>)(value =>
         {
             IsVisible = value;
         })));
@@ -121,7 +121,7 @@ public class ProposalReviewPanelDialog : ComponentBase
             builder.OpenComponent<CustomButton>(29);
             builder.AddComponentParameter(30, "Class", "primary");
             builder.AddComponentParameter(31, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this,
-                () => SelectProposalResponse!.Invoke(Proposal!, ProposalResponseType.Approved)));
+                () => SelectProposalResponse!.Invoke(Proposal!, ProposalResponseType.Accepted)));
             builder.AddComponentParameter(32, "DisableRipple", true);
             builder.AddAttribute(33, "ChildContent", (RenderFragment)(content =>
             {

@@ -17,6 +17,8 @@ using ProtoBuf.Grpc;
 
 namespace Prilaren.Client.Portal.FormPages.Upload
 {
+    using Progress = Prilaren.Abstractions.Progress;
+
     public partial class UploadPage
     {
         public FileDto MergedFile { get; private set; } = new FileDto();
@@ -198,7 +200,7 @@ namespace Prilaren.Client.Portal.FormPages.Upload
             {
                 IsBusy = true;
 
-                if (Store.CurrentFolderStatus == Progress.Upload)
+                if (Store.CurrentFolderStatus == Progress.UploadingDocuments)
                 {
                     // The required-section check applies only in production and only to
                     // non-admins, so staff and test environments can submit with empty sections.
@@ -210,7 +212,7 @@ namespace Prilaren.Client.Portal.FormPages.Upload
 
                     await Services.AppFormClient.SubmitDocuments();
 
-                    var status = Store.Contact?.FolderStatuses.FirstOrDefault(x => x.Progress == Progress.Upload);
+                    var status = Store.Contact?.FolderStatuses.FirstOrDefault(x => x.Progress == Progress.UploadingDocuments);
                     if (status != null)
                     {
                         // Every stage still in progress is closed first, so at most the next stage
