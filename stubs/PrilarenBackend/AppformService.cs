@@ -1,13 +1,15 @@
 // Stand-in for the portal's backend server, which is not part of this project: IAppformClient
 // (application form, uploads, signing): the invite link that sets up a login, a ZALVORO customer's
-// approval of their final payment, and the online application form (its save, lookups, the
-// living-cost (HEM) estimate, the ID check and the solution calculations).
+// approval of their final payment, the online application form (its save, lookups, the
+// living-cost (HEM) estimate, the ID check and the solution calculations), the documents upload,
+// the additional (bankruptcy) questions, and the e-signing service behind direct debit.
 
 using Grpc.Core;
 using Prilaren.Abstractions;
 using Prilaren.Abstractions.AppFormModels;
 using Prilaren.Abstractions.Creditor;
 using Prilaren.Abstractions.Creditor.ZALVORO;
+using Prilaren.Abstractions.DebtorFiles.Interfaces.FileIdentifier;
 using Prilaren.Abstractions.Constants.ApplicationForm;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Extensions;
@@ -15,6 +17,7 @@ using Prilaren.Abstractions.Extensions.ApplicationForm;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Abstractions.Web;
 using Prilaren.Client.Services;
+using Humanizer;
 using ProtoBuf.Grpc;
 
 namespace Prilaren.Backend;
@@ -143,26 +146,234 @@ public sealed class AppformService(BackendState state, TokenService tokens) : IA
             return plan;
         }
     }
-    /// <summary>The customer's documents as stored (the form asks for them once a solution is chosen).</summary>
+    /// <summary>
+    /// The sections the customer's form asks documents for (the Abstractions' file identifier
+    /// providers: the application form's, and the bankruptcy form's for a bankruptcy), each with the
+    /// files uploaded into it so far.
+    /// </summary>
     public async Task<FileCategoryCollectionDto?> GetUploadDocuments(CallContext context = default)
     {
         var (user, _) = await tokens.RequireUser(context);
-        return user.Dashboard?.Files ?? new FileCategoryCollectionDto();
+        if (user.Dashboard is not { } d)
+        {
+            return new FileCategoryCollectionDto();
+        }
+        var manager = new CustomerFileIdentifierManager();
+        lock (state.Sync)
+        {
+            var wanted = d.FormData.DefaultSolution == ReviveSuggestion.Bankruptcy && d.BankruptcyForm is not null
+                ? manager.GetCustomerBankruptcyFormFileIdentifiers(d.FormData, d.BankruptcyForm)
+                : manager.GetCustomerAppFormFileIdentifiers(d.FormData);
+            foreach (var (category, identifiers) in wanted)
+            {
+                foreach (var identifier in identifiers)
+                {
+                    Section(d.Files, category, identifier);
+                }
+            }
+            return d.Files;
+        }
     }
-    public Task<FileDto?> UploadFile(UploadFileDto upload, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task DeleteFile(FileDto upload, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task SubmitDocuments(CallContext context = default) => throw Rpc.Unimplemented();
+
+    /// <summary>Keeps the file in memory in its section; its link downloads it again.</summary>
+    public async Task<FileDto?> UploadFile(UploadFileDto upload, CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        var id = Guid.NewGuid();
+        var file = new FileDto
+        {
+            SharePointId = id.ToString("N"),
+            FileName = upload.DisplayFileName,
+            DisplayFileName = upload.DisplayFileName,
+            Link = $"{ServerUrl(context)}/files/{id:N}",
+            IsActive = true
+        };
+        lock (state.Sync)
+        {
+            var files = (user.Dashboard ?? throw Rpc.Fail(StatusCode.NotFound, "There is no case to upload to.")).Files;
+            Section(files, upload.Category, upload.CategoryIdentifier).Files.Add(file);
+            state.UploadedFiles[id] = new ExportDto { FileName = upload.DisplayFileName, Data = upload.Data };
+        }
+        Console.WriteLine($"[upload] {user.Email} uploaded {upload.DisplayFileName} ({upload.Data.Length} bytes) to {upload.Category}.");
+        return file;
+    }
+
+    public async Task DeleteFile(FileDto upload, CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        lock (state.Sync)
+        {
+            user.Dashboard?.Files.FileSections.ForEach(s => s.Files.RemoveAll(f => f.SharePointId == upload.SharePointId));
+            state.UploadedFiles.Remove(Guid.ParseExact(upload.SharePointId, "N"));
+        }
+    }
+
+    /// <summary>The documents are in: the upload stage is done and the next one starts.</summary>
+    public async Task SubmitDocuments(CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        lock (state.Sync)
+        {
+            var statuses = user.Dashboard?.Contact?.FolderStatuses ?? [];
+            var upload = statuses.FirstOrDefault(x => x.Progress == Progress.UploadingDocuments);
+            if (upload is null)
+            {
+                return;
+            }
+            upload.State = State.Past;
+            upload.When = DateTime.Now;
+            if (statuses.Skip(statuses.IndexOf(upload)).FirstOrDefault(x => x.State == State.Upcoming) is { } next)
+            {
+                next.State = State.Current;
+                next.When = DateTime.Now;
+            }
+        }
+        Console.WriteLine($"[upload] {user.Email} submitted their documents.");
+    }
+
     /// <summary>The customer's bankruptcy form as stored (the form asks for it once bankruptcy is chosen).</summary>
     public async Task<BankruptcyFormModel?> GetBankruptcyForm(CallContext context = default)
     {
         var (user, _) = await tokens.RequireUser(context);
         return user.Dashboard?.BankruptcyForm ?? new BankruptcyFormModel();
     }
-    public Task UpdateBankruptcyForm(BankruptcyFormModel bankruptcyForm, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<EnvelopeDto?> CreateAnnatureEnvelope(CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<EnvelopeDto?> SubmitDirectDebitDetails(DirectDebitDetailsDto directDebitDetails, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<EnvelopeDto?> GetAnnatureSigningToken(EnvelopeDto envelope, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<EnvelopeDto?> ClearRecipientDeclinedStatus(EnvelopeDto declinedRecipient, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<EnvelopeCompletionCheck?> AnnatureLongPollingCheck(EnvelopeDto envelope, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<EnvelopeCompletionCheck?> AnnatureCheckCompleteOnDialogClosed(EnvelopeDto envelope, CallContext context = default) => throw Rpc.Unimplemented();
+
+    public async Task UpdateBankruptcyForm(BankruptcyFormModel bankruptcyForm, CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        lock (state.Sync)
+        {
+            (user.Dashboard ?? throw Rpc.Fail(StatusCode.NotFound, "There is no case to save to.")).BankruptcyForm = bankruptcyForm;
+        }
+        Console.WriteLine($"[appform] {user.Email} saved the additional questions (submitted: {bankruptcyForm.IsSubmit}).");
+    }
+
+    /// <summary>
+    /// Stands in for the e-signing service: an envelope for the customer's solution, signed at the
+    /// stand-in's own page (/sign/{envelopeId}, the signing token the portal opens).
+    /// </summary>
+    public async Task<EnvelopeDto?> CreateAnnatureEnvelope(CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        var envelope = new EnvelopeDto
+        {
+            EnvelopeId = Guid.NewGuid(),
+            RecipientId = user.Id,
+            Solution = user.Dashboard?.FormData.SelectedSolution ?? ReviveSuggestion.NoSolutionSelected
+        };
+        envelope.SigningToken = $"{ServerUrl(context)}/sign/{envelope.EnvelopeId:N}";
+        envelope.SigningTokenExpiration = DateTime.UtcNow.AddDays(1);
+        lock (state.Sync)
+        {
+            var envelopes = (user.Dashboard ?? throw Rpc.Fail(StatusCode.NotFound, "There is no case to sign for.")).AnnatureEnvelopes ??= [];
+            envelopes.RemoveAll(x => x.RecipientId == envelope.RecipientId);
+            envelopes.Add(envelope);
+        }
+        Console.WriteLine($"[sign] Envelope for {user.Email}: {envelope.SigningToken}");
+        return envelope;
+    }
+
+    /// <summary>Stands in for the direct debit service: the details are kept and the envelope made.</summary>
+    public async Task<EnvelopeDto?> SubmitDirectDebitDetails(DirectDebitDetailsDto directDebitDetails, CallContext context = default)
+    {
+        var (user, _) = await tokens.RequireUser(context);
+        Console.WriteLine($"[directdebit] {user.Email}: {directDebitDetails.BankName}, BSB {directDebitDetails.BSB}, account {directDebitDetails.AccountNumber}.");
+        return await CreateAnnatureEnvelope(context);
+    }
+
+    public async Task<EnvelopeDto?> GetAnnatureSigningToken(EnvelopeDto envelope, CallContext context = default)
+    {
+        await tokens.RequireUser(context);
+        return Envelope(envelope);
+    }
+
+    /// <summary>A declined envelope is offered again: the decline is cleared.</summary>
+    public async Task<EnvelopeDto?> ClearRecipientDeclinedStatus(EnvelopeDto declinedRecipient, CallContext context = default)
+    {
+        await tokens.RequireUser(context);
+        var stored = Envelope(declinedRecipient);
+        lock (state.Sync)
+        {
+            stored.Declined = null;
+            stored.DeclinedReason = null;
+        }
+        return stored;
+    }
+
+    /// <summary>Holds the call up to 20 seconds until the envelope is signed or declined.</summary>
+    public async Task<EnvelopeCompletionCheck?> AnnatureLongPollingCheck(EnvelopeDto envelope, CallContext context = default)
+    {
+        await tokens.RequireUser(context);
+        var stored = Envelope(envelope);
+        for (var i = 0; i < 80 && stored.Completed is null && stored.Declined is null && !context.CancellationToken.IsCancellationRequested; i++)
+        {
+            await Task.Delay(250);
+        }
+        return Check(stored);
+    }
+
+    public async Task<EnvelopeCompletionCheck?> AnnatureCheckCompleteOnDialogClosed(EnvelopeDto envelope, CallContext context = default)
+    {
+        await tokens.RequireUser(context);
+        return Check(Envelope(envelope));
+    }
+
+    /// <summary>
+    /// The stand-in's signing page: the recipient signs, the envelope completes and the signing
+    /// stage of the case is done.
+    /// </summary>
+    public static bool Sign(BackendState state, Guid envelopeId)
+    {
+        lock (state.Sync)
+        {
+            var user = state.Users.FirstOrDefault(u => u.Dashboard?.AnnatureEnvelopes?.Any(e => e.EnvelopeId == envelopeId) == true);
+            var envelope = user?.Dashboard!.AnnatureEnvelopes.First(e => e.EnvelopeId == envelopeId);
+            if (envelope is null)
+            {
+                return false;
+            }
+            envelope.Completed ??= DateTime.UtcNow;
+            var statuses = user!.Dashboard!.Contact?.FolderStatuses ?? [];
+            if (statuses.FirstOrDefault(x => x.Progress == Progress.AuthorizeConfirm && x.State == State.Current) is { } signing)
+            {
+                signing.State = State.Past;
+                signing.When = DateTime.Now;
+                if (statuses.Skip(statuses.IndexOf(signing)).FirstOrDefault(x => x.State == State.Upcoming) is { } next)
+                {
+                    next.State = State.Current;
+                    next.When = DateTime.Now;
+                }
+            }
+            Console.WriteLine($"[sign] {user.Email} signed envelope {envelopeId:N}.");
+            return true;
+        }
+    }
+
+    private EnvelopeDto Envelope(EnvelopeDto envelope)
+    {
+        lock (state.Sync)
+        {
+            return state.Users.SelectMany(u => u.Dashboard?.AnnatureEnvelopes ?? []).FirstOrDefault(e => e.EnvelopeId == envelope?.EnvelopeId)
+                   ?? throw Rpc.Fail(StatusCode.NotFound, "This envelope could not be found.");
+        }
+    }
+
+    private static EnvelopeCompletionCheck Check(EnvelopeDto envelope)
+        => new() { IsUpdated = envelope.Completed is not null || envelope.Declined is not null, IsCompleted = envelope.Completed is not null };
+
+    private static FileSectionDto Section(FileCategoryCollectionDto files, FileTypeCategory category, string? identifier)
+    {
+        if (files.FileSections.FirstOrDefault(s => s.Category == category && s.CategoryIdentifier == identifier) is not { } section)
+        {
+            section = new FileSectionDto { Title = category.ToString().Humanize(LetterCasing.Title), Category = category, CategoryIdentifier = identifier, IsRequired = true };
+            files.FileSections.Add(section);
+        }
+        return section;
+    }
+
+    private static string ServerUrl(CallContext context)
+    {
+        var request = context.ServerCallContext!.GetHttpContext().Request;
+        return $"{request.Scheme}://{request.Host}";
+    }
 }

@@ -75,6 +75,25 @@ public static class BackendProgram
         });
         app.MapGrpcService<CreditorService>().EnableGrpcWeb().RequireCors(CorsPolicy);
 
+        // The customers' uploaded documents (a file's link on the upload page).
+        app.MapGet("/files/{id:guid}", (Guid id) =>
+        {
+            lock (state.Sync)
+            {
+                return state.UploadedFiles.TryGetValue(id, out var file)
+                    ? Results.File(file.Data, "application/octet-stream", file.FileName)
+                    : Results.NotFound();
+            }
+        });
+
+        // The e-signing service's signing page (an envelope's signing token): Sign completes it.
+        app.MapGet("/sign/{id:guid}", (Guid id) => Results.Content(
+            $"<html><body><h3>Signing documents</h3><p>Envelope {id:N}</p><form method=\"post\"><button id=\"sign\" type=\"submit\">Sign</button></form></body></html>",
+            "text/html"));
+        app.MapPost("/sign/{id:guid}", (Guid id) => AppformService.Sign(state, id)
+            ? Results.Content("<html><body><h3>Signed. You can close this window.</h3></body></html>", "text/html")
+            : Results.NotFound());
+
         // The creditor exports (ExportAll's link opens here in a new tab).
         app.MapGet("/creditor-exports/{id:guid}", (Guid id) =>
         {
