@@ -257,6 +257,13 @@ public sealed class AccountService(BackendState state, PartnerState partners, To
     public async Task<ReviveDataStoreDto?> GetDashboardSummary(CallContext context = default)
     {
         var user = await tokens.RequireSubject(context);
+        if (user.Dashboard is { } dashboard)
+        {
+            lock (state.Sync)
+            {
+                AppformService.FillSections(dashboard);
+            }
+        }
         return user.Dashboard ?? new ReviveDataStoreDto
         {
             Contact = new ContactDto { FullName = user.DisplayName, Email = user.Email, Phone = user.Phone },

@@ -158,21 +158,27 @@ public sealed class AppformService(BackendState state, TokenService tokens) : IA
         {
             return new FileCategoryCollectionDto();
         }
-        var manager = new CustomerFileIdentifierManager();
         lock (state.Sync)
         {
-            var wanted = d.FormData.DefaultSolution == ReviveSuggestion.Bankruptcy && d.BankruptcyForm is not null
-                ? manager.GetCustomerBankruptcyFormFileIdentifiers(d.FormData, d.BankruptcyForm)
-                : manager.GetCustomerAppFormFileIdentifiers(d.FormData);
-            foreach (var (category, identifiers) in wanted)
-            {
-                foreach (var identifier in identifiers)
-                {
-                    Section(d.Files, category, identifier);
-                }
-            }
-            return d.Files;
+            return FillSections(d);
         }
+    }
+
+    /// <summary>Adds the sections the form asks for to the stored ones (the dashboard carries them too).</summary>
+    public static FileCategoryCollectionDto FillSections(ReviveDataStoreDto d)
+    {
+        var manager = new CustomerFileIdentifierManager();
+        var wanted = d.FormData.DefaultSolution == ReviveSuggestion.Bankruptcy && d.BankruptcyForm is not null
+            ? manager.GetCustomerBankruptcyFormFileIdentifiers(d.FormData, d.BankruptcyForm)
+            : manager.GetCustomerAppFormFileIdentifiers(d.FormData);
+        foreach (var (category, identifiers) in wanted)
+        {
+            foreach (var identifier in identifiers)
+            {
+                Section(d.Files, category, identifier);
+            }
+        }
+        return d.Files;
     }
 
     /// <summary>Keeps the file in memory in its section; its link downloads it again.</summary>
