@@ -303,14 +303,11 @@ public class Progress : MainLayoutRevised
                 if (checkForUpdate.IsUpdated)
                 {
                     this.Services.Logger.LogInformation($"Successfully passed polling check. IsUpdated: {checkForUpdate.IsUpdated}; IsCompleted: {checkForUpdate.IsCompleted}");
-                    // Envelope has been updated, notify the component to refresh
+                    // Envelope has been updated, notify the component to refresh; CloseDialog
+                    // already shows the completion, so only a decline is handled here.
                     await CloseDialog(envelope);
 
-                    if (checkForUpdate.IsCompleted)
-                    {
-                        await EnvelopeCompletedHandler();
-                    }
-                    else
+                    if (!checkForUpdate.IsCompleted)
                     {
                         await AnnatureRecipientDeclinedHandler(envelope);
                     }
