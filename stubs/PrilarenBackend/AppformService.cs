@@ -367,11 +367,18 @@ public sealed class AppformService(BackendState state, TokenService tokens) : IA
     private static EnvelopeCompletionCheck Check(EnvelopeDto envelope)
         => new() { IsUpdated = envelope.Completed is not null || envelope.Declined is not null, IsCompleted = envelope.Completed is not null };
 
+    /// <summary>The files the backend makes for the customer to download; the others are theirs to upload.</summary>
+    private static readonly FileTypeCategory[] Downloads =
+    [
+        FileTypeCategory.AppFormPdf, FileTypeCategory.RapidIdReport, FileTypeCategory.BankruptcyFormPdf, FileTypeCategory.Proposal,
+        FileTypeCategory.CreditorProposal, FileTypeCategory.ZALVOROAdditionalDocuments, FileTypeCategory.Loa
+    ];
+
     private static FileSectionDto Section(FileCategoryCollectionDto files, FileTypeCategory category, string? identifier)
     {
         if (files.FileSections.FirstOrDefault(s => s.Category == category && s.CategoryIdentifier == identifier) is not { } section)
         {
-            section = new FileSectionDto { Title = category.ToString().Humanize(LetterCasing.Title), Category = category, CategoryIdentifier = identifier, IsRequired = true };
+            section = new FileSectionDto { Title = category.ToString().Humanize(LetterCasing.Title), Category = category, CategoryIdentifier = identifier, IsRequired = !Downloads.Contains(category) };
             files.FileSections.Add(section);
         }
         return section;
