@@ -53,5 +53,7 @@ public enum ReviveSuggestion : sbyte
     // named by the creditor debtor summary
     PaymentArrangement,
     // named by the admin partners page's bulk re-assign table
-    Creditor
+    Creditor,
+    // named by the upload page
+    SelfAdmin
 }
