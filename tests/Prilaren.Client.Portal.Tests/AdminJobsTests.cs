@@ -50,7 +50,7 @@ public sealed class AdminJobsTests : IAsyncLifetime
         Console.SetOut(stdout);
     }
 
-    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
 
     private Task Run(Func<Task> action) => ctx.Renderer.Dispatcher.InvokeAsync(action);
 

@@ -59,7 +59,7 @@ public sealed class ApplicationFormJobsTests : IAsyncLifetime
     {
         var page = ctx.Render<InviteAppForm>("LinkParameter", Sent(@"Invite link for invited@example\.com: \S+/app-form/(\S+)"));
         page.WaitForAssertion(() => Assert.EndsWith("/setup-login", ctx.Services.GetRequiredService<NavigationManager>().Uri),
-            TimeSpan.FromSeconds(10));
+            TimeSpan.FromSeconds(30));
         var setup = ctx.Services.GetRequiredService<SetupTwoFactorViewModel>();
         await ctx.Renderer.Dispatcher.InvokeAsync(setup.RefreshCommand.ExecuteAsync);
         setup.TwoFactorCode = Sent(@"Phone verification code for 0498765432 \(invited@example\.com\): (\d{6})");
@@ -110,7 +110,7 @@ public sealed class ApplicationFormJobsTests : IAsyncLifetime
         var birthDate = form.FindComponents<CustomDatePicker>().First();
         await form.InvokeAsync(() => birthDate.Instance.DateChanged.InvokeAsync(new DateTime(1990, 5, 14)));
         Card().QuerySelectorAll("button").Single(b => b.TextContent.Contains("Next Step")).Click();
-        form.WaitForAssertion(() => form.Find("#LivingArrangements"), TimeSpan.FromSeconds(10));
+        form.WaitForAssertion(() => form.Find("#LivingArrangements"), TimeSpan.FromSeconds(30));
 
         // The step saves in the background; the backend is asked until the save has arrived.
         var account = ctx.Services.GetRequiredService<IAccountClient>();

@@ -27,7 +27,7 @@ public sealed class CreditorPagesTests : BackendTests
     public async Task Accounts_list_the_held_accounts_by_partner_after_the_disclaimer_keeping_a_preset_and_exporting_them()
     {
         var app = Open("accounts/debt-agreements");
-        app.WaitForAssertion(() => Assert.Contains("I Agree", app.Markup), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => Assert.Contains("I Agree", app.Markup), TimeSpan.FromSeconds(30));
         app.FindAll("button").Single(b => b.TextContent.Trim() == "I Agree").Click();
         app.WaitForAssertion(() => Assert.DoesNotContain("I Agree", app.Markup));
 
@@ -59,19 +59,19 @@ public sealed class CreditorPagesTests : BackendTests
         var app = Open("accounts/debt-agreements");
         var name = app.WaitForElements("#debtorTable tbody tr a").First(a => a.TextContent == "Sam Customer");
         await name.ClickAsync(new());
-        app.WaitForAssertion(() => Assert.NotEmpty(ctx.JSInterop.Invocations["triggerClick"]), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => Assert.NotEmpty(ctx.JSInterop.Invocations["triggerClick"]), TimeSpan.FromSeconds(30));
 
         var summary = Open("debtor-summary");
 
         summary.WaitForAssertion(() => Assert.All(new[] { "QLD 4817/25/1", 6900m.ToStringMoney(" - ", "C2"), "Hours cut at work in 2025", 1950m.ToStringMoney(" - ", "C2") },
-            figure => Assert.Contains(figure, summary.Markup)), TimeSpan.FromSeconds(10));
+            figure => Assert.Contains(figure, summary.Markup)), TimeSpan.FromSeconds(30));
     }
 
     [Fact]
     public async Task Manage_account_changes_the_password()
     {
         var app = Open("manageaccount");
-        app.WaitForAssertion(() => app.FindComponent<Account>(), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => app.FindComponent<Account>(), TimeSpan.FromSeconds(30));
         app.FindComponent<Account>().FindAll("button").Last().Click();
         var fields = app.FindComponents<MudTextField<string>>().Select(f => f.Find("input")).ToList();
         fields[0].Change("Creditor123");

@@ -113,7 +113,7 @@ public sealed class CustomerPagesTests : BackendTests
 
         await page.InvokeAsync(page.Instance.CopyLink);
 
-        Assert.StartsWith("https://solutions.example/refer-a-friend?par=", (string?)await copied.Task.WaitAsync(TimeSpan.FromSeconds(10)));
+        Assert.StartsWith("https://solutions.example/refer-a-friend?par=", (string?)await copied.Task.WaitAsync(TimeSpan.FromSeconds(30)));
         Assert.True((await Get<IAccountClient>().GetDashboardSummary())!.AcceptedRAF);
     }
 

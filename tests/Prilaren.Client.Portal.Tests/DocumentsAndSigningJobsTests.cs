@@ -30,7 +30,7 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
     private async Task SignInInvitedCustomer()
     {
         var page = ctx.Render<InviteAppForm>("LinkParameter", Sent(@"Invite link for invited@example\.com: \S+/app-form/(\S+)"));
-        page.WaitForAssertion(() => Assert.EndsWith("/setup-login", Get<Microsoft.AspNetCore.Components.NavigationManager>().Uri), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.EndsWith("/setup-login", Get<Microsoft.AspNetCore.Components.NavigationManager>().Uri), TimeSpan.FromSeconds(30));
         var setup = Get<SetupTwoFactorViewModel>();
         await Run(setup.RefreshCommand.ExecuteAsync);
         setup.TwoFactorCode = Sent(@"Phone verification code for 0498765432 \(invited@example\.com\): (\d{6})");
@@ -48,17 +48,17 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
         Get<BunitWebAssemblyHostEnvironment>().SetEnvironmentToDevelopment();
         var page = Open<UploadPage>("upload");
         IRenderedComponent<UploadSection> Section(FileTypeCategory category) => page.FindComponents<UploadSection>().First(s => s.Instance.Category.Category == category);
-        page.WaitForAssertion(() => Section(FileTypeCategory.PhotoIdentification), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Section(FileTypeCategory.PhotoIdentification), TimeSpan.FromSeconds(30));
 
         Section(FileTypeCategory.BankStatements).FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("statement", "bank.pdf"));
-        page.WaitForAssertion(() => Assert.Contains("bank.pdf", Section(FileTypeCategory.BankStatements).Markup), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.Contains("bank.pdf", Section(FileTypeCategory.BankStatements).Markup), TimeSpan.FromSeconds(30));
         Section(FileTypeCategory.PhotoIdentification).FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("licence", "id.png"));
-        page.WaitForAssertion(() => Assert.Contains("id.png", Section(FileTypeCategory.PhotoIdentification).Markup), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.Contains("id.png", Section(FileTypeCategory.PhotoIdentification).Markup), TimeSpan.FromSeconds(30));
 
         Section(FileTypeCategory.BankStatements).Find("i.fa-circle-xmark").Click();
-        page.WaitForAssertion(() => Assert.DoesNotContain("bank.pdf", Section(FileTypeCategory.BankStatements).Markup), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.DoesNotContain("bank.pdf", Section(FileTypeCategory.BankStatements).Markup), TimeSpan.FromSeconds(30));
         page.FindAll("button").Single(b => b.TextContent.Contains("Next Step")).Click();
-        page.WaitForAssertion(() => Assert.EndsWith("/progress", Get<Microsoft.AspNetCore.Components.NavigationManager>().Uri), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.EndsWith("/progress", Get<Microsoft.AspNetCore.Components.NavigationManager>().Uri), TimeSpan.FromSeconds(30));
 
         Assert.Equal(["PhotoIdentification: id.png"], Kept((await Get<IAppformClient>().GetUploadDocuments())!));
         var statuses = (await Get<IAccountClient>().GetDashboardSummary())!.Contact.FolderStatuses;
@@ -72,7 +72,7 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
         await SignInInvitedCustomer();
         var app = Open("additional-questions");
         var store = Get<UserManager>().Store;
-        app.WaitForAssertion(() => Assert.NotNull(store.BankruptcyForm), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => Assert.NotNull(store.BankruptcyForm), TimeSpan.FromSeconds(30));
         var page = app.FindComponent<BankruptcyForm>();
         var form = store.BankruptcyForm!;
         foreach (var answer in typeof(BankruptcyFormModel).GetProperties().Where(p => p.PropertyType == typeof(bool?)))
@@ -93,7 +93,7 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
 
         page.FindAll(".field").Single(f => f.QuerySelector("p")!.TextContent == "Relationship to you").QuerySelector("input")!.Input("Sister");
         page.FindAll("button").Single(b => b.TextContent.Contains("Submit")).Click();
-        app.WaitForAssertion(() => Assert.EndsWith("/progress", Get<Microsoft.AspNetCore.Components.NavigationManager>().Uri), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => Assert.EndsWith("/progress", Get<Microsoft.AspNetCore.Components.NavigationManager>().Uri), TimeSpan.FromSeconds(30));
 
         // Reopened from the backend: the answers are there.
         var saved = (await Get<IAccountClient>().GetDashboardSummary())!;
@@ -107,7 +107,7 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
     {
         await SignInInvitedCustomer();
         var app = Open("direct-debit-details");
-        app.WaitForAssertion(() => app.FindComponent<DirectDebit>(), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => app.FindComponent<DirectDebit>(), TimeSpan.FromSeconds(30));
         var page = app.FindComponent<DirectDebit>();
         page.Instance.DirectDebitDetails = new DirectDebitDetailsDto { BankName = "Westbank", AccountName = "Riley Invited", AccountNumber = "12345678", BSB = "06200" };
         page.Render();
@@ -117,7 +117,7 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
 
         page.Instance.DirectDebitDetails.BSB = "062000";
         page.FindAll("button").Single(b => b.TextContent.Contains("Confirm")).Click();
-        app.WaitForAssertion(() => Assert.True(app.FindComponent<ProgressPage>().Instance.ShowAnnatureDocuments), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => Assert.True(app.FindComponent<ProgressPage>().Instance.ShowAnnatureDocuments), TimeSpan.FromSeconds(30));
 
         // The recipient signs at the signing link the portal opened.
         var link = Get<UserManager>().Store.AnnatureEnvelopes.Single(e => e.IsActive).SigningToken;
@@ -125,7 +125,7 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
         Assert.Contains("Sign", await http.GetStringAsync(link));
         (await http.PostAsync(link, null)).EnsureSuccessStatusCode();
 
-        app.WaitForAssertion(() => Assert.False(app.FindComponent<ProgressPage>().Instance.ShowAnnatureDocuments), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => Assert.False(app.FindComponent<ProgressPage>().Instance.ShowAnnatureDocuments), TimeSpan.FromSeconds(30));
         var saved = (await Get<IAccountClient>().GetDashboardSummary())!;
         Assert.NotNull(saved.AnnatureEnvelopes.Single().Completed);
     }

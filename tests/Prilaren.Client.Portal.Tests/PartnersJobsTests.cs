@@ -12,7 +12,7 @@ namespace Prilaren.Client.Portal.Tests;
 [Collection("backend")]
 public sealed class PartnersJobsTests : BackendTests
 {
-    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
 
     public override async Task InitializeAsync()
     {

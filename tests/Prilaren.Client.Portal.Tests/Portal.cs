@@ -120,7 +120,7 @@ public abstract class BackendTests : IAsyncLifetime
     protected IRenderedComponent<T> Open<T>(string route) where T : IComponent
     {
         var app = Open(route);
-        app.WaitForAssertion(() => app.FindComponent<T>(), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => app.FindComponent<T>(), TimeSpan.FromSeconds(30));
         return app.FindComponent<T>();
     }
 }

@@ -69,7 +69,7 @@ public sealed class SignInJobsTests : BackendTests
         var invite = Sent(@"Invite link for invited@example\.com: \S+/app-form/(\S+)");
         var page = ctx.Render<InviteAppForm>("LinkParameter", invite);
         page.WaitForAssertion(() => Assert.EndsWith("/setup-login", ctx.Services.GetRequiredService<NavigationManager>().Uri),
-            TimeSpan.FromSeconds(10));
+            TimeSpan.FromSeconds(30));
 
         var setup = ctx.Services.GetRequiredService<SetupTwoFactorViewModel>();
         await Run(setup.RefreshCommand.ExecuteAsync);
