@@ -22,41 +22,16 @@ namespace Prilaren.Client.Portal.Tests;
 
 /// <summary>The admin area's jobs, through its pages and view models against the backend stand-in.</summary>
 [Collection("backend")]
-public sealed class AdminJobsTests : IAsyncLifetime
+public sealed class AdminJobsTests : BackendTests
 {
-    private readonly TextWriter stdout = Console.Out;
-    private readonly StringWriter sent = new();
-    private TextWriter console = null!;
-    private WebApplication backend = null!;
-    private BunitContext ctx = null!;
-
-    public async Task InitializeAsync()
+    public override async Task InitializeAsync()
     {
-        Console.SetOut(console = TextWriter.Synchronized(sent));
-        backend = BackendProgram.Build("--urls", "http://127.0.0.1:0");
-        await backend.StartAsync();
-        ctx = Portal.Host(backend.Urls.First(), http11: true);
-        // The app's own authorization service (AddAuthorizationCore), in place of bunit's placeholder.
-        ctx.Services.AddSingleton<IAuthorizationService, DefaultAuthorizationService>();
+        await base.InitializeAsync();
         ctx.Render<MudPopoverProvider>();
         await SignInAsAdmin();
     }
 
-    public async Task DisposeAsync()
-    {
-        await ctx.DisposeAsync();
-        await backend.StopAsync();
-        await backend.DisposeAsync();
-        Console.SetOut(stdout);
-    }
-
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
-
-    private Task Run(Func<Task> action) => ctx.Renderer.Dispatcher.InvokeAsync(action);
-
-    private T Service<T>() where T : notnull => ctx.Services.GetRequiredService<T>();
-
-    private IEnumerable<string> Messages => Service<ISnackbar>().ShownSnackbars.Select(s => s.Message);
 
     /// <summary>The arguments of each call the page made to the named browser function.</summary>
     private List<IReadOnlyList<object?>> JsCalls(string identifier) =>
@@ -70,14 +45,14 @@ public sealed class AdminJobsTests : IAsyncLifetime
         login.Credentials.Password = "Admin1234";
         await Run(login.PerformLogin);
         login.AcceptedCreditorTerms = true;
-        lock (console) login.TwoFactorCode = Regex.Matches(sent.ToString(), @"2FA code for admin@example\.com: (\d{6})").Last().Groups[1].Value;
+        login.TwoFactorCode = Sent(@"2FA code for admin@example\.com: (\d{6})");
         await Run(login.FinishTwoFA);
-        Assert.EndsWith("/admin/search", Service<NavigationManager>().Uri);
+        Assert.EndsWith("/admin/search", Get<NavigationManager>().Uri);
     }
 
     private async Task<T> Loaded<T>() where T : IasViewModel
     {
-        var vm = Service<T>();
+        var vm = Get<T>();
         await Run(vm.Refresh);
         return vm;
     }
@@ -114,16 +89,16 @@ public sealed class AdminJobsTests : IAsyncLifetime
         await Run(() => list.AssumeDebtorInNewTabCommand.ExecuteAsync(list.Debtors.Single(d => d.Email == "jamie.rivers@example.com")));
 
         ctx.Render<LoadingTab>();   // the tab the Login button opens
-        Assert.EndsWith("/summary", Service<NavigationManager>().Uri);
-        Assert.Equal("Jamie Rivers", Service<UserManager>().Store.Contact.FullName);
-        Assert.Equal(4500m, Service<UserManager>().Store.Summary.BalanceRemaining);
+        Assert.EndsWith("/summary", Get<NavigationManager>().Uri);
+        Assert.Equal("Jamie Rivers", Get<UserManager>().Store.Contact.FullName);
+        Assert.Equal(4500m, Get<UserManager>().Store.Summary.BalanceRemaining);
 
         // What the AssumeIndicator shows, and its Admin Portal button.
-        var user = Service<IJwtStore>().GetCurrentUser();
+        var user = Get<IJwtStore>().GetCurrentUser();
         Assert.True(user.IsInRole("admin"));
         Assert.Equal(("2003", "Jamie Rivers"), (user.FindFirst("clnFldId")?.Value, user.FindFirst("dn")?.Value));
-        await Run(() => Service<UserManager>().NavigateAdmin(user));
-        Assert.EndsWith("/admin/search", Service<NavigationManager>().Uri);
+        await Run(() => Get<UserManager>().NavigateAdmin(user));
+        Assert.EndsWith("/admin/search", Get<NavigationManager>().Uri);
     }
 
     [Fact]
@@ -151,7 +126,7 @@ public sealed class AdminJobsTests : IAsyncLifetime
     [Fact]
     public async Task Folder_summary_opens_with_notes_and_makes_the_link_and_pdfs()
     {
-        var list = Service<EngagementViewModel>();
+        var list = Get<EngagementViewModel>();
         await Run(() => list.InitSetup);
         var robin = list.Debtors.Single(d => d.Email == "robin.walsh@example.com");
 
@@ -168,7 +143,7 @@ public sealed class AdminJobsTests : IAsyncLifetime
         await Run(() => list.GenerateLinkCommand.ExecuteAsync(robin));
         var link = (string)JsCalls("navigator.clipboard.writeText").Single()[0]!;
         var invite = new AppFormInviteDto { Id = Guid.Parse(link[(link.LastIndexOf('/') + 1)..]) };
-        Assert.NotNull(await Service<IAppformClient>().InviteLinkSetupAccount(invite));
+        Assert.NotNull(await Get<IAppformClient>().InviteLinkSetupAccount(invite));
 
         await Run(() => list.PDFCommand.ExecuteAsync(list.Debtors.Single(d => d.Email == "jesse.cole@example.com")));
         var pdfs = JsCalls("saveAsFile");
@@ -231,7 +206,7 @@ public sealed class AdminJobsTests : IAsyncLifetime
         Enter("User Email");
         page.WaitForAssertion(() => Assert.Contains("Role cst added to pat.newadmin@example.com", Messages), Wait);
 
-        var admins = (await Service<ISuperClient>().GetSystemInfo()).Admins;
+        var admins = (await Get<ISuperClient>().GetSystemInfo()).Admins;
         Assert.Equal("admin, cst", admins.Single(a => a.Email == "pat.newadmin@example.com").Consultant);
         var log = ctx.Render<Log>();
         log.WaitForAssertion(() => Assert.Contains("Role cst added to pat.newadmin@example.com", log.Markup), Wait);
@@ -250,7 +225,7 @@ public sealed class AdminJobsTests : IAsyncLifetime
         dialogs.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == "Update").Click();
 
         dialogs.WaitForAssertion(() => Assert.Contains("Password successfully updated.", Messages), Wait);
-        Assert.NotNull(await Service<IAccountClient>().PartialLogin(new LoginDto("admin@example.com", "NewAdmin5678")));
+        Assert.NotNull(await Get<IAccountClient>().PartialLogin(new LoginDto("admin@example.com", "NewAdmin5678")));
     }
 }
 

@@ -22,38 +22,8 @@ namespace Prilaren.Client.Portal.Tests;
 
 /// <summary>The application form's job, through the form page and its steps against the backend stand-in.</summary>
 [Collection("backend")]
-public sealed class ApplicationFormJobsTests : IAsyncLifetime
+public sealed class ApplicationFormJobsTests : BackendTests
 {
-    private readonly TextWriter stdout = Console.Out;
-    private readonly StringWriter sent = new();
-    private TextWriter console = null!;
-    private WebApplication backend = null!;
-    private BunitContext ctx = null!;
-
-    public async Task InitializeAsync()
-    {
-        Console.SetOut(console = TextWriter.Synchronized(sent));
-        backend = BackendProgram.Build("--urls", "http://127.0.0.1:0");
-        await backend.StartAsync();
-        ctx = Portal.Host(backend.Urls.First(), http11: true);
-        // The page checks its roles through AuthorizeView: the portal's own authorization, in place
-        // of bunit's placeholder.
-        ctx.Services.AddSingleton<IAuthorizationService, DefaultAuthorizationService>();
-    }
-
-    public async Task DisposeAsync()
-    {
-        await ctx.DisposeAsync();
-        await backend.StopAsync();
-        await backend.DisposeAsync();
-        Console.SetOut(stdout);
-    }
-
-    private string Sent(string pattern)
-    {
-        lock (console) return Regex.Matches(sent.ToString(), pattern).Last().Groups[1].Value;
-    }
-
     /// <summary>Riley, the invited customer, sets up a login from the invite link.</summary>
     private async Task SignInInvitedCustomer()
     {
