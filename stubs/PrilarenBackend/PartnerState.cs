@@ -8,6 +8,9 @@ using System.Text.Json;
 using Prilaren.Abstractions;
 using Prilaren.Abstractions.Creditor;
 using Prilaren.Abstractions.Dtos;
+using Prilaren.Abstractions.Dtos.LettersOfAuthority;
+using Prilaren.Abstractions.Forms;
+using Prilaren.Abstractions.Web;
 
 namespace Prilaren.Backend;
 
@@ -64,6 +67,11 @@ public sealed class PartnerState
     public Dictionary<Guid, PartnerLogin> Logins { get; } = new();
     /// <summary>Files made by ExportAll, served at /creditor-exports/{id}.</summary>
     public Dictionary<Guid, ExportDto> Exports { get; } = new();
+    /// <summary>
+    /// The letters of authority, one a debtor's creditor: for each debt of their application form
+    /// with a creditor contact, and each other account a contact holds of theirs. None sent at start.
+    /// </summary>
+    public List<LoaDto> Letters { get; } = [];
 
     private PartnerState(PartnerSeed seed)
     {
@@ -100,11 +108,46 @@ public sealed class PartnerState
         {
             BackendState.Normalise(debtor);
         }
+        var partners = new PartnerState(seed);
         lock (state.Sync)
         {
             state.Users.AddRange(seed.Debtors);
+            partners.Letters.AddRange(state.Users.Where(u => u.IsDebtor).SelectMany(partners.LettersOf));
         }
-        return new PartnerState(seed);
+        return partners;
+    }
+
+    /// <summary>The debtor's letters, not yet sent. Call under the state's lock.</summary>
+    private IEnumerable<LoaDto> LettersOf(BackendUser debtor)
+    {
+        var form = debtor.Dashboard?.FormData;
+        var debts = (form?.UnsecuredDebts.Cast<ILoa>() ?? []).Concat(form?.SecuredDebts.Cast<ILoa>() ?? [])
+            .Where(d => d.CreditorCntId is not null)
+            .Select(d => (Guid: d.Id, d.CreditorCntId!.Value, d.AccountNumber, d.AmountOwing, d.IsJoint, d.DebtType))
+            .ToList();
+        debts.AddRange(Accounts
+            .Where(a => a.ClnFldId == debtor.ClnFldId && debts.All(d => d.AccountNumber != a.AccountNumber))
+            .Select(a => (debtor.Creditors.FirstOrDefault(c => c.AccountNumber == a.AccountNumber), a))
+            .Select(x => (Guid.NewGuid(), x.a.CreditorCntId, x.a.AccountNumber, (double?)x.Item1?.OwedBeforeDA, x.Item1?.IsJointDebt, DebtType.Unsecured)));
+
+        var name = debtor.DisplayName;
+        var space = name.LastIndexOf(' ');
+        return debts.Select(d => new LoaDto
+        {
+            FirstName = space < 0 ? name : name[..space],
+            LastName = space < 0 ? string.Empty : name[(space + 1)..],
+            Email = debtor.Email,
+            IdentityId = debtor.Id,
+            ClnFldId = debtor.ClnFldId,
+            Tenant = debtor.Dashboard?.Tenant ?? default,
+            DebtGuid = d.Guid,
+            DebtType = d.DebtType,
+            CreditorCntId = d.Item2,
+            CreditorName = Contacts.FirstOrDefault(c => c.CntId == d.Item2)?.BusinessName ?? string.Empty,
+            AccountNumber = d.AccountNumber,
+            AmountOwing = d.AmountOwing,
+            IsJoint = d.IsJoint
+        });
     }
 
     /// <summary>

@@ -74,6 +74,18 @@ public static class BackendProgram
                 + string.Join("\n", logs.Select(l => $"{l.Timestamp:yyyy-MM-dd HH:mm:ss}  {l.Request}: {l.Message}")));
         });
         app.MapGrpcService<CreditorService>().EnableGrpcWeb().RequireCors(CorsPolicy);
+        app.MapGrpcService<LettersOfAuthorityService>().EnableGrpcWeb().RequireCors(CorsPolicy);
+
+        // A letter of authority's PDF (the LOA viewer's frame), by its debt.
+        app.MapGet("/letters/{id:guid}", (Guid id) =>
+        {
+            lock (state.Sync)
+            {
+                return partners.Letters.FirstOrDefault(l => l.DebtGuid == id) is { } letter
+                    ? Results.File(LettersOfAuthorityService.Pdf(letter), "application/pdf")
+                    : Results.NotFound();
+            }
+        });
 
         // The customers' uploaded documents (a file's link on the upload page).
         app.MapGet("/files/{id:guid}", (Guid id) =>

@@ -8,6 +8,7 @@ using Prilaren.Client.Portal.Components;
 using Prilaren.Client.Portal.Components.Table;
 using Prilaren.Client.Portal.Controls;
 using Prilaren.Client.Portal.Layouts;
+using Prilaren.Client.Portal.Pages.Clients;
 using Prilaren.Client.Services;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
@@ -46,7 +47,7 @@ public class AdminLoa : LoaBase
     /// Order of the filter options as they appear in the status dropdown.
     /// </summary>
     private static readonly HashSet<LoaStatus> LoaStatuses = [
-            LoaStatus.Initiated,
+            LoaStatus.Pending,
             LoaStatus.Confirmed,
             LoaStatus.Rejected,
             LoaStatus.Revoked
@@ -120,7 +121,7 @@ public class AdminLoa : LoaBase
         {
             // On failure the table gets an empty page with TotalItems left at zero, so the pager
             // resets instead of showing stale totals.
-            await services.App.DisplayMessage(ex, null, Models.OkayLevel.Error);
+            await services.App.DisplayMessage(ex, null, Client.Models.OkayLevel.Error);
             return new TableData<LoaDto>()
             {
                 Items = []
@@ -147,7 +148,7 @@ public class AdminLoa : LoaBase
         }
         catch (Exception ex)
         {
-            await services.App.DisplayMessage(ex, debtor.Email, Models.OkayLevel.Error);
+            await services.App.DisplayMessage(ex, debtor.Email, Client.Models.OkayLevel.Error);
         }
         finally
         {
@@ -336,7 +337,7 @@ public class AdminLoa : LoaBase
     private void RenderTable(RenderTreeBuilder builder)
     {
         builder.OpenComponent<CustomTable<LoaDto>>(0);
-        builder.AddComponentParameter(1, "ServerData", new Func<TableState, Task<TableData<LoaDto>>>(GetLoasFromServer));
+        builder.AddComponentParameter(1, "ServerData", new Func<TableState, CancellationToken, Task<TableData<LoaDto>>>((state, _) => GetLoasFromServer(state)));
         builder.AddComponentParameter(2, "Height", "590px");
         builder.AddComponentParameter(3, "Hover", true);
         builder.AddComponentParameter(4, "IsBusy", IsBusy);
@@ -370,13 +371,13 @@ public class AdminLoa : LoaBase
         builder.AddMarkupContent(10, CellIndent);
         RenderHeader(builder, LoaField.Duration, false);
         builder.AddMarkupContent(11, CellIndent);
-        RenderHeader(builder, LoaField.Creditor, false);
+        RenderHeader(builder, LoaField.CreditorName, false);
         builder.AddMarkupContent(12, CellIndent);
-        RenderHeader(builder, LoaField.RequestDate, true);
+        RenderHeader(builder, LoaField.StartDate, true);
         builder.AddMarkupContent(13, CellIndent);
         RenderHeader(builder, LoaField.ConfirmationDate, true);
         builder.AddMarkupContent(14, CellIndent);
-        RenderHeader(builder, LoaField.Outcome, true);
+        RenderHeader(builder, LoaField.Voting, true);
     }
 
     private static void RenderHeader(RenderTreeBuilder builder, LoaField field, bool centered)
@@ -443,12 +444,12 @@ public class AdminLoa : LoaBase
             content => content.AddContent(0, LoaField.Duration.GetFieldValue(context)));
         builder.AddMarkupContent(13, CellIndent);
 
-        RenderTextCell(builder, LoaField.Creditor.GetFieldValue(context), null,
-            content => content.AddContent(0, LoaField.Creditor.GetFieldValue(context)));
+        RenderTextCell(builder, LoaField.CreditorName.GetFieldValue(context), null,
+            content => content.AddContent(0, LoaField.CreditorName.GetFieldValue(context)));
         builder.AddMarkupContent(14, CellIndent);
 
         RenderTextCell(builder, null, "center",
-            content => content.AddContent(0, LoaField.RequestDate.GetFieldValue(context)));
+            content => content.AddContent(0, LoaField.StartDate.GetFieldValue(context)));
         builder.AddMarkupContent(15, CellIndent);
 
         RenderTextCell(builder, null, "center",

@@ -112,7 +112,7 @@ public class LoaDialogue : ComponentBase
             // next step is never reset, so that row keeps showing loading dots and ignores clicks
             // until the dialog is rebuilt.
             loa.LoaSent = true;
-            loa.LoaStatus = LoaStatus.Sent;
+            loa.LoaStatus = LoaStatus.Pending;
             ButtonStates[loa.Id] = false;
 
             StateHasChanged();
@@ -170,7 +170,7 @@ public class LoaDialogue : ComponentBase
         foreach (var debt in debts)
         {
             debt.LoaSent = true;
-            debt.LoaStatus = LoaStatus.Sent;
+            debt.LoaStatus = LoaStatus.Pending;
         }
 
         // Not reached if the call throws, so the button then stays in its loading state.
@@ -195,8 +195,8 @@ public class LoaDialogue : ComponentBase
             BackdropClick = true,
             NoHeader = true
         });
-        builder.AddComponentParameter(3, "IsVisible", IsVisible);
-        builder.AddComponentParameter(4, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, value => IsVisible = value));
+        builder.AddComponentParameter(3, "Visible", IsVisible);
+        builder.AddComponentParameter(4, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => IsVisible = value));
         // Registered as a RenderFragment so the content is rebuilt on each dialog render, picking
         // up current button states.
         builder.AddAttribute(5, "DialogContent", (RenderFragment)BuildDialogContent);

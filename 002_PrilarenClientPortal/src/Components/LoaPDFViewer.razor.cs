@@ -59,10 +59,10 @@ public class LoaPDFViewer : ComponentBase
             BackdropClick = false,
             NoHeader = true
         });
-        builder.AddComponentParameter(3, "IsVisible", IsVisible);
+        builder.AddComponentParameter(3, "Visible", IsVisible);
         // This only changes the local parameter value and does not raise IsVisibleChanged, so the
         // parent is not told.
-        builder.AddComponentParameter(4, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, value => IsVisible = value));
+        builder.AddComponentParameter(4, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => IsVisible = value));
         builder.AddAttribute(5, "DialogContent", (RenderFragment)BuildDialogContent);
         builder.CloseComponent();
     }

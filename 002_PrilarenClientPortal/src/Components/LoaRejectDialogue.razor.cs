@@ -63,7 +63,7 @@ public partial class LoaRejectDialogue
 	/// </summary>
 	public async void Submit(bool IncorrectCustomer = false)
 	{
-		LoaStatus status = IncorrectCustomer ? LoaStatus.IncorrectCustomer : LoaStatus.Rejected;
+		LoaStatus status = IncorrectCustomer ? LoaStatus.IncorrectCreditor : LoaStatus.Rejected;
 		if (Loa.Status == status || IsRejected)
 			return;
 		

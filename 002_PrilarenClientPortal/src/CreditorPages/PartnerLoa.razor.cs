@@ -7,6 +7,7 @@ using Prilaren.Client.Portal.Components;
 using Prilaren.Client.Portal.Components.Table;
 using Prilaren.Client.Portal.Controls;
 using Prilaren.Client.Portal.Layouts;
+using Prilaren.Client.Portal.Pages.Clients;
 using Prilaren.Client.Portal.Services;
 using Prilaren.Client.Services;
 using Microsoft.AspNetCore.Authorization;
@@ -60,9 +61,9 @@ public partial class PartnerLoa : LoaBase
 
     private static readonly HashSet<LoaStatus> LoaStatuses = new()
     {
-        LoaStatus.Accepted,
+        LoaStatus.Confirmed,
         LoaStatus.Rejected,
-        LoaStatus.Proposed,
+        LoaStatus.Pending,
         LoaStatus.Finalised
     };
 

@@ -12,4 +12,6 @@ public enum LoaField : byte
     Status = 4,
     Voting = 5,
     CreditorName = 6,
+    Duration = 7,
+    ConfirmationDate = 8,
 }

@@ -12,5 +12,5 @@ public enum LoaStatus : byte
     Rejected = 3,
     Revoked = 4,
     IncorrectCreditor = 5,
-    Sent = 6,
+    Finalised = 6,
 }

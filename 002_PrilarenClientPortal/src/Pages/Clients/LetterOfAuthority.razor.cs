@@ -79,7 +79,7 @@ public abstract class LoaBase : ComponentBase
     /// </summary>
     public async Task RevokeLoa(LoaDto selected)
     {
-        const LoaStatus loaStatus = LoaStatus.CancelledRevoked;
+        const LoaStatus loaStatus = LoaStatus.Revoked;
         // An LOA that is already cancelled/revoked is not submitted again.
         if (loaStatus == selected.Status)
         {

@@ -93,6 +93,8 @@ public static class LoaExtensions
             LoaField.Status => "LOA Status",
             LoaField.Voting => "LOA Voting",
             LoaField.CreditorName => "Creditor Name",
+            LoaField.Duration => "Duration",
+            LoaField.ConfirmationDate => "Confirmation",
             _ => throw new ReviveException("Missing ZALVORO Field Description"),
         };
     }
@@ -105,6 +107,7 @@ public static class LoaExtensions
             LoaStatus.Rejected => "Rejected",
             LoaStatus.Revoked => "Revoked",
             LoaStatus.IncorrectCreditor => "Incorrect Creditor",
+            LoaStatus.Finalised => "Finalised",
             _ => throw new NotImplementedException($"Loa Status: {value} is not implemented for LoaStatus description."),
         };
 
@@ -120,6 +123,8 @@ public static class LoaExtensions
             "Start Date" => LoaField.StartDate,
             "LOA Status" => LoaField.Status,
             "LOA Voting" => LoaField.Voting,
+            "Duration" => LoaField.Duration,
+            "Confirmation" => LoaField.ConfirmationDate,
             _ => throw new ReviveException("Missing LOA field name."),
         };
 
@@ -137,6 +142,8 @@ public static class LoaExtensions
             LoaField.StartDate => loa.StartDate?.ToString("d MMM yyyy"),
             LoaField.Status => loa.Status.SetLoaStatusHtml(),
             LoaField.CreditorName => loa.CreditorName,
+            LoaField.Duration => loa.StartDate is { } sent ? $"{(DateTime.Today - sent.Date).Days} days" : null,
+            LoaField.ConfirmationDate => loa.Status.SetLoaStatusHtml(),
             _ => throw new ReviveException("LOA Field value is not implemented/mapped."),
         };
     }

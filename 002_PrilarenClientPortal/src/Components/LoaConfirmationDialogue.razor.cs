@@ -57,7 +57,7 @@ namespace Prilaren.Client.Portal.Components
             // Set before the await so a second click returns at the guard above, and so the button
             // shows loading dots while the request runs.
             IsConfimed = true;
-            const LoaStatus requiredStatus = LoaStatus.ConfirmedByDebtor;
+            const LoaStatus requiredStatus = LoaStatus.Confirmed;
 
             // Nothing is sent when the status is already ConfirmedByDebtor or validation fails;
             // the dialog just closes.
@@ -79,7 +79,7 @@ namespace Prilaren.Client.Portal.Components
             catch (Exception e)
             {
                 Loa.Status = previousStatus;
-                await Services.App.DisplayMessage(e.Message, Models.OkayLevel.Error);
+                await Services.App.DisplayMessage(e.Message, Client.Models.OkayLevel.Error);
             }
             finally
             {
