@@ -58,13 +58,14 @@ public partial class LoaRejectDialogue
 	}
 
 	/// <summary>
-	/// Returns early if the LOA already has the target status or a submission is in flight;
+	/// Returns early if the LOA already has the target status, a submission is in flight or the
+	/// reason fails LoaRejectValidator;
 	/// IsRejected doubles as the busy flag that swaps both buttons to loading dots.
 	/// </summary>
 	public async void Submit(bool IncorrectCustomer = false)
 	{
 		LoaStatus status = IncorrectCustomer ? LoaStatus.IncorrectCreditor : LoaStatus.Rejected;
-		if (Loa.Status == status || IsRejected)
+		if (Loa.Status == status || IsRejected || !Validation.Validate())
 			return;
 		
 		IsRejected = true;
