@@ -1,0 +1,79 @@
+using Bunit;
+using MudBlazor;
+using Prilaren.Abstractions.Dtos;
+using Prilaren.Abstractions.Dtos.LettersOfAuthority;
+using Prilaren.Abstractions.Enums;
+using Prilaren.Client.Services;
+
+namespace Prilaren.Client.Portal.Tests;
+
+/// <summary>Letters of authority: the customer answers, the admin sends, the creditor answers; against the stand-in.</summary>
+[Collection("backend")]
+public sealed class LettersOfAuthorityJobsTests : BackendTests
+{
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
+
+    private async Task SignInAs(string email, string password)
+    {
+        var account = Get<IAccountClient>();
+        await account.StartTwoFactor(new UpdateDetailsRequestDto { Email = email, Password = password });
+        var token = await account.Finish2FALogin(new UpdateDetailsRequestDto { Email = email, Number = Sent($@"2FA code for {email.Replace(".", @"\.")}: (\d{{6}})") });
+        await Run(() => Get<UserManager>().Login(token));
+    }
+
+    private static void Click(IRenderedComponent<App> app, string text, int row = -1) =>
+        (row < 0 ? app.FindAll("button") : app.FindAll("tbody tr")[row].QuerySelectorAll("button"))
+            .First(b => b.TextContent.Trim() == text).Click();
+
+    [Fact]
+    public async Task Customer_sees_a_letter_per_creditor_and_rejects_one_only_with_a_reason()
+    {
+        await SignIn();
+        var app = Open("letters-of-authority");
+        app.WaitForAssertion(() => Assert.Equal(3, app.FindAll("table.loa-table tbody tr").Count), Wait);
+        Assert.Contains("Bright Energy", app.Markup);
+
+        Click(app, "Reject", row: 2);
+        Click(app, "Reject Authority");
+        app.WaitForAssertion(() => Assert.Contains("A reason must be provided for the rejection.", app.Markup), Wait);
+        Assert.Equal(LoaStatus.None, (await Get<ILettersOfAuthorityClient>().GetClientLettersOfAuthority(new GetClientLoaDto { ClnFldId = 2001 }))[2].Status);
+
+        app.Find(".mud-dialog textarea").Input("Paid out last year.");
+        Click(app, "Reject Authority");
+        app.WaitForAssertion(() => Assert.Contains("Rejected", app.FindAll("table.loa-table tbody tr")[2].TextContent), Wait);
+        var kept = await Get<ILettersOfAuthorityClient>().GetClientLettersOfAuthority(new GetClientLoaDto { ClnFldId = 2001 });
+        Assert.Equal((LoaStatus.Rejected, "Paid out last year."), kept.Where(l => l.CreditorName == "Bright Energy").Select(l => (l.Status, l.RejectMessage)).Single());
+    }
+
+    [Fact]
+    public async Task Admin_lists_the_letters_and_sends_one_then_all_and_only_the_creditors_letters_reach_it()
+    {
+        await SignInAs("admin@example.com", "Admin1234");
+        ctx.Render<MudPopoverProvider>();
+        var client = Get<ILettersOfAuthorityClient>();
+        var sams = await client.GetClientLettersOfAuthority(new GetClientLoaDto { ClnFldId = 2001 });
+
+        // As the LOA dialog sends them: one, then all.
+        await client.SendLoa(new SendLoaRequest { DebtGuid = sams[0].DebtGuid, Tenant = sams[0].Tenant, IsSecured = false });
+        var app = Open("admin/letters-of-authority");
+        app.WaitForAssertion(() => Assert.Equal(9, app.FindAll("tbody tr").Count), Wait);
+        Assert.Single(app.FindAll("tbody tr"), r => r.TextContent.Contains("Pending"));
+        await client.SendAllLoa(new SendAllLoaRequests { LoaRequests = sams.Select(l => new SendLoaRequest { DebtGuid = l.DebtGuid, Tenant = l.Tenant, IsSecured = false }).ToList() });
+        Assert.Equal(3, (await client.GetAdminLettersOfAuthority(new GetLoasRequest { PageSize = 25, FilterStatuses = [LoaStatus.Pending] }))!.TotalItems);
+        Assert.Contains("emailed to Southern Cross Personal Loans at loans+loa@southerncross.example", Sent("(SendLoa: .*Southern Cross.*)"));
+
+        // The creditor (Harbour Bank's collections) sees Sam's Harbour letter only, and rejects it.
+        await SignInAs("creditor@example.com", "Creditor123");
+        var partner = Open("accounts/letters-of-authority");
+        partner.WaitForAssertion(() => Assert.Single(partner.FindAll("tbody tr")), Wait);
+        Assert.Contains("4564123412345678", partner.Markup);
+        partner.FindAll("tbody tr button").First(b => b.TextContent.Trim() == "Reject").Click();
+        partner.Find(".mud-dialog textarea").Input("Not our customer.");
+        partner.FindAll("button").First(b => b.TextContent.Trim() == "Incorrect Customer").Click();
+        partner.WaitForAssertion(() => Assert.Contains("answered the letter of authority to Harbour Bank Credit Card for Sam Customer: IncorrectCreditor", Sent("(SubmitLOAResponse: .*)")), Wait);
+
+        await SignInAs("admin@example.com", "Admin1234");
+        var answered = (await client.GetAdminLettersOfAuthority(new GetLoasRequest { PageSize = 25, SearchTerm = "4564123412345678", FilterStatuses = [] }))!.Items.Single();
+        Assert.Equal((LoaStatus.IncorrectCreditor, "Not our customer."), (answered.Status, answered.RejectMessage));
+    }
+}
