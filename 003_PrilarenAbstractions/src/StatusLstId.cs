@@ -72,6 +72,14 @@ namespace Prilaren.Abstractions
         // named by the admin lists' status chips and SMS page
         DocumentsSent = 67,
         DocumentsSigned = 68,
-        FOS_ARR = 69
+        FOS_ARR = 69,
+
+        // named by the admin hardship plan page's status filter
+        DocumentsReceived = 70,
+        Sent = 71,
+        Plan = 72,
+        Accepted = 73,
+        OutOfLimits = 74,
+        WithDraw = 75
     }
 }

@@ -67,7 +67,7 @@ public class AdminZALVORO : ZALVOROProposalBase
         StatusLstId.Plan,
         StatusLstId.Accepted,
         StatusLstId.OutOfLimits,
-        StatusLstId.Completed,
+        StatusLstId.ZALVOROCompleted642,
         StatusLstId.WithDraw
     ];
     private void OnSearch(string text)
@@ -480,7 +480,7 @@ public class AdminZALVORO : ZALVOROProposalBase
         builder.AddAttribute(73, "class", "content-container");
 
         builder.OpenComponent<CustomTable<PlanDto>>(74);
-        builder.AddComponentParameter(75, "ServerData", new Func<TableState, Task<TableData<PlanDto>>>(GetProposalPackagesFromServer));
+        builder.AddComponentParameter(75, "ServerData", new Func<TableState, CancellationToken, Task<TableData<PlanDto>>>((state, _) => GetProposalPackagesFromServer(state)));
         builder.AddComponentParameter(76, "Height", "590px");
         builder.AddComponentParameter(77, "FixedHeader", true);
         builder.AddComponentParameter(78, "Loading", IsBusy);
@@ -531,7 +531,7 @@ public class AdminZALVORO : ZALVOROProposalBase
         builder.AddContent(0, SortableHeader(ZALVOROField.FullName, FieldLabel(ZALVOROField.FullName)));
         builder.AddContent(1, SortableHeader(ZALVOROField.Email, FieldLabel(ZALVOROField.Email)));
         builder.AddContent(2, SortableHeader(ZALVOROField.ResponseDeadline, label => label.AddMarkupContent(0, "<span>Response<br>Deadline</span>")));
-        builder.AddContent(3, SortableHeader(ZALVOROField.Status, FieldLabel(ZALVOROField.Status)));
+        builder.AddContent(3, SortableHeader(ZALVOROField.PlanStatus, FieldLabel(ZALVOROField.PlanStatus)));
         builder.AddContent(4, SortableHeader(ZALVOROField.ExpectedEndDate, label => label.AddMarkupContent(0, "<span>Expected<br>End Date</span>")));
         builder.AddContent(5, SortableHeader(ZALVOROField.Outcome, FieldLabel(ZALVOROField.Outcome)));
         builder.OpenComponent<MudTh>(6);
@@ -587,7 +587,7 @@ public class AdminZALVORO : ZALVOROProposalBase
 
         builder.AddContent(2, FieldCell(ZALVOROField.Email, context, showTitle: true));
         builder.AddContent(3, FieldCell(ZALVOROField.ResponseDeadline, context));
-        builder.AddContent(4, FieldCell(ZALVOROField.Status, context));
+        builder.AddContent(4, FieldCell(ZALVOROField.PlanStatus, context));
         builder.AddContent(5, FieldCell(ZALVOROField.ExpectedEndDate, context));
         builder.AddContent(6, FieldCell(ZALVOROField.Outcome, context));
 

@@ -170,7 +170,7 @@ public class NotificationGroup : ComponentBase
       .Concat(NotificationHub.Preferences
       .Where(x => x.ChildToggleOptions != null && x.IsActive)
       .SelectMany(x => x.ChildToggleOptions ?? new List<ToggleOptions>()))
-      .Where(x => x.IsActive && x.Type is not NotificationType.Unknown)
+      .Where(x => x.IsActive && x.Type is not NotificationType.None)
       .Select(x => x.Type);
 
     // This is an inner join, so a type listed twice among the active options returns each matching

@@ -13,10 +13,16 @@ public partial class ZALVOROProposals : ZALVOROProposalBase
 {
     [AllowNull]
     public CustomTable<ProposalExpandedDto> ProposalsTable;
-    public ProposalTableData ProposalsTableData { get; set; }
-    List<ZALVOROField> SelectedFields { get; set; }
-    public NotificationsControllerDto NotificationHub { get; set; }
+    public ProposalTableData ProposalsTableData { get; set; } = new();
+    List<ZALVOROField> SelectedFields { get; set; } = [ZALVOROField.AccountNo, ZALVOROField.OfferAmount, ZALVOROField.ResponseDeadline, ZALVOROField.NUMBER_OF_DEBTORS, ZALVOROField.VotingButton];
+    public NotificationsControllerDto NotificationHub { get; set; } = new();
     ProposalResponseType _selectedStatus;
+
+    public Task OnSelectVotingFilterUpdated(ProposalResponseType status)
+    {
+        _selectedStatus = status;
+        return ProposalsTable.ReloadServerData();
+    }
 
     public Task UpdateNotificationToolbar(bool type)
     {

@@ -43,6 +43,8 @@ public static class TemporaryHardshipPlanEnumExtensions
             ZALVOROField.Term => "Term",
             ZALVOROField.DateAccepted => "Date Accepted",
             ZALVOROField.DateRejected => "Date Rejected",
+            ZALVOROField.OfferPercentage => "Offer %",
+            ZALVOROField.VotingDate => "Voting Date",
             _ => throw new ReviveException("Missing ZALVORO Field Description")
         };
     }
@@ -64,6 +66,7 @@ public static class TemporaryHardshipPlanEnumExtensions
             ZALVOROField.ExpectedEndDate => 
                 plan.CommencementDate?.GetEndDate(plan.Frequency, plan.Term - 1).ToString("d MMM yyyy"),
             ZALVOROField.PlanStatus => GetZALVORODescription(plan.Status),
+            ZALVOROField.Outcome => plan.Terminated != null ? "Terminated" : plan.Completed != null ? "Completed" : null,
             _ => throw new ReviveException("ZALVORO Field value is not implemented/mapped.")
         };
     }
@@ -90,6 +93,7 @@ public static class TemporaryHardshipPlanEnumExtensions
             ZALVOROField.DateAccepted => expandedProposal.VotingDate?.ToString("dd/MM/yyyy"),
             ZALVOROField.DateRejected => expandedProposal.VotingDate?.ToString("dd/MM/yyyy"),
             ZALVOROField.Term => $"{expandedProposal.Term} months",
+            ZALVOROField.OfferPercentage => expandedProposal.UnsecuredDebt == 0 ? null : (expandedProposal.OfferAmount / expandedProposal.UnsecuredDebt).ToString("P2"),
             _ => throw new NotImplementedException("Proposal Field value not implemented.")
         };
     }
@@ -110,6 +114,12 @@ public static class TemporaryHardshipPlanEnumExtensions
             StatusLstId.ZALVOROActive641 => "Active",
             StatusLstId.ZALVOROTerminated643 => "Terminated",
             StatusLstId.ZALVOROCompleted642 => "Completed",
+            StatusLstId.DocumentsReceived => "Documents Received",
+            StatusLstId.Sent => "Sent",
+            StatusLstId.Plan => "Plan",
+            StatusLstId.Accepted => "Accepted",
+            StatusLstId.OutOfLimits => "Out of Limits",
+            StatusLstId.WithDraw => "Withdrawn",
             _ => throw new NotImplementedException($"Status Id: {value} is not implemented for ZALVORO description.")
         };
     }

@@ -70,4 +70,6 @@ public enum FileTypeCategory : byte
     DebtorStatements = 49,
     LenderStatements = 50,
     VerificationType = 51,
+    // Hardship plan documents
+    RevisedProposal = 52,
 }

@@ -110,12 +110,12 @@ namespace Prilaren.Client.Portal.Components.ZALVOROProposal
 				CloseButton = false,
 				FullWidth = true,
 				MaxWidth = MaxWidth.Medium,
-				DisableBackdropClick = true,
+				BackdropClick = !true,
 				NoHeader = true
 			});
-			builder.AddComponentParameter(3, "IsVisible", IsVisible);
+			builder.AddComponentParameter(3, "Visible", IsVisible);
 			// Keeps the local flag in step when the dialog reports a visibility change.
-			builder.AddComponentParameter(4, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, value => { IsVisible = value; }));
+			builder.AddComponentParameter(4, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => { IsVisible = value; }));
 			builder.AddComponentParameter(5, "DialogContent", (RenderFragment)BuildDialogContent);
 			builder.CloseComponent();
 		}
@@ -230,7 +230,7 @@ namespace Prilaren.Client.Portal.Components.ZALVOROProposal
 				builder.AddComponentParameter(65, "Class", "primary");
 				// Proposal is already checked non-null above. The handler receives the same
 				// instance that is rendered here.
-				builder.AddComponentParameter(66, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => SelectProposalResponse(Proposal, ProposalResponseType.Approved)));
+				builder.AddComponentParameter(66, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => SelectProposalResponse(Proposal, ProposalResponseType.Accepted)));
 				builder.AddComponentParameter(67, "DisableRipple", true);
 				builder.AddComponentParameter(68, "ChildContent", (RenderFragment)(content =>
 				{

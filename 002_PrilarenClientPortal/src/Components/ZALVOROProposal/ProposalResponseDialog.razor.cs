@@ -135,13 +135,13 @@ public class ProposalResponseDialog : ComponentBase
             CloseButton = false,
             FullWidth = true,
             MaxWidth = MaxWidth.ExtraLarge,
-            DisableBackdropClick = true,
+            BackdropClick = !true,
             NoHeader = true
         });
-        builder.AddComponentParameter(3, "IsVisible", ShowDialog);
+        builder.AddComponentParameter(3, "Visible", ShowDialog);
         // This writes the visibility back to ShowDialog, so a close that MudDialog starts itself
         // is kept across re-renders of this component.
-        builder.AddComponentParameter(4, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, value => ShowDialog = value));
+        builder.AddComponentParameter(4, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => ShowDialog = value));
         builder.AddComponentParameter(5, "DialogContent", (RenderFragment)(dialog =>
         {
             // The overlay is tied to IsBusy and covers the dialog with a loading indicator while a

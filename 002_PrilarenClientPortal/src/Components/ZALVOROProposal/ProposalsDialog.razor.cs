@@ -8,6 +8,7 @@ using Microsoft.AspNetCore.Components.Web;
 using MudBlazor;
 using System.ComponentModel;
 using Prilaren.Client.Portal.Extensions;
+using Prilaren.Client.Portal.Components.Table;
 
 namespace Prilaren.Client.Portal.Components.ZALVOROProposal
 {
@@ -52,13 +53,13 @@ namespace Prilaren.Client.Portal.Components.ZALVOROProposal
                 CloseButton = false,
                 FullWidth = true,
                 MaxWidth = MaxWidth.Medium,
-                DisableBackdropClick = true,
+                BackdropClick = !true,
                 NoHeader = true
             });
-            builder.AddComponentParameter(3, "IsVisible", IsVisible);
+            builder.AddComponentParameter(3, "Visible", IsVisible);
             // Only this component's copy of IsVisible is updated here; nothing is sent back to the
             // parent.
-            builder.AddComponentParameter(4, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, (bool value) => { IsVisible = value; }));
+            builder.AddComponentParameter(4, "VisibleChanged", EventCallback.Factory.Create<bool>(this, (bool value) => { IsVisible = value; }));
             builder.AddAttribute(5, "DialogContent", (RenderFragment)BuildDialogContent);
             builder.CloseComponent();
         }
@@ -121,7 +122,7 @@ namespace Prilaren.Client.Portal.Components.ZALVOROProposal
         private void BuildHeader(RenderTreeBuilder builder)
         {
             AddHeaderCell(builder, 0, "Partner");
-            AddHeaderCell(builder, 1, TemporaryHardshipPlanEnumExtensions.Description(ZALVOROField.ReferenceNumber));
+            AddHeaderCell(builder, 1, TemporaryHardshipPlanEnumExtensions.Description(ZALVOROField.AccountNo));
             AddHeaderCell(builder, 2, "Outcome");
             AddHeaderCell(builder, 3, TemporaryHardshipPlanEnumExtensions.Description(ZALVOROField.OfferAmount));
             AddHeaderCell(builder, 4, TemporaryHardshipPlanEnumExtensions.Description(ZALVOROField.UnsecuredDebt));
@@ -154,15 +155,15 @@ namespace Prilaren.Client.Portal.Components.ZALVOROProposal
             {
                 cell.OpenComponent<MudText>(0);
                 cell.AddComponentParameter(1, "Color", Color.Primary);
-                cell.AddComponentParameter(2, "title", TemporaryHardshipPlanEnumExtensions.GetFieldValue(ZALVOROField.Partner, proposal));
-                cell.AddAttribute(3, "ChildContent", (RenderFragment)(text => text.AddContent(0, TemporaryHardshipPlanEnumExtensions.GetFieldValue(ZALVOROField.Partner, proposal))));
+                cell.AddComponentParameter(2, "title", TemporaryHardshipPlanEnumExtensions.GetFieldValue(ZALVOROField.CreditorName, proposal));
+                cell.AddAttribute(3, "ChildContent", (RenderFragment)(text => text.AddContent(0, TemporaryHardshipPlanEnumExtensions.GetFieldValue(ZALVOROField.CreditorName, proposal))));
                 cell.CloseComponent();
             }));
             builder.CloseComponent();
 
             // Sequence 1 is skipped; the region opened at 2 keeps AddTextCell's internal numbers
             // apart from the cells around it.
-            AddTextCell(builder, 2, proposal, ZALVOROField.ReferenceNumber, null);
+            AddTextCell(builder, 2, proposal, ZALVOROField.AccountNo, null);
 
             builder.OpenComponent<MudTd>(3);
             builder.AddAttribute(4, "ChildContent", (RenderFragment)(cell =>
@@ -191,7 +192,7 @@ namespace Prilaren.Client.Portal.Components.ZALVOROProposal
                 // Buttons appear only for a pending row while the shared deadline is still ahead.
                 // With an empty list, or a null deadline, the lifted comparison is false, so the
                 // row falls through to the text branch.
-                if (proposal.Response == ProposalResponseType.Pending && Proposals.FirstOrDefault()?.ResponseDeadline > DateTime.Now)
+                if (proposal.Response == ProposalResponseType.None && Proposals.FirstOrDefault()?.ResponseDeadline > DateTime.Now)
                 {
                     cell.OpenElement(0, "div");
                     cell.AddAttribute(1, "class", "proposals-button-group");

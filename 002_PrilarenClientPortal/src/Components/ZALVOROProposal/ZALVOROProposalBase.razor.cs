@@ -16,7 +16,7 @@ public abstract class ZALVOROProposalBase : ComponentBase
     public ProposalExpandedDto SelectedProposal { get; set; } = new();
     public PlanDto SelectedProposalPackage { get; set; } = new();
     public FileSectionDto AdditionalFilesSection { get; set; } = new()
-        { Title = "Upload Documents", Category = FileTypeCategory.External };
+        { Title = "Upload Documents", Category = FileTypeCategory.ZALVOROAdditionalDocuments };
     public List<DisplayFileDto> Files { get; set; } = new();
     public string SearchTerm { get; set; }
     public bool IsBusy { get; set; }
@@ -45,7 +45,7 @@ public abstract class ZALVOROProposalBase : ComponentBase
         try
         {
             // Other response types are ignored and leave the dialog closed.
-            if (responseStatus is ProposalResponseType.Accepted or ProposalResponseType.Denied)
+            if (responseStatus is ProposalResponseType.Accepted or ProposalResponseType.Rejected)
             {
                 ShowProposalResponseDialog = true;
                 SelectedProposalResponse = responseStatus;
@@ -116,7 +116,7 @@ public abstract class ZALVOROProposalBase : ComponentBase
             Files = await Services.AdminClient.GetPlanFiles(SelectedProposal.ToPlanDto());
             if (IsUpload)
             {
-                var forCreditor = Files.Where(x => x.Category == FileTypeCategory.External).ToList();
+                var forCreditor = Files.Where(x => x.Category == FileTypeCategory.ZALVOROAdditionalDocuments).ToList();
                 // Cleared first so reopening the panel does not append the previous proposal's
                 // files again.
                 AdditionalFilesSection.Files.Clear();
@@ -158,7 +158,7 @@ public abstract class ZALVOROProposalBase : ComponentBase
             Files = await Services.AdminClient.GetPlanFiles(proposalPackage);
             if (IsUpload)
             {
-                var forCreditor = Files.Where(x => x.Category == FileTypeCategory.External).ToList();
+                var forCreditor = Files.Where(x => x.Category == FileTypeCategory.ZALVOROAdditionalDocuments).ToList();
                 AdditionalFilesSection.Files.Clear();
                 AdditionalFilesSection.Files.AddRange(forCreditor);
                 Files.RemoveAll(forCreditor.Contains);
@@ -179,7 +179,7 @@ public abstract class ZALVOROProposalBase : ComponentBase
     {
         // Only proposals still awaiting a response are highlighted; any answered proposal gets no
         // style.
-        if (proposal.Response != ProposalResponseType.Processing) return string.Empty;
+        if (proposal.Response != ProposalResponseType.None) return string.Empty;
         
         // Lifted comparison: a null ResponseDeadline makes both checks false, so no colour is
         // applied. Red from 2 days before the deadline onward, e.g. deadline 10 Jun 12:00 UTC

@@ -66,7 +66,8 @@ public enum ProposalResponseType : byte
     WrongCreditor   = 40,
     NotLegal        = 50,
     Postponed       = 60,
-    RejectedWithCounterOffer = 70
+    RejectedWithCounterOffer = 70,
+    IncorrectCustomer = 80
 }
 
 /// <summary>
@@ -99,4 +100,13 @@ public enum ZALVOROField : byte
     Outcome         = 21,
     DebitAmount     = 22,
     CreditAmount    = 23,
+    OfferPercentage = 24,
+    VotingDate      = 25,
+    // named by the creditor's proposals table
+    LENDER_CASE_NUMBER = 26,
+    PROPOSAL_CODE   = 27,
+    TOTAL_POSITIVE_SURPLUS = 28,
+    ADVISER_ADDITIONAL_BUFFER = 29,
+    CREDITOR_PORTAL_STATUS = 30,
+    NUMBER_OF_DEBTORS = 31,
 }
