@@ -346,17 +346,18 @@ public static class PortalModelExtensions
     }
 
     /// <summary>
-    /// A NoResponse counts as Pending only while the deadline date is still ahead of today's local
-    /// date; on the deadline day itself it already reads No Response.
+    /// A NoResponse, or a proposal with no response recorded yet (None), counts as Pending only
+    /// while the deadline date is still ahead of today's local date; on the deadline day itself it
+    /// already reads No Response.
     /// </summary>
     public static (string ResponseText, string Colour, string Icon) DisplayOutcomeStatus(
         this ProposalResponseType response, DateTime? deadline = null) => response switch
         {
             ProposalResponseType.Accepted => ("Accepted", "accepted outcome", "fa-solid fa-circle-check"),
             ProposalResponseType.Rejected => ("Rejected", "rejected outcome", "fa-solid fa-circle-xmark"),
-            ProposalResponseType.DidntVote when deadline != null && deadline.Value.Date > DateTime.Now.Date =>
+            ProposalResponseType.DidntVote or ProposalResponseType.None when deadline != null && deadline.Value.Date > DateTime.Now.Date =>
                 ("Pending", "pending outcome", "fa-solid fa-arrows-rotate"),
-            ProposalResponseType.DidntVote =>
+            ProposalResponseType.DidntVote or ProposalResponseType.None =>
                 ("No Response", "no-response outcome", "fa-solid fa-circle-xmark"),
             ProposalResponseType.NotLegal =>
                 ("No Response", "rejected outcome", "fa-solid fa-diamond-exclamation"),

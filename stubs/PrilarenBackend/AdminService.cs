@@ -13,6 +13,9 @@ using Prilaren.Abstractions.Constants;
 using Prilaren.Abstractions.Creditor.ZALVORO;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Extensions;
+using Prilaren.Abstractions.Extensions.ZALVORO;
+using Prilaren.Abstractions.Forms;
+using Prilaren.Abstractions.Creditor;
 using Prilaren.Abstractions.Web;
 using Prilaren.Client.Services;
 using ProtoBuf.Grpc;
@@ -20,7 +23,7 @@ using CallContext = ProtoBuf.Grpc.CallContext;
 
 namespace Prilaren.Backend;
 
-public sealed class AdminService(BackendState state, TokenService tokens, IConfiguration config) : IAdminClient
+public sealed class AdminService(BackendState state, TokenService tokens, IConfiguration config, PlanState plans) : IAdminClient
 {
     private const string Admin = "admin";
 
@@ -239,14 +242,185 @@ public sealed class AdminService(BackendState state, TokenService tokens, IConfi
         return new TokenDto(tokens.IssueAssumed(admin, user));
     }
 
-    public Task<List<ProposalDto>?> GetPlanProposals(PlanDto planDto, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<ProposalPackageTableData?> GetPlans(ProposalPackageTableState table, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<List<TransactionDto>?> GetPlanPayments(PlanDto plan, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<CreatePlanRequest> GetPrePlanDetails(ReviveDebtorDto user, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task CreatePlanProposals(CreatePlanRequest request, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<List<DisplayFileDto>?> GetPlanFiles(PlanDto proposalPackage, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task<FileDto?> UploadPlanAdditionalFile(ProposalPackageUploadFileDto upload, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task DeletePlanAdditionalFile(ProposalPackageUploadFileDto upload, CallContext context = default) => throw Rpc.Unimplemented();
+    /// <summary>The plan's proposals, one per creditor account, with the creditors' responses.</summary>
+    public async Task<List<ProposalDto>?> GetPlanProposals(PlanDto planDto, CallContext context = default)
+    {
+        await tokens.RequireRole(context, Admin);
+        lock (state.Sync)
+        {
+            return plans.HolderOf(planDto.PlanId).Dashboard!.Proposals.ToList();
+        }
+    }
+
+    /// <summary>
+    /// One page of the plans for the table's statuses and search term (name or email), sorted by
+    /// SortField (SortDirection true: descending), else newest first; with the count per status.
+    /// </summary>
+    public async Task<ProposalPackageTableData?> GetPlans(ProposalPackageTableState table, CallContext context = default)
+    {
+        await tokens.RequireRole(context, Admin);
+        List<PlanDto> all;
+        lock (state.Sync)
+        {
+            all = plans.Holders().Select(u => u.Dashboard!.Plan).ToList();
+        }
+        var term = table.SearchTerm?.Trim();
+        var rows = all
+            .Where(p => table.Statuses.Count == 0 || table.Statuses.Contains(p.Status))
+            .Where(p => string.IsNullOrEmpty(term) || p.FullName.Contains(term, StringComparison.OrdinalIgnoreCase)
+                                                   || p.Email.Contains(term, StringComparison.OrdinalIgnoreCase))
+            .ToList();
+        Func<PlanDto, object?> key = table.SortField switch
+        {
+            ZALVOROField.FullName => p => p.LastName + " " + p.FirstName,
+            ZALVOROField.Email => p => p.Email,
+            ZALVOROField.ResponseDeadline => p => p.ResponseDeadline,
+            ZALVOROField.PlanStatus => p => p.Status,
+            ZALVOROField.ExpectedEndDate => p => p.CommencementDate?.AddMonths(p.Term),
+            _ => p => p.Created
+        };
+        var sorted = table.SortDirection || table.SortField is null ? rows.OrderByDescending(key) : rows.OrderBy(key);
+        return new ProposalPackageTableData
+        {
+            Items = sorted.Skip(table.Page * table.PageSize).Take(table.PageSize).ToList(),
+            TotalItems = rows.Count,
+            TotalByOutcomeGrouping = all.GroupBy(p => p.Status)
+                .Select(g => new GroupByCountDto { Key = (int)g.Key, Name = g.Key.ToString(), Count = g.Count() }).ToList()
+        };
+    }
+
+    /// <summary>The payments in and out of the plan's debtor's account.</summary>
+    public async Task<List<TransactionDto>?> GetPlanPayments(PlanDto plan, CallContext context = default)
+    {
+        await tokens.RequireRole(context, Admin);
+        lock (state.Sync)
+        {
+            return (plans.HolderOf(plan.PlanId).Dashboard!.Transactions ?? []).OrderBy(t => t.AccountingDate).ToList();
+        }
+    }
+
+    /// <summary>
+    /// The plan to send for the debtor: a proposal to each unsecured creditor, offering its share
+    /// of the hardship payment worked out from the customer's form (TemporaryHardshipPlanCalcExtensions).
+    /// </summary>
+    public async Task<CreatePlanRequest> GetPrePlanDetails(ReviveDebtorDto user, CallContext context = default)
+    {
+        await tokens.RequireRole(context, Admin);
+        var debtor = FindDebtor(user?.Id, user?.Email);
+        lock (state.Sync)
+        {
+            var form = debtor.Dashboard!.FormData;
+            var release2 = state.Features.ZALVORORelease2Payments;
+            var payment = form.CalculateHardshipPayment(release2);
+            var offers = TemporaryHardshipPlanCalcExtensions.CalculateProposalOffers(form.UnsecuredDebts, payment, release2).ToList();
+            return new CreatePlanRequest
+            {
+                Debtor = DebtorView.ToDebtor(debtor),
+                Proposals = form.UnsecuredDebts.Select(debt =>
+                {
+                    var contact = plans.ContactOf(debtor, debt.AccountNumber);
+                    return new CreateProposalRequest
+                    {
+                        AccountNumber = debt.AccountNumber,
+                        OfferAmount = offers.First(o => o.Id == debt.Id).OfferAmount,
+                        UnsecuredDebt = (decimal)(debt.AmountOwing ?? 0),
+                        CreditorEntityName = contact?.BusinessName ?? debt.CreditorName,
+                        CreditorEmail = contact?.Email ?? string.Empty,
+                        CreditorDepartmentId = plans.DepartmentOf(contact)
+                    };
+                }).ToList()
+            };
+        }
+    }
+
+    /// <summary>
+    /// Makes the debtor's plan with a proposal to each creditor (the real server emails them) and
+    /// the plan's proposal document; the creditors' voting starts.
+    /// </summary>
+    public async Task CreatePlanProposals(CreatePlanRequest request, CallContext context = default)
+    {
+        var (admin, _) = await tokens.RequireRole(context, Admin);
+        var debtor = FindDebtor(request?.Debtor?.Id, request?.Debtor?.Email);
+        var fileId = Guid.NewGuid();
+        lock (state.Sync)
+        {
+            var dashboard = debtor.Dashboard!;
+            if (dashboard.Plan is not null)
+            {
+                throw Rpc.Fail(StatusCode.AlreadyExists, "This customer already has a hardship plan.");
+            }
+            var proposals = request!.Proposals.Select(p => new ProposalDto
+            {
+                Id = Guid.NewGuid(),
+                CreditorName = p.CreditorEntityName,
+                AccountNumber = p.AccountNumber,
+                OfferAmount = p.OfferAmount,
+                UnsecuredDebt = p.UnsecuredDebt,
+                CreditorDepartmentId = p.CreditorDepartmentId,
+                Response = ProposalResponseType.None
+            }).ToList();
+            var plan = plans.NewPlan(debtor, proposals);
+            dashboard.Plan = plan;
+            dashboard.Proposals = proposals;
+            debtor.Admin!.FolderStatus = StatusLstId.ZALVOROCreditorsVoting631;
+
+            List<string> lines = [$"Temporary Hardship Plan - {plan.FullName}", "",
+                $"Monthly payment {SimplePdf.Money(plan.OriginalPayment)} for {plan.Term} months from {SimplePdf.Date(plan.CommencementDate!.Value)}", ""];
+            lines.AddRange(proposals.Select(p => $"  {p.CreditorName,-32} {p.AccountNumber,-18} {SimplePdf.Money(p.UnsecuredDebt),12} {SimplePdf.Money(p.OfferAmount),10}"));
+            state.UploadedFiles[fileId] = new ExportDto { FileName = "Hardship Proposal.pdf", Data = SimplePdf.Write(lines) };
+            plans.Files[plan.PlanId] =
+            [
+                new DisplayFileDto
+                {
+                    SharePointId = fileId.ToString("N"), FileName = "Hardship Proposal.pdf", DisplayFileName = "Hardship Proposal.pdf",
+                    Title = "Hardship Proposal", Category = FileTypeCategory.Proposal, Link = $"{ServerUrl(context)}/files/{fileId:N}"
+                }
+            ];
+        }
+        state.Record(nameof(CreatePlanProposals), $"{admin.Email} sent {request.Proposals.Count} hardship proposals for {debtor.Email}: "
+            + string.Join(", ", request.Proposals.Select(p => $"{p.CreditorEntityName} ({p.CreditorEmail}) {p.OfferAmount:0.00}")));
+    }
+
+    /// <summary>The plan's documents: its proposal and the files the admin added.</summary>
+    public async Task<List<DisplayFileDto>?> GetPlanFiles(PlanDto proposalPackage, CallContext context = default)
+    {
+        await tokens.RequireUser(context);
+        lock (state.Sync)
+        {
+            return plans.Files.TryGetValue(proposalPackage.PlanId, out var files) ? files.ToList() : [];
+        }
+    }
+
+    public async Task<FileDto?> UploadPlanAdditionalFile(ProposalPackageUploadFileDto upload, CallContext context = default)
+    {
+        var (admin, _) = await tokens.RequireRole(context, Admin);
+        var id = Guid.NewGuid();
+        var file = new DisplayFileDto
+        {
+            SharePointId = id.ToString("N"), FileName = upload.DisplayFileName, DisplayFileName = upload.DisplayFileName,
+            Title = upload.DisplayFileName, Category = upload.Category, Link = $"{ServerUrl(context)}/files/{id:N}", IsActive = true
+        };
+        lock (state.Sync)
+        {
+            var plan = plans.HolderOf(upload.ProposalPackageId).Dashboard!.Plan;
+            plans.Files[plan.PlanId].Add(file);
+            state.UploadedFiles[id] = new ExportDto { FileName = upload.DisplayFileName, Data = upload.Data };
+        }
+        state.Record(nameof(UploadPlanAdditionalFile), $"{admin.Email} added {upload.DisplayFileName} ({upload.Data.Length} bytes) to plan {upload.ProposalPackageId:N}");
+        return new FileDto { SharePointId = file.SharePointId, FileName = file.FileName, DisplayFileName = file.DisplayFileName, Link = file.Link, IsActive = true };
+    }
+
+    public async Task DeletePlanAdditionalFile(ProposalPackageUploadFileDto upload, CallContext context = default)
+    {
+        var (admin, _) = await tokens.RequireRole(context, Admin);
+        lock (state.Sync)
+        {
+            plans.HolderOf(upload.ProposalPackageId);
+            plans.Files[upload.ProposalPackageId].RemoveAll(f => f.SharePointId == upload.SharePointReference);
+            state.UploadedFiles.Remove(Guid.ParseExact(upload.SharePointReference, "N"));
+        }
+        state.Record(nameof(DeletePlanAdditionalFile), $"{admin.Email} removed {upload.FileName} from plan {upload.ProposalPackageId:N}");
+    }
 
     private sealed record ActiveContactRow(string Name, string Email, string Phone, string Consultant, string Status,
         string DateSetActive, float Balance, float Arrears);

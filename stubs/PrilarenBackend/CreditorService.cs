@@ -20,7 +20,7 @@ using CallContext = ProtoBuf.Grpc.CallContext;
 
 namespace Prilaren.Backend;
 
-public sealed class CreditorService(BackendState state, PartnerState partners, TokenService tokens) : ICreditorClient
+public sealed class CreditorService(BackendState state, PartnerState partners, TokenService tokens, PlanState plans) : ICreditorClient
 {
     public async Task AcceptDisclaimerTerms(CallContext context = default)
     {
@@ -243,8 +243,74 @@ public sealed class CreditorService(BackendState state, PartnerState partners, T
         }
     }
 
-    public Task<ProposalTableData> GetProposals(ProposalTableState table, CallContext context = default) => throw Rpc.Unimplemented();
-    public Task UpdateProposalStatus(ProposalExpandedDto proposal, CallContext context = default) => throw Rpc.Unimplemented();
+    /// <summary>
+    /// One page of the hardship plan proposals to the user's creditor contacts with the table's
+    /// response and search term (name or account number), sorted by SortField (SortDirection true:
+    /// descending), else by response deadline; with the count per response.
+    /// </summary>
+    public async Task<ProposalTableData> GetProposals(ProposalTableState table, CallContext context = default)
+    {
+        var (user, claims) = await tokens.RequireUser(context);
+        var all = VisibleProposals(user, claims).Select(x => PlanState.Expand(x.Plan, x.Proposal)).ToList();
+        var term = table.SearchTerm?.Trim();
+        var rows = all
+            .Where(p => p.Response == table.SelectedProposalOutcome)
+            .Where(p => string.IsNullOrEmpty(term) || p.FullName.Contains(term, StringComparison.OrdinalIgnoreCase)
+                                                   || p.AccountNumber.Contains(term, StringComparison.OrdinalIgnoreCase))
+            .ToList();
+        Func<ProposalExpandedDto, object?> key = table.SortField switch
+        {
+            ZALVOROField.AccountNo => p => p.AccountNumber,
+            ZALVOROField.OfferAmount => p => p.OfferAmount,
+            ZALVOROField.UnsecuredDebt => p => p.UnsecuredDebt,
+            ZALVOROField.FullName => p => p.LastName + " " + p.FirstName,
+            ZALVOROField.CreditorName => p => p.CreditorName,
+            _ => p => p.ResponseDeadline
+        };
+        var sorted = table.SortDirection ? rows.OrderByDescending(key) : rows.OrderBy(key);
+        return new ProposalTableData
+        {
+            Items = sorted.Skip(table.Page * table.PageSize).Take(table.PageSize).ToList(),
+            TotalItems = rows.Count,
+            TotalByOutcomeGrouping = all.GroupBy(p => p.Response).Select(g => new ProposalsGroupByCount { Key = g.Key, Count = g.Count() }).ToList()
+        };
+    }
+
+    /// <summary>
+    /// The creditor's (or an admin's) answer to a proposal: the response, the reason for a
+    /// rejection and the account to pay for an acceptance. When every creditor has answered, the
+    /// plan moves on (PlanState.Tally).
+    /// </summary>
+    public async Task UpdateProposalStatus(ProposalExpandedDto proposal, CallContext context = default)
+    {
+        var (user, claims) = await tokens.RequireUser(context);
+        var found = VisibleProposals(user, claims).FirstOrDefault(x => x.Proposal.Id == proposal.Id);
+        if (found.Plan is null)
+        {
+            throw Rpc.Fail(StatusCode.NotFound, "This proposal could not be found.");
+        }
+        lock (state.Sync)
+        {
+            var proposals = plans.HolderOf(found.Plan.PlanId).Dashboard!.Proposals;
+            var stored = found.Proposal;
+            proposals[proposals.IndexOf(stored)] = new ProposalDto
+            {
+                Id = stored.Id,
+                CreditorName = stored.CreditorName,
+                AccountNumber = stored.AccountNumber,
+                OfferAmount = stored.OfferAmount,
+                UnsecuredDebt = stored.UnsecuredDebt,
+                CreditorDepartmentId = stored.CreditorDepartmentId,
+                Response = proposal.Response,
+                RejectedReason = proposal.RejectedReason,
+                PaymentDetails = proposal.PaymentDetails ?? new(),
+                VotingDate = DateTime.Now
+            };
+            plans.Tally(found.Plan, proposals);
+        }
+        state.Record(nameof(UpdateProposalStatus), $"{user.Email} answered {proposal.Response} for {found.Proposal.CreditorName} {found.Proposal.AccountNumber} ({found.Plan.FullName})"
+            + (string.IsNullOrEmpty(proposal.RejectedReason) ? string.Empty : $": {proposal.RejectedReason}"));
+    }
 
     /// <summary>For an admin: the creditor entities, their contacts counting the accounts they hold.</summary>
     public async Task<List<ReviveCreditorEntityDto>> GetCreditorEntities(CallContext context = default)
@@ -511,6 +577,25 @@ public sealed class CreditorService(BackendState state, PartnerState partners, T
                 .Where(x => contacts.Contains(x.held.CreditorCntId))
                 .Select(x => ToRow(x.held, FirstRowId + x.index))
                 .OfType<CreditorsDebtorDto>()
+                .ToList();
+        }
+    }
+
+    /// <summary>
+    /// The plans' proposals whose account a contact of the user's departments holds; an admin with
+    /// no departments of their own sees every proposal.
+    /// </summary>
+    private List<(PlanDto Plan, ProposalDto Proposal)> VisibleProposals(BackendUser user, ClaimsIdentity claims)
+    {
+        lock (state.Sync)
+        {
+            var departments = partners.DepartmentsOf(user, claims);
+            var admin = departments.Count == 0 && claims.HasClaim("role", "admin");
+            var contacts = departments.SelectMany(d => d.PrilarenContacts).Select(c => c.CntId).ToHashSet();
+            return plans.Holders()
+                .SelectMany(debtor => debtor.Dashboard!.Proposals
+                    .Where(p => admin || plans.ContactOf(debtor, p.AccountNumber) is { } contact && contacts.Contains(contact.CntId))
+                    .Select(p => (debtor.Dashboard.Plan, p)))
                 .ToList();
         }
     }

@@ -33,6 +33,7 @@ public static class BackendProgram
         var partners = PartnerState.Load(seedFile, state);
         builder.Services.AddSingleton(state);
         builder.Services.AddSingleton(partners);
+        builder.Services.AddSingleton<PlanState>();
         builder.Services.AddSingleton<TokenService>();
         builder.Services.AddCodeFirstGrpc();
 
