@@ -131,10 +131,13 @@ public sealed class AppformService(BackendState state, TokenService tokens) : IA
     public Task<List<ValidCreditorDto>?> GetCreditorPrefill(CallContext context = default) => Task.FromResult<List<ValidCreditorDto>?>(state.CreditorRegister.ToList());
     /// <summary>The creditors an informal arrangement can name.</summary>
     public Task<List<ValidCreditorDto>?> GetIACreditorPrefill(CallContext context = default) => Task.FromResult<List<ValidCreditorDto>?>(state.IACreditorRegister.ToList());
-    /// <summary>The customer approves the (reduced) final payment of their own ZALVORO plan.</summary>
+    /// <summary>
+    /// The customer (or an admin acting as them) approves the (reduced) final payment of their own
+    /// ZALVORO plan.
+    /// </summary>
     public async Task<PlanDto?> UpdateFinalPaymentApproved(PlanDto planDto, CallContext context = default)
     {
-        var (user, _) = await tokens.RequireUser(context);
+        var user = await tokens.RequireSubject(context);
         lock (state.Sync)
         {
             if (user.Dashboard?.Plan is not { } plan || plan.PlanId != planDto?.PlanId)

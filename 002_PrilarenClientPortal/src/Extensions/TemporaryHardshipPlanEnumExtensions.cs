@@ -107,6 +107,7 @@ public static class TemporaryHardshipPlanEnumExtensions
         {
             StatusLstId.Pending => "Pending",
             StatusLstId.ZALVOROCreditorsVoting631 => "Voting",
+            StatusLstId.ZALVOROVotingBalanceRemaining => "Voting Balance Remaining",
             StatusLstId.ZALVOROCreditorsRejected6322 => "Rejected by all Creditors",
             StatusLstId.ZALVOROAwaitingApproval633 => "Awaiting Customer Approval",
             StatusLstId.ZALVOROCustomerApproved6331 => "Customer Approved",
