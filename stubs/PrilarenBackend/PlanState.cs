@@ -1,8 +1,8 @@
 // Stand-in for the portal's backend server, which is not part of this project: the temporary
 // hardship plans (ZALVORO). A debtor's plan and its proposals (one per creditor account) live on
 // their dashboard (Plan, Proposals), where the customer's summary reads them; each plan's files
-// are kept here. A proposal goes to the Prilaren creditor contact that holds the account (the
-// "Partners" section of the seed file).
+// are kept here. A proposal goes to the Prilaren creditor contact (the "Partners" section of the
+// seed file) that the debtor's form names for the debt.
 
 using Grpc.Core;
 using Prilaren.Abstractions;
@@ -27,11 +27,11 @@ public sealed class PlanState(BackendState state, PartnerState partners)
         Holders().FirstOrDefault(u => u.Dashboard!.Plan.PlanId == planId)
         ?? throw Rpc.Fail(StatusCode.NotFound, "This hardship plan could not be found.");
 
-    /// <summary>The Prilaren creditor contact holding the debtor's account, if any.</summary>
+    /// <summary>The Prilaren creditor contact the debtor's form names for the account, if any.</summary>
     public CreditorContactDto? ContactOf(BackendUser debtor, string? accountNumber)
     {
-        var held = partners.Accounts.FirstOrDefault(a => a.ClnFldId == debtor.ClnFldId && a.AccountNumber == accountNumber);
-        return held is null ? null : partners.Contacts.FirstOrDefault(c => c.CntId == held.CreditorCntId);
+        var debt = debtor.Dashboard?.FormData?.UnsecuredDebts.FirstOrDefault(d => d.AccountNumber == accountNumber);
+        return partners.Contacts.FirstOrDefault(c => c.CntId == debt?.CreditorCntId);
     }
 
     /// <summary>The partner department answering for the contact, if any.</summary>

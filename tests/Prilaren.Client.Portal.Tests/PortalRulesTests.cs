@@ -48,6 +48,9 @@ public class PortalRulesTests
     [InlineData(ProposalResponseType.Accepted, null, "Accepted", "accepted outcome")]
     [InlineData(ProposalResponseType.DidntVote, 1, "Pending", "pending outcome")]
     [InlineData(ProposalResponseType.DidntVote, 0, "No Response", "no-response outcome")]
+    [InlineData(ProposalResponseType.None, 14, "Pending", "pending outcome")]
+    [InlineData(ProposalResponseType.None, null, "No Response", "no-response outcome")]
+    [InlineData(ProposalResponseType.Rejected, 14, "Rejected", "rejected outcome")]
     [InlineData(ProposalResponseType.WrongCreditor, null, "Incorrect", "rejected outcome")]
     public void Outcome_status_shown(ProposalResponseType response, int? daysToDeadline, string text, string colour)
     {
