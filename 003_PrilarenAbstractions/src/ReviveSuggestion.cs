@@ -55,5 +55,6 @@ public enum ReviveSuggestion : sbyte
     // named by the admin partners page's bulk re-assign table
     Creditor,
     // named by the upload page
-    SelfAdmin
+    SelfAdmin,
+    SdlcaDiyLoc,
 }

@@ -22,4 +22,5 @@ public enum ItemReference : byte
     UnsecuredDebt = 13,
     Value = 14,
     current_residence_1 = 15,
+    ExcludeFromThreshold = 16,
 }

@@ -56,4 +56,5 @@ public enum ReferenceItem : byte
     CustomerSolution = 33,
     PreviousPropertyValue = 34,
     total = 35,
+    UnsecuredDebtExcludeFromThreshold = 36,
 }

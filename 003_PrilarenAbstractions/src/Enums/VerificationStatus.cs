@@ -15,4 +15,5 @@ public enum VerificationStatus : byte
     Confirm = 4,
     Unverified = 5,
     Undefined = 6,
+    Rejected = 7,
 }

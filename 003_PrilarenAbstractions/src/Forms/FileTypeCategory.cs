@@ -70,4 +70,6 @@ public enum FileTypeCategory : byte
     DebtorStatements = 49,
     LenderStatements = 50,
     VerificationType = 51,
+    SupportingDocument = 52,
+    AdminBalanceFileExemptFromUpload = 53,
 }

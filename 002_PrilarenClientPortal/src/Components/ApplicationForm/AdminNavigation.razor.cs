@@ -446,7 +446,7 @@ public class AdminNavigation : BaseApplicationFormPages
                     builder.AddComponentParameter(19, "MenuItem", true);
                     builder.CloseComponent();
                 }
-                else if (section is not (ProgressAppForm.Solution or ProgressAppForm.Notes))
+                else if (section is not (ProgressAppForm.Solutions or ProgressAppForm.Notes))
                 {
                     builder.OpenComponent<VerificationTick>(20);
                     builder.AddComponentParameter(21, "Value", (IComplianceVerification)GetReferenceBox(section));

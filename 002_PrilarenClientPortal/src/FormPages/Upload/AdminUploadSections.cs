@@ -59,7 +59,7 @@ namespace Prilaren.Client.Portal.FormPages.Upload
                     .Select(x => new
                     {
                         File = x,
-                        FileName = x.Category == FileTypeCategory.Other
+                        FileName = x.Category == FileTypeCategory.AdminOtherWorkpaper
                             ? "zzzz"
                             : AdminUploads.GetAdminFileName(x.Category, x.CategoryIdentifier, Services.Users.Store.FormData,
                                 x.Files.FirstOrDefault()?.DisplayFileName ?? string.Empty, GetCurrentIndex(x.CategoryIdentifier))
