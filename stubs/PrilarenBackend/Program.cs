@@ -74,6 +74,7 @@ public static class BackendProgram
                 + string.Join("\n", logs.Select(l => $"{l.Timestamp:yyyy-MM-dd HH:mm:ss}  {l.Request}: {l.Message}")));
         });
         app.MapGrpcService<CreditorService>().EnableGrpcWeb().RequireCors(CorsPolicy);
+        app.MapGrpcService<ComplianceService>().EnableGrpcWeb().RequireCors(CorsPolicy);
 
         // The customers' uploaded documents (a file's link on the upload page).
         app.MapGet("/files/{id:guid}", (Guid id) =>

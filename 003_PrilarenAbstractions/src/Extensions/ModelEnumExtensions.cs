@@ -47,6 +47,11 @@ public static class ModelEnumExtensions
 	[
 		Progress.Assessment,
 		Progress.ApplicationInProgress,
+		// the online form's own stages, in which an admin reviews the form (BaseApplicationForm.IsCompliance)
+		Progress.UserAccepted,
+		Progress.AdminLoggedIn,
+		Progress.OnlineFormComplete,
+		Progress.OnlineFormSubmit,
 		Progress.UploadingDocuments,
 		Progress.AuthorizeConfirm,
 		Progress.ComplianceReview,

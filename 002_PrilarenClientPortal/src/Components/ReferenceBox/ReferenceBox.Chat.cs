@@ -35,7 +35,7 @@ public partial class ReferenceNotesChatMessage : ComponentBase
     private string Content()
     {
         // Unconfirmed notes show only their text, so plain comments carry no status prefix.
-        if (Status != null && Status != VerificationStatus.Unconfirmed)
+        if (Status != null && Status != VerificationStatus.Pending)
         {
 
             // A status with empty text renders as the status name alone, e.g. "Verified" rather
@@ -53,7 +53,7 @@ public partial class ReferenceNotesChatMessage : ComponentBase
         // when Status has a value.
         return Status switch
         {
-            VerificationStatus.Unconfirmed => "fa-solid fa-circle-xmark unconfirmed",
+            VerificationStatus.Pending => "fa-solid fa-circle-xmark unconfirmed",
             VerificationStatus.Verified => "fa-solid fa-circle-check verified",
             VerificationStatus.Approved => "fa-solid fa-circle-check approved",
             _ => "fa-solid fa-circle-xmark unconfirmed",

@@ -82,7 +82,7 @@ namespace Prilaren.Client.Portal.Components.Verification
             }
 
             // With neither Value nor a grouping the tick shows Unconfirmed, and clicks do nothing.
-            return VerificationStatus.Unconfirmed;
+            return VerificationStatus.Pending;
         }
 
         private static HashSet<ComplianceItem> GetDependentComplianceItems(ComplianceItem verificationGroup)
@@ -126,7 +126,7 @@ namespace Prilaren.Client.Portal.Components.Verification
 
                 // Validation only gates moving away from Unconfirmed, so unticking is never
                 // blocked by invalid fields.
-                if (updateStatus != VerificationStatus.Unconfirmed)
+                if (updateStatus != VerificationStatus.Pending)
                 {
                     var isValuesValid = ValidateAsscoiatedField();
 
@@ -152,7 +152,7 @@ namespace Prilaren.Client.Portal.Components.Verification
                 // leaves the tick as it was.
                 verificationTick.Status = updateStatus;
                 // Unconfirming adds no notes.
-                if (updateStatus == VerificationStatus.Unconfirmed)
+                if (updateStatus == VerificationStatus.Pending)
                 {
                     ApplicationFormSource.NotifyStateHasChanged();
                     return;
@@ -199,7 +199,7 @@ namespace Prilaren.Client.Portal.Components.Verification
 
                 if (currentStatus == updateStatus) return;
 
-                if (updateStatus != VerificationStatus.Unconfirmed)
+                if (updateStatus != VerificationStatus.Pending)
                 {
                     var isValuesValid = ValidateAssociatedSection();
 
@@ -239,7 +239,7 @@ namespace Prilaren.Client.Portal.Components.Verification
                     await Services.App.DisplayMessage("Cannot set all compliance checks until the application form is saved. (To save data click \"Next Step\")", OkayLevel.Warning);
                 }
 
-                if (updateStatus == VerificationStatus.Unconfirmed)
+                if (updateStatus == VerificationStatus.Pending)
                 {
                     ApplicationFormSource.NotifyStateHasChanged();
                     return;
@@ -325,9 +325,9 @@ namespace Prilaren.Client.Portal.Components.Verification
             // back to Unconfirmed. A user holding both roles follows the dwa path.
             var updatedStatus = status switch
             {
-                VerificationStatus.Unconfirmed => isDWA ? VerificationStatus.Verified : VerificationStatus.Confirm,
-                VerificationStatus.Confirm => isDWA ? VerificationStatus.Verified : VerificationStatus.Unconfirmed,
-                VerificationStatus.Verified => isDWA ? VerificationStatus.Unconfirmed : VerificationStatus.Verified,
+                VerificationStatus.Pending => isDWA ? VerificationStatus.Verified : VerificationStatus.Confirm,
+                VerificationStatus.Confirm => isDWA ? VerificationStatus.Verified : VerificationStatus.Pending,
+                VerificationStatus.Verified => isDWA ? VerificationStatus.Pending : VerificationStatus.Verified,
             };
 
             return updatedStatus;
@@ -338,7 +338,7 @@ namespace Prilaren.Client.Portal.Components.Verification
             // Any unlisted status shows the unconfirmed icon.
             var icon = CurrentStatus() switch
             {
-                VerificationStatus.Unconfirmed => "fa-solid fa-circle-xmark unconfirmed",
+                VerificationStatus.Pending => "fa-solid fa-circle-xmark unconfirmed",
                 VerificationStatus.Confirm => "fa-solid fa-circle-check confirmed",
                 VerificationStatus.Verified => "fa-solid fa-circle-check verified",
                 _ => "fa-solid fa-circle-xmark unconfirmed",

@@ -12,7 +12,9 @@ public static class ComplianceChecklistManager
         HashSet<ComplianceReferenceBoxModel> requiredComplianceChecks = new();
         foreach (ComplianceItem verificationTickHeader in VerificationTickConfigurations.VerificationTickHeaders)
         {
-            requiredComplianceChecks.UnionWith(verificationTickHeader.GetComplianceVerificationTicks(complianceChecks, formData));
+            // Ticks made for an earlier header are reused, so an item two headers share (the DA and IA
+            // terms) gets one tick, not one per header.
+            requiredComplianceChecks.UnionWith(verificationTickHeader.GetComplianceVerificationTicks(complianceChecks.Union(requiredComplianceChecks).ToHashSet(), formData));
         }
         return requiredComplianceChecks;
     }
