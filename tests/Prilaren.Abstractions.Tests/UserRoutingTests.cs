@@ -32,6 +32,7 @@ public class UserRoutingTests
     [InlineData(ReviveSuggestion.Bankruptcy, true, Progress.UploadingDocuments, true)]
     [InlineData(ReviveSuggestion.DebtAgreement, false, Progress.ApplicationInProgress, true)]
     [InlineData(ReviveSuggestion.DebtAgreement, false, Progress.AuthorizeConfirm, false)]
+    [InlineData(ReviveSuggestion.DebtAgreement, false, Progress.OnlineFormSubmit, true)]   // a form in compliance review
     public void UploadOpensUntilUploadStageAndAfterBankruptcyForm(ReviveSuggestion solution, bool submitted, Progress status, bool allowed)
     {
         var store = Store(status, solution);
