@@ -1,0 +1,108 @@
+using Bunit;
+using Microsoft.AspNetCore.Components;
+using MudBlazor;
+using Prilaren.Abstractions.Dtos;
+using Prilaren.Abstractions.Enums;
+using Prilaren.Abstractions.Extensions.Compliance;
+using Prilaren.Client.Portal.Components.ReferenceBox;
+using Prilaren.Client.Portal.Components.Verification;
+using Prilaren.Client.Portal.Pages;
+using Prilaren.Client.Services;
+
+namespace Prilaren.Client.Portal.Tests;
+
+/// <summary>
+/// The compliance review of a customer's form: the admin opens Robin's submitted form, ticks and
+/// notes its items and completes the review, through the form page against the backend stand-in.
+/// </summary>
+[Collection("backend")]
+public sealed class ComplianceJobsTests : BackendTests
+{
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
+    private static readonly Guid CardDebt = Guid.Parse("3f9a8b7c-6d5e-4f4a-9b3c-2d1e0f9a8b7c");
+
+    public override async Task InitializeAsync()
+    {
+        await base.InitializeAsync();
+        ctx.Render<MudPopoverProvider>();
+        var login = ctx.Render<LoginPage>().Instance.Vm;
+        login.Credentials.Email = "admin@example.com";
+        await Run(login.PerformLogin);
+        login.Credentials.Password = "Admin1234";
+        await Run(login.PerformLogin);
+        login.AcceptedCreditorTerms = true;
+        login.TwoFactorCode = Sent(@"2FA code for admin@example\.com: (\d{6})");
+        await Run(login.FinishTwoFA);
+        await Run(() => Get<UserManager>().AdminAssumeUser(new ReviveContactDto { Id = new IdDto { ClnFldId = 2007 } }));
+        ctx.Render<LoadingTab>();
+        // The form page also loads the debts' letters of authority, which this stand-in does not
+        // answer yet (issue 13 brings them in).
+        Get<UserManager>().Store.Features.CC2Loa = false;
+    }
+
+    /// <summary>Robin's form as the admin sees it, once the review's ticks are loaded.</summary>
+    private IRenderedComponent<Application> Form()
+    {
+        var form = Open<Application>("/online-application-form");
+        form.WaitForAssertion(() => CardBox(form), Wait);
+        return form;
+    }
+
+    private static IRenderedComponent<ReferenceBox> CardBox(IRenderedComponent<Application> form) =>
+        form.FindComponents<ReferenceBox>().Single(b => b.Instance.Value.ItemName == ComplianceItem.UnsecuredDebt && b.Instance.Value.LinkedEntityId == CardDebt);
+
+    [Fact]
+    public void Admin_opens_the_customers_form_with_a_tick_and_reference_box_on_its_items()
+    {
+        var form = Form();
+
+        var ticks = form.FindComponents<VerificationTick>().Where(t => t.Instance.Value?.LinkedEntityId == CardDebt).ToList();
+        Assert.Contains(ticks, t => t.Instance.Parent && t.Instance.Value!.ItemName == ComplianceItem.UnsecuredDebt);
+        Assert.Contains(ticks, t => t.Instance.Value!.ItemName == ComplianceItem.UnsecuredAccountNumber);
+        Assert.All(ticks, t => Assert.Contains("unconfirmed", t.Find("i").ClassName));
+        Assert.Contains("reference-box", CardBox(form).Markup);
+        form.WaitForAssertion(() => Assert.Equal("Approval Required", form.Find(".admin-navigation-button").TextContent.Trim()), Wait);
+    }
+
+    [Fact]
+    public async Task Admin_verifies_a_debt_and_rejects_its_reference_box_and_finds_both_on_reopening()
+    {
+        var form = Form();
+        form.FindComponents<VerificationTick>().Single(t => t.Instance.Parent && t.Instance.Value?.ItemName == ComplianceItem.UnsecuredDebt && t.Instance.Value.LinkedEntityId == CardDebt)
+            .Find("i").Click();
+        form.WaitForAssertion(() => Assert.Contains("SetVerificationStatuses: admin@example.com set 11 ticks of UnsecuredDebt", Sent("(SetVerificationStatuses: .*)")), Wait);
+        var box = CardBox(form).Instance;
+        box.Text = "Statement shows another account number.";
+        await Run(box.Reject);
+
+        var reopened = Form();
+        var debtTicks = reopened.Instance.VerificationTicks.Where(t => t.LinkedEntityId == CardDebt && VerificationTickConfigurations.UnsecuredDebtFields.Contains(t.ItemName) && t.IsRequired(reopened.Instance.FormData));
+        Assert.All(debtTicks, t => Assert.Equal(VerificationStatus.Verified, t.Status));
+        var note = CardBox(reopened).Instance.Value.Notes.Last();
+        Assert.Equal((VerificationStatus.Rejected, "Statement shows another account number.", "Alex Admin"), (note.Status!.Value, note.Text, note.MadeBy));
+    }
+
+    [Fact]
+    public async Task Review_is_refused_with_the_open_items_until_every_item_is_verified()
+    {
+        var form = Form();
+        form.Find(".admin-navigation-button").Click();
+        form.WaitForAssertion(() => Assert.Contains(Messages, m => m.StartsWith("The following verification ticks have not been Approved (limited to 10): Email, Phone")), Wait);
+
+        // What the ticks and the reference boxes' notes send, for every item the form requires.
+        var compliance = Get<IComplianceCient>();
+        var refused = await Assert.ThrowsAsync<Grpc.Core.RpcException>(() => compliance.ApproveComplianceCheckList(new ComplianceReferenceBoxModel { Status = VerificationStatus.Verified }));
+        Assert.Contains("have not been Verified", refused.Status.Detail);
+        foreach (var item in form.Instance.VerificationTicks.Where(t => t.IsRequired(form.Instance.FormData)))
+        {
+            await compliance.SetVerificationStatus(new ComplianceVerificationDto { ItemName = item.ItemName, LinkedEntityId = item.LinkedEntityId, Status = VerificationStatus.Verified });
+            if (item.ItemName.IsReferenceBox())
+            {
+                await compliance.AddComplianceNote(new AddComplianceNoteDto { ItemName = item.ItemName, LinkedEntityId = item.LinkedEntityId, Status = VerificationStatus.Verified, NoteText = "" });
+            }
+        }
+
+        var accepted = await compliance.ApproveComplianceCheckList(new ComplianceReferenceBoxModel { Status = VerificationStatus.Verified });
+        Assert.Equal(accepted.DateTimeUtc, (await Get<IAccountClient>().GetDashboardSummary())!.ComplianceReviewVerified);
+    }
+}
