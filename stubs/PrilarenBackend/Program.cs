@@ -87,6 +87,7 @@ public static class BackendProgram
                     : Results.NotFound();
             }
         });
+        app.MapGrpcService<ComplianceService>().EnableGrpcWeb().RequireCors(CorsPolicy);
 
         // The customers' uploaded documents (a file's link on the upload page).
         app.MapGet("/files/{id:guid}", (Guid id) =>

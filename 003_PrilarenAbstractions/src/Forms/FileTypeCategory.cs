@@ -70,6 +70,8 @@ public enum FileTypeCategory : byte
     DebtorStatements = 49,
     LenderStatements = 50,
     VerificationType = 51,
+    SupportingDocument = 52,
+    AdminBalanceFileExemptFromUpload = 53,
     // Hardship plan documents
-    RevisedProposal = 52,
+    RevisedProposal = 54,
 }
