@@ -35,9 +35,6 @@ public sealed class ComplianceJobsTests : BackendTests
         await Run(login.FinishTwoFA);
         await Run(() => Get<UserManager>().AdminAssumeUser(new ReviveContactDto { Id = new IdDto { ClnFldId = 2007 } }));
         ctx.Render<LoadingTab>();
-        // The form page also loads the debts' letters of authority, which this stand-in does not
-        // answer yet (issue 13 brings them in).
-        Get<UserManager>().Store.Features.CC2Loa = false;
     }
 
     /// <summary>Robin's form as the admin sees it, once the review's ticks are loaded.</summary>
@@ -77,7 +74,7 @@ public sealed class ComplianceJobsTests : BackendTests
 
         var reopened = Form();
         var debtTicks = reopened.Instance.VerificationTicks.Where(t => t.LinkedEntityId == CardDebt && VerificationTickConfigurations.UnsecuredDebtFields.Contains(t.ItemName) && t.IsRequired(reopened.Instance.FormData));
-        Assert.All(debtTicks, t => Assert.Equal(VerificationStatus.Verified, t.Status));
+        Assert.All(debtTicks, t => Assert.Equal(VerificationStatus.Approved, t.Status));   // a dwa's tick
         var note = CardBox(reopened).Instance.Value.Notes.Last();
         Assert.Equal((VerificationStatus.Rejected, "Statement shows another account number.", "Alex Admin"), (note.Status!.Value, note.Text, note.MadeBy));
     }

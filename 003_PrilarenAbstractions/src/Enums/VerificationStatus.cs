@@ -11,8 +11,6 @@ public enum VerificationStatus : byte
     Pending = 0,
     Verified = 1,
     Approved = 2,
-    Unconfirmed = 3,
-    Confirm = 4,
     Unverified = 5,
     Undefined = 6,
     Rejected = 7,

@@ -325,9 +325,9 @@ namespace Prilaren.Client.Portal.Components.Verification
             // back to Unconfirmed. A user holding both roles follows the dwa path.
             var updatedStatus = status switch
             {
-                VerificationStatus.Pending => isDWA ? VerificationStatus.Verified : VerificationStatus.Confirm,
-                VerificationStatus.Confirm => isDWA ? VerificationStatus.Verified : VerificationStatus.Pending,
-                VerificationStatus.Verified => isDWA ? VerificationStatus.Pending : VerificationStatus.Verified,
+                VerificationStatus.Pending => isDWA ? VerificationStatus.Approved : VerificationStatus.Verified,
+                VerificationStatus.Verified => isDWA ? VerificationStatus.Approved : VerificationStatus.Pending,
+                VerificationStatus.Approved => isDWA ? VerificationStatus.Pending : VerificationStatus.Approved,
             };
 
             return updatedStatus;
@@ -339,8 +339,8 @@ namespace Prilaren.Client.Portal.Components.Verification
             var icon = CurrentStatus() switch
             {
                 VerificationStatus.Pending => "fa-solid fa-circle-xmark unconfirmed",
-                VerificationStatus.Confirm => "fa-solid fa-circle-check confirmed",
-                VerificationStatus.Verified => "fa-solid fa-circle-check verified",
+                VerificationStatus.Verified => "fa-solid fa-circle-check confirmed",
+                VerificationStatus.Approved => "fa-solid fa-circle-check verified",
                 _ => "fa-solid fa-circle-xmark unconfirmed",
             };
 
