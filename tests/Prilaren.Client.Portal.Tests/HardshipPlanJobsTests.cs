@@ -82,6 +82,10 @@ public sealed class HardshipPlanJobsTests : BackendTests
         pending[1].RejectedReason = "Minimum payments must continue.";
         await creditor.UpdateProposalStatus(pending[1]);
 
+        // The page's outcome filter: the accepted proposal only.
+        await Run(() => page.Instance.OnSelectVotingFilterUpdated(ProposalResponseType.Accepted));
+        page.WaitForAssertion(() => Assert.DoesNotContain(pending[1].AccountNumber, page.Markup), Wait);
+        Assert.Contains(pending[0].AccountNumber, page.Markup);
         var accepted = (await creditor.GetProposals(new ProposalTableState { PageSize = 8, SelectedProposalOutcome = ProposalResponseType.Accepted })).Items.Single();
         Assert.Equal(75556, accepted.PaymentDetails.BillerCode);
         Assert.Equal("Minimum payments must continue.", (await creditor.GetProposals(new ProposalTableState { PageSize = 8, SelectedProposalOutcome = ProposalResponseType.Rejected })).Items.Single().RejectedReason);
