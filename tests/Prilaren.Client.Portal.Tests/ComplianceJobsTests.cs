@@ -1,3 +1,4 @@
+using AngleSharp.Dom;
 using Bunit;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
@@ -80,26 +81,25 @@ public sealed class ComplianceJobsTests : BackendTests
     }
 
     [Fact]
-    public async Task Review_is_refused_with_the_open_items_until_every_item_is_verified()
+    public async Task Review_is_refused_with_the_open_items_and_completed_once_every_tick_and_box_is_approved()
     {
         var form = Form();
-        form.Find(".admin-navigation-button").Click();
+        IElement Review() => form.Find(".admin-navigation-button");
+        Review().Click();
         form.WaitForAssertion(() => Assert.Contains(Messages, m => m.StartsWith("The following verification ticks have not been Approved (limited to 10): Email, Phone")), Wait);
 
-        // What the ticks and the reference boxes' notes send, for every item the form requires.
-        var compliance = Get<IComplianceCient>();
-        var refused = await Assert.ThrowsAsync<Grpc.Core.RpcException>(() => compliance.ApproveComplianceCheckList(new ComplianceReferenceBoxModel { Status = VerificationStatus.Verified }));
-        Assert.Contains("have not been Verified", refused.Status.Detail);
-        foreach (var item in form.Instance.VerificationTicks.Where(t => t.IsRequired(form.Instance.FormData)))
+        // A dwa's click approves a tick, or every tick a section header stands for, and notes each
+        // item Approved, which approves the reference boxes too: headers first, each click waited on.
+        while (form.FindComponents<VerificationTick>().OrderByDescending(t => t.Instance.Parent)
+                   .FirstOrDefault(t => t.Instance.Value != null && !t.Instance.Disabled && t.Find("i").ClassList.Contains("unconfirmed")) is { } tick)
         {
-            await compliance.SetVerificationStatus(new ComplianceVerificationDto { ItemName = item.ItemName, LinkedEntityId = item.LinkedEntityId, Status = VerificationStatus.Verified });
-            if (item.ItemName.IsReferenceBox())
-            {
-                await compliance.AddComplianceNote(new AddComplianceNoteDto { ItemName = item.ItemName, LinkedEntityId = item.LinkedEntityId, Status = VerificationStatus.Verified, NoteText = "" });
-            }
+            tick.Find("i").Click();
+            form.WaitForAssertion(() => Assert.DoesNotContain("unconfirmed", tick.Find("i").ClassName), Wait);
         }
+        form.WaitForAssertion(() => Assert.Equal("Complete Review", Review().TextContent.Trim()), Wait);
 
-        var accepted = await compliance.ApproveComplianceCheckList(new ComplianceReferenceBoxModel { Status = VerificationStatus.Verified });
-        Assert.Equal(accepted.DateTimeUtc, (await Get<IAccountClient>().GetDashboardSummary())!.ComplianceReviewVerified);
+        Review().Click();
+        form.WaitForAssertion(() => Assert.Equal("Approved", Review().TextContent.Trim()), Wait);
+        Assert.NotNull((await Get<IAccountClient>().GetDashboardSummary())!.ComplianceReviewApproved);
     }
 }

@@ -23,4 +23,7 @@ public enum ItemReference : byte
     Value = 14,
     current_residence_1 = 15,
     ExcludeFromThreshold = 16,
+    Income = 17,
+    Expenses = 18,
+    Confirmations = 19,
 }

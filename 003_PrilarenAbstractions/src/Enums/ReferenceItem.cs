@@ -57,4 +57,6 @@ public enum ReferenceItem : byte
     PreviousPropertyValue = 34,
     total = 35,
     UnsecuredDebtExcludeFromThreshold = 36,
+    SetIncomeStep = 37,
+    SetSpouseIncomeStep = 38,
 }
