@@ -56,6 +56,7 @@ public class ComplianceRulesTests
         box.Notes.Add(new ComplianceNoteDto { Text = "Asked for a passport", MadeBy = "Admin", DateTimeUtc = DateTime.UtcNow.AddMinutes(1) });
 
         Assert.Equal(VerificationStatus.Rejected, box.GetReferenceNotesStatus());
+        Assert.Contains("reference box notes have not been Approved: IdVerification", new HashSet<ComplianceReferenceBoxModel> { box }.GetComplianceReferenceWithInvalidStatus(DebtAgreement, VerificationStatus.Approved));
     }
 
     [Fact]

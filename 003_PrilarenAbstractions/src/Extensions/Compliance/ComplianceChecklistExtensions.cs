@@ -132,7 +132,7 @@ public static class ComplianceChecklistExtensions
 
     /// <summary>
     /// A box with no status-bearing note is ranked as the enum's default value, because
-    /// GetValueOrDefault is applied to the null. The optional console output lists boxes whose
+    /// GetValueOrDefault is applied to the null; a rejected box ranks as Pending. The optional console output lists boxes whose
     /// resolved status equals Pending.
     /// </summary>
     public static VerificationStatus GetHighestReferenceNotesStatus(this IEnumerable<ComplianceReferenceBoxModel> referenceBoxes, bool displayConsole = false)
@@ -146,7 +146,7 @@ public static class ComplianceChecklistExtensions
             }
         }
 
-        return referenceBoxes.Select(x => GetReferenceNotesStatus(x).GetValueOrDefault()).GetHighestVerificationStatus();
+        return referenceBoxes.Select(x => GetReferenceNotesStatus(x) is VerificationStatus.Rejected ? VerificationStatus.Pending : GetReferenceNotesStatus(x).GetValueOrDefault()).GetHighestVerificationStatus();
     }
 
     /// <summary>
@@ -171,13 +171,13 @@ public static class ComplianceChecklistExtensions
     /// <summary>
     /// Keeps boxes whose resolved note status is below the target in the enum's underlying order. A
     /// box with no status note is compared as the enum's default value. The result depends on how
-    /// the VerificationStatus members are numbered.
+    /// the VerificationStatus members are numbered; Rejected (numbered above Approved) is kept as open.
     /// </summary>
     public static IEnumerable<ComplianceReferenceBoxModel> FilterInvalidStatusReferenceBoxes(
         this IEnumerable<ComplianceReferenceBoxModel> referenceBoxes,
         VerificationStatus status)
     {
-        return referenceBoxes.Where(x => status > GetReferenceNotesStatus(x).GetValueOrDefault());
+        return referenceBoxes.Where(x => status > GetReferenceNotesStatus(x).GetValueOrDefault() || GetReferenceNotesStatus(x) is VerificationStatus.Rejected);
     }
 
     /// <summary>
