@@ -38,6 +38,7 @@ public sealed class CreditorPagesTests : BackendTests
         Assert.Equal(2, rows.Count(r => r.Contains("Harbour Bank Personal Loans")));
 
         app.FindAll("button").First(b => b.TextContent.Trim() == "Edit Columns").Click();
+        app.WaitForAssertion(() => app.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == "Save"), TimeSpan.FromSeconds(30));
         app.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == "Save").Click();
         app.FindComponents<MudTextField<string>>().Last().Find("input").Change("Short");
         await app.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == "Confirm").ClickAsync(new());

@@ -46,7 +46,9 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
         await SignInInvitedCustomer();
         // As the browser runs it here: the empty required sections are only refused in production.
         Get<BunitWebAssemblyHostEnvironment>().SetEnvironmentToDevelopment();
-        var page = Open<UploadPage>("upload");
+        var app = Open("upload");   // the app, not the page: the page is gone once it has moved on
+        app.WaitForAssertion(() => app.FindComponent<UploadPage>(), TimeSpan.FromSeconds(30));
+        var page = app.FindComponent<UploadPage>();
         IRenderedComponent<UploadSection> Section(FileTypeCategory category) => page.FindComponents<UploadSection>().First(s => s.Instance.Category.Category == category);
         page.WaitForAssertion(() => Section(FileTypeCategory.PhotoIdentification), TimeSpan.FromSeconds(30));
 
@@ -58,7 +60,7 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
         Section(FileTypeCategory.BankStatements).Find("i.fa-circle-xmark").Click();
         page.WaitForAssertion(() => Assert.DoesNotContain("bank.pdf", Section(FileTypeCategory.BankStatements).Markup), TimeSpan.FromSeconds(30));
         page.FindAll("button").Single(b => b.TextContent.Contains("Next Step")).Click();
-        page.WaitForAssertion(() => Assert.EndsWith("/progress", Get<Microsoft.AspNetCore.Components.NavigationManager>().Uri), TimeSpan.FromSeconds(30));
+        app.WaitForAssertion(() => Assert.EndsWith("/progress", Get<Microsoft.AspNetCore.Components.NavigationManager>().Uri), TimeSpan.FromSeconds(30));
 
         Assert.Equal(["PhotoIdentification: id.png"], Kept((await Get<IAppformClient>().GetUploadDocuments())!));
         var statuses = (await Get<IAccountClient>().GetDashboardSummary())!.Contact.FolderStatuses;
