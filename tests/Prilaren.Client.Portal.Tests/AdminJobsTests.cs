@@ -37,18 +37,6 @@ public sealed class AdminJobsTests : BackendTests
     private List<IReadOnlyList<object?>> JsCalls(string identifier) =>
         ctx.JSInterop.Invocations.Where(i => i.Identifier == identifier).Select(i => i.Arguments).ToList();
 
-    private async Task SignInAsAdmin()
-    {
-        var login = ctx.Render<LoginPage>().Instance.Vm;
-        login.Credentials.Email = "admin@example.com";
-        await Run(login.PerformLogin);
-        login.Credentials.Password = "Admin1234";
-        await Run(login.PerformLogin);
-        login.AcceptedCreditorTerms = true;
-        login.TwoFactorCode = Sent(@"2FA code for admin@example\.com: (\d{6})");
-        await Run(login.FinishTwoFA);
-        Assert.EndsWith("/admin/search", Get<NavigationManager>().Uri);
-    }
 
     private async Task<T> Loaded<T>() where T : IasViewModel
     {

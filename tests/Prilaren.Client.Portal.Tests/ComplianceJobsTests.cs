@@ -26,14 +26,7 @@ public sealed class ComplianceJobsTests : BackendTests
     {
         await base.InitializeAsync();
         ctx.Render<MudPopoverProvider>();
-        var login = ctx.Render<LoginPage>().Instance.Vm;
-        login.Credentials.Email = "admin@example.com";
-        await Run(login.PerformLogin);
-        login.Credentials.Password = "Admin1234";
-        await Run(login.PerformLogin);
-        login.AcceptedCreditorTerms = true;
-        login.TwoFactorCode = Sent(@"2FA code for admin@example\.com: (\d{6})");
-        await Run(login.FinishTwoFA);
+        await SignInAsAdmin();
         await Run(() => Get<UserManager>().AdminAssumeUser(new ReviveContactDto { Id = new IdDto { ClnFldId = 2007 } }));
         ctx.Render<LoadingTab>();
     }

@@ -17,10 +17,7 @@ public sealed class CreditorPagesTests : BackendTests
     public override async Task InitializeAsync()
     {
         await base.InitializeAsync();
-        var account = Get<IAccountClient>();
-        await account.StartTwoFactor(new UpdateDetailsRequestDto { Email = Creditor, Password = "Creditor123" });
-        var token = await account.Finish2FALogin(new UpdateDetailsRequestDto { Email = Creditor, Number = Sent(@"2FA code for creditor@example\.com: (\d{6})") });
-        await Run(() => Get<UserManager>().Login(token));
+        await SignIn(Creditor, "Creditor123");
     }
 
     [Fact]

@@ -19,18 +19,11 @@ public sealed class HardshipPlanJobsTests : BackendTests
 {
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
 
-    private async Task SignInAs(string email, string password)
-    {
-        var account = Get<IAccountClient>();
-        await account.StartTwoFactor(new UpdateDetailsRequestDto { Email = email, Password = password });
-        var token = await account.Finish2FALogin(new UpdateDetailsRequestDto { Email = email, Number = Sent($@"2FA code for {email.Replace(".", @"\.")}: (\d{{6}})") });
-        await Run(() => Get<UserManager>().Login(token));
-    }
 
     /// <summary>As the admin: Quinn Harper's plan lodged from the engagement page's view model.</summary>
     private async Task<PlanDto> LodgePlan()
     {
-        await SignInAs("admin@example.com", "Admin1234");
+        await SignIn("admin@example.com", "Admin1234");
         var engagement = Get<EngagementViewModel>();
         await Run(() => engagement.InitSetup);
         await Run(() => engagement.OpenProposalPackageLodgeDialog(engagement.Debtors.Single(d => d.Email == "quinn.harper@example.com")));
@@ -64,7 +57,7 @@ public sealed class HardshipPlanJobsTests : BackendTests
     public async Task Creditor_sees_only_its_proposals_and_answers_them()
     {
         await LodgePlan();
-        await SignInAs("creditor@example.com", "Creditor123");
+        await SignIn("creditor@example.com", "Creditor123");
         ctx.Render<MudPopoverProvider>();
         var page = ctx.Render<ZALVOROProposals>();
         page.WaitForAssertion(() => Assert.Contains("HBPL-70412", page.Markup), Wait);

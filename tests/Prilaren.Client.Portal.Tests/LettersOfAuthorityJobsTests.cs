@@ -13,13 +13,6 @@ public sealed class LettersOfAuthorityJobsTests : BackendTests
 {
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
 
-    private async Task SignInAs(string email, string password)
-    {
-        var account = Get<IAccountClient>();
-        await account.StartTwoFactor(new UpdateDetailsRequestDto { Email = email, Password = password });
-        var token = await account.Finish2FALogin(new UpdateDetailsRequestDto { Email = email, Number = Sent($@"2FA code for {email.Replace(".", @"\.")}: (\d{{6}})") });
-        await Run(() => Get<UserManager>().Login(token));
-    }
 
     private static void Click(IRenderedComponent<App> app, string text, int row = -1) =>
         (row < 0 ? app.FindAll("button") : app.FindAll("tbody tr")[row].QuerySelectorAll("button"))
@@ -48,7 +41,7 @@ public sealed class LettersOfAuthorityJobsTests : BackendTests
     [Fact]
     public async Task Admin_lists_the_letters_and_sends_one_then_all_and_only_the_creditors_letters_reach_it()
     {
-        await SignInAs("admin@example.com", "Admin1234");
+        await SignIn("admin@example.com", "Admin1234");
         ctx.Render<MudPopoverProvider>();
         var client = Get<ILettersOfAuthorityClient>();
         var sams = await client.GetClientLettersOfAuthority(new GetClientLoaDto { ClnFldId = 2001 });
@@ -63,7 +56,7 @@ public sealed class LettersOfAuthorityJobsTests : BackendTests
         Assert.Contains("emailed to Southern Cross Personal Loans at loans+loa@southerncross.example", Sent("(SendLoa: .*Southern Cross.*)"));
 
         // The creditor (Harbour Bank's collections) sees Sam's Harbour letter only, and rejects it.
-        await SignInAs("creditor@example.com", "Creditor123");
+        await SignIn("creditor@example.com", "Creditor123");
         var partner = Open("accounts/letters-of-authority");
         partner.WaitForAssertion(() => Assert.Single(partner.FindAll("tbody tr")), Wait);
         Assert.Contains("4564123412345678", partner.Markup);
@@ -72,7 +65,7 @@ public sealed class LettersOfAuthorityJobsTests : BackendTests
         partner.FindAll("button").First(b => b.TextContent.Trim() == "Incorrect Customer").Click();
         partner.WaitForAssertion(() => Assert.Contains("answered the letter of authority to Harbour Bank Credit Card for Sam Customer: IncorrectCreditor", Sent("(SubmitLOAResponse: .*)")), Wait);
 
-        await SignInAs("admin@example.com", "Admin1234");
+        await SignIn("admin@example.com", "Admin1234");
         var answered = (await client.GetAdminLettersOfAuthority(new GetLoasRequest { PageSize = 25, SearchTerm = "4564123412345678", FilterStatuses = [] }))!.Items.Single();
         Assert.Equal((LoaStatus.IncorrectCreditor, "Not our customer."), (answered.Status, answered.RejectMessage));
     }

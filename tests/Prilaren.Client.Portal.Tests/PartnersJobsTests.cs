@@ -17,10 +17,7 @@ public sealed class PartnersJobsTests : BackendTests
     public override async Task InitializeAsync()
     {
         await base.InitializeAsync();
-        var account = Get<IAccountClient>();
-        await account.StartTwoFactor(new UpdateDetailsRequestDto { Email = "admin@example.com", Password = "Admin1234" });
-        var token = await account.Finish2FALogin(new UpdateDetailsRequestDto { Email = "admin@example.com", Number = Sent(@"2FA code for admin@example\.com: (\d{6})") });
-        await Run(() => Get<UserManager>().Login(token));
+        await SignIn("admin@example.com", "Admin1234");
     }
 
     private IRenderedComponent<Partners> Page()

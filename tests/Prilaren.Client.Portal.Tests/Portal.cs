@@ -101,13 +101,27 @@ public abstract class BackendTests : IAsyncLifetime
 
     protected IEnumerable<string> Messages => Get<ISnackbar>().ShownSnackbars.Select(s => s.Message);
 
-    /// <summary>Signs the customer in with password and code, as the login page ends: UserManager.Login.</summary>
-    protected async Task SignIn()
+    /// <summary>Signs a user (the customer unless named) in with password and code, as the login page ends: UserManager.Login.</summary>
+    protected async Task SignIn(string email = Customer, string password = "Customer123")
     {
         var account = Get<IAccountClient>();
-        await account.StartTwoFactor(new UpdateDetailsRequestDto { Email = Customer, Password = "Customer123" });
-        var token = await account.Finish2FALogin(new UpdateDetailsRequestDto { Email = Customer, Number = Sent(@"2FA code for customer@example\.com: (\d{6})") });
+        await account.StartTwoFactor(new UpdateDetailsRequestDto { Email = email, Password = password });
+        var token = await account.Finish2FALogin(new UpdateDetailsRequestDto { Email = email, Number = Sent($@"2FA code for {Regex.Escape(email)}: (\d{{6}})") });
         await Run(() => Get<UserManager>().Login(token));
+    }
+
+    /// <summary>Signs the admin in through the login page's view model: email, password, terms and code.</summary>
+    protected async Task SignInAsAdmin()
+    {
+        var login = ctx.Render<LoginPage>().Instance.Vm;
+        login.Credentials.Email = "admin@example.com";
+        await Run(login.PerformLogin);
+        login.Credentials.Password = "Admin1234";
+        await Run(login.PerformLogin);
+        login.AcceptedCreditorTerms = true;
+        login.TwoFactorCode = Sent(@"2FA code for admin@example\.com: (\d{6})");
+        await Run(login.FinishTwoFA);
+        Assert.EndsWith("/admin/search", Get<NavigationManager>().Uri);
     }
 
     /// <summary>The app opened at a route: its router lays the page out in MainLayoutRevised.</summary>
