@@ -229,15 +229,21 @@ public sealed class AppformService(BackendState state, TokenService tokens) : IA
             {
                 return;
             }
-            upload.State = State.Past;
-            upload.When = DateTime.Now;
-            if (statuses.Skip(statuses.IndexOf(upload)).FirstOrDefault(x => x.State == State.Upcoming) is { } next)
-            {
-                next.State = State.Current;
-                next.When = DateTime.Now;
-            }
+            Complete(statuses, upload);
         }
         Console.WriteLine($"[upload] {user.Email} submitted their documents.");
+    }
+
+    /// <summary>The stage is done and the next upcoming stage after it starts. Call under the state's lock.</summary>
+    private static void Complete(List<StatusDto> statuses, StatusDto stage)
+    {
+        stage.State = State.Past;
+        stage.When = DateTime.Now;
+        if (statuses.Skip(statuses.IndexOf(stage)).FirstOrDefault(x => x.State == State.Upcoming) is { } next)
+        {
+            next.State = State.Current;
+            next.When = DateTime.Now;
+        }
     }
 
     /// <summary>The customer's bankruptcy form as stored (the form asks for it once bankruptcy is chosen).</summary>
@@ -345,13 +351,7 @@ public sealed class AppformService(BackendState state, TokenService tokens) : IA
             var statuses = user!.Dashboard!.Contact?.FolderStatuses ?? [];
             if (statuses.FirstOrDefault(x => x.Progress == Progress.AuthorizeConfirm && x.State == State.Current) is { } signing)
             {
-                signing.State = State.Past;
-                signing.When = DateTime.Now;
-                if (statuses.Skip(statuses.IndexOf(signing)).FirstOrDefault(x => x.State == State.Upcoming) is { } next)
-                {
-                    next.State = State.Current;
-                    next.When = DateTime.Now;
-                }
+                Complete(statuses, signing);
             }
             Console.WriteLine($"[sign] {user.Email} signed envelope {envelopeId:N}.");
             return true;
