@@ -625,8 +625,7 @@ public sealed class CreditorService(BackendState state, PartnerState partners, T
         var solution = dashboard.FormData?.SelectedSolution ?? ReviveSuggestion.NoSolutionSelected;
         var summary = ProtoBuf.Serializer.DeepClone(dashboard.Summary);
         summary.DoCalculations();
-        var name = debtor.DisplayName;
-        var space = name.LastIndexOf(' ');
+        var (first, last) = debtor.Names;
 
         return new CreditorsDebtorDto
         {
@@ -634,8 +633,8 @@ public sealed class CreditorService(BackendState state, PartnerState partners, T
             CreditorCntId = contact.CntId,
             DAAccCrdId = id,
             Tenant = dashboard.Tenant,
-            FirstName = space < 0 ? name : name[..space],
-            LastName = space < 0 ? string.Empty : name[(space + 1)..],
+            FirstName = first,
+            LastName = last,
             CreditorName = contact.BusinessName,
             AccountNumber = account.AccountNumber,
             OwedBeforeDA = (double)account.OwedBeforeDA,

@@ -14,7 +14,7 @@ public static class DebtorView
     {
         var dashboard = user.Dashboard ?? new ReviveDataStoreDto();
         var admin = user.Admin ?? new DebtorRecord();
-        var (first, last) = SplitName(user.DisplayName);
+        var (first, last) = user.Names;
         return new ReviveDebtorDto
         {
             Id = new IdDto
@@ -93,10 +93,4 @@ public static class DebtorView
     }
 
     public static bool IsActive(BackendUser user) => user.Dashboard?.CurrentFolderStatus == Progress.Active;
-
-    private static (string First, string Last) SplitName(string name)
-    {
-        var space = name.IndexOf(' ');
-        return space < 0 ? (name, string.Empty) : (name[..space], name[(space + 1)..]);
-    }
 }

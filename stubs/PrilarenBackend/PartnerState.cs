@@ -130,12 +130,11 @@ public sealed class PartnerState
             .Select(a => (debtor.Creditors.FirstOrDefault(c => c.AccountNumber == a.AccountNumber), a))
             .Select(x => (Guid.NewGuid(), x.a.CreditorCntId, x.a.AccountNumber, (double?)x.Item1?.OwedBeforeDA, x.Item1?.IsJointDebt, DebtType.Unsecured)));
 
-        var name = debtor.DisplayName;
-        var space = name.LastIndexOf(' ');
+        var (first, last) = debtor.Names;
         return debts.Select(d => new LoaDto
         {
-            FirstName = space < 0 ? name : name[..space],
-            LastName = space < 0 ? string.Empty : name[(space + 1)..],
+            FirstName = first,
+            LastName = last,
             Email = debtor.Email,
             IdentityId = debtor.Id,
             ClnFldId = debtor.ClnFldId,

@@ -42,14 +42,13 @@ public sealed class PlanState(BackendState state, PartnerState partners)
     /// <summary>A new plan from the debtor's name and the proposals' offers, pending the creditors' votes.</summary>
     public PlanDto NewPlan(BackendUser debtor, List<ProposalDto> proposals)
     {
-        var name = debtor.DisplayName;
-        var space = name.LastIndexOf(' ');
+        var (first, last) = debtor.Names;
         var payment = Payment(proposals);
         return new PlanDto
         {
             PlanId = Guid.NewGuid(),
-            FirstName = space < 0 ? name : name[..space],
-            LastName = space < 0 ? string.Empty : name[(space + 1)..],
+            FirstName = first,
+            LastName = last,
             Email = debtor.Email,
             IdentityId = debtor.Id,
             Created = DateTime.Now,

@@ -189,12 +189,12 @@ public sealed class SuperService(BackendState state, TokenService tokens, IConfi
     /// <summary>A staff login as the super page lists it: its roles in Consultant.</summary>
     private static ReviveDebtorDto Staff(BackendUser user)
     {
-        var space = user.DisplayName.IndexOf(' ');
+        var (first, last) = user.Names;
         return new ReviveDebtorDto
         {
             Id = new IdDto { Tenant = user.IsDebtor ? user.Dashboard!.Tenant : GarraVio.Identity, Email = user.Email, IdentityId = user.Id },
-            FirstName = space < 0 ? user.DisplayName : user.DisplayName[..space],
-            LastName = space < 0 ? string.Empty : user.DisplayName[(space + 1)..],
+            FirstName = first,
+            LastName = last,
             Email = user.Email,
             Consultant = string.Join(", ", user.Roles),
             DateSetActive = user.Created
