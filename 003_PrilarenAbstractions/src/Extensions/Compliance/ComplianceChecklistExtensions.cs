@@ -146,8 +146,15 @@ public static class ComplianceChecklistExtensions
             }
         }
 
-        return referenceBoxes.Select(x => GetReferenceNotesStatus(x) is VerificationStatus.Rejected ? VerificationStatus.Pending : GetReferenceNotesStatus(x).GetValueOrDefault()).GetHighestVerificationStatus();
+        return referenceBoxes.Select(GetReferenceNotesRank).GetHighestVerificationStatus();
     }
+
+    /// <summary>
+    /// A box's latest note status as the approval ranks it: no status counts as the enum's default
+    /// (Pending), and a rejected box, numbered above Approved, counts as Pending too.
+    /// </summary>
+    private static VerificationStatus GetReferenceNotesRank(ComplianceReferenceBoxModel referenceBox) =>
+        GetReferenceNotesStatus(referenceBox) is { } status and not VerificationStatus.Rejected ? status : VerificationStatus.Pending;
 
     /// <summary>
     /// Only items that are required for this form are counted. Reference boxes are judged by their
@@ -177,7 +184,7 @@ public static class ComplianceChecklistExtensions
         this IEnumerable<ComplianceReferenceBoxModel> referenceBoxes,
         VerificationStatus status)
     {
-        return referenceBoxes.Where(x => status > GetReferenceNotesStatus(x).GetValueOrDefault() || GetReferenceNotesStatus(x) is VerificationStatus.Rejected);
+        return referenceBoxes.Where(x => status > GetReferenceNotesRank(x));
     }
 
     /// <summary>
