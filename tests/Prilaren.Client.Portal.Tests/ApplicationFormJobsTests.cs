@@ -24,18 +24,6 @@ namespace Prilaren.Client.Portal.Tests;
 [Collection("backend")]
 public sealed class ApplicationFormJobsTests : BackendTests
 {
-    /// <summary>Riley, the invited customer, sets up a login from the invite link.</summary>
-    private async Task SignInInvitedCustomer()
-    {
-        var page = ctx.Render<InviteAppForm>("LinkParameter", Sent(@"Invite link for invited@example\.com: \S+/app-form/(\S+)"));
-        page.WaitForAssertion(() => Assert.EndsWith("/setup-login", ctx.Services.GetRequiredService<NavigationManager>().Uri),
-            TimeSpan.FromSeconds(30));
-        var setup = ctx.Services.GetRequiredService<SetupTwoFactorViewModel>();
-        await ctx.Renderer.Dispatcher.InvokeAsync(setup.RefreshCommand.ExecuteAsync);
-        setup.TwoFactorCode = Sent(@"Phone verification code for 0498765432 \(invited@example\.com\): (\d{6})");
-        setup.AcceptedIdSharingTerms = true;
-        await ctx.Renderer.Dispatcher.InvokeAsync(setup.FinishTwoFA);
-    }
 
     /// <summary>The form page inside its layout, with the providers App puts above every page.</summary>
     private IRenderedComponent<ContainerFragment> RenderForm() => ctx.Render(b =>

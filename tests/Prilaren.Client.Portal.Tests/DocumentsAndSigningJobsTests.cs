@@ -26,17 +26,6 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
 {
     const string Empty = "Field empty. Please ensure the above field is filled in.";
 
-    /// <summary>The invite link's setup, as the invite and setup-login pages end.</summary>
-    private async Task SignInInvitedCustomer()
-    {
-        var page = ctx.Render<InviteAppForm>("LinkParameter", Sent(@"Invite link for invited@example\.com: \S+/app-form/(\S+)"));
-        page.WaitForAssertion(() => Assert.EndsWith("/setup-login", Get<Microsoft.AspNetCore.Components.NavigationManager>().Uri), TimeSpan.FromSeconds(30));
-        var setup = Get<SetupTwoFactorViewModel>();
-        await Run(setup.RefreshCommand.ExecuteAsync);
-        setup.TwoFactorCode = Sent(@"Phone verification code for 0498765432 \(invited@example\.com\): (\d{6})");
-        setup.AcceptedIdSharingTerms = true;
-        await Run(setup.FinishTwoFA);
-    }
 
     private static IEnumerable<string> Kept(FileCategoryCollectionDto files) => files.FileSections.SelectMany(s => s.Files.Select(f => $"{s.Category}: {f.FileName}"));
 

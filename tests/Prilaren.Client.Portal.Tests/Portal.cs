@@ -14,6 +14,7 @@ using Prilaren.Client.Interfaces;
 using Prilaren.Abstractions;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Client.Portal.FormPages;
+using Prilaren.Client.Portal.FormViewModels;
 using Prilaren.Client.Portal.Pages;
 using Prilaren.Client.Portal.Services;
 using Prilaren.Client.Portal.ViewModels;
@@ -108,6 +109,18 @@ public abstract class BackendTests : IAsyncLifetime
         await account.StartTwoFactor(new UpdateDetailsRequestDto { Email = email, Password = password });
         var token = await account.Finish2FALogin(new UpdateDetailsRequestDto { Email = email, Number = Sent($@"2FA code for {Regex.Escape(email)}: (\d{{6}})") });
         await Run(() => Get<UserManager>().Login(token));
+    }
+
+    /// <summary>Riley, the invited customer, sets up a login from the invite link, as the invite and setup-login pages end.</summary>
+    protected async Task SignInInvitedCustomer()
+    {
+        var page = ctx.Render<InviteAppForm>("LinkParameter", Sent(@"Invite link for invited@example\.com: \S+/app-form/(\S+)"));
+        page.WaitForAssertion(() => Assert.EndsWith("/setup-login", Get<NavigationManager>().Uri), TimeSpan.FromSeconds(30));
+        var setup = Get<SetupTwoFactorViewModel>();
+        await Run(setup.RefreshCommand.ExecuteAsync);
+        setup.TwoFactorCode = Sent(@"Phone verification code for 0498765432 \(invited@example\.com\): (\d{6})");
+        setup.AcceptedIdSharingTerms = true;
+        await Run(setup.FinishTwoFA);
     }
 
     /// <summary>Signs the admin in through the login page's view model: email, password, terms and code.</summary>

@@ -66,16 +66,7 @@ public sealed class SignInJobsTests : BackendTests
     [Fact]
     public async Task Invited_customer_sets_up_a_login()
     {
-        var invite = Sent(@"Invite link for invited@example\.com: \S+/app-form/(\S+)");
-        var page = ctx.Render<InviteAppForm>("LinkParameter", invite);
-        page.WaitForAssertion(() => Assert.EndsWith("/setup-login", ctx.Services.GetRequiredService<NavigationManager>().Uri),
-            TimeSpan.FromSeconds(30));
-
-        var setup = ctx.Services.GetRequiredService<SetupTwoFactorViewModel>();
-        await Run(setup.RefreshCommand.ExecuteAsync);
-        setup.TwoFactorCode = Sent(@"Phone verification code for 0498765432 \(invited@example\.com\): (\d{6})");
-        setup.AcceptedIdSharingTerms = true;
-        await Run(setup.FinishTwoFA);
+        await SignInInvitedCustomer();
 
         AssertSignedIn("debtor");
     }
