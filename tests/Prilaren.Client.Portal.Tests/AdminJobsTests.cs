@@ -163,16 +163,16 @@ public sealed class AdminJobsTests : BackendTests
         Assert.Equal("1-5 of 5", Pager());
 
         page.FindAll(".mud-table-sort-label").First(l => l.TextContent.Trim() == "Name").Click();
-        Assert.Equal(["Jesse Cole", "Quinn Harper", "Riley Invited", "Drew Patel", "Robin Walsh"], Names());
+        page.WaitForAssertion(() => Assert.Equal(["Jesse Cole", "Quinn Harper", "Riley Invited", "Drew Patel", "Robin Walsh"], Names()), Wait);
 
         page.Instance.Vm.SelectedSolutions = [new SolutionsCount(ReviveSuggestion.DebtAgreement, 2)];
         page.Render();
-        Assert.Equal(["Drew Patel", "Robin Walsh"], Names());
+        page.WaitForAssertion(() => Assert.Equal(["Drew Patel", "Robin Walsh"], Names()), Wait);
         Assert.Equal("1-2 of 2", Pager());
 
         page.Instance.Vm.SearchTerm = "WALSH";
         page.Render();
-        Assert.Equal(["Robin Walsh"], Names());
+        page.WaitForAssertion(() => Assert.Equal(["Robin Walsh"], Names()), Wait);
         Assert.Equal("1-1 of 1", Pager());
     }
 

@@ -14,9 +14,14 @@ public sealed class LettersOfAuthorityJobsTests : BackendTests
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
 
 
-    private static void Click(IRenderedComponent<App> app, string text, int row = -1) =>
-        (row < 0 ? app.FindAll("button") : app.FindAll("tbody tr")[row].QuerySelectorAll("button"))
-            .First(b => b.TextContent.Trim() == text).Click();
+    /// <summary>Clicks the named button (of the row, if given) once it is there: a dialog's buttons come a render later.</summary>
+    private static void Click(IRenderedComponent<App> app, string text, int row = -1)
+    {
+        AngleSharp.Dom.IElement Button() => (row < 0 ? app.FindAll("button") : app.FindAll("tbody tr")[row].QuerySelectorAll("button"))
+            .First(b => b.TextContent.Trim() == text);
+        app.WaitForAssertion(() => Button(), Wait);
+        Button().Click();
+    }
 
     [Fact]
     public async Task Customer_sees_a_letter_per_creditor_and_rejects_one_only_with_a_reason()
@@ -61,6 +66,7 @@ public sealed class LettersOfAuthorityJobsTests : BackendTests
         partner.WaitForAssertion(() => Assert.Single(partner.FindAll("tbody tr")), Wait);
         Assert.Contains("4564123412345678", partner.Markup);
         partner.FindAll("tbody tr button").First(b => b.TextContent.Trim() == "Reject").Click();
+        partner.WaitForAssertion(() => partner.Find(".mud-dialog textarea"), Wait);
         partner.Find(".mud-dialog textarea").Input("Not our customer.");
         partner.FindAll("button").First(b => b.TextContent.Trim() == "Incorrect Customer").Click();
         partner.WaitForAssertion(() => Assert.Contains("answered the letter of authority to Harbour Bank Credit Card for Sam Customer: IncorrectCreditor", Sent("(SubmitLOAResponse: .*)")), Wait);
