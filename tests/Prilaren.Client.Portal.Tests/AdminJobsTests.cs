@@ -207,6 +207,7 @@ public sealed class AdminJobsTests : BackendTests
         var dialogs = ctx.Render<MudDialogProvider>();
         ctx.Render<AdminPages.Account>().Find(".mud-icon-button").Click();
         IElement Field(int i) => dialogs.FindAll(".mud-dialog input[type=password]")[i];
+        dialogs.WaitForAssertion(() => Field(2), Wait);
         Field(0).Change("Admin1234");
         Field(1).Change("NewAdmin5678");
         Field(2).Change("NewAdmin5678");

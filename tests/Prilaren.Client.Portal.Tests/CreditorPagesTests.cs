@@ -37,6 +37,7 @@ public sealed class CreditorPagesTests : BackendTests
         app.FindAll("button").First(b => b.TextContent.Trim() == "Edit Columns").Click();
         app.WaitForAssertion(() => app.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == "Save"), TimeSpan.FromSeconds(30));
         app.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == "Save").Click();
+        app.WaitForAssertion(() => app.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == "Confirm"), TimeSpan.FromSeconds(30));
         app.FindComponents<MudTextField<string>>().Last().Find("input").Change("Short");
         await app.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == "Confirm").ClickAsync(new());
         var again = await Get<IAccountClient>().GetDashboardSummary();
