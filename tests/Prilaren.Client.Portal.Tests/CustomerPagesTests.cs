@@ -47,6 +47,8 @@ public sealed class CustomerPagesTests : BackendTests
 
         app.WaitForAssertion(() => Assert.All(new[] { "Harbour Bank Credit Card", "Southern Cross Personal Loans", "Bright Energy" },
             name => Assert.Contains(name, app.Markup)));
+        // The sub-tabs carry their labels.
+        Assert.Equal(["Details", "Creditors", "Payments"], app.FindAll(".sub-tab-container .tab-bar-item").Select(t => t.TextContent.Trim()));
     }
 
     [Fact]

@@ -195,6 +195,7 @@ public class Engagement : BaseBlazorPage<EngagementViewModel>
         content.AddAttribute(30, "Class", "debtorTable");
         content.AddAttribute(31, "HeaderContent", (RenderFragment)ProposalHeader);
         content.AddAttribute(32, "RowTemplate", (RenderFragment<CreateProposalRequest>)ProposalRow);
+        content.AddAttribute(33, "CustomFooter", true);
         content.AddAttribute(33, "FooterContent", (RenderFragment)ProposalFooter);
         content.CloseComponent();
         content.CloseElement();

@@ -684,7 +684,6 @@ public class DebtorListForCreditors : BaseRevivePage
         builder.AddComponentParameter(sequence + 4, "ChildContent", (RenderFragment)(paper =>
         {
             paper.OpenComponent<MudList<string>>(0);
-            paper.AddComponentParameter(1, "Clickable", true);
             paper.AddComponentParameter(2, "Class", "d-flex flex-column mud-height-full");
             paper.AddComponentParameter(3, "Style", "overflow-y: scroll;");
             paper.AddComponentParameter(4, "ChildContent", (RenderFragment)(list =>

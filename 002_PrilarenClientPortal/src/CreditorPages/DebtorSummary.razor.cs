@@ -289,7 +289,7 @@ public class DebtorSummary : ComponentBase
         {
             panels.OpenComponent<MudExpansionPanel>(0);
             // The statement starts collapsed.
-            panels.AddComponentParameter(1, "IsInitiallyExpanded", false);
+            panels.AddComponentParameter(1, "Expanded", false);
             panels.AddComponentParameter(2, "TitleContent", (RenderFragment)(title => AddText(title, 0, "Explanatory Statement", Typo.h6, Color.Secondary)));
             panels.AddComponentParameter(3, "ChildContent", (RenderFragment)(content => AddText(content, 0, Context.DebtorSummary.Circumstances, Typo.body1, style: "font-weight: 400;")));
             panels.CloseComponent();

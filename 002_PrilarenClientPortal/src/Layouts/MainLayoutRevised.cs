@@ -209,7 +209,7 @@ namespace Prilaren.Client.Portal.Layouts
                 {
                     tabBuilder.OpenComponent<CustomTabBarItem<PageRoutes>>(15);
                     tabBuilder.AddComponentParameter(16, "Option", subTab);
-                    tabBuilder.AddComponentParameter(17, "Text", UserRoutingExtensions.GetDescription(subTab));
+                    tabBuilder.AddComponentParameter(17, "Description", UserRoutingExtensions.GetDescription(subTab));
                     tabBuilder.AddComponentParameter(18, "Icon", UserRoutingExtensions.GetIcon(subTab, false));
                     tabBuilder.CloseComponent();
                 }

@@ -266,7 +266,6 @@ namespace Prilaren.Client.Portal.Pages {
                         body.AddAttribute(1, "ChildContent", (RenderFragment)(text => text.AddContent(0, "The Debt Agreement listing will remain on the credit file, until the later of:")));
                         body.CloseComponent();
                         body.OpenComponent<MudList<string>>(2);
-                        body.AddComponentParameter(3, "Clickable", true);
                         body.AddAttribute(4, "ChildContent", (RenderFragment)(list => {
                             RenderListItem(list, 0, "•\u00A0 5 years from date of acceptance");
                             RenderListItem(list, 1, "•\u00A0 2 years from date of termination");
@@ -292,7 +291,7 @@ namespace Prilaren.Client.Portal.Pages {
         private void RenderFaq(RenderTreeBuilder builder, Faq faq) {
             builder.OpenComponent<MudExpansionPanel>(0);
             // Every open or close of a panel is forwarded to the view model, not just the opening.
-            builder.AddComponentParameter(1, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, BindingContext.FAQOpened));
+            builder.AddComponentParameter(1, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, BindingContext.FAQOpened));
             builder.AddAttribute(2, "TitleContent", (RenderFragment)(title => RenderFaqTitle(title, faq.Title)));
             builder.AddAttribute(3, "ChildContent", (RenderFragment)(body => RenderFaqContent(body, faq)));
             builder.CloseComponent();

@@ -202,7 +202,7 @@ public class Payments : MainLayoutRevised
     {
         builder.OpenComponent<MudToolBar>(0);
         builder.AddComponentParameter(1, "Dense", true);
-        builder.AddComponentParameter(2, "DisableGutters", true);
+        builder.AddComponentParameter(2, "Gutters", false);
         builder.AddAttribute(3, "ChildContent", (RenderFragment)(toolbar =>
         {
             AddTooltip(toolbar, 0, Placement.Top, UpcomingTooltip, "upcoming-tooltip",
@@ -279,7 +279,7 @@ public class Payments : MainLayoutRevised
     {
         builder.OpenComponent<MudToolBar>(0);
         builder.AddComponentParameter(1, "Dense", true);
-        builder.AddComponentParameter(2, "DisableGutters", true);
+        builder.AddComponentParameter(2, "Gutters", false);
         builder.AddAttribute(3, "ChildContent", (RenderFragment)(toolbar =>
         {
             AddTooltip(toolbar, 0, Placement.Top, PreviousTooltip, "previous-tooltip",

@@ -110,7 +110,7 @@ namespace Prilaren.Client.Portal.Components.ZALVOROProposal
 				CloseButton = false,
 				FullWidth = true,
 				MaxWidth = MaxWidth.Medium,
-				BackdropClick = !true,
+				BackdropClick = false,
 				NoHeader = true
 			});
 			builder.AddComponentParameter(3, "Visible", IsVisible);

@@ -135,7 +135,7 @@ public class ProposalResponseDialog : ComponentBase
             CloseButton = false,
             FullWidth = true,
             MaxWidth = MaxWidth.ExtraLarge,
-            BackdropClick = !true,
+            BackdropClick = false,
             NoHeader = true
         });
         builder.AddComponentParameter(3, "Visible", ShowDialog);

@@ -53,7 +53,7 @@ namespace Prilaren.Client.Portal.Components.ZALVOROProposal
                 CloseButton = false,
                 FullWidth = true,
                 MaxWidth = MaxWidth.Medium,
-                BackdropClick = !true,
+                BackdropClick = false,
                 NoHeader = true
             });
             builder.AddComponentParameter(3, "Visible", IsVisible);
@@ -103,6 +103,7 @@ namespace Prilaren.Client.Portal.Components.ZALVOROProposal
             // The table supplies each item, and BuildRow renders that row's cells into the row
             // builder.
             builder.AddComponentParameter(27, "RowTemplate", (RenderFragment<ProposalExpandedDto>)(proposal => row => BuildRow(row, proposal)));
+            builder.AddComponentParameter(28, "CustomFooter", true);
             builder.AddComponentParameter(28, "FooterContent", (RenderFragment)BuildFooter);
             builder.CloseComponent();
             builder.CloseElement();
