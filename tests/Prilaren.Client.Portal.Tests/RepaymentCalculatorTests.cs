@@ -47,6 +47,12 @@ public sealed class RepaymentCalculatorTests : IAsyncLifetime
         Assert.Equal(DateTime.Today.AddDays(70), page.FindComponent<MudDatePicker>().Instance.Date);
         Assert.Contains("You will finish ahead of time by 5 fortnights", page.Markup);
         Assert.Equal(200, page.FindComponent<MudSlider<double>>().Instance.Value);
+
+        // 300 takes four payments; the date they give, reported back by the picker, keeps 300 (not 250).
+        await page.InvokeAsync(() => field.Instance.ValueChanged.InvokeAsync(300));
+        var picker = page.FindComponent<MudDatePicker>().Instance;
+        await page.InvokeAsync(() => picker.DateChanged.InvokeAsync(picker.Date));
+        Assert.Equal(300, field.Instance.Value);
     }
 
     [Fact]

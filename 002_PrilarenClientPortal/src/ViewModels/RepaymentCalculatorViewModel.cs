@@ -49,11 +49,12 @@ public class RepaymentCalculatorViewModel : BaseReviveViewModel
     public DateTime? RepaymentMonth => RepaymentDateAdjuster;
 
     /// <summary>
-    /// Sets the repayment that finishes the balance on the chosen date, rounded up to the cent.
+    /// Sets the repayment that finishes the balance on the chosen date, rounded up to the cent. The
+    /// date the current repayment gives (the picker reports it back) leaves the repayment as typed.
     /// </summary>
     public void ChangeCalendar(DateTime? date)
     {
-        if (date is null)
+        if (date is null || date.Value.Date == RepaymentDateAdjuster)
         {
             return;
         }

@@ -461,7 +461,7 @@
     // first render. The function finds its elements inside the calculator's own root, works
     // the results out again on every change, and writes them into the result elements. When a
     // needed input is empty or not a number, the results go back to the text the markup
-    // started with. Canvases meant for charts are left blank.
+    // started with and the calculator's charts (Chart.js, lib/chartjs) are cleared.
 
     var PER_YEAR = { 'Weekly': 52, 'Fortnightly': 26, 'Monthly': 12, 'Quarterly': 4, 'Bi-Yearly': 2, 'Yearly': 1 };
     var PERIOD_NAME = { 52: 'Week', 26: 'Fortnight', 12: 'Month' };
@@ -513,6 +513,23 @@
         return {
             reset: function () { els.forEach(function (el, i) { el.textContent = first[i]; }); }
         };
+    }
+
+    // Draws a chart on the canvas in place of the one it holds; without datasets it only clears
+    // the canvas.
+    function drawChart(canvas, type, labels, datasets) {
+        var chart = Chart.getChart(canvas);
+        if (chart) chart.destroy();
+        if (datasets) new Chart(canvas, { type: type, data: { labels: labels, datasets: datasets } });
+    }
+
+    // Every n-th balance, from the first: the balance at the start of each year.
+    function everyYear(balances, n) {
+        return balances.filter(function (b, i) { return i % n === 0; });
+    }
+
+    function labelled(word, values) {
+        return values.map(function (v, i) { return word + ' ' + i; });
     }
 
     function setText(scope, selector, text) {
@@ -569,26 +586,30 @@
 
     // Pays a loan period by period: interest on the balance less the offset, then the payment
     // and the extra; the lump sum comes off after period lumpAt. Stops when paid or after
-    // maxPeriods (what is left is paid then). Returns the periods taken and the interest paid.
+    // maxPeriods (what is left is paid then). Returns the periods taken, the interest paid and
+    // the balance at the start and after each period.
     function payLoan(balance, rate, payment, extra, offset, lump, lumpAt, maxPeriods) {
-        var periods = 0, interest = 0;
+        var periods = 0, interest = 0, balances = [balance];
         while (balance > 0.005 && periods < maxPeriods) {
             periods++;
             var i = Math.max(balance - offset, 0) * rate;
             interest += i;
             balance += i - payment - extra;
             if (periods === lumpAt) balance -= lump;
+            balances.push(Math.max(balance, 0));
         }
-        return { periods: periods, interest: interest };
+        return { periods: periods, interest: interest, balances: balances };
     }
 
     // Pages/RepaymentCalculators.razor (loan, home, personal, car and business loans): the
     // repayment per period for the amount, term and rate (principal and interest, or interest
     // only) and the total interest; with "Make Extra Payments" shown, the interest and time an
-    // extra payment, an offset balance and a lump sum (paid at the end of its year) save.
+    // extra payment, an offset balance and a lump sum (paid at the end of its year) save. The
+    // chart shows the balance at the start of each year, with and without the extras.
     window.repaymentCalculator = function () {
         var root = calcRoot('RepaymentChart');
         if (!root) return;
+        var canvas = document.getElementById('RepaymentChart');
         var q = function (s) { return root.querySelector(s); };
         var results = resultsOf(root, '.results span');
         var extras = q('.extra-repayments'), extraResults = q('.extra-payment-results');
@@ -597,6 +618,7 @@
 
         function calculate() {
             results.reset();
+            drawChart(canvas);
             var amount = readNumber(q('#debt-amount')), years = readNumber(q('input[name=loan-term]')), rate = readNumber(q('#interest-rate'));
             var n = PER_YEAR[radioByName(root, 'repayments')];
             var withExtras = !extras.classList.contains('hidden');
@@ -614,14 +636,18 @@
             setText(root, '.result-amount-details', 'per ' + PERIOD_NAME[n] + ' at ' + rate + '% p.a.');
             setText(root, '.interest-amount', money(interest));
             setText(root, '.interest-amount-details', 'over ' + plural(years, 'year'));
-            if (!withExtras) return;
-
-            var extraPerPeriod = extra * (PER_YEAR[radioByName(root, 'extra-repay-frequency')] || 0) / n;
-            var paid = payLoan(amount, r, payment, extraPerPeriod, offset, lump, Math.round(lumpYear * n), periods);
-            var monthsSaved = Math.round((periods - paid.periods) * 12 / n);
-            setText(root, '.interest-amount-saved', money(Math.max(interest - paid.interest, 0)));
-            setText(root, '.years-saved', String(Math.floor(monthsSaved / 12)));
-            setText(root, '.months-saved', String(monthsSaved % 12));
+            var balances = everyYear(payLoan(amount, r, payment, 0, 0, 0, 0, periods).balances, n);
+            var datasets = [{ label: 'Balance', data: balances }];
+            if (withExtras) {
+                var extraPerPeriod = extra * (PER_YEAR[radioByName(root, 'extra-repay-frequency')] || 0) / n;
+                var paid = payLoan(amount, r, payment, extraPerPeriod, offset, lump, Math.round(lumpYear * n), periods);
+                var monthsSaved = Math.round((periods - paid.periods) * 12 / n);
+                setText(root, '.interest-amount-saved', money(Math.max(interest - paid.interest, 0)));
+                setText(root, '.years-saved', String(Math.floor(monthsSaved / 12)));
+                setText(root, '.months-saved', String(monthsSaved % 12));
+                datasets.push({ label: 'Balance with extra payments', data: everyYear(paid.balances, n) });
+            }
+            drawChart(canvas, 'line', labelled('Year', balances), datasets);
         }
 
         q('.extra-payment-toggle').addEventListener('click', function () {
@@ -633,32 +659,37 @@
         onInputs(root, calculate);
     };
 
-    // Months and interest to pay a card balance at a monthly rate with a fixed monthly payment;
-    // null when the payment never clears it (within 100 years).
+    // Months, interest and the balance at the start and after each month to pay a card balance
+    // at a monthly rate with a fixed monthly payment; null when the payment never clears it
+    // (within 100 years).
     function payCard(balance, rate, payment) {
-        var months = 0, interest = 0;
+        var months = 0, interest = 0, balances = [balance];
         while (balance > 0.005) {
             var i = balance * rate;
             if (payment <= i || months >= 1200) return null;
             interest += i;
             balance += i - Math.min(payment, balance + i);
             months++;
+            balances.push(balance);
         }
-        return { months: months, interest: interest };
+        return { months: months, interest: interest, balances: balances };
     }
 
     // Pages/CreditCardCalculator.cs: how long the card takes to pay off at the affordable
     // monthly payment and the interest paid, then the time and interest the slider's extra
-    // monthly payment saves. The error message shows while the inputs give no result.
+    // monthly payment saves. The error message shows while the inputs give no result. The chart
+    // shows the balance month by month, with and without the extra.
     window.creditCardCalculator = function () {
         var root = calcRoot('creditSlider');
         if (!root) return;
+        var canvas = document.getElementById('myChart');
         var q = function (s) { return root.querySelector(s); };
         var results = resultsOf(root, '.result-details span');
         var error = q('.error-message'), slider = q('#creditSlider');
 
         function calculate(changed) {
             results.reset();
+            drawChart(canvas);
             var extra = Number(slider.value);
             setText(root, '.slider-value .value', '$' + extra);
             var amount = readNumber(q('#debt-amount')), rate = readNumber(q('#interest-rate')), payment = readNumber(q('#payment-amount'));
@@ -674,6 +705,9 @@
             setText(root, '.extra-payment-amount', money(extra));
             setText(root, '.payment-time-saved', duration(plain.months - faster.months));
             setText(root, '.interest-amount-saved', money(plain.interest - faster.interest));
+            drawChart(canvas, 'line', labelled('Month', plain.balances), [
+                { label: 'Balance', data: plain.balances },
+                { label: 'Balance with the extra payment', data: faster.balances }]);
         }
 
         onInputs(root, calculate);
@@ -750,25 +784,30 @@
     // Pages/BudgetCalculator.cs: each item's amount at its own frequency, added up per group
     // and shown per the chosen period (the period buttons); income against all other groups
     // gives the surplus or shortfall. Empty items count as nothing. Download saves the figures
-    // as a text file.
+    // as a text file. The charts show income against expenses and each group's split by item.
     window.budgetCalculator = function () {
         var root = calcRoot('totalChart');
         if (!root) return;
+        var canvases = root.querySelectorAll('canvas');
         var groups = Array.prototype.slice.call(root.querySelectorAll('.calc-group'));
         var results = resultsOf(root, '.yearly-total, .total-income, .total-expenses, .final-outcome, .final-result');
         var period = 'Yearly';
 
+        // The yearly amount of each of a group's items (NaN when an amount is not a number).
+        function itemsYearly(group) {
+            return Array.prototype.map.call(group.querySelectorAll('.group-item:not(.group-total)'), function (item) {
+                return readOptional(item.querySelector('.calc-input')) * (PER_YEAR[item.querySelector('.calc-radios').dataset.value] || 0);
+            });
+        }
+
         // A group's yearly total, or NaN when an amount is not a number.
         function yearly(group) {
-            var sum = 0;
-            group.querySelectorAll('.group-item:not(.group-total)').forEach(function (item) {
-                sum += readOptional(item.querySelector('.calc-input')) * (PER_YEAR[item.querySelector('.calc-radios').dataset.value] || 0);
-            });
-            return sum;
+            return itemsYearly(group).reduce(function (sum, amount) { return sum + amount; }, 0);
         }
 
         function calculate() {
             results.reset();
+            canvases.forEach(function (canvas) { drawChart(canvas); });
             var inputs = Array.prototype.slice.call(root.querySelectorAll('.calc-input'));
             if (!inputs.some(function (i) { return readNumber(i) !== null; })) return;
             var totals = groups.map(yearly);
@@ -777,7 +816,10 @@
             groups.forEach(function (group, i) {
                 if (group.id === 'income') income += totals[i]; else expenses += totals[i];
                 setText(group, '.group-total .yearly-total', money(totals[i] / per));
+                var labels = Array.prototype.map.call(group.querySelectorAll('.group-item:not(.group-total) .calc-label'), function (l) { return l.textContent; });
+                drawChart(group.querySelector('canvas'), 'doughnut', labels, [{ data: itemsYearly(group).map(function (a) { return a / per; }) }]);
             });
+            drawChart(root.querySelector('#totalChart'), 'bar', ['Income', 'Expenses'], [{ label: period, data: [income / per, expenses / per] }]);
             setText(root, '.total-income', money(income / per));
             setText(root, '.total-expenses', money(expenses / per));
             setText(root, '.final-outcome', income >= expenses ? 'Surplus' : 'Shortfall');
@@ -896,10 +938,12 @@
     // band is taxed at the next band's rate. Residents get the low (and middle) income tax
     // offsets (never below nil tax) and the Medicare levy (halved or none with an exemption);
     // the surcharge applies without private health; the HECS loan repayment is a rate of the
-    // whole taxable income. Each row shows yearly, monthly, fortnightly and weekly figures.
+    // whole taxable income. Each row shows yearly, monthly, fortnightly and weekly figures. The
+    // chart splits the income into tax, Medicare (levy and surcharge) and take-home pay.
     window.incomeTaxCalculator = function () {
         var root = calcRoot('incomeTaxChart');
         if (!root) return;
+        var canvas = document.getElementById('incomeTaxChart');
         var q = function (s) { return root.querySelector(s); };
         var res = q('.calc-results');
         var results = resultsOf(res, '.weekly, .fortnightly, .monthly, .annually, .marginal-percent, .explanation span[class^="bracket-"]');
@@ -914,6 +958,7 @@
 
         function calculate() {
             results.reset();
+            drawChart(canvas);
             var year = TAX_YEARS[radioByName(root, 'fin-year')];
             var resident = radioByName(root, 'resident') !== 'No';
             var brackets = resident ? year.resident.slice() : year.nonResident;
@@ -985,6 +1030,7 @@
             row('.LMITO', lmito);
             row('.tax .tax-credits', credits);
             res.querySelector('.marginal-percent').textContent = marginal + '%';
+            drawChart(canvas, 'doughnut', ['Tax', 'Medicare', 'Take-home'], [{ data: [Math.max(tax - levy - surcharge, 0), levy + surcharge, totalIncome - tax] }]);
         }
 
         // Option sections open and close from their heading; "Advanced Options" opens or
@@ -1015,8 +1061,8 @@
     };
 
     // (isHome, balances, payments, large balances, large payments, extra balances, extra
-    // payments, extra point radii, isDmp): the application form's results chart. Charts are
-    // drawn with a chart library the portal does not have, so the canvas is left blank.
+    // payments, extra point radii, isDmp): the application form's results chart. Nothing in the
+    // portal calls it, so it is left as it is.
     window.applicationResultsGraph = function () { };
 
     // Controls/ShareButton.razor's inline onclick calls gtag(...); without Google Analytics
