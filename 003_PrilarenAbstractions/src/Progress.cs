@@ -25,9 +25,6 @@ namespace Prilaren.Abstractions
         OnlineFormComplete = 15,
         OnlineFormSubmit = 16,
         TemporaryHardshipPlan = 17,
-        BankruptcyProposalOrAlternative = 18,
-        Solution = 19,
-        Submission = 20,
         ConditionalAgreement = 21,
         // named by the progress tracker and the upload page
         ApplicationSent = 22,

@@ -11,6 +11,7 @@ using Prilaren.Abstractions.Creditor;
 using Prilaren.Abstractions.Creditor.ZALVORO;
 using Prilaren.Abstractions.DebtorFiles.Interfaces.FileIdentifier;
 using Prilaren.Abstractions.Constants.ApplicationForm;
+using Prilaren.Abstractions.Content.ApplicationForm;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Extensions;
 using Prilaren.Abstractions.Extensions.ApplicationForm;
@@ -65,7 +66,12 @@ public sealed class AppformService(BackendState state, TokenService tokens) : IA
         return new RapidIdStatusDto { Status = matches ? RapidIdStatus.Verified : RapidIdStatus.NotVerified };
     }
 
-    /// <summary>Stores the customer's form and progress; GetDashboardSummary then returns them.</summary>
+    /// <summary>
+    /// Stores the customer's form and progress; GetDashboardSummary then returns them. A submitted
+    /// form (its solution step done) moves the case on as the form's submit does in the portal
+    /// (Solution.UpdateFolderStatuses): a hardship plan's stage goes in before the creditor
+    /// proposal, the application is done and the documents upload starts.
+    /// </summary>
     public async Task<LogDto?> UpdateApplicationFormOFE(UpdateApplicationFormDto dto, CallContext context = default)
     {
         var (user, _) = await tokens.RequireUser(context);
@@ -77,6 +83,18 @@ public sealed class AppformService(BackendState state, TokenService tokens) : IA
         {
             dashboard.FormData = dto.ApplicationFormData;
             dashboard.AppFormProgress = dto.ProgressTracker ?? [];
+            var statuses = dashboard.Contact?.FolderStatuses ?? [];
+            if (dashboard.AppFormProgress.Any(p => p.Id == ProgressAppForm.Solutions && p.IsCompleted)
+                && statuses.FirstOrDefault(x => x.Progress == Progress.ApplicationInProgress && x.State == State.Current) is { } application)
+            {
+                if (dashboard.FormData.DefaultSolution == ReviveSuggestion.STHA && statuses.All(x => x.Progress != Progress.TemporaryHardshipPlan)
+                    && statuses.FindIndex(x => x.Progress == Progress.CreditorProposalSubmission) is >= 0 and var index)
+                {
+                    statuses.Insert(index, new StatusDto { Progress = Progress.TemporaryHardshipPlan, State = State.Upcoming });
+                }
+                Complete(statuses, application);
+                Console.WriteLine($"[appform] {user.Email} submitted the application form.");
+            }
         }
         Console.WriteLine($"[appform] {user.Email} saved the application form (page {dto.ApplicationFormData.PageNum}, "
                           + $"{dashboard.AppFormProgress.Count(p => p.IsCompleted)} sections done, solution {dto.ApplicationFormData.SelectedSolution?.ToString() ?? "none"}).");

@@ -9,6 +9,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using MudBlazor;
 using Prilaren.Abstractions.Content.ApplicationForm;
+using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Backend;
 using Prilaren.Client.Portal.Components;
@@ -44,8 +45,21 @@ public sealed class ApplicationFormJobsTests : BackendTests
     private static IElement Field(IElement card, string label) =>
         card.QuerySelectorAll(".field").First(f => f.QuerySelector("p")?.TextContent.Trim().StartsWith(label) == true);
 
+    /// <summary>The form as the backend keeps it, once the condition holds (a step saves in the background).</summary>
+    private async Task<ReviveDataStoreDto> Saved(Func<ReviveDataStoreDto, bool> arrived)
+    {
+        var account = ctx.Services.GetRequiredService<IAccountClient>();
+        var saved = await account.GetDashboardSummary();
+        for (var i = 0; i < 50 && !arrived(saved!); i++)
+        {
+            await Task.Delay(200);
+            saved = await account.GetDashboardSummary();
+        }
+        return saved!;
+    }
+
     [Fact]
-    public async Task Customer_saves_her_details_and_a_missing_date_of_birth_stops_the_step()
+    public async Task Customer_saves_her_details_and_an_edit_of_them_and_a_missing_date_of_birth_stops_the_step()
     {
         await SignInInvitedCustomer();
         var form = RenderForm();
@@ -70,17 +84,18 @@ public sealed class ApplicationFormJobsTests : BackendTests
         Card().QuerySelectorAll("button").Single(b => b.TextContent.Contains("Next Step")).Click();
         form.WaitForAssertion(() => form.Find("#LivingArrangements"), TimeSpan.FromSeconds(30));
 
-        // The step saves in the background; the backend is asked until the save has arrived.
-        var account = ctx.Services.GetRequiredService<IAccountClient>();
-        var saved = await account.GetDashboardSummary();
-        for (var i = 0; i < 50 && saved!.FormData.BirthDate is null; i++)
-        {
-            await Task.Delay(200);
-            saved = await account.GetDashboardSummary();
-        }
-        Assert.Equal(new DateTime(1990, 5, 14), saved!.FormData.BirthDate);
+        var saved = await Saved(s => s.FormData.BirthDate is not null);
+        Assert.Equal(new DateTime(1990, 5, 14), saved.FormData.BirthDate);
         Assert.Equal(RapidIdVerificationType.DriversLicence, saved.FormData.IdVerificationType);
         Assert.Equal("12345678", saved.FormData.DriversLicenceNo);
         Assert.Contains(saved.AppFormProgress, p => p.Id == ProgressAppForm.YourDetails && p.IsCompleted);
+
+        // Job 3: an edit of the finished step marks it updated, so its Next Step saves it again (once
+        // the card opened after it is filled in too: Next Step validates every open card).
+        var store = Get<UserManager>().Store;
+        (store.FormData.MaritalStatus, store.FormData.NoOfDependants) = (MaritalStatus.Single, 0);
+        Field(Card(), "Middle Name").QuerySelector("input")!.Change("Jo");
+        Card().QuerySelectorAll("button").Single(b => b.TextContent.Contains("Next Step")).Click();
+        Assert.Equal("Jo", (await Saved(s => s.FormData.MiddleName is not null)).FormData.MiddleName);
     }
 }

@@ -3,6 +3,8 @@ using Bunit.TestDoubles;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
 using Prilaren.Abstractions;
+using Prilaren.Abstractions.AppFormModels;
+using Prilaren.Abstractions.Content.ApplicationForm;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Abstractions.Web;
@@ -29,10 +31,23 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
 
     private static IEnumerable<string> Kept(FileCategoryCollectionDto files) => files.FileSections.SelectMany(s => s.Files.Select(f => $"{s.Category}: {f.FileName}"));
 
+    /// <summary>Riley signs in and her form is saved as step five's submit saves it (its solution step done): the upload starts.</summary>
+    private async Task SignInInvitedCustomerPastTheForm()
+    {
+        await SignInInvitedCustomer();
+        var users = Get<UserManager>();
+        await Get<IAppformClient>().UpdateApplicationFormOFE(new UpdateApplicationFormDto
+        {
+            ApplicationFormData = users.Store.FormData,
+            ProgressTracker = [new ProgressModel { Id = ProgressAppForm.Solutions, IsCompleted = true }]
+        });
+        await Run(users.RefreshDashboard);
+    }
+
     [Fact]
     public async Task Customer_uploads_two_files_deletes_one_and_submits_what_is_kept()
     {
-        await SignInInvitedCustomer();
+        await SignInInvitedCustomerPastTheForm();
         // As the browser runs it here: the empty required sections are only refused in production.
         Get<BunitWebAssemblyHostEnvironment>().SetEnvironmentToDevelopment();
         var app = Open("upload");   // the app, not the page: the page is gone once it has moved on
@@ -96,7 +111,9 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
     [Fact]
     public async Task Customer_gives_direct_debit_details_signs_at_the_stand_in_and_progress_sees_it_complete()
     {
-        await SignInInvitedCustomer();
+        await SignInInvitedCustomerPastTheForm();
+        await Get<IAppformClient>().SubmitDocuments();
+        await Run(Get<UserManager>().RefreshDashboard);
         var app = Open("direct-debit-details");
         app.WaitForAssertion(() => app.FindComponent<DirectDebit>(), TimeSpan.FromSeconds(30));
         var page = app.FindComponent<DirectDebit>();
@@ -109,6 +126,7 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
         page.Instance.DirectDebitDetails.BSB = "062000";
         page.FindAll("button").Single(b => b.TextContent.Contains("Confirm")).Click();
         app.WaitForAssertion(() => Assert.True(app.FindComponent<ProgressPage>().Instance.ShowAnnatureDocuments), TimeSpan.FromSeconds(30));
+        Assert.Equal("[directdebit] invited@example.com: Westbank, BSB 062000, account 12345678.", Sent(@"(\[directdebit\] .*\.)"));
 
         // The recipient signs at the signing link the portal opened.
         var link = Get<UserManager>().Store.AnnatureEnvelopes.Single(e => e.IsActive).SigningToken;

@@ -86,6 +86,7 @@ public class CustomRadioGroup<T> : CustomFormComponent<T, T>, ICustomRadioGroup
         Touched = true;
         _value = radio.Option;
         CheckRadio(radio);
+        NotifyUpdate();
         await SelectedOptionChanged.InvokeAsync(_value);
         await BeginValidateAsync();
         FieldChanged(_value);

@@ -134,6 +134,7 @@ public class CustomSelectGroup<T> : CustomFormComponent<T, T>
         {
             _value = option;
             UpdateSelectedOption(option);
+            NotifyUpdate();
         
             if (SelectedOptionChanged.HasDelegate)
                 return SelectedOptionChanged.InvokeAsync(option);

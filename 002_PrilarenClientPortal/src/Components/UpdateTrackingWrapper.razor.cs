@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Prilaren.Client.Portal.Services;
 
 namespace Prilaren.Client.Portal.Components;
 
@@ -14,4 +15,14 @@ public partial class UpdateTrackingWrapper
 	public string UpdateTrackingId { get; set; }
     [Parameter] 
     public RenderFragment ChildContent { get; set; }
+
+    /// <summary>
+    /// What a field of the section calls when its value changes: the section's id goes to the form
+    /// (Application.HandleUpdate marks the section updated, so Next Step saves it again).
+    /// </summary>
+    public void NotifyUpdate(EventAggregator eventAggregator)
+    {
+        if (!IsUpdateTrackingSuppressed && !string.IsNullOrEmpty(UpdateTrackingId))
+            eventAggregator.Publish(new UpdateMessageEvent(UpdateTrackingId));
+    }
 }

@@ -72,7 +72,7 @@ public class DirectDebit : MainLayoutRevised
 		{
 			if (Validation.Validate())
 			{
-				await CreateEnvelope();
+				await CreateEnvelope(DirectDebitDetails);
 
 				// We don't need to POST on the next page so no OnNextTab method needed.
 				await PageRouteTabChanged(PageRoutes.Progress);

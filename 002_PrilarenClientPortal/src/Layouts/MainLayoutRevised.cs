@@ -150,12 +150,15 @@ namespace Prilaren.Client.Portal.Layouts
         /// <summary>
         /// Keeps at most one envelope per RecipientId. A new envelope replaces the stored one for
         /// the same recipient, then the store is persisted. Exceptions from the call are not caught
-        /// here.
+        /// here. The envelope is the one the direct debit details are sent with, when given, else
+        /// one made for the customer's solution.
         /// </summary>
-        public async Task CreateEnvelope()
+        public async Task CreateEnvelope(DirectDebitDetailsDto? directDebitDetails = null)
         {
             Store.AnnatureEnvelopes ??= new();
-            var envelope = await Services.AppFormClient.CreateAnnatureEnvelope(new CallContext());
+            var envelope = directDebitDetails is null
+                ? await Services.AppFormClient.CreateAnnatureEnvelope(new CallContext())
+                : await Services.AppFormClient.SubmitDirectDebitDetails(directDebitDetails);
             var oldEnvelope = Store.AnnatureEnvelopes.FirstOrDefault(x => x.RecipientId == envelope.RecipientId);
             if (oldEnvelope != null)
             {

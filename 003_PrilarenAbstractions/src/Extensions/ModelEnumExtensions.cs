@@ -55,6 +55,8 @@ public static class ModelEnumExtensions
 		Progress.UploadingDocuments,
 		Progress.AuthorizeConfirm,
 		Progress.ComplianceReview,
+		// a hardship plan's own stage, which the form's submit puts before the creditor proposal
+		Progress.TemporaryHardshipPlan,
 		Progress.CreditorProposalSubmission,
 		Progress.Active,
 		Progress.Finalised

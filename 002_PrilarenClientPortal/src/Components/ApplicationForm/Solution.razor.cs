@@ -169,18 +169,18 @@ public partial class Solution
             if(!folderStatuses.Any(x => x.Progress == Progress.TemporaryHardshipPlan))
             {
                 StatusDto queenStreetStatus = new() { Progress = Progress.TemporaryHardshipPlan, State = Abstractions.Dtos.State.Upcoming };
-                // The hardship plan status goes in just before BankruptcyProposalOrAlternative. If
-                // that entry is missing, FindIndex returns -1 and Insert throws.
-                var index = folderStatuses.FindIndex(x => x.Progress == Progress.BankruptcyProposalOrAlternative);
+                // The hardship plan status goes in just before the creditor proposal. If that entry
+                // is missing, FindIndex returns -1 and Insert throws.
+                var index = folderStatuses.FindIndex(x => x.Progress == Progress.CreditorProposalSubmission);
                 folderStatuses.Insert(index, queenStreetStatus);
             }
         }
         
         // Update the solution status
-        var solutionStatus = folderStatuses.FirstOrDefault(x => x.Progress == Progress.Solution);
+        var solutionStatus = folderStatuses.FirstOrDefault(x => x.Progress == Progress.ApplicationInProgress);
 
-        // If the solution status is already complete, it is left alone, along with its timestamp
-        // and the Submission state, so submitting again does not change them.
+        // If the application stage is already complete, it is left alone, along with its timestamp
+        // and the upload stage's state, so submitting again does not change them.
         if (solutionStatus is null || solutionStatus.State == Abstractions.Dtos.State.Past)
             return;
 
@@ -188,7 +188,7 @@ public partial class Solution
         solutionStatus.When = DateTime.Now;
 
         // Update Progress state to In Progress
-        var progressStatus = folderStatuses.FirstOrDefault(x => x.Progress == Progress.Submission);
+        var progressStatus = folderStatuses.FirstOrDefault(x => x.Progress == Progress.UploadingDocuments);
 
         if (progressStatus is not null)
             progressStatus.State = Abstractions.Dtos.State.Current;

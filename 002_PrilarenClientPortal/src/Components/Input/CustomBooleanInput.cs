@@ -1,4 +1,5 @@
 using MudBlazor;
+using Prilaren.Client.Portal.Services;
 
 namespace Prilaren.Client.Portal.Components.Input;
 
@@ -8,4 +9,18 @@ namespace Prilaren.Client.Portal.Components.Input;
 /// </summary>
 public class CustomBooleanInput<T> : MudBooleanInput<T>
 {
+    [Inject]
+    private EventAggregator EventAggregator { get; set; } = null!;
+
+    [CascadingParameter]
+    public UpdateTrackingWrapper? UpdateTrackingWrapper { get; set; }
+
+    /// <summary>The state the user set (CustomMultiSelectOption); a change is told to the form.</summary>
+    protected new async Task SetBoolValueAsync(bool? value, bool? markAsTouched = null)
+    {
+        var changed = BoolValue != value;
+        await base.SetBoolValueAsync(value, markAsTouched);
+        if (changed)
+            UpdateTrackingWrapper?.NotifyUpdate(EventAggregator);
+    }
 }

@@ -1,4 +1,5 @@
 using MudBlazor;
+using Prilaren.Client.Portal.Services;
 
 namespace Prilaren.Client.Portal.Components.Input;
 
@@ -7,4 +8,18 @@ namespace Prilaren.Client.Portal.Components.Input;
 /// </summary>
 public abstract class CustomDebouncedInput<T> : MudDebouncedInput<T>
 {
+    [Inject]
+    private EventAggregator EventAggregator { get; set; } = null!;
+
+    [CascadingParameter]
+    public UpdateTrackingWrapper? UpdateTrackingWrapper { get; set; }
+
+    /// <summary>A changed value is told to the form.</summary>
+    protected override async Task SetValueAsync(T value, bool updateText = true, bool force = false)
+    {
+        var changed = !EqualityComparer<T>.Default.Equals(Value, value);
+        await base.SetValueAsync(value, updateText, force);
+        if (changed)
+            UpdateTrackingWrapper?.NotifyUpdate(EventAggregator);
+    }
 }

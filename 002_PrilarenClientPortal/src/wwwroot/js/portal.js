@@ -213,9 +213,14 @@
         if (el) scrollWithinParent(el, offsetY, offsetX);
     };
 
-    // (parentElement: the card's id, the ProgressAppForm name; goForward: bool or null).
+    // (parentElement: the card's id, the ProgressAppForm name; goForward: true scrolls to the
+    // form's card after it, false to the one before, null to the card itself).
     window.navigateToCard = function (parentElement, goForward) {
         var el = findOne(parentElement);
+        if (el && goForward !== null && goForward !== undefined) {
+            var cards = findAll('.revive-card');
+            el = cards[cards.indexOf(el) + (goForward ? 1 : -1)] || el;
+        }
         if (el) scrollWithinParent(el, 0, 0);
     };
 

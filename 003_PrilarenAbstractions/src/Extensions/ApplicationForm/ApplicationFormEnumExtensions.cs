@@ -171,6 +171,7 @@ public static class ApplicationFormEnumExtensions
             UnsecuredStatusOfDebt.CollectionAgent => "Collection Agency",
             UnsecuredStatusOfDebt.Judgement => "Judgement Received",
             UnsecuredStatusOfDebt.OverdrawnAccount => "Overdrawn Account",
+            UnsecuredStatusOfDebt.Defaulted => "Defaulted",
             _ => DefaultDescription,
         };
     }
@@ -278,6 +279,8 @@ public static class ApplicationFormEnumExtensions
             AssetType.Shares => "Shares",
             AssetType.Investment => "Other Investment",
             AssetType.Property => "Other Property",
+            AssetType.Collectables => "Collectables",
+            AssetType.Other => "Other",
             _ => DefaultDescription,
         };
     }
