@@ -111,13 +111,20 @@ public abstract class BackendTests : IAsyncLifetime
         await Run(() => Get<UserManager>().Login(token));
     }
 
-    /// <summary>Riley, the invited customer, sets up a login from the invite link, as the invite and setup-login pages end.</summary>
-    protected async Task SignInInvitedCustomer()
+    /// <summary>Riley, the invited customer, opens the invite link: the setup-login page has sent her phone its code.</summary>
+    protected async Task<SetupTwoFactorViewModel> OpenInviteLink()
     {
         var page = ctx.Render<InviteAppForm>("LinkParameter", Sent(@"Invite link for invited@example\.com: \S+/app-form/(\S+)"));
         page.WaitForAssertion(() => Assert.EndsWith("/setup-login", Get<NavigationManager>().Uri), TimeSpan.FromSeconds(30));
         var setup = Get<SetupTwoFactorViewModel>();
         await Run(setup.RefreshCommand.ExecuteAsync);
+        return setup;
+    }
+
+    /// <summary>Riley, the invited customer, sets up a login from the invite link, as the invite and setup-login pages end.</summary>
+    protected async Task SignInInvitedCustomer()
+    {
+        var setup = await OpenInviteLink();
         setup.TwoFactorCode = Sent(@"Phone verification code for 0498765432 \(invited@example\.com\): (\d{6})");
         setup.AcceptedIdSharingTerms = true;
         await Run(setup.FinishTwoFA);

@@ -46,6 +46,22 @@ public sealed class SignInJobsTests : BackendTests
     }
 
     [Fact]
+    public async Task Tester_stays_on_the_login_page_and_picks_a_tenants_test_customer()
+    {
+        var login = LoginAs("tester@example.com");
+        await Run(login.PerformLogin);
+        login.Credentials.Password = "Tester1234";
+        await Run(login.PerformLogin);
+
+        Assert.True(login.ShowTesterUI);
+        Assert.DoesNotContain("summary", ctx.Services.GetRequiredService<NavigationManager>().Uri);
+
+        await Run(() => login.LoginTestFinish(GarraVio.IAS));
+        AssertSignedIn("debtor");
+        Assert.Equal(GarraVio.IAS, Get<UserManager>().Store.Tenant);
+    }
+
+    [Fact]
     public async Task Customer_resets_a_forgotten_password()
     {
         var forgot = ctx.Render<ForgotPage>().Instance.Vm;
@@ -69,6 +85,25 @@ public sealed class SignInJobsTests : BackendTests
         await SignInInvitedCustomer();
 
         AssertSignedIn("debtor");
+    }
+
+    [Fact]
+    public async Task Invited_customer_changes_the_phone_number_and_proves_the_new_one()
+    {
+        var setup = await OpenInviteLink();
+        setup.ChangePhoneNumber = "0411999888";
+        await Run(setup.UpdatePhoneNumber);
+        var code = Sent(@"Phone verification code for 0411999888 \(invited@example\.com\): (\d{6})");
+
+        setup.AcceptedIdSharingTerms = true;
+        setup.TwoFactorCode = code == "123456" ? "654321" : "123456";
+        await Run(setup.FinishTwoFA);
+        Assert.Contains(Messages, m => m.Contains("The code is incorrect or has expired."));
+
+        setup.TwoFactorCode = code;
+        await Run(setup.FinishTwoFA);
+        AssertSignedIn("debtor");
+        Assert.Equal("0411999888", (await ctx.Services.GetRequiredService<IAccountClient>().GetDashboardSummary())!.Contact.Phone);
     }
 
     [Fact]

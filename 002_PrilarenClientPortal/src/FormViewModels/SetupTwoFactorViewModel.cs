@@ -61,6 +61,27 @@ public class SetupTwoFactorViewModel : LoginViewModel
         }
     }
 
+    /// <summary>
+    /// Sends the phone check's code to the contact's number, as Reload does: again on "Send Another
+    /// Code", and to the new number after a change of number.
+    /// </summary>
+    public override async Task StartTwoFA()
+    {
+        IsBusy = true;
+        try
+        {
+            await _services.Grpc.StartPhoneVerification(new TokenDto(Store.Contact?.Phone));
+        }
+        catch (Exception e)
+        {
+            await _services.App.DisplayMessage(e);
+        }
+        finally
+        {
+            IsBusy = false;
+        }
+    }
+
     public override async Task FinishTwoFA()
     {
         // Nothing is sent unless the code has six characters, the terms are accepted and a phone
