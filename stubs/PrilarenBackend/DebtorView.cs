@@ -50,7 +50,10 @@ public static class DebtorView
             IsPaymentUserSetup = admin.IsPaymentUserSetup,
             ValidCreditors = admin.ValidCreditors,
             DateComplianceVerified = admin.DateComplianceVerified,
-            DateComplianceApproved = admin.DateComplianceApproved
+            DateComplianceApproved = admin.DateComplianceApproved,
+            // When the contact's stage last changed: the seeded stages' dates, and a stage's date is
+            // set when it is reached.
+            VariationDate = dashboard.Contact?.FolderStatuses?.Max(s => s.When)
         };
     }
 

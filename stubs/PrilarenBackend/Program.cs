@@ -5,6 +5,7 @@
 // then read app.Urls for the bound address.
 
 using Prilaren.Abstractions.Dtos;
+using Microsoft.AspNetCore.StaticFiles;
 using ProtoBuf.Grpc.Server;
 
 namespace Prilaren.Backend;
@@ -89,13 +90,15 @@ public static class BackendProgram
         });
         app.MapGrpcService<ComplianceService>().EnableGrpcWeb().RequireCors(CorsPolicy);
 
-        // The customers' uploaded documents (a file's link on the upload page).
+        // The customers' uploaded documents (a file's link on the upload page), shown inline with
+        // their content type, as the documents dialogs show them in a frame.
+        var contentTypes = new FileExtensionContentTypeProvider();
         app.MapGet("/files/{id:guid}", (Guid id) =>
         {
             lock (state.Sync)
             {
                 return state.UploadedFiles.TryGetValue(id, out var file)
-                    ? Results.File(file.Data, "application/octet-stream", file.FileName)
+                    ? Results.File(file.Data, contentTypes.TryGetContentType(file.FileName, out var type) ? type : "application/octet-stream")
                     : Results.NotFound();
             }
         });

@@ -35,4 +35,13 @@ public class EngagementFilterTests
         Assert.Equal(shown, debtor.FolderStatusFilter([new FolderStatusCount(status, 1, tenant)]) is not null);
         Assert.NotNull(debtor.FolderStatusFilter([]));
     }
+
+    [Fact]
+    public void The_blank_consultant_choice_keeps_the_contacts_with_no_consultant()
+    {
+        ConsultantLogins[] blank = [new(new ConsultantCount(string.Empty, 2, false))];
+
+        Assert.True(new ReviveContactDto().ConsultantFilter(blank));
+        Assert.False(new ReviveContactDto { Consultant = "Morgan Example" }.ConsultantFilter(blank));
+    }
 }

@@ -164,6 +164,9 @@ public sealed class AdminJobsTests : BackendTests
 
         page.FindAll(".mud-table-sort-label").First(l => l.TextContent.Trim() == "Name").Click();
         page.WaitForAssertion(() => Assert.Equal(["Jesse Cole", "Quinn Harper", "Riley Invited", "Drew Patel", "Robin Walsh"], Names()), Wait);
+        // Status sorts by when the stage last changed.
+        page.FindAll(".mud-table-sort-label").First(l => l.TextContent.Trim() == "Status").Click();
+        page.WaitForAssertion(() => Assert.Equal(["Riley Invited", "Jesse Cole", "Drew Patel", "Quinn Harper", "Robin Walsh"], Names()), Wait);
 
         page.Instance.Vm.SelectedSolutions = [new SolutionsCount(ReviveSuggestion.DebtAgreement, 2)];
         page.Render();

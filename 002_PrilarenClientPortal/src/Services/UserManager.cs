@@ -34,6 +34,13 @@ public class UserManager(IJwtStore jwtStore, ICredentialService credentials, IAp
     {
         await OpenAndSaveJWT(token);
         await RefreshDashboard();
+        // An admin's or a creditor partner's own details (My Details) come with the sign-in.
+        var user = jwtStore.GetCurrentUser();
+        if (user.IsInRole(CurrentRole.admin.ToString()) || user.IsInRole(CurrentRole.creditor.ToString()))
+        {
+            Store.CP = await creditor.GetCreditorLoginData();
+            await UpdateStoreToLocalStorage();
+        }
         loggedIn?.Invoke(this, EventArgs.Empty);
         await PageNavigation();
     }
@@ -94,11 +101,16 @@ public class UserManager(IJwtStore jwtStore, ICredentialService credentials, IAp
     }
 
     /// <summary>
-    /// Sends the current user to the landing page of their role.
+    /// Sends the current user to the landing page of their role. A tester stays where they are:
+    /// the login page then offers the Test Account choice of tenant (LoginViewModel.ShowTesterUI).
     /// </summary>
     public Task PageNavigation()
     {
         var user = jwtStore.GetCurrentUser();
+        if (user.IsInRole(CurrentRole.tester.ToString()))
+        {
+            return Task.CompletedTask;
+        }
         if (user.IsInRole(CurrentRole.admin.ToString()))
         {
             // An admin acting as a creditor or a customer (AdminAssumeCreditor, AdminAssumeUser:

@@ -120,9 +120,9 @@ public static class ModelExtensions {
 
 	public static bool ConsultantFilter(this ReviveContactDto? contact, IEnumerable<ConsultantLogins> consultants) {
 		// With no consultants given, every non-null contact passes; a null contact is tested
-		// against the consultant names.
+		// against the consultant names. No consultant is the empty name, as the choices group it.
 		if (contact == null || consultants.Any())
-			return consultants.Select((ConsultantLogins x) => x.Consultant.Name).Contains(contact?.Consultant);
+			return consultants.Select((ConsultantLogins x) => x.Consultant.Name).Contains(contact?.Consultant ?? string.Empty);
 
 		return true;
 	}

@@ -43,12 +43,12 @@ public class AdminNavigation : BaseApplicationFormPages
     /// </summary>
     public ComplianceReferenceBoxModel GetReferenceBox(ProgressAppForm progress) => progress switch
     {
-        ProgressAppForm.PersonalInfo => GetComplianceRef(ComplianceItem.PersonalInfo),
-        ProgressAppForm.EmployerInfo => GetComplianceRef(ComplianceItem.EmployerInfo),
-        ProgressAppForm.Addresses => GetComplianceRef(ComplianceItem.Addresses),
-        ProgressAppForm.Creditors => GetComplianceRef(ComplianceItem.Creditors),
-        ProgressAppForm.MonthlyExpenses => GetComplianceRef(ComplianceItem.MonthlyExpenses),
-        ProgressAppForm.AssetsAndProperty => GetComplianceRef(ComplianceItem.AssetsAndProperty),
+        ProgressAppForm.YourDetails => GetComplianceRef(ComplianceItem.IdVerification),
+        ProgressAppForm.Employment => GetComplianceRef(ComplianceItem.Employment),
+        ProgressAppForm.CurrentResidence => GetComplianceRef(ComplianceItem.CurrentResidence),
+        ProgressAppForm.UnsecuredDebts => GetComplianceRef(ComplianceItem.UnsecuredDebt),
+        ProgressAppForm.LivingExpenses => GetComplianceRef(ComplianceItem.Expenses),
+        ProgressAppForm.AssetsDebts => GetComplianceRef(ComplianceItem.Asset),
         ProgressAppForm.BrokerCompensation => GetComplianceRef(ComplianceItem.BrokerCompensation),
         ProgressAppForm.DmpReleaseForm => GetComplianceRef(ComplianceItem.DmpReleaseForm),
         ProgressAppForm.DraftEmail => GetComplianceRef(ComplianceItem.DraftEmail),
