@@ -46,22 +46,6 @@ public sealed class SignInJobsTests : BackendTests
     }
 
     [Fact]
-    public async Task Tester_stays_on_the_login_page_and_picks_a_tenants_test_customer()
-    {
-        var login = LoginAs("tester@example.com");
-        await Run(login.PerformLogin);
-        login.Credentials.Password = "Tester1234";
-        await Run(login.PerformLogin);
-
-        Assert.True(login.ShowTesterUI);
-        Assert.DoesNotContain("summary", ctx.Services.GetRequiredService<NavigationManager>().Uri);
-
-        await Run(() => login.LoginTestFinish(GarraVio.IAS));
-        AssertSignedIn("debtor");
-        Assert.Equal(GarraVio.IAS, Get<UserManager>().Store.Tenant);
-    }
-
-    [Fact]
     public async Task Customer_resets_a_forgotten_password()
     {
         var forgot = ctx.Render<ForgotPage>().Instance.Vm;
@@ -135,7 +119,9 @@ public sealed class SignInJobsTests : BackendTests
         await Run(login.PerformLogin);
         login.Credentials.Password = "Tester1234";
         await Run(login.PerformLogin);
+        // The tester stays on the login page, where the Test Account dialog opens.
         Assert.True(login.ShowTesterUI);
+        Assert.DoesNotContain("summary", ctx.Services.GetRequiredService<NavigationManager>().Uri);
 
         await Run(() => login.LoginTestFinish(GarraVio.DS));
 

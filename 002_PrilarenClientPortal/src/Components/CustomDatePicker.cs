@@ -23,16 +23,10 @@ public class CustomDatePicker : MudDatePicker
     }
 
     /// <summary>A picked date.</summary>
-    protected override Task SubmitAsync() => NotifyChange(base.SubmitAsync);
+    protected override Task SubmitAsync() =>
+        UpdateTrackingWrapper.SetAndNotify(UpdateTrackingWrapper, EventAggregator, () => Date, base.SubmitAsync);
 
     /// <summary>A typed date.</summary>
-    protected override Task StringValueChangedAsync(string value) => NotifyChange(() => base.StringValueChangedAsync(value));
-
-    private async Task NotifyChange(Func<Task> setDate)
-    {
-        var before = Date;
-        await setDate();
-        if (Date != before)
-            UpdateTrackingWrapper?.NotifyUpdate(EventAggregator);
-    }
+    protected override Task StringValueChangedAsync(string value) =>
+        UpdateTrackingWrapper.SetAndNotify(UpdateTrackingWrapper, EventAggregator, () => Date, () => base.StringValueChangedAsync(value));
 }

@@ -14,11 +14,6 @@ public class CustomNumericField<T> : MudNumericField<T>
     [CascadingParameter]
     public UpdateTrackingWrapper? UpdateTrackingWrapper { get; set; }
 
-    protected override async Task SetValueAsync(T value, bool updateText = true, bool force = false)
-    {
-        var changed = !EqualityComparer<T>.Default.Equals(Value, value);
-        await base.SetValueAsync(value, updateText, force);
-        if (changed)
-            UpdateTrackingWrapper?.NotifyUpdate(EventAggregator);
-    }
+    protected override Task SetValueAsync(T value, bool updateText = true, bool force = false) =>
+        UpdateTrackingWrapper.SetAndNotify(UpdateTrackingWrapper, EventAggregator, () => Value, () => base.SetValueAsync(value, updateText, force));
 }

@@ -25,4 +25,16 @@ public partial class UpdateTrackingWrapper
         if (!IsUpdateTrackingSuppressed && !string.IsNullOrEmpty(UpdateTrackingId))
             eventAggregator.Publish(new UpdateMessageEvent(UpdateTrackingId));
     }
+
+    /// <summary>
+    /// Sets a field's value and, when that changed it, tells the section the field is in (a field
+    /// outside a section tells no one).
+    /// </summary>
+    public static async Task SetAndNotify<TValue>(UpdateTrackingWrapper? section, EventAggregator eventAggregator, Func<TValue> value, Func<Task> set)
+    {
+        var before = value();
+        await set();
+        if (!EqualityComparer<TValue>.Default.Equals(before, value()))
+            section?.NotifyUpdate(eventAggregator);
+    }
 }

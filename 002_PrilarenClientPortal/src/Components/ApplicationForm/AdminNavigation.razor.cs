@@ -46,9 +46,7 @@ public class AdminNavigation : BaseApplicationFormPages
         ProgressAppForm.YourDetails => GetComplianceRef(ComplianceItem.IdVerification),
         ProgressAppForm.Employment => GetComplianceRef(ComplianceItem.Employment),
         ProgressAppForm.CurrentResidence => GetComplianceRef(ComplianceItem.CurrentResidence),
-        ProgressAppForm.UnsecuredDebts => GetComplianceRef(ComplianceItem.UnsecuredDebt),
         ProgressAppForm.LivingExpenses => GetComplianceRef(ComplianceItem.Expenses),
-        ProgressAppForm.AssetsDebts => GetComplianceRef(ComplianceItem.Asset),
         ProgressAppForm.BrokerCompensation => GetComplianceRef(ComplianceItem.BrokerCompensation),
         ProgressAppForm.DmpReleaseForm => GetComplianceRef(ComplianceItem.DmpReleaseForm),
         ProgressAppForm.DraftEmail => GetComplianceRef(ComplianceItem.DraftEmail),
@@ -431,11 +429,16 @@ public class AdminNavigation : BaseApplicationFormPages
             {
                 // Disclosures and FairHousing have no case in GetReferenceBox, so they show a
                 // grouped tick over their compliance items instead. FairHousing covers two items,
-                // so its tick reflects both.
-                if (section == ProgressAppForm.Disclosures)
+                // so its tick reflects both. The unsecured debts' (Creditors) and the assets'
+                // (AssetsAndProperty) ticks are one per debt and per asset, so their sections' ticks
+                // group them too, as the form's own headers do.
+                if (section is ProgressAppForm.Disclosures or ProgressAppForm.UnsecuredDebts or ProgressAppForm.AssetsDebts)
                 {
                     builder.OpenComponent<VerificationTick>(14);
-                    builder.AddComponentParameter(15, "VerificationTickGrouping", new List<ComplianceItem> { ComplianceItem.Disclosures });
+                    builder.AddComponentParameter(15, "VerificationTickGrouping", new List<ComplianceItem>
+                    {
+                        section switch { ProgressAppForm.UnsecuredDebts => ComplianceItem.UnsecuredDebt, ProgressAppForm.AssetsDebts => ComplianceItem.Asset, _ => ComplianceItem.Disclosures }
+                    });
                     builder.AddComponentParameter(16, "MenuItem", true);
                     builder.CloseComponent();
                 }

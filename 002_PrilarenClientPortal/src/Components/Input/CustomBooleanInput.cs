@@ -16,11 +16,6 @@ public class CustomBooleanInput<T> : MudBooleanInput<T>
     public UpdateTrackingWrapper? UpdateTrackingWrapper { get; set; }
 
     /// <summary>The state the user set (CustomMultiSelectOption); a change is told to the form.</summary>
-    protected new async Task SetBoolValueAsync(bool? value, bool? markAsTouched = null)
-    {
-        var changed = BoolValue != value;
-        await base.SetBoolValueAsync(value, markAsTouched);
-        if (changed)
-            UpdateTrackingWrapper?.NotifyUpdate(EventAggregator);
-    }
+    protected new Task SetBoolValueAsync(bool? value, bool? markAsTouched = null) =>
+        UpdateTrackingWrapper.SetAndNotify(UpdateTrackingWrapper, EventAggregator, () => BoolValue, () => base.SetBoolValueAsync(value, markAsTouched));
 }

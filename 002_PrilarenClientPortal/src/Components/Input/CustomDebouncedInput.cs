@@ -15,11 +15,6 @@ public abstract class CustomDebouncedInput<T> : MudDebouncedInput<T>
     public UpdateTrackingWrapper? UpdateTrackingWrapper { get; set; }
 
     /// <summary>A changed value is told to the form.</summary>
-    protected override async Task SetValueAsync(T value, bool updateText = true, bool force = false)
-    {
-        var changed = !EqualityComparer<T>.Default.Equals(Value, value);
-        await base.SetValueAsync(value, updateText, force);
-        if (changed)
-            UpdateTrackingWrapper?.NotifyUpdate(EventAggregator);
-    }
+    protected override Task SetValueAsync(T value, bool updateText = true, bool force = false) =>
+        UpdateTrackingWrapper.SetAndNotify(UpdateTrackingWrapper, EventAggregator, () => Value, () => base.SetValueAsync(value, updateText, force));
 }
