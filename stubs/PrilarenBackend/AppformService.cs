@@ -63,7 +63,9 @@ public sealed class AppformService(BackendState state, TokenService tokens) : IA
         var matches = contact is not null
                       && string.Equals(name, contact.FullName?.Trim(), StringComparison.OrdinalIgnoreCase)
                       && formData?.BirthDate?.Date == contact.DateOfBirth?.Date;
-        return new RapidIdStatusDto { Status = matches ? RapidIdStatus.Verified : RapidIdStatus.NotVerified };
+        var status = matches ? RapidIdStatus.Verified : RapidIdStatus.NotVerified;
+        Console.WriteLine($"[idcheck] {user.Email}: {name}, born {formData?.BirthDate:d}: {status}.");
+        return new RapidIdStatusDto { Status = status };
     }
 
     /// <summary>
@@ -185,13 +187,18 @@ public sealed class AppformService(BackendState state, TokenService tokens) : IA
         }
     }
 
-    /// <summary>Adds the sections the form asks for to the stored ones (the dashboard carries them too).</summary>
+    /// <summary>
+    /// The sections the form asks for now, with the stored ones that hold files (the dashboard
+    /// carries them too): an empty section the form no longer asks for, such as the photo ID's
+    /// before the ID check passed, goes.
+    /// </summary>
     public static FileCategoryCollectionDto FillSections(ReviveDataStoreDto d)
     {
         var manager = new CustomerFileIdentifierManager();
         var wanted = d.FormData.DefaultSolution == ReviveSuggestion.Bankruptcy && d.BankruptcyForm is not null
             ? manager.GetCustomerBankruptcyFormFileIdentifiers(d.FormData, d.BankruptcyForm)
             : manager.GetCustomerAppFormFileIdentifiers(d.FormData);
+        d.Files.FileSections.RemoveAll(s => s.Files.Count == 0 && !(wanted.TryGetValue(s.Category, out var ids) && ids.Contains(s.CategoryIdentifier!)));
         foreach (var (category, identifiers) in wanted)
         {
             foreach (var identifier in identifiers)

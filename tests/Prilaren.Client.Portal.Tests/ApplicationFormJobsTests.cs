@@ -1,3 +1,4 @@
+using System.Text.Json;
 using System.Text.RegularExpressions;
 using AngleSharp.Dom;
 using Bunit;
@@ -8,6 +9,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using MudBlazor;
+using Prilaren.Abstractions.AppFormModels;
 using Prilaren.Abstractions.Content.ApplicationForm;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Forms;
@@ -97,5 +99,33 @@ public sealed class ApplicationFormJobsTests : BackendTests
         Field(Card(), "Middle Name").QuerySelector("input")!.Change("Jo");
         Card().QuerySelectorAll("button").Single(b => b.TextContent.Contains("Next Step")).Click();
         Assert.Equal("Jo", (await Saved(s => s.FormData.MiddleName is not null)).FormData.MiddleName);
+    }
+
+    /// <summary>Riley's five steps as she filled them in through the form (each saved as she went), up to the solution.</summary>
+    private sealed record FilledForm(AppFormDataModel FormData, List<ProgressModel> Progress);
+
+    [Fact]
+    public async Task Customer_submits_her_hardship_plan_form_and_the_documents_upload_starts()
+    {
+        await SignInInvitedCustomer();
+        var filled = JsonSerializer.Deserialize<FilledForm>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "hardship-plan-form.json")))!;
+        // The form's contact details are kept out of JSON; they are her own.
+        (filled.FormData.Email, filled.FormData.Phone) = (Get<UserManager>().Store.FormData.Email, Get<UserManager>().Store.FormData.Phone);
+        await Get<IAppformClient>().UpdateApplicationFormOFE(new UpdateApplicationFormDto { ApplicationFormData = filled.FormData, ProgressTracker = filled.Progress });
+        await Run(Get<UserManager>().RefreshDashboard);
+        var form = RenderForm();
+        form.WaitForAssertion(() => form.Find("#Solutions"), TimeSpan.FromSeconds(30));
+
+        form.Find("#Solutions").QuerySelectorAll("button").First(b => b.TextContent.Contains("Agree and Continue")).Click();
+        form.WaitForAssertion(() => Assert.EndsWith("/progress", Get<NavigationManager>().Uri), TimeSpan.FromSeconds(30));
+
+        // The progress page's stages, then the backend's after signing in again: the application is
+        // done, the upload started, and the plan's own stage comes before the creditor proposal.
+        string[] expected = ["Assessment:Past", "ApplicationInProgress:Past", "UploadingDocuments:Current", "AuthorizeConfirm:Upcoming",
+            "ComplianceReview:Upcoming", "TemporaryHardshipPlan:Upcoming", "CreditorProposalSubmission:Upcoming", "Active:Upcoming"];
+        string[] Stages() => Get<UserManager>().Store.Contact.FolderStatuses.Select(s => $"{s.Progress}:{s.State}").ToArray();
+        Assert.Equal(expected, Stages());
+        await Run(Get<UserManager>().RefreshDashboard);
+        Assert.Equal(expected, Stages());
     }
 }

@@ -32,10 +32,11 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
     private static IEnumerable<string> Kept(FileCategoryCollectionDto files) => files.FileSections.SelectMany(s => s.Files.Select(f => $"{s.Category}: {f.FileName}"));
 
     /// <summary>Riley signs in and her form is saved as step five's submit saves it (its solution step done): the upload starts.</summary>
-    private async Task SignInInvitedCustomerPastTheForm()
+    private async Task SignInInvitedCustomerPastTheForm(params UnsecuredDebtsModel[] debts)
     {
         await SignInInvitedCustomer();
         var users = Get<UserManager>();
+        users.Store.FormData.UnsecuredDebts.AddRange(debts);
         await Get<IAppformClient>().UpdateApplicationFormOFE(new UpdateApplicationFormDto
         {
             ApplicationFormData = users.Store.FormData,
@@ -45,11 +46,10 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
     }
 
     [Fact]
-    public async Task Customer_uploads_two_files_deletes_one_and_submits_what_is_kept()
+    public async Task Customer_uploads_two_files_deletes_one_and_submits_only_with_every_required_section_filled()
     {
-        await SignInInvitedCustomerPastTheForm();
-        // As the browser runs it here: the empty required sections are only refused in production.
-        Get<BunitWebAssemblyHostEnvironment>().SetEnvironmentToDevelopment();
+        // A debt's statements are asked for in a section of their own.
+        await SignInInvitedCustomerPastTheForm(new UnsecuredDebtsModel { Id = Guid.NewGuid(), CreditorName = "Harbour Bank" });
         var app = Open("upload");   // the app, not the page: the page is gone once it has moved on
         app.WaitForAssertion(() => app.FindComponent<UploadPage>(), TimeSpan.FromSeconds(30));
         var page = app.FindComponent<UploadPage>();
@@ -63,10 +63,24 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
 
         Section(FileTypeCategory.BankStatements).Find("i.fa-circle-xmark").Click();
         page.WaitForAssertion(() => Assert.DoesNotContain("bank.pdf", Section(FileTypeCategory.BankStatements).Markup), TimeSpan.FromSeconds(30));
+
+        // A production build refuses the submit while a required section is empty.
+        page.FindAll("button").Single(b => b.TextContent.Contains("Next Step")).Click();
+        page.WaitForAssertion(() => Assert.Contains("Please provide documents for each required upload section", Messages), TimeSpan.FromSeconds(30));
+        Assert.Equal(State.Current, (await Get<IAccountClient>().GetDashboardSummary())!.Contact.FolderStatuses.Single(s => s.Progress == Progress.UploadingDocuments).State);
+
+        foreach (var empty in page.FindComponents<UploadSection>().Where(s => s.Instance.Category.IsRequired == true && s.Instance.Category.Files.Count == 0).Select(s => s.Instance.Category.Category).ToList())
+        {
+            Section(empty).FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("page", $"{empty}.pdf"));
+            page.WaitForAssertion(() => Assert.Contains($"{empty}.pdf", Section(empty).Markup), TimeSpan.FromSeconds(30));
+        }
         page.FindAll("button").Single(b => b.TextContent.Contains("Next Step")).Click();
         app.WaitForAssertion(() => Assert.EndsWith("/progress", Get<Microsoft.AspNetCore.Components.NavigationManager>().Uri), TimeSpan.FromSeconds(30));
 
-        Assert.Equal(["PhotoIdentification: id.png"], Kept((await Get<IAppformClient>().GetUploadDocuments())!));
+        var kept = Kept((await Get<IAppformClient>().GetUploadDocuments())!).ToList();
+        Assert.Contains("PhotoIdentification: id.png", kept);
+        Assert.Contains("UnsecuredDebt: UnsecuredDebt.pdf", kept);
+        Assert.DoesNotContain("BankStatements: bank.pdf", kept);
         var statuses = (await Get<IAccountClient>().GetDashboardSummary())!.Contact.FolderStatuses;
         Assert.Equal(State.Past, statuses.Single(s => s.Progress == Progress.UploadingDocuments).State);
         Assert.Equal(State.Current, statuses.Single(s => s.Progress == Progress.AuthorizeConfirm).State);

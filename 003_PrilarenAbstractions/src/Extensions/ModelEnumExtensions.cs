@@ -77,6 +77,7 @@ public static class ModelEnumExtensions
 			Progress.AuthorizeConfirm => "Authorise & Confirm",
 			Progress.ComplianceReview => "Compliance Review",
 			Progress.CreditorProposalSubmission => "Creditor Proposal Submission",
+			Progress.TemporaryHardshipPlan => "Temporary Hardship Plan",
 			Progress.Active => suggestion switch
 			{
 				ReviveSuggestion.DebtAgreement => "Debt Agreement Active",

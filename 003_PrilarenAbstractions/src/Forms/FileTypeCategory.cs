@@ -67,8 +67,6 @@ public enum FileTypeCategory : byte
     StocksInTrade = 47,
     MotorVehicleList = 48,
     // Upload page sections
-    DebtorStatements = 49,
-    LenderStatements = 50,
     VerificationType = 51,
     SupportingDocument = 52,
     AdminBalanceFileExemptFromUpload = 53,

@@ -128,6 +128,11 @@ public static class ApplicationFormEnumExtensions
             NatureOfDebt.BuyNowPayLater => "Buy Now Pay Later",
             NatureOfDebt.TaxDebt => "Tax Debt",
             NatureOfDebt.NotApplicable => "Not Applicable",
+            NatureOfDebt.Utilities => "Utilities",
+            NatureOfDebt.MedicalDebt => "Medical Debt",
+            NatureOfDebt.CourtJudgement => "Court Judgement",
+            NatureOfDebt.Guarantor => "Guarantor",
+            NatureOfDebt.CreditProviders => "Credit Providers",
             _ => DefaultDescription,
         };
     }
