@@ -194,7 +194,8 @@ public sealed class AdminService(BackendState state, TokenService tokens, IConfi
             $"Name:            {d.FullName()}",
             $"Email:           {d.Email}",
             $"Phone:           {d.PhoneNumber}",
-            $"Address:         {d.Address?.Replace('\n', ',')}",
+            // A customer not yet active has the address and debts of the form only.
+            $"Address:         {(string.IsNullOrEmpty(d.Address) && form is not null ? form.CurrentResidence.DisplayPropertyModel() : d.Address?.Replace('\n', ','))}",
             $"Tenant:          {d.Id.Tenant.GetNewTenantName()}   Client folder: {d.Id.ClnFldId}",
             $"Folder status:   {d.FolderStatus.Description(d.Id.Tenant)}",
             $"Solution:        {ReviveSuggestions.GetDescription(d.GetDebtorSolution(), "Debt Management Solution")}",
@@ -202,7 +203,9 @@ public sealed class AdminService(BackendState state, TokenService tokens, IConfi
             "",
             "Creditors"
         };
-        lines.AddRange(user.Creditors.Select(c => $"  {c.CreditorName,-40} {SimplePdf.Money(c.OwedBeforeDA),14}"));
+        lines.AddRange(user.Creditors.Count > 0 || form is null
+            ? user.Creditors.Select(c => $"  {c.CreditorName,-40} {SimplePdf.Money(c.OwedBeforeDA),14}")
+            : form.UnsecuredDebts.Select(c => $"  {c.CreditorName,-40} {SimplePdf.Money((decimal)(c.AmountOwing ?? 0)),14}"));
         return new ExportDto
         {
             FileName = $"{d.LastName}_AppForm_{DateTime.Now:yyyyMMdd}.pdf",

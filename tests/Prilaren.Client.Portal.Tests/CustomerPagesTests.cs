@@ -119,6 +119,14 @@ public sealed class CustomerPagesTests : BackendTests
         Assert.True((await Get<IAccountClient>().GetDashboardSummary())!.AcceptedRAF);
     }
 
+    [Fact]
+    public void Account_page_marks_its_own_tab_as_the_current_one()
+    {
+        var app = Open("account");
+
+        app.WaitForAssertion(() => Assert.Equal(["Account"], app.FindAll(".main-tab-bar label.active").Select(tab => tab.TextContent.Trim()).Distinct()));
+    }
+
     [Theory]
     [InlineData("faq", "How do I make an extra payment?")]
     [InlineData("inbox", "You have no new messages.")]

@@ -42,7 +42,7 @@ public sealed class PartnersJobsTests : BackendTests
         await client.AddDWContactToCreditorDepartment(new AddToCreditorDto { CreditorDepartment = ops, ToAddOrRemove = new IdDto { CntId = 3003, Tenant = GarraVio.IAS } });
 
         var page = Page();
-        Assert.All(new[] { "Test Partner Co", ">Ops<", ">Gone<", "master@testpartner.example", "ops@testpartner.example", "Coastal Credit Union", "Bright Energy" }, s => Assert.Contains(s, page.Markup));
+        Assert.All(new[] { "Terms of Use", "Test Partner Co", ">Ops<", ">Gone<", "master@testpartner.example", "ops@testpartner.example", "Coastal Credit Union", "Bright Energy" }, s => Assert.Contains(s, page.Markup));
         Assert.Matches(@"Partner login ops@testpartner\.example made, password Partner\d+", Sent(@"(Partner login ops@\S+ made, password \w+)"));
 
         await client.RemoveDepartmentFromCreditor(new AddToCreditorDto { CreditorDepartment = gone });

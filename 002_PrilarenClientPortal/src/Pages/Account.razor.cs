@@ -33,8 +33,8 @@ namespace Prilaren.Client.Portal.Pages {
         [Inject] public IDispatcher Dispatcher { get; set; } = null!;
         protected override void OnInitialized() {
             // The page route is dispatched synchronously before any await, so the layout reflects
-            // the summary route on first render.
-            Dispatcher.Dispatch(new SetPageRouteAction(Abstractions.Forms.PageRoutes.Summary));
+            // the account route on first render.
+            Dispatcher.Dispatch(new SetPageRouteAction(Abstractions.Forms.PageRoutes.Account));
             base.OnInitialized();
         }
         protected override async Task OnInitializedAsync() {
