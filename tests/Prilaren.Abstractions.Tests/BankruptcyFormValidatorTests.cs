@@ -98,9 +98,10 @@ public class BankruptcyFormValidatorTests
 
     [Theory]
     [InlineData("06200", "12345678", "The BSB number must be 6 digits long.")]
+    [InlineData(null, "12345678", "The BSB number must be 6 digits long.")]
     [InlineData("062000", "", Empty)]
     [InlineData("062000", "12345678", null)]
-    public void Direct_debit_details_need_a_six_digit_bsb_and_an_account_number(string bsb, string account, string? error)
+    public void Direct_debit_details_need_a_six_digit_bsb_and_an_account_number(string? bsb, string account, string? error)
     {
         var result = new DirectDebitDetailsModelValidator().Validate(new DirectDebitDetailsDto { BankName = "Westbank", AccountName = "Riley Invited", BSB = bsb, AccountNumber = account });
         Assert.Equal(error is null ? [] : [error], result.Errors.Select(e => e.ErrorMessage));

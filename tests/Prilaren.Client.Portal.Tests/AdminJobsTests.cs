@@ -143,7 +143,7 @@ public sealed class AdminJobsTests : BackendTests
     public void Engagement_and_sms_pages_list_their_rows()
     {
         var engagement = ctx.Render<Engagement>();
-        engagement.WaitForAssertion(() => Assert.Equal(5, engagement.FindAll(".debtor-list tbody tr").Count), Wait);
+        engagement.WaitForAssertion(() => Assert.Equal(6, engagement.FindAll(".debtor-list tbody tr").Count), Wait);
         Assert.Contains("Quinn Harper", engagement.Markup);
         Assert.DoesNotContain("Jamie Rivers", engagement.Markup);
 
@@ -159,14 +159,14 @@ public sealed class AdminJobsTests : BackendTests
         var page = ctx.Render<EngagementPage>();
         string[] Names() => page.FindAll(".debtor-list tbody tr").Select(r => r.Children[1].TextContent.Trim()).ToArray();
         string Pager() => page.Find(".mud-table-page-number-information").TextContent.Trim();
-        page.WaitForAssertion(() => Assert.Equal(5, Names().Length), Wait);
-        Assert.Equal("1-5 of 5", Pager());
+        page.WaitForAssertion(() => Assert.Equal(6, Names().Length), Wait);
+        Assert.Equal("1-6 of 6", Pager());
 
         page.FindAll(".mud-table-sort-label").First(l => l.TextContent.Trim() == "Name").Click();
-        page.WaitForAssertion(() => Assert.Equal(["Jesse Cole", "Quinn Harper", "Riley Invited", "Drew Patel", "Robin Walsh"], Names()), Wait);
+        page.WaitForAssertion(() => Assert.Equal(["Jesse Cole", "Jules Hardy", "Quinn Harper", "Riley Invited", "Drew Patel", "Robin Walsh"], Names()), Wait);
         // Status sorts by when the stage last changed.
         page.FindAll(".mud-table-sort-label").First(l => l.TextContent.Trim() == "Status").Click();
-        page.WaitForAssertion(() => Assert.Equal(["Riley Invited", "Jesse Cole", "Drew Patel", "Quinn Harper", "Robin Walsh"], Names()), Wait);
+        page.WaitForAssertion(() => Assert.Equal(["Riley Invited", "Jules Hardy", "Jesse Cole", "Drew Patel", "Quinn Harper", "Robin Walsh"], Names()), Wait);
 
         page.Instance.Vm.SelectedSolutions = [new SolutionsCount(ReviveSuggestion.DebtAgreement, 2)];
         page.Render();

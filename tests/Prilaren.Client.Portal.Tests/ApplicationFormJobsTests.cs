@@ -10,9 +10,11 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using MudBlazor;
 using Prilaren.Abstractions.AppFormModels;
+using Prilaren.Abstractions.Constants.ApplicationForm;
 using Prilaren.Abstractions.Content.ApplicationForm;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Abstractions.Forms;
+using Prilaren.Abstractions.Web;
 using Prilaren.Backend;
 using Prilaren.Client.Portal.Components;
 using Prilaren.Client.Portal.FormPages;
@@ -103,6 +105,44 @@ public sealed class ApplicationFormJobsTests : BackendTests
 
     /// <summary>Riley's five steps as she filled them in through the form (each saved as she went), up to the solution.</summary>
     private sealed record FilledForm(AppFormDataModel FormData, List<ProgressModel> Progress);
+
+    [Fact]
+    public async Task Customer_completes_her_income_and_gets_the_living_cost_estimate_and_her_ticked_extra_expenses_are_kept()
+    {
+        await SignInInvitedCustomer();
+        // Her hardship plan form before its income step, the plan's extra living expenses offered,
+        // and no wages yet: the form page starts with no income, so with no estimate.
+        var filled = JsonSerializer.Deserialize<FilledForm>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "hardship-plan-form.json")))!;
+        var data = filled.FormData;
+        (data.Email, data.Phone, data.NetPay, data.WeeklyLivingCostHEM) = (Get<UserManager>().Store.FormData.Email, Get<UserManager>().Store.FormData.Phone, null, 0);
+        data.Incomes.ForEach(i => i.Amount = null);
+        data.AbnormalExpenses = ApplicationFormExtensions.AbnormalExpenseIds.Select(id => new ExpenseModel { ClnFldExpHdrLstId = id }).ToList();
+        filled.Progress.Where(p => p.Id >= ProgressAppForm.YourIncome).ToList().ForEach(p => p.IsCompleted = false);
+        await Get<IAppformClient>().UpdateApplicationFormOFE(new UpdateApplicationFormDto { ApplicationFormData = data, ProgressTracker = filled.Progress });
+        await Run(Get<UserManager>().RefreshDashboard);
+        var form = RenderForm();
+        form.WaitForAssertion(() => form.Find("#YourIncome"), TimeSpan.FromSeconds(30));
+
+        // The wages are typed on step one; the income step is completed without a field touched.
+        Field(form.Find("#Employment"), "Take Home Pay").QuerySelector("input")!.Change("2400");
+        form.Find("#YourIncome").QuerySelectorAll("button").Single(b => b.TextContent.Contains("Next Step")).Click();
+        form.WaitForAssertion(() => form.Find("#LivingExpenses"), TimeSpan.FromSeconds(30));
+        Assert.True((await Saved(s => s.FormData.WeeklyLivingCostHEM > 0)).FormData.WeeklyLivingCostHEM > 0);
+
+        // An extra expense ticked shows its amount and frequency row, and both are kept.
+        IElement Card() => form.Find("#LivingExpenses");
+        var option = Card().QuerySelectorAll("label.custom-select-content").First();
+        var name = option.TextContent.Trim();
+        IElement Row() => Card().QuerySelectorAll(".field.three-quarter").Single(f => f.QuerySelector("p")?.TextContent.Trim() == name && f.QuerySelector(".full") is not null);
+        option.QuerySelector("input")!.Change(true);
+        form.WaitForAssertion(() => Row());
+        Row().QuerySelector("input")!.Change("120");
+        Row().QuerySelectorAll("label").First(l => l.TextContent.Trim() == "Monthly").QuerySelector("input")!.Click();
+        Card().QuerySelectorAll("button").Single(b => b.TextContent.Contains("Next Step")).Click();
+        var extra = (await Saved(s => s.FormData.AbnormalExpenses.Any(e => e.IsExtraordinaryExpense))).FormData.AbnormalExpenses.Single(e => e.IsExtraordinaryExpense);
+        Assert.Equal(120, extra.Amount);
+        Assert.Equal(Frequency.M, extra.Frequency);
+    }
 
     [Fact]
     public async Task Customer_submits_her_hardship_plan_form_and_the_documents_upload_starts()

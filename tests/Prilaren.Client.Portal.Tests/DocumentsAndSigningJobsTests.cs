@@ -32,11 +32,11 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
     private static IEnumerable<string> Kept(FileCategoryCollectionDto files) => files.FileSections.SelectMany(s => s.Files.Select(f => $"{s.Category}: {f.FileName}"));
 
     /// <summary>Riley signs in and her form is saved as step five's submit saves it (its solution step done): the upload starts.</summary>
-    private async Task SignInInvitedCustomerPastTheForm(params UnsecuredDebtsModel[] debts)
+    private async Task SignInInvitedCustomerPastTheForm(Action<AppFormDataModel>? fill = null)
     {
         await SignInInvitedCustomer();
         var users = Get<UserManager>();
-        users.Store.FormData.UnsecuredDebts.AddRange(debts);
+        fill?.Invoke(users.Store.FormData);
         await Get<IAppformClient>().UpdateApplicationFormOFE(new UpdateApplicationFormDto
         {
             ApplicationFormData = users.Store.FormData,
@@ -48,8 +48,12 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
     [Fact]
     public async Task Customer_uploads_two_files_deletes_one_and_submits_only_with_every_required_section_filled()
     {
-        // A debt's statements are asked for in a section of their own.
-        await SignInInvitedCustomerPastTheForm(new UnsecuredDebtsModel { Id = Guid.NewGuid(), CreditorName = "Harbour Bank" });
+        // A debt's statements, and the Centrelink statements of government support, are asked for in sections of their own.
+        await SignInInvitedCustomerPastTheForm(form =>
+        {
+            form.UnsecuredDebts.Add(new UnsecuredDebtsModel { Id = Guid.NewGuid(), CreditorName = "Harbour Bank" });
+            form.Incomes.Add(new IncomeModel { IncomeDetailType = IncomeDetailType.NonTaxableCentrelink, Amount = 300, Frequency = Frequency.F });
+        });
         var app = Open("upload");   // the app, not the page: the page is gone once it has moved on
         app.WaitForAssertion(() => app.FindComponent<UploadPage>(), TimeSpan.FromSeconds(30));
         var page = app.FindComponent<UploadPage>();
@@ -80,6 +84,7 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
         var kept = Kept((await Get<IAppformClient>().GetUploadDocuments())!).ToList();
         Assert.Contains("PhotoIdentification: id.png", kept);
         Assert.Contains("UnsecuredDebt: UnsecuredDebt.pdf", kept);
+        Assert.Contains("CentrelinkStatements: CentrelinkStatements.pdf", kept);
         Assert.DoesNotContain("BankStatements: bank.pdf", kept);
         var statuses = (await Get<IAccountClient>().GetDashboardSummary())!.Contact.FolderStatuses;
         Assert.Equal(State.Past, statuses.Single(s => s.Progress == Progress.UploadingDocuments).State);

@@ -148,8 +148,8 @@ public abstract partial class BaseApplicationFormPages : BaseApplicationForm
 
     /// <summary>
     /// Written from its caller: the work a section needs once it is completed, before the form is
-    /// saved; ID checks after your details, tidying after assets, the hardship-plan offer and the
-    /// solution calculations after the budget summary.
+    /// saved; ID checks after your details, tidying after assets, the living-cost estimate after the
+    /// income, the hardship-plan offer and the solution calculations after the budget summary.
     /// </summary>
     private async Task ProgressSpecificUpdates(ProgressAppForm progressId)
     {
@@ -160,6 +160,9 @@ public abstract partial class BaseApplicationFormPages : BaseApplicationForm
                 break;
             case ProgressAppForm.AssetsDebts:
                 await ApplicationFormAssetsAndDebts();
+                break;
+            case ProgressAppForm.YourIncome:
+                await UpdateHEMCalculation();
                 break;
             case ProgressAppForm.BudgetSummary:
                 await UpdateZALVOROSolution();

@@ -25,7 +25,7 @@ namespace Prilaren.Abstractions.Dtos
             RuleFor(x => x.AccountName).NotEmpty().WithMessage("Field empty. Please ensure the above field is filled in.");
             RuleFor(x => x.AccountNumber).NotEmpty().WithMessage("Field empty. Please ensure the above field is filled in.");
             // Anchored, so "123-456" or seven digits fail; an empty BSB fails too.
-            RuleFor(x => x.BSB).Matches("^\\d{6}$").WithMessage("The BSB number must be 6 digits long.");
+            RuleFor(x => x.BSB).NotNull().WithMessage("The BSB number must be 6 digits long.").Matches("^\\d{6}$").WithMessage("The BSB number must be 6 digits long.");
         }
     }
 }

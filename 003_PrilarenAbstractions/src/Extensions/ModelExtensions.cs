@@ -21,7 +21,7 @@ public static class ModelExtensions {
 		ReviveSuggestion.Bankruptcy,
 		ReviveSuggestion.Refinance
 	];
-	public static readonly HashSet<FileTypeCategory> EvidenceOfIncomeFiles = [FileTypeCategory.Payslips, FileTypeCategory.BankStatements, FileTypeCategory.SpouseIncome, FileTypeCategory.EvidenceOfIncome, FileTypeCategory.TaxReturn];
+	public static readonly HashSet<FileTypeCategory> EvidenceOfIncomeFiles = [FileTypeCategory.Payslips, FileTypeCategory.BankStatements, FileTypeCategory.SpouseIncome, FileTypeCategory.EvidenceOfIncome, FileTypeCategory.TaxReturn, FileTypeCategory.BASStatements, FileTypeCategory.CentrelinkStatements, FileTypeCategory.ChildSupportStatements];
 	public static readonly HashSet<FileTypeCategory> BankruptcyFormFileSections = [FileTypeCategory.IdentificationToSigners, FileTypeCategory.SupportingDocForm6, FileTypeCategory.BankStatements, FileTypeCategory.AssetsMoreThan5, FileTypeCategory.SuperannuationOver10000, FileTypeCategory.FMWacRgaEtc, FileTypeCategory.MisceHouseholdFurnitureMaterials, FileTypeCategory.StocksInTrade, FileTypeCategory.MotorVehicleList];
 
 	public static void LogRaygun(this ILogger logger, string errorGroupTitle, string? details = null) {
