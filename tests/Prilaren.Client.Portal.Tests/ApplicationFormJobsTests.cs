@@ -106,21 +106,31 @@ public sealed class ApplicationFormJobsTests : BackendTests
     /// <summary>Riley's five steps as she filled them in through the form (each saved as she went), up to the solution.</summary>
     private sealed record FilledForm(AppFormDataModel FormData, List<ProgressModel> Progress);
 
+    /// <summary>Riley signs in with her filled form saved, as the change leaves it, and opens the form page.</summary>
+    private async Task<IRenderedComponent<ContainerFragment>> OpenFilledForm(Action<FilledForm>? change = null)
+    {
+        await SignInInvitedCustomer();
+        var filled = JsonSerializer.Deserialize<FilledForm>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "hardship-plan-form.json")))!;
+        // The form's contact details are kept out of JSON; they are her own.
+        (filled.FormData.Email, filled.FormData.Phone) = (Get<UserManager>().Store.FormData.Email, Get<UserManager>().Store.FormData.Phone);
+        change?.Invoke(filled);
+        await Get<IAppformClient>().UpdateApplicationFormOFE(new UpdateApplicationFormDto { ApplicationFormData = filled.FormData, ProgressTracker = filled.Progress });
+        await Run(Get<UserManager>().RefreshDashboard);
+        return RenderForm();
+    }
+
     [Fact]
     public async Task Customer_completes_her_income_and_gets_the_living_cost_estimate_and_her_ticked_extra_expenses_are_kept()
     {
-        await SignInInvitedCustomer();
         // Her hardship plan form before its income step, the plan's extra living expenses offered,
         // and no wages yet: the form page starts with no income, so with no estimate.
-        var filled = JsonSerializer.Deserialize<FilledForm>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "hardship-plan-form.json")))!;
-        var data = filled.FormData;
-        (data.Email, data.Phone, data.NetPay, data.WeeklyLivingCostHEM) = (Get<UserManager>().Store.FormData.Email, Get<UserManager>().Store.FormData.Phone, null, 0);
-        data.Incomes.ForEach(i => i.Amount = null);
-        data.AbnormalExpenses = ApplicationFormExtensions.AbnormalExpenseIds.Select(id => new ExpenseModel { ClnFldExpHdrLstId = id }).ToList();
-        filled.Progress.Where(p => p.Id >= ProgressAppForm.YourIncome).ToList().ForEach(p => p.IsCompleted = false);
-        await Get<IAppformClient>().UpdateApplicationFormOFE(new UpdateApplicationFormDto { ApplicationFormData = data, ProgressTracker = filled.Progress });
-        await Run(Get<UserManager>().RefreshDashboard);
-        var form = RenderForm();
+        var form = await OpenFilledForm(filled =>
+        {
+            (filled.FormData.NetPay, filled.FormData.WeeklyLivingCostHEM) = (null, 0);
+            filled.FormData.Incomes.ForEach(i => i.Amount = null);
+            filled.FormData.AbnormalExpenses = ApplicationFormExtensions.AbnormalExpenseIds.Select(id => new ExpenseModel { ClnFldExpHdrLstId = id }).ToList();
+            filled.Progress.Where(p => p.Id >= ProgressAppForm.YourIncome).ToList().ForEach(p => p.IsCompleted = false);
+        });
         form.WaitForAssertion(() => form.Find("#YourIncome"), TimeSpan.FromSeconds(30));
 
         // The wages are typed on step one; the income step is completed without a field touched.
@@ -147,13 +157,7 @@ public sealed class ApplicationFormJobsTests : BackendTests
     [Fact]
     public async Task Customer_submits_her_hardship_plan_form_and_the_documents_upload_starts()
     {
-        await SignInInvitedCustomer();
-        var filled = JsonSerializer.Deserialize<FilledForm>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "hardship-plan-form.json")))!;
-        // The form's contact details are kept out of JSON; they are her own.
-        (filled.FormData.Email, filled.FormData.Phone) = (Get<UserManager>().Store.FormData.Email, Get<UserManager>().Store.FormData.Phone);
-        await Get<IAppformClient>().UpdateApplicationFormOFE(new UpdateApplicationFormDto { ApplicationFormData = filled.FormData, ProgressTracker = filled.Progress });
-        await Run(Get<UserManager>().RefreshDashboard);
-        var form = RenderForm();
+        var form = await OpenFilledForm();
         form.WaitForAssertion(() => form.Find("#Solutions"), TimeSpan.FromSeconds(30));
 
         form.Find("#Solutions").QuerySelectorAll("button").First(b => b.TextContent.Contains("Agree and Continue")).Click();
