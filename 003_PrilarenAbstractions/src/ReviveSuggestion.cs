@@ -47,7 +47,6 @@ public enum ReviveSuggestion : sbyte
     Capponi,
     DairyFarm,
     Unavailable,
-    RTP_Abnormal,
     // named by the admin lists' status chips
     PersonalInsolvencyAgreement,
     // named by the creditor debtor summary

@@ -104,4 +104,12 @@ public class ApplicationFormValidatorTests
             MaritalStatus = MaritalStatus.Single, SelectedSolution = solution,
             AbnormalExpenses = [new ExpenseModel { IsExtraordinaryExpense = true }],
         }).Length);
+
+    [Fact]
+    public void ExtraordinaryExpenseNeedsAmountOnceTheHardshipPlanOfferIsTaken() =>
+        Assert.Equal(["AbnormalExpenses[0].Amount: 'Amount' must not be empty."], Errors(new ExpensesValidator(), new AppFormDataModel
+        {
+            MaritalStatus = MaritalStatus.Single, IsSelectedZALVORO = true,
+            AbnormalExpenses = [new ExpenseModel { IsExtraordinaryExpense = true }],
+        }));
 }

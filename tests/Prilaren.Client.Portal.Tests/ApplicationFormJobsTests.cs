@@ -122,13 +122,12 @@ public sealed class ApplicationFormJobsTests : BackendTests
     [Fact]
     public async Task Customer_completes_her_income_and_gets_the_living_cost_estimate_and_her_ticked_extra_expenses_are_kept()
     {
-        // Her hardship plan form before its income step, the plan's extra living expenses offered,
-        // and no wages yet: the form page starts with no income, so with no estimate.
+        // Her hardship plan form before its income step, with no wages yet: the form page starts
+        // with no income, so with no estimate (and lists the plan's extra living expenses itself).
         var form = await OpenFilledForm(filled =>
         {
             (filled.FormData.NetPay, filled.FormData.WeeklyLivingCostHEM) = (null, 0);
             filled.FormData.Incomes.ForEach(i => i.Amount = null);
-            filled.FormData.AbnormalExpenses = ApplicationFormExtensions.AbnormalExpenseIds.Select(id => new ExpenseModel { ClnFldExpHdrLstId = id }).ToList();
             filled.Progress.Where(p => p.Id >= ProgressAppForm.YourIncome).ToList().ForEach(p => p.IsCompleted = false);
         });
         form.WaitForAssertion(() => form.Find("#YourIncome"), TimeSpan.FromSeconds(30));
@@ -152,6 +151,63 @@ public sealed class ApplicationFormJobsTests : BackendTests
         var extra = (await Saved(s => s.FormData.AbnormalExpenses.Any(e => e.IsExtraordinaryExpense))).FormData.AbnormalExpenses.Single(e => e.IsExtraordinaryExpense);
         Assert.Equal(120, extra.Amount);
         Assert.Equal(Frequency.M, extra.Frequency);
+    }
+
+    /// <summary>Her form with no suggestion and no solution chosen, at its budget summary, with the hardship reasons the change gives.</summary>
+    private async Task<(IRenderedComponent<ContainerFragment> Form, IRenderedComponent<MudDialogProvider> Dialogs)> OpenFormAtTheBudgetSummary(Action<AppFormDataModel> circumstances)
+    {
+        var dialogs = ctx.Render<MudDialogProvider>();
+        var form = await OpenFilledForm(filled =>
+        {
+            (filled.FormData.SelectedSolution, filled.FormData.SelectedSuggestion) = (null, null);
+            circumstances(filled.FormData);
+            filled.Progress.Where(p => p.Id >= ProgressAppForm.BudgetSummary).ToList().ForEach(p => p.IsCompleted = false);
+        });
+        form.WaitForAssertion(() => form.Find("#BudgetSummary"), TimeSpan.FromSeconds(30));
+        return (form, dialogs);
+    }
+
+    private static Task NextStep(IRenderedComponent<ContainerFragment> form, string card) =>
+        form.InvokeAsync(() => form.Find(card).QuerySelectorAll("button").Single(b => b.TextContent.Contains("Next Step")).Click());
+
+    [Fact]
+    public async Task Customer_takes_the_hardship_plan_offer_and_its_extra_expenses_need_their_amounts_and_the_plan_stays()
+    {
+        // Her hours are expected back within six months: the form qualifies for the plan.
+        var (form, dialogs) = await OpenFormAtTheBudgetSummary(f => f.IncomeReduction.DateExpectThisToOccur = DateTime.UtcNow.AddMonths(3));
+        await NextStep(form, "#BudgetSummary");
+        IElement Yes() => dialogs.FindAll("button").First(b => b.TextContent.Contains("Yes - I only need 3 months"));
+        dialogs.WaitForAssertion(() => Yes(), TimeSpan.FromSeconds(30));
+        await dialogs.InvokeAsync(() => Yes().Click());
+
+        // A ticked extra expense with no amount stops the step; with its amount it is kept.
+        IElement Card() => form.Find("#LivingExpenses");
+        IElement Option() => Card().QuerySelectorAll("label.custom-select-content").First().QuerySelector("input")!;
+        form.WaitForAssertion(() => Option(), TimeSpan.FromSeconds(30));
+        await form.InvokeAsync(() => Option().Change(true));
+        await NextStep(form, "#LivingExpenses");
+        form.WaitForAssertion(() => Assert.Contains("'Amount' must not be empty.", Card().TextContent), TimeSpan.FromSeconds(10));
+        await form.InvokeAsync(() => Card().QuerySelectorAll(".field.three-quarter .full input").First().Change("60"));
+        await NextStep(form, "#LivingExpenses");
+        await Saved(s => s.FormData.AbnormalExpenses.Any(e => e.Amount == 60));
+
+        // The budget summary's Next Step again: the plan stays, with its expense.
+        await NextStep(form, "#BudgetSummary");
+        form.WaitForAssertion(() => form.Find("#Review"), TimeSpan.FromSeconds(30));
+        var saved = (await Saved(s => s.AppFormProgress.Single(p => p.Id == ProgressAppForm.BudgetSummary).IsCompleted)).FormData;
+        Assert.True(saved.IsSelectedZALVORO);
+        Assert.Equal(60, saved.AbnormalExpenses.Single(e => e.IsExtraordinaryExpense).Amount);
+    }
+
+    [Fact]
+    public async Task Customer_whose_form_does_not_qualify_gets_no_hardship_plan_offer()
+    {
+        // Her hours are expected back only in nine months.
+        var (form, dialogs) = await OpenFormAtTheBudgetSummary(f => f.IncomeReduction.DateExpectThisToOccur = DateTime.UtcNow.AddMonths(9));
+        await NextStep(form, "#BudgetSummary");
+        form.WaitForAssertion(() => form.Find("#Review"), TimeSpan.FromSeconds(30));
+        Assert.DoesNotContain("Temporary Hardship", dialogs.Markup);
+        Assert.False((await Saved(s => s.AppFormProgress.Single(p => p.Id == ProgressAppForm.BudgetSummary).IsCompleted)).FormData.IsSelectedZALVORO);
     }
 
     [Fact]

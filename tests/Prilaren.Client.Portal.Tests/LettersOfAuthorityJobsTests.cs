@@ -55,7 +55,7 @@ public sealed class LettersOfAuthorityJobsTests : BackendTests
         await client.SendLoa(new SendLoaRequest { DebtGuid = sams[0].DebtGuid, Tenant = sams[0].Tenant, IsSecured = false });
         var app = Open("admin/letters-of-authority");
         app.WaitForAssertion(() => Assert.Equal(13, app.FindAll("tbody tr").Count), Wait);
-        Assert.Equal("1-13 of 13", app.Find(".mud-table-page-number-information").TextContent);
+        app.WaitForAssertion(() => Assert.Equal("1-13 of 13", app.Find(".mud-table-page-number-information").TextContent), Wait);
         Assert.Single(app.FindAll("tbody tr"), r => r.TextContent.Contains("Pending"));
         await client.SendAllLoa(new SendAllLoaRequests { LoaRequests = sams.Select(l => new SendLoaRequest { DebtGuid = l.DebtGuid, Tenant = l.Tenant, IsSecured = false }).ToList() });
         Assert.Equal(3, (await client.GetAdminLettersOfAuthority(new GetLoasRequest { PageSize = 25, FilterStatuses = [LoaStatus.Pending] }))!.TotalItems);

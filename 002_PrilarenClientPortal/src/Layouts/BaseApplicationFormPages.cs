@@ -175,10 +175,11 @@ public abstract partial class BaseApplicationFormPages : BaseApplicationForm
     {
         var solution = FormData.SelectedSuggestion;
         // The hardship plan offer is made only when no suggestion exists, no solution has been
-        // chosen, the default is not Capponi, and the plan has not already been taken.
+        // chosen, the default is not Capponi, the plan has not already been taken, and the form
+        // qualifies for it (the check below that clears the plan otherwise).
         if (solution is null or ReviveSuggestion.NoSolutionSelected)
         {
-            if (!FormData.SelectedSolution.HasValue && FormData.DefaultSolution != ReviveSuggestion.Capponi && !FormData.IsSelectedZALVORO)
+            if (!FormData.SelectedSolution.HasValue && FormData.DefaultSolution != ReviveSuggestion.Capponi && !FormData.IsSelectedZALVORO && ApplicationFormExtensions.CheckZALVOROSolution(FormData))
             {
                 const string adminContent = "This customer qualifies for a Temporary Hardship Plan. Click yes to proceed on this basis, or no to proceed with a long term solution (Refi, PL, DMP, BR).";
                 const string content =

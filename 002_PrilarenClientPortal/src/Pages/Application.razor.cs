@@ -135,7 +135,7 @@ namespace Prilaren.Client.Portal.Pages
 
                 // Adds each required abnormal expense header that is missing, and never adds a
                 // header twice. The form data is only saved when something was actually added.
-                if (FormData.DefaultSolution == ReviveSuggestion.RTP_Abnormal)
+                if (FormData.DefaultSolution == ReviveSuggestion.STHA)
                 {
                     var existingIds = FormData.AbnormalExpenses.Select(expense => expense.ClnFldExpHdrLstId)
                         .ToHashSet();

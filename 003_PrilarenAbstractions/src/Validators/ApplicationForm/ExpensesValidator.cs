@@ -14,9 +14,9 @@ public class ExpensesValidator : AbstractValidator<AppFormDataModel>
 			RuleFor(x => x.HouseholdExpenditureType).NotEmpty().WithMessage("Field empty. Please select an option.");
 		});
 
-		// Each abnormal expense is only checked when this solution is selected; otherwise the list
-		// is ignored.
-		When(x => x.SelectedSolution is ReviveSuggestion.STHA, AddAbnormalExpenseRules);
+		// Each abnormal expense is only checked on the hardship plan (chosen, or its offer accepted),
+		// the solution the form asks for them under; otherwise the list is ignored.
+		When(x => x.DefaultSolution is ReviveSuggestion.STHA, AddAbnormalExpenseRules);
 	}
 
 	private void AddAbnormalExpenseRules()
