@@ -94,5 +94,7 @@ public sealed class ComplianceJobsTests : BackendTests
         Review().Click();
         form.WaitForAssertion(() => Assert.Equal("Approved", Review().TextContent.Trim()), Wait);
         Assert.NotNull((await Get<IAccountClient>().GetDashboardSummary())!.ComplianceReviewApproved);
+        // Every section of the navigation shows its tick.
+        Assert.All(form.FindAll(".admin-navigation li i"), i => Assert.DoesNotContain("unconfirmed", i.ClassName));
     }
 }

@@ -52,18 +52,34 @@ public sealed class CreditorPagesTests : BackendTests
         Assert.DoesNotContain("Robin Hart", csv);
     }
 
+    /// <summary>The named debtor's summary, opened from the debt agreements list.</summary>
+    private async Task<IRenderedComponent<App>> OpenSummary(string debtor)
+    {
+        var app = Open("accounts/debt-agreements");
+        var name = app.WaitForElements("#debtorTable tbody tr a").First(a => a.TextContent == debtor);
+        await name.ClickAsync(new());
+        app.WaitForAssertion(() => Assert.NotEmpty(ctx.JSInterop.Invocations["triggerClick"]), TimeSpan.FromSeconds(30));
+        return Open("debtor-summary");
+    }
+
     [Fact]
     public async Task Debtor_summary_shows_the_debtors_figures()
     {
-        var app = Open("accounts/debt-agreements");
-        var name = app.WaitForElements("#debtorTable tbody tr a").First(a => a.TextContent == "Sam Customer");
-        await name.ClickAsync(new());
-        app.WaitForAssertion(() => Assert.NotEmpty(ctx.JSInterop.Invocations["triggerClick"]), TimeSpan.FromSeconds(30));
-
-        var summary = Open("debtor-summary");
+        var summary = await OpenSummary("Sam Customer");
 
         summary.WaitForAssertion(() => Assert.All(new[] { "QLD 4817/25/1", 6900m.ToStringMoney(" - ", "C2"), "Hours cut at work in 2025", 1950m.ToStringMoney(" - ", "C2") },
             figure => Assert.Contains(figure, summary.Markup)), TimeSpan.FromSeconds(30));
+    }
+
+    [Fact]
+    public async Task Debtor_summary_charts_the_expected_balance_at_the_plans_even_rate_up_to_this_month()
+    {
+        // Morgan's plan: 9,000 from 1 April 2025 to completion on 1 March 2028, 1,065 days.
+        var summary = await OpenSummary("Morgan Lee");
+        IReadOnlyList<Abstractions.Creditor.ChartPoint> Expected() => summary.FindComponents<ApexCharts.ApexPointSeries<Abstractions.Creditor.ChartPoint>>()
+            .Single(s => s.Instance.Name == "Expected").Instance.Items.ToList();
+        summary.WaitForAssertion(() => Assert.Equal(DateTime.Today.ToString("MMM yy"), Expected()[^1].X), TimeSpan.FromSeconds(30));
+        Assert.Equal(Math.Max(0, Math.Round(9000m - Expected().Count * 9000m / (1065 / 30.4167m), 0)), Expected()[^1].Y);
     }
 
     [Fact]

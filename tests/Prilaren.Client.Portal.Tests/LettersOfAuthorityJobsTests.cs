@@ -44,6 +44,34 @@ public sealed class LettersOfAuthorityJobsTests : BackendTests
     }
 
     [Fact]
+    public async Task Customer_confirms_a_letter_only_once_its_details_are_filled()
+    {
+        await SignIn();
+        var app = Open("letters-of-authority");
+        app.WaitForAssertion(() => Assert.Equal(3, app.FindAll("table.loa-table tbody tr").Count), Wait);
+        Click(app, "Confirm", row: 0);
+        app.WaitForAssertion(() => app.Find(".mud-dialog input"), Wait);
+
+        // With its details missing the dialog stays open with their messages, and nothing is sent.
+        Click(app, "Confirm Details");
+        app.WaitForAssertion(() => Assert.Contains("Arrears is not specified", app.Find(".mud-dialog").TextContent), Wait);
+        Assert.Equal(LoaStatus.None, (await Get<ILettersOfAuthorityClient>().GetClientLettersOfAuthority(new GetClientLoaDto { ClnFldId = 2001 }))[0].Status);
+
+        AngleSharp.Dom.IElement Field(string label) => app.FindAll(".mud-dialog .field").First(f => f.QuerySelector("label")?.TextContent.Trim() == label);
+        Field("Minimum Payment").QuerySelector("input")!.Change("50");
+        Field("Arrears").QuerySelector("input")!.Change("0");
+        foreach (var question in new[] { "Hardship", "Security / Guarantor" })
+        {
+            Field(question).QuerySelectorAll("label").Single(l => l.TextContent.Trim() == "No").QuerySelector("input")!.Click();
+        }
+        var openDate = app.FindComponents<Components.CustomDatePicker>().Single();
+        await app.InvokeAsync(() => openDate.Instance.DateChanged.InvokeAsync(new DateTime(2019, 2, 3)));
+        Click(app, "Confirm Details");
+        app.WaitForAssertion(() => Assert.Contains(": Confirmed", Sent("(SubmitLOAResponse: .*)")), Wait);
+        app.WaitForAssertion(() => Assert.Empty(app.FindAll(".mud-dialog")), Wait);
+    }
+
+    [Fact]
     public async Task Admin_lists_the_letters_and_sends_one_then_all_and_only_the_creditors_letters_reach_it()
     {
         await SignIn("admin@example.com", "Admin1234");

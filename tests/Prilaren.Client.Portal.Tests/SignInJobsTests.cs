@@ -46,6 +46,20 @@ public sealed class SignInJobsTests : BackendTests
     }
 
     [Fact]
+    public async Task Signed_out_the_account_page_sends_to_the_login_page_as_does_a_logout_on_it()
+    {
+        await Run(Get<UserManager>().RestoreFromLocalStorage);   // as the portal starts, with nothing saved
+        var app = Open("account");
+        app.WaitForAssertion(() => Assert.Equal("http://localhost/login", Get<NavigationManager>().Uri), TimeSpan.FromSeconds(30));
+
+        await SignIn();
+        app = Open("account");
+        app.WaitForAssertion(() => app.FindComponent<Pages.Account>(), TimeSpan.FromSeconds(30));
+        await Run(() => Get<UserManager>().Logout(navigateToLogin: false));
+        app.WaitForAssertion(() => Assert.Equal("http://localhost/login", Get<NavigationManager>().Uri), TimeSpan.FromSeconds(30));
+    }
+
+    [Fact]
     public async Task Customer_resets_a_forgotten_password()
     {
         var forgot = ctx.Render<ForgotPage>().Instance.Vm;

@@ -59,11 +59,18 @@ namespace Prilaren.Client.Portal.Components
             IsConfimed = true;
             const LoaStatus requiredStatus = LoaStatus.Confirmed;
 
-            // Nothing is sent when the status is already ConfirmedByDebtor or validation fails;
-            // the dialog just closes.
-            if (requiredStatus == Loa.Status || !Validation.Validate())
+            // Nothing is sent when the status is already confirmed, and the dialog just closes; nor
+            // when validation fails, and the dialog stays open with its messages, to be submitted
+            // again.
+            if (requiredStatus == Loa.Status)
             {
                 CloseDialog();
+                return;
+            }
+
+            if (!Validation.Validate())
+            {
+                IsConfimed = false;
                 return;
             }
 

@@ -40,6 +40,13 @@ public class DebtorSummary : ComponentBase
     /// </summary>
     private void CheckPaymentDates(decimal epectedDue, DateTime startDate, DateTime endDate, List<TransactionDto> payments)
     {
+        // Whole days divided by the average month length (365 / 12 ≈ 30.4167) gives the number of
+        // months. For example, 365 days gives about 12.0 months. This spans from the first payment
+        // to completion, before endDate is clamped below.
+        decimal totalDays = (int)(endDate - startDate).TotalDays / 30.4167m;
+        // Even amount taken off the expected balance each month. For example, 12000 over 12.0
+        // months gives 1000.
+        decimal monthlyAmount = epectedDue / totalDays;
         // Clamped so the chart never runs past the current month.
         if (endDate > DateTime.Today.Date)
         {
@@ -48,14 +55,6 @@ public class DebtorSummary : ComponentBase
         // Starting on the 1st makes the loop include the start month whatever its day. The loop
         // then runs to the month containing endDate.
         DateTime currentDate = new DateTime(startDate.Year, startDate.Month, 1);
-
-        // Whole days divided by the average month length (365 / 12 ≈ 30.4167) gives the number of
-        // months. For example, 365 days gives about 12.0 months. endDate is already clamped, so
-        // this spans from the first payment to today or to completion, whichever is earlier.
-        decimal totalDays = (int)(endDate - startDate).TotalDays / 30.4167m;
-        // Even amount taken off the expected balance each month. For example, 12000 over 12.0
-        // months gives 1000.
-        decimal monthlyAmount = epectedDue / totalDays;
         decimal actualDue = epectedDue;
         while (currentDate <= endDate)
         {

@@ -104,10 +104,10 @@ public class SetupTwoFactorViewModel : LoginViewModel
             Store.IsPhoneNumberConfirmed = true;
             Store.IdConsentGranted = true;
             await _services.App.DisplayMessage($"You have successfully verified your identity.");
-            // Stored credentials and the JWT are cleared before logging in with the login returned
-            // by verification.
+            // Stored credentials are cleared before logging in with the login returned by
+            // verification, whose JWT replaces the set-up one (clearing it first would sign the
+            // page out, and the router would send to the login page mid-way).
             await _services.Users.Credentials.Clear();
-            _services.JwtStore.ClearToken();
             await _services.Users.Login(login);
         }
         catch (Exception e)

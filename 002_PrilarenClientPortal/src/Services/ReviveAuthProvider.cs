@@ -18,11 +18,11 @@ public class ReviveAuthProvider : AuthenticationStateProvider, IJwtStore
     private readonly ILogger _logger;
 
     /// <summary>
-    /// The non-empty authentication type makes IsAuthenticated true even with no claims, so
-    /// HasToken checks for claims instead.
+    /// Signed out, the identity has no authentication type, so IsAuthenticated is false and a plain
+    /// [Authorize] refuses; HasToken checks for claims.
     /// </summary>
     private ClaimsPrincipal user =
-        new(new ClaimsIdentity("Identity.Application"));
+        new(new ClaimsIdentity());
 
     public ReviveAuthProvider(ILogger<ReviveAuthProvider> logger)
     {
@@ -72,9 +72,10 @@ public class ReviveAuthProvider : AuthenticationStateProvider, IJwtStore
 
     public void ClearToken()
     {
-        // This resets to the same empty principal used at start, so HasToken becomes false again.
-        // No change notification is raised here.
-        user = new ClaimsPrincipal(new ClaimsIdentity("Identity.Application"));
+        // This resets to the same signed-out principal used at start, so HasToken becomes false
+        // again, and tells Blazor's authorization components, as OpenToken does.
+        user = new ClaimsPrincipal(new ClaimsIdentity());
         HeaderValue = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer");
+        NotifyAuthenticationStateChanged(GetAuthenticationStateAsync());
     }
 }

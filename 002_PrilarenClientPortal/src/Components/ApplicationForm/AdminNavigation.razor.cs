@@ -37,13 +37,20 @@ public class AdminNavigation : BaseApplicationFormPages
     /// </summary>
     protected override Dictionary<ProgressAppForm, Func<bool>> ValidationMethods { get; set; } = new();
     /// <summary>
-    /// The Tax section maps to a different compliance item depending on the default solution. Any
-    /// section not listed here, including Disclosures, FairHousing, Solution and Notes, returns
-    /// null.
+    /// Each section maps to the compliance item its own header in the form ticks; the Tax section
+    /// maps to a different item depending on the default solution. Any section not listed here,
+    /// including Disclosures, FairHousing, Solution and Notes, returns null.
     /// </summary>
     public ComplianceReferenceBoxModel GetReferenceBox(ProgressAppForm progress) => progress switch
     {
         ProgressAppForm.YourDetails => GetComplianceRef(ComplianceItem.IdVerification),
+        ProgressAppForm.LivingArrangements => GetComplianceRef(ComplianceItem.LivingArrangements),
+        ProgressAppForm.PreviousResidence => GetComplianceRef(ComplianceItem.PreviousResidence),
+        ProgressAppForm.YourCircumstances => GetComplianceRef(ComplianceItem.Circumstances),
+        ProgressAppForm.Overcommitment => GetComplianceRef(ComplianceItem.OvercommitmentOnCredit),
+        ProgressAppForm.YourIncome => GetComplianceRef(ComplianceItem.Income),
+        ProgressAppForm.BudgetSummary => GetComplianceRef(ComplianceItem.BudgetSummary),
+        ProgressAppForm.Review => GetComplianceRef(ComplianceItem.ReviewInformalTerms),
         ProgressAppForm.Employment => GetComplianceRef(ComplianceItem.Employment),
         ProgressAppForm.CurrentResidence => GetComplianceRef(ComplianceItem.CurrentResidence),
         ProgressAppForm.LivingExpenses => GetComplianceRef(ComplianceItem.Expenses),
