@@ -119,6 +119,10 @@ public sealed class ApplicationFormJobsTests : BackendTests
         return RenderForm();
     }
 
+    /// <summary>Presses a card's Next Step, found and clicked in one go on the renderer (the form re-renders often).</summary>
+    private static Task NextStep(IRenderedComponent<ContainerFragment> form, string card) =>
+        form.InvokeAsync(() => form.Find(card).QuerySelectorAll("button").Single(b => b.TextContent.Contains("Next Step")).Click());
+
     [Fact]
     public async Task Customer_completes_her_income_and_gets_the_living_cost_estimate_and_her_ticked_extra_expenses_are_kept()
     {
@@ -134,7 +138,7 @@ public sealed class ApplicationFormJobsTests : BackendTests
 
         // The wages are typed on step one; the income step is completed without a field touched.
         Field(form.Find("#Employment"), "Take Home Pay").QuerySelector("input")!.Change("2400");
-        form.Find("#YourIncome").QuerySelectorAll("button").Single(b => b.TextContent.Contains("Next Step")).Click();
+        await NextStep(form, "#YourIncome");
         form.WaitForAssertion(() => form.Find("#LivingExpenses"), TimeSpan.FromSeconds(30));
         Assert.True((await Saved(s => s.FormData.WeeklyLivingCostHEM > 0)).FormData.WeeklyLivingCostHEM > 0);
 
@@ -147,7 +151,7 @@ public sealed class ApplicationFormJobsTests : BackendTests
         form.WaitForAssertion(() => Row());
         Row().QuerySelector("input")!.Change("120");
         Row().QuerySelectorAll("label").First(l => l.TextContent.Trim() == "Monthly").QuerySelector("input")!.Click();
-        Card().QuerySelectorAll("button").Single(b => b.TextContent.Contains("Next Step")).Click();
+        await NextStep(form, "#LivingExpenses");
         var extra = (await Saved(s => s.FormData.AbnormalExpenses.Any(e => e.IsExtraordinaryExpense))).FormData.AbnormalExpenses.Single(e => e.IsExtraordinaryExpense);
         Assert.Equal(120, extra.Amount);
         Assert.Equal(Frequency.M, extra.Frequency);
@@ -166,9 +170,6 @@ public sealed class ApplicationFormJobsTests : BackendTests
         form.WaitForAssertion(() => form.Find("#BudgetSummary"), TimeSpan.FromSeconds(30));
         return (form, dialogs);
     }
-
-    private static Task NextStep(IRenderedComponent<ContainerFragment> form, string card) =>
-        form.InvokeAsync(() => form.Find(card).QuerySelectorAll("button").Single(b => b.TextContent.Contains("Next Step")).Click());
 
     [Fact]
     public async Task Customer_takes_the_hardship_plan_offer_and_its_extra_expenses_need_their_amounts_and_the_plan_stays()
