@@ -262,6 +262,8 @@ public sealed class AccountService(BackendState state, PartnerState partners, To
             lock (state.Sync)
             {
                 AppformService.FillSections(dashboard);
+                // A copy: the answer is written after the lock is left, while a save may change the form.
+                return ProtoBuf.Serializer.DeepClone(dashboard);
             }
         }
         return user.Dashboard ?? new ReviveDataStoreDto

@@ -116,4 +116,13 @@ public class SolutionCalcTests
         Assert.Equal(offered, form.AvailableSolutions.Contains(ReviveSuggestion.STHA));
         Assert.Empty(form.CalculationDescriptions);
     }
+
+    [Fact]
+    public void HardshipPlanSurplusCountsOnlyTheTickedAdditionalExpenses()
+    {
+        // A benchmark of 100 a week (5,200 a year) and a ticked 60 a month (720); the unticked 500 a month is left out.
+        var form = new AppFormDataModel { WeeklyLivingCostHEM = 100, AbnormalExpenses =
+            [new ExpenseModel { Amount = 60, Frequency = Frequency.M, IsExtraordinaryExpense = true }, new ExpenseModel { Amount = 500, Frequency = Frequency.M }] };
+        Assert.Equal(-5920, Prilaren.Abstractions.Extensions.ApplicationForm.ApplicationFormCalcExtensions.AnnualTotalSurplusPersonalZALVORO(form), 6);
+    }
 }

@@ -56,6 +56,17 @@ public sealed class ComplianceJobsTests : BackendTests
     }
 
     [Fact]
+    public async Task Admin_views_the_customers_letter_of_authority_from_the_send_dialog()
+    {
+        var dialogs = ctx.Render<MudDialogProvider>();
+        var form = Form();
+        await form.InvokeAsync(() => form.FindAll("button").First(b => b.TextContent.Contains("All LOA")).Click());
+        await dialogs.InvokeAsync(() => dialogs.WaitForElements("button").First(b => b.TextContent.Contains("View LOA")).Click());
+        dialogs.WaitForAssertion(() => Assert.Contains("Letter of Authority - Robin Walsh", dialogs.FindAll("h3").Select(h => h.TextContent)), Wait);
+        Assert.EndsWith($"/letters/{CardDebt:N}", dialogs.Find("iframe").GetAttribute("src"));
+    }
+
+    [Fact]
     public async Task Admin_verifies_a_debt_and_rejects_its_reference_box_and_finds_both_on_reopening()
     {
         var form = Form();

@@ -83,6 +83,14 @@ public sealed class CreditorPagesTests : BackendTests
     }
 
     [Fact]
+    public async Task Debtor_summary_shows_the_amount_waived_on_the_account()
+    {
+        // Morgan's card account: 12,000 owed before the agreement and 6,000 after it.
+        var summary = await OpenSummary("Morgan Lee");
+        summary.WaitForAssertion(() => Assert.Equal(6000m.ToStringMoney(), summary.FindComponents<Controls.UnderOver>().Single(u => u.Instance.Title == "Amount Waived").Instance.Value), TimeSpan.FromSeconds(30));
+    }
+
+    [Fact]
     public async Task Manage_account_changes_the_password()
     {
         var app = Open("manageaccount");

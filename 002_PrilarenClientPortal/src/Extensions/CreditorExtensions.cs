@@ -76,6 +76,7 @@ public static class CreditorExtensions
             CreditorField.Outcome => account.InformalCreditor?.Outcome.GetDescription(),
             CreditorField.InterestFrozen => account.InformalCreditor?.IsInterestFrozen.YesNo(),
             CreditorField.Status => account.InformalCreditor?.Outcome.GetDescription(),
+            CreditorField.AmountWaived => (account.OwedBeforeDA - account.OwedAfterDA).ToStringMoney(),
             // The account rows carry no value for these columns, so their cells show empty.
             CreditorField.ContactDate or CreditorField.ArrangementId or CreditorField.StatusLastUpdated
                 or CreditorField.BrokenDate or CreditorField.BrokenReason or CreditorField.StartDate
@@ -88,7 +89,7 @@ public static class CreditorExtensions
                 or CreditorField.NextMediationAppointment or CreditorField.PaymentArrangementId
                 or CreditorField.MediationDate or CreditorField.MediationAppArrears
                 or CreditorField.MediationAppArrearsActionBy or CreditorField.ShareDataWithApplicant
-                or CreditorField.Agreed or CreditorField.AmountWaived => null,
+                or CreditorField.Agreed => null,
             _ => throw new ReviveException($"Missing Creditor Value {field}")
         };
     }

@@ -176,7 +176,8 @@ namespace Prilaren.Client.Portal.Pages
 
         /// <summary>
         /// Only runs when the CC2Loa feature is on. Unsecured debts are searched first, then
-        /// secured debts, and any LOA with no matching debt is skipped.
+        /// secured debts, and any LOA with no matching debt is skipped. The first letter with a PDF
+        /// is kept for the LOA viewer.
         /// </summary>
         private async Task LoadLoaData()
         {
@@ -187,6 +188,7 @@ namespace Prilaren.Client.Portal.Pages
             var loaDtos = await Services.LettersOfAuthorityClient.GetClientLettersOfAuthority(
                 new GetClientLoaDto
                     { ClnFldId = clientId, Tenant = Store.Tenant });
+            Loa = loaDtos.FirstOrDefault(x => x.LoaPDF is not null) ?? Loa;
             foreach (var loaDto in loaDtos)
             {
                 var item = FormData.UnsecuredDebts.FirstOrDefault(x => x.Id == loaDto.DebtGuid) as ILoa;

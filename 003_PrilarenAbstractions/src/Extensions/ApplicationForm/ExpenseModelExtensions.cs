@@ -61,7 +61,7 @@ public static class ExpenseModelExtensions
     public static double AmountPerFrequencyLivingExpensesPersonal(this AppFormDataModel formData, Frequency? frequency = null) => formData.Expenses.AnnualTotalPersonal(formData) / (double)(frequency ?? formData.UserFrequency);
 
     // Living Expenses ZALVORO
-    public static double AnnualTotalLivingExpensesZALVOROPersonal(this AppFormDataModel formData) => AnnualTotalHEM(formData) + (formData.PersonalMultiplier * (formData.Expenses.Where(x => x.IsAccommodationExpense()).AnnualTotal() + formData.AbnormalExpenses.AnnualTotal()));
+    public static double AnnualTotalLivingExpensesZALVOROPersonal(this AppFormDataModel formData) => AnnualTotalHEM(formData) + (formData.PersonalMultiplier * (formData.Expenses.Where(x => x.IsAccommodationExpense()).AnnualTotal() + formData.AbnormalExpenses.Where(x => x.IsExtraordinaryExpense).AnnualTotal()));
 
     public static double AmountPerFrequencyLivingExpensesZALVOROPersonal(this AppFormDataModel formData, Frequency? selectedFrequency = null) => AnnualTotalLivingExpensesZALVOROPersonal(formData) / (double)(selectedFrequency ?? formData.UserFrequency);
 
@@ -69,7 +69,7 @@ public static class ExpenseModelExtensions
     /// Unlike the personal figure, the spouse share adds no benchmark amount, so the benchmark is
     /// counted once across the two.
     /// </summary>
-    public static double AnnualTotalLivingExpensesZALVOROSpouse(this AppFormDataModel formData) => formData.SpouseMultiplier * (formData.Expenses.Where(x => x.IsAccommodationExpense()).AnnualTotal() + formData.AbnormalExpenses.AnnualTotal());
+    public static double AnnualTotalLivingExpensesZALVOROSpouse(this AppFormDataModel formData) => formData.SpouseMultiplier * (formData.Expenses.Where(x => x.IsAccommodationExpense()).AnnualTotal() + formData.AbnormalExpenses.Where(x => x.IsExtraordinaryExpense).AnnualTotal());
 
     public static double AmountPerFrequencyLivingExpensesZALVOROSpouse(this AppFormDataModel formData, Frequency? selectedFrequency = null) => AnnualTotalLivingExpensesZALVOROSpouse(formData) / (double)(selectedFrequency ?? formData.UserFrequency);
 }
