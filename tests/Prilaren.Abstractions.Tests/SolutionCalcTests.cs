@@ -1,5 +1,6 @@
 using Prilaren.Abstractions.AppFormModels;
 using Prilaren.Abstractions.Exceptions;
+using Prilaren.Abstractions.Extensions.ApplicationForm;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Abstractions.Web;
 using static Prilaren.Abstractions.Extensions.ApplicationForm.SolutionCalcExtensions;
@@ -123,6 +124,6 @@ public class SolutionCalcTests
         // A benchmark of 100 a week (5,200 a year) and a ticked 60 a month (720); the unticked 500 a month is left out.
         var form = new AppFormDataModel { WeeklyLivingCostHEM = 100, AbnormalExpenses =
             [new ExpenseModel { Amount = 60, Frequency = Frequency.M, IsExtraordinaryExpense = true }, new ExpenseModel { Amount = 500, Frequency = Frequency.M }] };
-        Assert.Equal(-5920, Prilaren.Abstractions.Extensions.ApplicationForm.ApplicationFormCalcExtensions.AnnualTotalSurplusPersonalZALVORO(form), 6);
+        Assert.Equal(-5920, form.AnnualTotalSurplusPersonalZALVORO(), 6);
     }
 }

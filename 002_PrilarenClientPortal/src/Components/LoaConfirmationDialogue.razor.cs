@@ -54,9 +54,6 @@ namespace Prilaren.Client.Portal.Components
                 return;
             }
 
-            // Set before the await so a second click returns at the guard above, and so the button
-            // shows loading dots while the request runs.
-            IsConfimed = true;
             const LoaStatus requiredStatus = LoaStatus.Confirmed;
 
             // Nothing is sent when the status is already confirmed, and the dialog just closes; nor
@@ -70,9 +67,12 @@ namespace Prilaren.Client.Portal.Components
 
             if (!Validation.Validate())
             {
-                IsConfimed = false;
                 return;
             }
+
+            // Set before the await so a second click returns at the guard above, and so the button
+            // shows loading dots while the request runs.
+            IsConfimed = true;
 
             var previousStatus = Loa.Status;
 
