@@ -74,7 +74,7 @@ public class AdminLoa : LoaBase
     {
         // The per-status counts come from the last server response, so the filter options show
         // counts only after the first load; a status with no group shows 0.
-        var total = LoaTableData!.TotalByOutcomeGrouping.FirstOrDefault(x => x.Key == (int)status);
+        var total = LoaTableData?.TotalByOutcomeGrouping.FirstOrDefault(x => x.Key == (int)status);
         return total != null ? total.Count : 0;
     }
 
