@@ -17,6 +17,7 @@ namespace Prilaren.Client.Portal.AdminPages;
 public class DebtorAccounts : ComponentBase
 {
     private ReviveSuggestion _solution;
+    private bool _loaded;
 
     [Parameter]
     public string Solution
@@ -38,11 +39,13 @@ public class DebtorAccounts : ComponentBase
         ReviveDataStoreDto store = services.Users.Store;
         CreditorLoginDataDto creditorLoginDataDto = await services.CreditorClient.GetCreditorLoginData(default(CallContext));
         store.CP = creditorLoginDataDto;
+        _loaded = true;
         await base.OnInitializedAsync();
     }
 
     protected override void BuildRenderTree(RenderTreeBuilder __builder)
     {
+        if (!_loaded) return;
         __builder.OpenComponent<DebtorListForCreditors>(0);
         // Login mode is fixed here regardless of the signed-in administrator; only the solution
         // varies with the route.
