@@ -347,6 +347,10 @@ namespace Prilaren.Client.Portal.AdminPages
                 if (
                     item.AccountNumber.Contains(SearchTermBulk)
                     ||
+                    (item.FirstName?.Contains(SearchTermBulk, StringComparison.OrdinalIgnoreCase) ?? false)
+                    ||
+                    (item.LastName?.Contains(SearchTermBulk, StringComparison.OrdinalIgnoreCase) ?? false)
+                    ||
                     (item.MiddleName?.Contains(SearchTermBulk, StringComparison.OrdinalIgnoreCase) ?? false)
                 )
                 {
