@@ -727,7 +727,7 @@ public class Super : ComponentBase
 
         }
         catch (Exception ex) { await services.App.DisplayMessage(ex); }
-        finally { IsBusy = false; }
+        finally { IsBusy = false; StateHasChanged(); }
     }
 
     [Inject] private IWebAssemblyHostEnvironment env { get; set; }
