@@ -16,7 +16,7 @@ public class AlternateSolutionCarousel : ComponentBase
 	private int ChildCount { get; set; }
 	private int CarouselPosition { get; set; }
 
-	public void RegisterChild() { ChildCount++; }
+	public void RegisterChild() { ChildCount++; StateHasChanged(); }
 	public void UnregisterChild() { ChildCount--; }
 	public int GetChildCount() { return ChildCount; }
 
