@@ -31,7 +31,7 @@ namespace Prilaren.Client.Portal.Components.ApplicationForm
             FormData.UnsecuredDebts.ForEach(x => x.DebtType = Prilaren.Abstractions.Forms.DebtType.Unsecured);
 
             // Only Automatically open incomplete debt panels
-            SelectedUnsecuredDebts = FormData.UnsecuredDebts.Where(x => !validator.Validate(x).IsValid && !x.IsReviveCreditor()).Select(x => x.Id);
+            SelectedUnsecuredDebts = FormData.UnsecuredDebts.Where(x => !validator.Validate(x).IsValid && !x.IsReviveCreditor()).Select(x => x.Id).ToList();
 
             // Trigger update
             StateHasChanged();
