@@ -46,9 +46,9 @@ public class AssetOwnedSection : BaseStepThreeSections
         var selectedDebtIds = new List<Guid>();
         foreach (var d in FormData.SecuredDebts)
         {
-            // This sets DebtType to Finance on every secured debt in the form, not only on the
-            // ones linked to this asset.
-            d.DebtType = DebtType.Finance;
+            // Every secured debt keeps the Secured type that AddSecuredDebt gives it, which the
+            // letters of authority read as a secured debt.
+            d.DebtType = DebtType.Secured;
             // A linked debt goes into the initial expanded set only when ValidateSecuredDebt
             // returns false for it. Debts linked to other assets are never selected here.
             if (d.LinkedAssetId == AssetOwned.Id && !ValidateSecuredDebt(d))
