@@ -72,7 +72,7 @@ public partial class StepTwo : BaseApplicationFormPages
 
                     // A "No" answer leaves everything unchanged, including the flag, but the state
                     // notification below still runs.
-                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", referenceNames), "Yes", "No");
+                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.PartnerLostEmployment.GetDescription(), referenceNames), "Yes", "No");
                 }
 
                 if (navigate)
@@ -166,7 +166,7 @@ public partial class StepTwo : BaseApplicationFormPages
                     // dataToCheck.
                     List<string> referenceNames = references.Select(x => x.GetDescription()).ToList();
 
-                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", referenceNames), "Yes", "No");
+                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.Overcommitment.GetDescription(), referenceNames), "Yes", "No");
                 }
 
                 if (navigate)
@@ -251,7 +251,7 @@ public partial class StepTwo : BaseApplicationFormPages
                 {
                     List<string> referenceNames = references.Select(x => x.GetDescription()).ToList();
 
-                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", referenceNames), "Yes", "No");
+                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.UnexpectedExpenses.GetDescription(), referenceNames), "Yes", "No");
                 }
 
                 if (navigate)
@@ -339,7 +339,7 @@ public partial class StepTwo : BaseApplicationFormPages
                 {
                     List<string> referenceNames = references.Select(x => x.GetDescription()).ToList();
 
-                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", referenceNames), "Yes", "No");
+                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.MedicalCircumstances.GetDescription(), referenceNames), "Yes", "No");
                 }
 
                 if (navigate)
@@ -423,7 +423,7 @@ public partial class StepTwo : BaseApplicationFormPages
                 {
                     List<string> referenceNames = references.Select(x => x.GetDescription()).ToList();
 
-                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", referenceNames), "Yes", "No");
+                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.BirthOfChild.GetDescription(), referenceNames), "Yes", "No");
                 }
 
                 if (navigate)
@@ -501,7 +501,7 @@ public partial class StepTwo : BaseApplicationFormPages
                 {
                     List<string> referenceNames = references.Select(x => x.GetDescription()).ToList();
 
-                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", referenceNames), "Yes", "No");
+                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.LostFamilyMember.GetDescription(), referenceNames), "Yes", "No");
                 }
 
                 if (navigate)

@@ -60,7 +60,7 @@ public partial class StepTwo : BaseApplicationFormPages
                 // When the client answers no, proceed is false and nothing in FormData changes.
                 // The state notification below still runs, so the step renders again from the
                 // unchanged data and the box stays ticked.
-                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences), "Yes", "No");
+                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.RelationshipBreakdown.GetDescription(), messageReferences), "Yes", "No");
             }
 
             // If true, remove all selected items in list above
@@ -147,7 +147,7 @@ public partial class StepTwo : BaseApplicationFormPages
             if (references.Count > 0)
             {
                 var messageReferences = references.Select(x => x.GetDescription()).ToList();
-                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences), "Yes", "No");
+                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.BusinessChallenges.GetDescription(), messageReferences), "Yes", "No");
             }
 
             // If true, remove all selected items in list above
@@ -223,7 +223,7 @@ public partial class StepTwo : BaseApplicationFormPages
             if (references.Count > 0)
             {
                 var messageReferences = references.Select(x => x.GetDescription()).ToList();
-                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences), "Yes", "No");
+                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.NaturalDisaster.GetDescription(), messageReferences), "Yes", "No");
             }
 
             // If true, remove all selected items in list above
@@ -296,7 +296,7 @@ public partial class StepTwo : BaseApplicationFormPages
             if (references.Count > 0)
             {
                 var messageReferences = references.Select(x => x.GetDescription()).ToList();
-                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences), "Yes", "No");
+                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.Addiction.GetDescription(), messageReferences), "Yes", "No");
             }
 
             // If true, remove all selected items in list above
@@ -366,7 +366,7 @@ public partial class StepTwo : BaseApplicationFormPages
             if (references.Count > 0)
             {
                 var messageReferences = references.Select(x => x.GetDescription()).ToList();
-                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage("Reduction of Income", messageReferences), "Yes", "No");
+                proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.Incarceration.GetDescription(), messageReferences), "Yes", "No");
             }
 
             // If true, remove all selected items in list above
