@@ -86,9 +86,9 @@ public partial class CustomExpansionPanels<T> : MudComponentBase
         set
         {
             _comparer = value;
-            // Rebuilds the set so existing values are rehashed under the new comparer; in single
-            // mode the setter returns early and the old set stays.
-            SelectedValues = new HashSet<T>(_selectedValues, _comparer);
+            // Rebuilds the set so existing values are rehashed under the new comparer, in either
+            // expansion mode.
+            _selectedValues = new HashSet<T>(_selectedValues, _comparer);
         }
     }
     
