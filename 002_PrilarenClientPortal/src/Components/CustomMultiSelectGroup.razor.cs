@@ -10,10 +10,10 @@ public class CustomMultiSelectGroup : ComponentBase
 	[Inject] protected IJavascriptService Javascript { get; set; } = default!;
 	
 	/// <summary>
-	/// Name must have at least eight characters or the range throws; the default Guid string does,
-	/// and two groups sharing those first eight characters get the same id.
+	/// The whole Name goes into the id, so each group with its own Name gets its own id;
+	/// the default is a fresh Guid string.
 	/// </summary>
-	private string ComponentId => $"multi-select_{Name[..8]}";
+	private string ComponentId => $"multi-select_{Name}";
 
     private string Classname => new MudBlazor.Utilities.CssBuilder("custom-select")
 		.AddClass(Class)
