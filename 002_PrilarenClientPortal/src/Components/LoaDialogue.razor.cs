@@ -108,9 +108,8 @@ public class LoaDialogue : ComponentBase
                 Tenant = AllServices.Users.Store.Tenant!,
                 IsSecured = loa.DebtType == DebtType.Secured
             });
-            // The status is only updated after the request returns. If it throws, the flag at the
-            // next step is never reset, so that row keeps showing loading dots and ignores clicks
-            // until the dialog is rebuilt.
+            // The status is only updated after the request returns. If it throws, the catch below
+            // clears the flag so that row can be clicked again.
             loa.LoaSent = true;
             loa.LoaStatus = LoaStatus.Pending;
             ButtonStates[loa.Id] = false;
@@ -120,8 +119,9 @@ public class LoaDialogue : ComponentBase
         catch (Exception e)
         {
             Application.Services.Logger.LogError(e, "Send Loa Email Error");
-            // Rethrown after logging so the caller's event handler sees the failure.
-            throw;
+            // Logged and the row's busy flag cleared so the button works again.
+            ButtonStates[loa.Id] = false;
+            StateHasChanged();
         }
     }
 
@@ -164,7 +164,17 @@ public class LoaDialogue : ComponentBase
             return;
         }
 
-        await Application.Services.LettersOfAuthorityClient.SendAllLoa(req);
+        try
+        {
+            await Application.Services.LettersOfAuthorityClient.SendAllLoa(req);
+        }
+        catch (Exception e)
+        {
+            Application.Services.Logger.LogError(e, "Send All Loa Email Error");
+            SendAll = false;
+            StateHasChanged();
+            return;
+        }
         // Every passed debt is marked sent, including zero-balance ones that were not in the
         // request.
         foreach (var debt in debts)
@@ -173,7 +183,7 @@ public class LoaDialogue : ComponentBase
             debt.LoaStatus = LoaStatus.Pending;
         }
 
-        // Not reached if the call throws, so the button then stays in its loading state.
+        // If the call throws, the catch above clears the flag instead.
         SendAll = false;
 
         StateHasChanged();
