@@ -56,7 +56,7 @@ internal static class Num
         {
             return (T) (object) Convert.ToDouble(d);
         }
-        if (typeof(T) == typeof(decimal) && (decimal)d is >= decimal.MinValue and <= decimal.MaxValue)
+        if (typeof(T) == typeof(decimal) && d > (double)decimal.MinValue && d < (double)decimal.MaxValue)
         {
             return (T) (object) Convert.ToDecimal(d);
         }
@@ -102,7 +102,7 @@ internal static class Num
         {
             return (T) (object) Convert.ToDouble(d);
         }
-        if (typeof(T) == typeof(decimal?) && (decimal)d is >= decimal.MinValue and <= decimal.MaxValue)
+        if (typeof(T) == typeof(decimal?) && d > (double)decimal.MinValue && d < (double)decimal.MaxValue)
         {
             return (T) (object) Convert.ToDecimal(d);
         }
