@@ -102,6 +102,7 @@ public sealed class HardshipPlanJobsTests : BackendTests
         var app = Open("/summary");
         app.WaitForAssertion(() => Assert.Contains("Approve Reduced", app.Markup), Wait);
         Assert.Contains("reduced from <strong>$300</strong> to <strong>$209.78</strong>", app.Markup);
+        Assert.DoesNotContain("missed", app.Markup);   // the plan starts next month
 
         app.FindAll("button").Single(b => b.TextContent.Contains("Approve Reduced")).Click();
         app.WaitForAssertion(() => Assert.DoesNotContain("Approve Reduced", app.Markup), Wait);

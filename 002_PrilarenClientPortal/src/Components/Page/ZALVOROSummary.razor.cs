@@ -106,9 +106,11 @@ public partial class ZALVOROSummary : ComponentBase
 		}
 		catch (Exception e)
 		{
-			// Failures are only logged; the customer sees no message.
+			// Failures are logged and the customer is told the approval was not saved.
 			Services.Logger.LogError(e,
 				$"Update Final Customer Approval Error: {BindingContext.Store.Plan?.PlanId:N}");
+			await BindingContext.Services.App.DisplayMessage("Your approval could not be saved. Please try again.",
+				OkayLevel.Warning);
 		}
 		finally
 		{
@@ -132,19 +134,19 @@ public partial class ZALVOROSummary : ComponentBase
 			var numberOfPayments = BindingContext.Store.ProposalPayments?.Count(x => x.CreditAmount > decimal.Zero) ??
 									 0;
 			// Each paid payment shifts the expected date by a month. For example, with a start of
-			// 1 Mar, due 8 Mar, and 2 payments, this is 1 May. Step 3 then gets an empty string,
-			// because 8 Mar is before 1 May.
+			// 1 Mar, due 8 Mar, and 2 payments, this is 1 May. Step 3 then gets an empty string
+			// until 8 May has passed.
 			var dateOfPayment = commencementDate?.AddMonths(numberOfPayments);
 			if (numberOfPayments < paymentNumber)
 			{
-				// With zero payments this date equals the commencement date, so any unpaid step is
-				// marked missed once the plan has a date.
-				if (paymentDue > dateOfPayment) return "missed";
+				// An unpaid step is marked missed only once seven days past its expected date have
+				// elapsed.
+				if (DateTime.Now.Date > dateOfPayment?.AddDays(7)) return "missed";
 			}
 
 			if (numberOfPayments < paymentNumber)
 			{
-				if (paymentDue < dateOfPayment) return string.Empty;
+				if (DateTime.Now.Date <= dateOfPayment?.AddDays(7)) return string.Empty;
 			}
 
 			return "paid";
