@@ -355,9 +355,13 @@ namespace Prilaren.Client.Portal.Components.Verification
 
         private bool ValidateAsscoiatedField()
         {
-            // IsValid only reads validation messages already recorded for this field and does not
-            // run validators. With no field or no EditContext it passes.
-            return For == null || EditContext == null || EditContext.IsValid(For);
+            // Notifies a change to this field so its validators run, then reads the validation
+            // messages recorded for it. With no field or no EditContext it passes.
+            if (For == null || EditContext == null)
+                return true;
+
+            EditContext.NotifyFieldChanged(FieldIdentifier.Create(For));
+            return EditContext.IsValid(For);
         }
     }
 }
