@@ -81,8 +81,8 @@ public class ProposalResponseDialog : ComponentBase
     }
     
     
-    public static FluentValidator<AcceptedProposalValidator> AcceptValidator { get; set; } = new();
-    public static FluentValidator<RejectedProposalValidator> RejectedValidator { get; set; } = new();
+    public FluentValidator<AcceptedProposalValidator> AcceptValidator { get; set; } = new();
+    public FluentValidator<RejectedProposalValidator> RejectedValidator { get; set; } = new();
 
     public bool DisableBackdrop { get; set; }
 
