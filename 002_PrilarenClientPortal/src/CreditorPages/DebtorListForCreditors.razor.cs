@@ -227,7 +227,11 @@ public class DebtorListForCreditors : BaseRevivePage
             // The position in _allFields sets the column order, because the table headers and
             // cells are read from this list. The item is moved, not just retagged.
             _allFields.Remove(dropItem.Item);
-            _allFields.Insert(dropItem.IndexInZone, dropItem.Item);
+            var selected = SelectedFieldsCollection.ToList();
+            int index = dropItem.IndexInZone < selected.Count
+                ? _allFields.IndexOf(selected[dropItem.IndexInZone])
+                : (selected.Count > 0 ? _allFields.IndexOf(selected[^1]) + 1 : 0);
+            _allFields.Insert(index, dropItem.Item);
         }
 
         // Clearing the preset select after a manual change keeps it from naming a preset that no
