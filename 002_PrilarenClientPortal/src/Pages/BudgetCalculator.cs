@@ -245,7 +245,7 @@ public class BudgetCalculator : ComponentBase
         // because the input's own state is not styled here.
         var isChecked = selected ? " checked=\"checked\"" : "";
 
-        return $"<div class=\"calc-col{selectedClass}\" {Scope}><input type=\"radio\" name=\"frequency\" value=\"{frequency}\" id=\"{id}\"{isChecked} {Scope}>\n" +
+        return $"<div class=\"calc-col{selectedClass}\" {Scope}><input type=\"radio\" name=\"{key}\" value=\"{frequency}\" id=\"{id}\"{isChecked} {Scope}>\n" +
             $"<label class=\"calc-radio{selectedClass}\" for=\"{id}\" {Scope}>{frequency}</label></div>";
     }
 
