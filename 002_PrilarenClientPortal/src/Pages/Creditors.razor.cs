@@ -55,10 +55,9 @@ namespace Prilaren.Client.Portal.Pages
                     Services.Logger.LogWarning("creditors loaded in creditors vm");
                 }
 
-                // Every creditor is cast to InformalCreditorDto here regardless of tenant, so any
-                // other CreditorDto subtype in the list throws and lands in the catch below,
-                // leaving definitions unloaded.
-                var outcomes = Store.CreditorSummary.Creditors.Select(x => ((InformalCreditorDto)x).Outcome).Distinct().Select(x => x.GetDescription());
+                // Only InformalCreditorDto entries carry an outcome; other CreditorDto subtypes in
+                // the list are skipped here.
+                var outcomes = Store.CreditorSummary.Creditors.OfType<InformalCreditorDto>().Select(x => x.Outcome).Distinct().Select(x => x.GetDescription());
                 MyCurrentOutcomes.AddRange(outcomes);
 
                 var raw = await "outcomes".GetEmbeddedStream(typeof(ServiceCollectionExtensionsClient).Assembly).FromJsonAsync<Faq[]>();
