@@ -59,11 +59,11 @@ namespace Prilaren.Client.Portal.Pages
                     <label class="calc-radio" for="debt-type-5" debt-consolidation-calculator>Tax Debt</label>
                 </div>
                 <div class="calc-col" debt-consolidation-calculator>
-                    <input type="radio" name="debt-type" value="Disconnected Utility" id="debt-type-5" debt-consolidation-calculator>
+                    <input type="radio" name="debt-type" value="Disconnected Utility" id="debt-type-7" debt-consolidation-calculator>
                     <label class="calc-radio" for="debt-type-7" debt-consolidation-calculator>Disconnected Utility</label>
                 </div>
                 <div class="calc-col" debt-consolidation-calculator>
-                    <input type="radio" name="debt-type" value="Other Debt" id="debt-type-5" debt-consolidation-calculator>
+                    <input type="radio" name="debt-type" value="Other Debt" id="debt-type-8" debt-consolidation-calculator>
                     <label class="calc-radio" for="debt-type-8" debt-consolidation-calculator>Other Debt</label>
                 </div>
             </div>
@@ -119,8 +119,8 @@ namespace Prilaren.Client.Portal.Pages
         """;
 
         /// <summary>
-        /// Inner fields shared by the 19 generated rows. The raw string is not interpolated, so the
-        /// text in double braces is emitted exactly as written into every row.
+        /// Inner fields shared by the 19 generated rows. The raw string is not interpolated; the
+        /// text in double braces is replaced with the row number for each row in BuildRenderTree.
         /// </summary>
         private const string DebtRowFieldsMarkup = """
         <div class="calc-field calc-radios stacked debt-type calc-row no-gap three-col" debt-consolidation-calculator>
@@ -369,7 +369,7 @@ namespace Prilaren.Client.Portal.Pages
                 // "hidden" until the add button reveals them.
                 builder.AddAttribute(12, "class", "calc-row two-col debt empty " + (i <= 1 ? "" : "hidden "));
                 builder.AddAttribute(13, "debt-consolidation-calculator");
-                builder.AddMarkupContent(14, DebtRowFieldsMarkup);
+                builder.AddMarkupContent(14, DebtRowFieldsMarkup.Replace("{{loop.index}}", (i + 2).ToString()));
                 builder.OpenElement(15, "i");
                 // Remove icons on hidden rows start with "disable", so a row cannot be removed
                 // before it has been shown.
