@@ -725,14 +725,14 @@ namespace Prilaren.Abstractions.Constants.ApplicationForm
 
         /// <summary>
         /// Unlike the other section methods, this one reads BusinessChallenges directly with no
-        /// type pattern, so a form whose BusinessChallenges is null throws here even though a null
-        /// form returns empty. No "Other" label is produced.
+        /// type pattern, after a null check, so a null form or a null BusinessChallenges section
+        /// returns empty. No "Other" label is produced.
         /// </summary>
         public static List<string> BusinessChallengesReasons(this AppFormDataModel? formData)
         {
             List<string> selectedStrings = [];
 
-            if (formData != null)
+            if (formData?.BusinessChallenges != null)
             {
                 if (formData.BusinessChallenges.IsEconomicConditions)
                     selectedStrings.Add("Economic Conditions");
