@@ -36,8 +36,8 @@ public static class LivingCostsIncreasedContent
 }
 
 /// <summary>
-/// Column labels for the creditor debt list. Some labels reuse another constant, so editing the
-/// source text changes every label that points to it.
+/// Column labels for the creditor debt list. Each label has its own text, so editing one label
+/// does not change another.
 /// </summary>
 public static class LoaContent
 {
@@ -51,10 +51,9 @@ public static class LoaContent
     public const string OpenDate = "Open Date";
     public const string Security = "Security";
     /// <summary>
-    /// Guarantor is bound to the Hardship constant rather than its own text, so it always reads
-    /// "Hardship" and moves with any change to Hardship.
+    /// Guarantor has its own text, so it reads apart from the Hardship column.
     /// </summary>
-    public const string Guarantor = Hardship;
+    public const string Guarantor = "Guarantor";
 }
 
 public static class LostEmploymentContent
