@@ -69,6 +69,7 @@ public static class ExpenseSources
 
     // secured creditor payment
     public const string NonDividendCreditorAndStateDebtPayments = "Payments to creditors not receiving dividend (including Fines/State Debts)";
+    public const string NonDividendCreditorPayments = NonDividendCreditorAndStateDebtPayments;
     public const string MortgagePayments = "Mortgage Payments";
     public const string CarPayments = "Car Payments to Secured Creditors";
     public const string SecuredCreditorPayments = "Payments to Secured Creditors";
