@@ -17,7 +17,7 @@ public class ToggleOptions
     /// <summary>
     /// Defaults to true, so a new option is on until turned off.
     /// </summary>
-    [ProtoMember(3)]
+    [ProtoMember(3, IsRequired = true)]
     public bool IsActive { get; set; } = true;
 
     [ProtoMember(4)]
