@@ -229,7 +229,7 @@ namespace Prilaren.Abstractions.Extensions.ApplicationForm
                 "7" => 2340,
                 "8" => 2600,
                 "293" => 1040,
-                "Car Costs" => 10400,
+                "11" => 10400,
                 "295" => formData.NoOfDependants.GetValueOrDefault() * 1560,
                 "296" => formData.NoOfDependants.GetValueOrDefault() * 1560,
                 "15" => 2080,
