@@ -85,6 +85,10 @@ public sealed class LettersOfAuthorityJobsTests : BackendTests
         app.WaitForAssertion(() => Assert.Equal(13, app.FindAll("tbody tr").Count), Wait);
         app.WaitForAssertion(() => Assert.Equal("1-13 of 13", app.Find(".mud-table-page-number-information").TextContent), Wait);
         Assert.Single(app.FindAll("tbody tr"), r => r.TextContent.Contains("Pending"));
+        var creditors = (await client.GetAdminLettersOfAuthority(new GetLoasRequest { PageSize = 25, FilterStatuses = [] }))!.Items.Select(l => l.CreditorName).Order().ToList();
+        app.FindAll(".mud-table-sort-label").Single(l => l.TextContent.Contains("Creditor Name")).Click();
+        app.WaitForAssertion(() => Assert.Contains(creditors[^1], app.FindAll("tbody tr")[^1].TextContent), Wait);
+        Assert.Contains(creditors[0], app.Find("tbody tr").TextContent);
         await client.SendAllLoa(new SendAllLoaRequests { LoaRequests = sams.Select(l => new SendLoaRequest { DebtGuid = l.DebtGuid, Tenant = l.Tenant, IsSecured = false }).ToList() });
         Assert.Equal(3, (await client.GetAdminLettersOfAuthority(new GetLoasRequest { PageSize = 25, FilterStatuses = [LoaStatus.Pending] }))!.TotalItems);
         Assert.Contains("emailed to Southern Cross Personal Loans at loans+loa@southerncross.example", Sent("(SendLoa: .*Southern Cross.*)"));

@@ -112,8 +112,8 @@ public static class LoaExtensions
         };
 
     /// <summary>
-    /// Reverse of Description, but "Creditor Name" has no case here and throws, so a round trip
-    /// only works for the five fields listed. Matching is exact and case sensitive.
+    /// Reverse of Description, so a round trip works for every field Description lists.
+    /// Matching is exact and case sensitive.
     /// </summary>
     public static LoaField? GetLoaFieldByDescription(this string description) =>
         description switch
@@ -123,6 +123,7 @@ public static class LoaExtensions
             "Start Date" => LoaField.StartDate,
             "LOA Status" => LoaField.Status,
             "LOA Voting" => LoaField.Voting,
+            "Creditor Name" => LoaField.CreditorName,
             "Duration" => LoaField.Duration,
             "Confirmation" => LoaField.ConfirmationDate,
             _ => throw new ReviveException("Missing LOA field name."),
