@@ -178,7 +178,7 @@ namespace Prilaren.Abstractions.Extensions
         }
 
         /// <summary>
-        /// Only signed types and Byte are supported; any other underlying type throws
+        /// Signed and unsigned integer types are supported; any other underlying type throws
         /// ArgumentException.
         /// </summary>
         public static int CompareEnumValues<TEnum>(this TypeCode typeCode, TEnum enum1, TEnum enum2) where TEnum : Enum
@@ -195,6 +195,12 @@ namespace Prilaren.Abstractions.Extensions
                     return Convert.ToInt32(enum1).CompareTo(Convert.ToInt32(enum2));
                 case TypeCode.Int64:
                     return Convert.ToInt64(enum1).CompareTo(Convert.ToInt64(enum2));
+                case TypeCode.UInt16:
+                    return Convert.ToUInt16(enum1).CompareTo(Convert.ToUInt16(enum2));
+                case TypeCode.UInt32:
+                    return Convert.ToUInt32(enum1).CompareTo(Convert.ToUInt32(enum2));
+                case TypeCode.UInt64:
+                    return Convert.ToUInt64(enum1).CompareTo(Convert.ToUInt64(enum2));
                 default:
                     throw new ArgumentException("Unsupported enum underlying type.");
             }
