@@ -27,10 +27,10 @@ public class CurrentResidenceValidator : AbstractValidator<AppFormDataModel>
 			}
 		});
 
-		RuleFor(x => x.YearsAtCurrentAddress).NotEmpty().WithMessage("Field empty. Please ensure the above field is filled in.");
-		// NotEmpty rejects zero, so an answer of exactly whole years with 0 months also fails
+		RuleFor(x => x.YearsAtCurrentAddress).NotNull().WithMessage("Field empty. Please ensure the above field is filled in.");
+		// NotNull accepts zero, so an answer of exactly whole years with 0 months passes
 		// here.
-		RuleFor(x => x.MonthsAtCurrentAddress).NotEmpty().WithMessage("Field empty. Please ensure the above field is filled in.");
+		RuleFor(x => x.MonthsAtCurrentAddress).NotNull().WithMessage("Field empty. Please ensure the above field is filled in.");
 		RuleFor(x => x.CurrentResidence).SetValidator(new PropertyModelValidator());
 	}
 }
