@@ -7,7 +7,7 @@ public class DependantAgeModelValidator : AbstractValidator<DependantAgeModel>
 {
 	public DependantAgeModelValidator()
 	{
-		// NotEmpty treats a default age as missing, so a dependant aged 0 fails.
-		RuleFor(x => x.Age).NotEmpty();
+		// NotNull treats only an absent age as missing, so a dependant aged 0 passes.
+		RuleFor(x => x.Age).NotNull();
 	}
 }
