@@ -2,6 +2,7 @@ using Prilaren.Abstractions.AppFormModels;
 using Prilaren.Abstractions.Forms;
 using Prilaren.Abstractions.Web;
 using Prilaren.Abstractions.Validators.ApplicationForm;
+using Prilaren.Abstractions.Validators.Compliance;
 using FluentValidation;
 
 namespace Prilaren.Abstractions.Tests;
@@ -89,6 +90,14 @@ public class ApplicationFormValidatorTests
     public void UnemployedNeedsTimeUnemployedButNoJobDetails() =>
         Assert.Equal([$"YearsUnemployed: {FillIn}", $"MonthsUnemployed: {FillIn}"],
             Errors(new EmploymentValidator(), new AppFormDataModel { EmploymentStatus = EmploymentStatus.Unemployed }));
+
+    [Fact]
+    public void ApplicantIsUnderEighteenUntilTheBirthday()
+    {
+        var form = new AppFormDataModel { BirthDate = DateTime.UtcNow.Date.AddYears(-18).AddDays(1) };
+        Assert.Contains("BirthDate: The minimum age is 18 years old", Errors(new IdVerificationValidator(), form));
+        Assert.Contains("BirthDate: DOB minimum age is 18 years old", Errors(new DebtorComplianceValidator(), form));
+    }
 
     [Fact]
     public void ExpensesOfAMarriedApplicantNeedTheHouseholdSplit() =>

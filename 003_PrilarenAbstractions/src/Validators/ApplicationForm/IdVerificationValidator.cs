@@ -92,12 +92,11 @@ public partial class IdVerificationValidator : AbstractValidator<AppFormDataMode
             })
             .Custom((dob, context) =>
             {
-                int? customerYear = dob?.Year;
-                // The age check compares calendar years only. In 2025 the limit is 2007, so a
-                // birth date of 31 Dec 2007 passes even though the person is still 17.
-                int minYear = DateTime.UtcNow.AddYears(-18).Year;
+                // The age check compares the full birth date against the date eighteen years ago,
+                // so a person whose eighteenth birthday has not yet been reached is rejected.
+                DateTime minDate = DateTime.UtcNow.Date.AddYears(-18);
 
-                if (customerYear > minYear)
+                if (dob?.Date > minDate)
                 {
                     context.AddFailure("The minimum age is 18 years old");
                 }

@@ -37,11 +37,10 @@ public class DebtorComplianceValidator : AbstractValidator<AppFormDataModel>
             })
             .Custom((dob, context) =>
             {
-                var currentYear = dob?.Year;
-                // Only years are compared. In 2025 any birth year up to 2007 passes, even if the
-                // eighteenth birthday falls later that year.
-                var adultMaxYear = DateTime.UtcNow.AddYears(-18).Year;
-                if (currentYear > adultMaxYear)
+                // The full birth date is compared with the date eighteen years ago, so a person
+                // whose eighteenth birthday is still to come fails.
+                var adultMaxDate = DateTime.UtcNow.Date.AddYears(-18);
+                if (dob?.Date > adultMaxDate)
                 {
                     context.AddFailure("DOB minimum age is 18 years old");
                 }
