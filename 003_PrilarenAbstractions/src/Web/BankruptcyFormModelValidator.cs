@@ -927,14 +927,18 @@ namespace Prilaren.Abstractions.Web
 					 $"Field empty. Please ensure the above field is filled in.");
 
 			// This block runs only when the answer is "yes" and at least one of the previous names
-			// is null. Inside it, only PreviousFirstName is checked. An empty string in either
-			// field does not meet the null condition, so the block is skipped in that case.
+			// is null, empty or whitespace. Inside it, both previous names are checked.
 			When(x => x.HasPreviousName!.GetValueOrDefault()
-								&& (x.PreviousFirstName is null || x.PreviousLastName is null)
+								&& (string.IsNullOrWhiteSpace(x.PreviousFirstName) || string.IsNullOrWhiteSpace(x.PreviousLastName))
 					 , () =>
 					 {
 						 DefaultValidatorOptions.WithMessage(
 								RuleFor(x => x.PreviousFirstName)
+									.NotEmpty(),
+								"Field empty. Please ensure the above field is filled in.");
+
+						 DefaultValidatorOptions.WithMessage(
+								RuleFor(x => x.PreviousLastName)
 									.NotEmpty(),
 								"Field empty. Please ensure the above field is filled in.");
 					 });
