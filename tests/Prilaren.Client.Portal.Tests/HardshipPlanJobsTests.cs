@@ -13,7 +13,7 @@ using Prilaren.Client.Services;
 
 namespace Prilaren.Client.Portal.Tests;
 
-/// <summary>The temporary hardship plan jobs (issue 14): the admin's, the creditor's and the customer's, against the stand-in.</summary>
+/// <summary>The temporary hardship plan jobs: the admin's, the creditor's and the customer's, against the stand-in.</summary>
 [Collection("backend")]
 public sealed class HardshipPlanJobsTests : BackendTests
 {
