@@ -126,7 +126,7 @@ public sealed class AppformService(BackendState state, TokenService tokens) : IA
         SolutionCalcExtensions.CheckDebtAgreementAvailableSolution(formData, weeklyDmpPayment,
             constants.AssetThreshold, constants.DebtThreshold, constants.IncomeThreshold);
         SolutionCalcExtensions.CheckInformalAvailableSolution(formData, weeklyDmpPayment);
-        SolutionCalcExtensions.CheckRefinaceAvailableSolution(formData);
+        SolutionCalcExtensions.CheckRefinanceAvailableSolution(formData);
         SolutionCalcExtensions.CheckBankruptcyAvailableSolution(formData, weeklyDmpPayment, weeklyContribution, estimatedPayable);
         SolutionCalcExtensions.ZALVOROAvailableSolution(formData);
         return Task.FromResult<AppFormDataModel?>(formData);

@@ -85,7 +85,7 @@ public class SolutionCalcTests
             NatureOfDebt = NatureOfDebt.HouseMortgage, AmountOwing = 190000, RepaymentAmount = 1000, RepaymentFrequency = Frequency.M,
         }];
 
-        CheckRefinaceAvailableSolution(form);
+        CheckRefinanceAvailableSolution(form);
 
         Assert.Equal(offered, form.AvailableSolutions.Contains(ReviveSuggestion.Refinance));
         Assert.Equal([false, !offered, false, false], form.FailedRefinanceChecks);

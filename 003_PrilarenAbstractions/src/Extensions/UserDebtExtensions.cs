@@ -8,11 +8,11 @@ public static class UserDebtExtensions {
 	extension(IUserDebt debt) {
 		// The monthly repayment is capped at the amount owing, so a small remaining debt does not
 		// overstate repayments.
-		public double CapDebtByMonthlyRepayment() => Math.Min(debt.RepaymentAmount.GetValueOrDefault() * (sbyte)debt.RepaymentFrequency / 12.0, debt.AmountOwing.GetValueOrDefault());
+		public double MonthlyRepaymentCappedAtAmountOwing() => Math.Min(debt.RepaymentAmount.GetValueOrDefault() * (sbyte)debt.RepaymentFrequency / 12.0, debt.AmountOwing.GetValueOrDefault());
 
 		// Twelve times the capped monthly figure, so the yearly total may be under the uncapped
 		// repayment times its frequency.
-		public double AnnualDebtRepayment() => debt.CapDebtByMonthlyRepayment() * 12.0;
+		public double AnnualDebtRepayment() => debt.MonthlyRepaymentCappedAtAmountOwing() * 12.0;
 
 		public double RepaymentTotalByFrequency(Frequency frequency) => debt.AnnualDebtRepayment() / (sbyte)frequency;
 	}

@@ -46,15 +46,15 @@ public static class SecuredDebtsModelExtensions
     public static double GetShortfall(this SecuredDebtsModel securedDebt, AppFormDataModel formData)
     {
         var assetValue = securedDebt.GetAssetValue(formData);
-        foreach (var asset in formData.SecuredDebts.Where(x => x.LinkedAssetId == securedDebt.LinkedAssetId).OrderBy(x => x.Priority))
+        foreach (var debt in formData.SecuredDebts.Where(x => x.LinkedAssetId == securedDebt.LinkedAssetId).OrderBy(x => x.Priority))
         {
-            double amountOwning = asset.AmountOwing ?? 0;
-            double shortfall = Math.Max(0, amountOwning - assetValue);
-            assetValue = Math.Max(0, assetValue - amountOwning);
+            double amountOwing = debt.AmountOwing ?? 0;
+            double shortfall = Math.Max(0, amountOwing - assetValue);
+            assetValue = Math.Max(0, assetValue - amountOwing);
 
             // Matched by reference, so the debt must be the instance held in
             // formData.SecuredDebts; otherwise the result is 0.
-            if (securedDebt == asset)
+            if (securedDebt == debt)
             {
                 return shortfall;
             }
@@ -67,13 +67,13 @@ public static class SecuredDebtsModelExtensions
         var assetDebt = GetTotalAmountOwing(securedDebt, formData);
         // With no debt on the asset the divisor becomes 1 so the ratio is 0 rather than a division
         // by zero.
-        return (double)(securedDebt.AmountOwing ?? 0) / (assetDebt == 0 ? 1 : assetDebt);
+        return (securedDebt.AmountOwing ?? 0) / (assetDebt == 0 ? 1 : assetDebt);
     }
 
     private static double GetTotalAmountOwing(this SecuredDebtsModel securedDebt, AppFormDataModel formData)
         => formData.SecuredDebts
             .Where(x => x.LinkedAssetId == securedDebt.LinkedAssetId)
-            .Sum(x => (double)(x.AmountOwing ?? 0));
+            .Sum(x => x.AmountOwing ?? 0);
 
     /// <summary>
     /// Counts only shortfalls flagged as reallocated, unlike GetSecuredDebtsShortfall, which sums
@@ -140,10 +140,10 @@ public static class SecuredDebtsModelExtensions
             debtToUpdate.Priority = newPriority;
         }
     }
-    public static void ReorderPriorities(this Guid Id, AppFormDataModel formData)
+    public static void ReorderPriorities(this Guid assetId, AppFormDataModel formData)
     {
         var debts = formData.SecuredDebts
-            .Where(x => x.LinkedAssetId == Id)
+            .Where(x => x.LinkedAssetId == assetId)
             .OrderBy(x => x.Priority);
 
         var newPriority = 1;

@@ -29,7 +29,7 @@ public static class SolutionCalcExtensions
         
         // Only a joint house mortgage triggers halving equity in the later checks, treating half
         // of it as the client's share.
-        bool HouseMortgage = formData.SecuredDebts.Any(x => x.NatureOfDebt == NatureOfDebt.HouseMortgage && x.IsJoint.GetValueOrDefault());
+        bool hasJointHouseMortgage = formData.SecuredDebts.Any(x => x.NatureOfDebt == NatureOfDebt.HouseMortgage && x.IsJoint.GetValueOrDefault());
 
         double securedDebtAmount = formData.SecuredDebts.RepaymentTotalByFrequency(formData.UserFrequency);
         
@@ -57,18 +57,17 @@ public static class SolutionCalcExtensions
         int numberUnsecured = formData.UnsecuredDebts.ExcludeReviveCreditor().ExcludeContingent().Count();
         bool? isBankruptDebtAgreement = formData.IsBankruptDebtagreement;
         double annualThresholdIncome = formData.AnnualTotalThresholdIncome();
-        // This divides the annual figure by 12, so it is a monthly amount despite its name; check
-        // 3 compares annual minus that amount, i.e. eleven twelfths of annual income, e.g. 60000 -
-        // 5000 = 55000.
-        double weeklyThresholdIncome = annualThresholdIncome/12;
+        // The annual figure divided by 12, a monthly amount; check 3 compares annual minus that
+        // amount, i.e. eleven twelfths of annual income, e.g. 60000 - 5000 = 55000.
+        double monthlyThresholdIncome = annualThresholdIncome/12;
 
         // Order matters: index i of FailedDebtAgreementChecks and "Check i+1" in the descriptions
         // refer to the same entry here.
         List<bool> results = 
         [
-            ((personalExpectedIncome - personalExpenses - securedDebtAmount) > (monthlyDMPPayment / 3)) || ((equity / (HouseMortgage ? 2 : 1)) > (totalDebts / 3)),
-            (equity / (HouseMortgage ? 2 : 1)) < unsecuredAssetsThreshold,
-            (annualThresholdIncome - weeklyThresholdIncome) <= incomeThreshold,
+            ((personalExpectedIncome - personalExpenses - securedDebtAmount) > (monthlyDMPPayment / 3)) || ((equity / (hasJointHouseMortgage ? 2 : 1)) > (totalDebts / 3)),
+            (equity / (hasJointHouseMortgage ? 2 : 1)) < unsecuredAssetsThreshold,
+            (annualThresholdIncome - monthlyThresholdIncome) <= incomeThreshold,
             numberUnsecured > 1,
             isBankruptDebtAgreement is false || DateTime.Now.Year - bankruptcyFinaliseYear > 10,
             totalDebts + shortfall < unsecuredDebtsThreshold,
@@ -76,9 +75,9 @@ public static class SolutionCalcExtensions
         ];
 
         formData.CalculationDescriptions.AddRange([
-            $"Check 1: ({personalExpectedIncome:0.00} - {personalExpenses:0.00} - {securedDebtAmount:0.00} > ({monthlyDMPPayment:0.00} / {3:0})) OR ({equity:0.00} / {(HouseMortgage ? 2 : 1)} > {totalDebts:0.00} / {3:0})",
-            $"Check 2: {equity:0.00} / {(HouseMortgage ? "2" : "1")} < {unsecuredAssetsThreshold:0.00}",
-            $"Check 3: {annualThresholdIncome:0.00} - {weeklyThresholdIncome:0.00} <= {incomeThreshold:0.00}",
+            $"Check 1: ({personalExpectedIncome:0.00} - {personalExpenses:0.00} - {securedDebtAmount:0.00} > ({monthlyDMPPayment:0.00} / {3:0})) OR ({equity:0.00} / {(hasJointHouseMortgage ? 2 : 1)} > {totalDebts:0.00} / {3:0})",
+            $"Check 2: {equity:0.00} / {(hasJointHouseMortgage ? "2" : "1")} < {unsecuredAssetsThreshold:0.00}",
+            $"Check 3: {annualThresholdIncome:0.00} - {monthlyThresholdIncome:0.00} <= {incomeThreshold:0.00}",
             $"Check 4: {numberUnsecured} > 1",
             $"Check 5: {isBankruptDebtAgreement.ToYesNo()} == No OR {DateTime.Now.Year - bankruptcyFinaliseYear} years > 10 years",
             $"Check 6: {totalDebts:0.00} + {shortfall:0.00} < {unsecuredDebtsThreshold:0.00}",
@@ -98,7 +97,7 @@ public static class SolutionCalcExtensions
 
     public static void CheckInformalAvailableSolution(AppFormDataModel formData, double weeklyDMPPayment)
     {
-        bool HouseMortgage = formData.SecuredDebts.Any(x => x.NatureOfDebt == NatureOfDebt.HouseMortgage && x.IsJoint.GetValueOrDefault());
+        bool hasJointHouseMortgage = formData.SecuredDebts.Any(x => x.NatureOfDebt == NatureOfDebt.HouseMortgage && x.IsJoint.GetValueOrDefault());
 
         double monthlyDMPPayment = weeklyDMPPayment * 52 / 12;
 
@@ -118,12 +117,12 @@ public static class SolutionCalcExtensions
         // Same surplus-or-equity test as debt agreement check 1, plus the 8000 minimum on
         // unsecured debts.
         List<bool> results = [
-            (((personalExpectedIncome - personalExpenses - securedDebtAmount) > (monthlyDMPPayment / 3)) || ((equity / (HouseMortgage ? 2 : 1)) > (totalDebts / 3))),
+            (((personalExpectedIncome - personalExpenses - securedDebtAmount) > (monthlyDMPPayment / 3)) || ((equity / (hasJointHouseMortgage ? 2 : 1)) > (totalDebts / 3))),
             (totalDebts >= 8000)
         ];
 
         formData.CalculationDescriptions.AddRange([
-            $"Check 1: ({monthlyDMPPayment:0.00} / {3:0} < {personalExpectedIncome:0.00} - {personalExpenses:0.00} - {securedDebtAmount:0.00}) OR ({equity:0.00} / ({(HouseMortgage ? 2 : 1)}) > {totalDebts:0.00} / {3:0})",
+            $"Check 1: ({monthlyDMPPayment:0.00} / {3:0} < {personalExpectedIncome:0.00} - {personalExpenses:0.00} - {securedDebtAmount:0.00}) OR ({equity:0.00} / ({(hasJointHouseMortgage ? 2 : 1)}) > {totalDebts:0.00} / {3:0})",
             $"Check 2: {totalDebts:0.00} >= 8000"]);
 
         if (results.All(result => result))
@@ -134,7 +133,7 @@ public static class SolutionCalcExtensions
         formData.FailedInformalArrangementChecks = results.Select(result => !result).ToList();
     }
 
-    public static void CheckRefinaceAvailableSolution(AppFormDataModel formData)
+    public static void CheckRefinanceAvailableSolution(AppFormDataModel formData)
     {
         double pensions = formData.Incomes.Where(x => x.IsGovernmentIncome()).AnnualTotal() + formData.SpouseIncomes.Where(x => x.IsGovernmentIncome()).AnnualTotal();
 
@@ -158,19 +157,19 @@ public static class SolutionCalcExtensions
         
         // Standard amortised monthly payment on totalDebts at 0.5% a month over 360 months; e.g.
         // 200000 gives about 1199.10.
-        double mortageAmount = totalDebts * .005 * Math.Pow(1.005, 360) / (Math.Pow(1.005, 360) - 1);
+        double mortgageAmount = totalDebts * .005 * Math.Pow(1.005, 360) / (Math.Pow(1.005, 360) - 1);
 
         List<bool> results =
         [
             ((propertyValue > 0) && (totalDebts / propertyValue <= .8)),
-            (personalIncome - personalExpenditure - totalRepayments > mortageAmount),
+            (personalIncome - personalExpenditure - totalRepayments > mortgageAmount),
             (pensions < (annualIncome / 2)),
             (totalDebts > 150000)
         ];
         
         formData.CalculationDescriptions.AddRange([
             $"Check 1: {totalDebts:0.00} / {propertyValue:0.00} <= .80",
-            $"Check 2: {personalIncome:0.00} - {personalExpenditure:0.00} - {totalRepayments:0.00} > {mortageAmount:0.00}",
+            $"Check 2: {personalIncome:0.00} - {personalExpenditure:0.00} - {totalRepayments:0.00} > {mortgageAmount:0.00}",
             $"Check 3: {pensions:0.00} < {annualIncome:0.00} / 2",
             $"Check 4: {totalDebts:0.00} > 150000"]);
 
@@ -186,7 +185,7 @@ public static class SolutionCalcExtensions
     public static void CheckBankruptcyAvailableSolution(AppFormDataModel formData, double weeklyDMPPayment,
                                                         double bankruptcyRepayRequired, double bankruptcyEstimatedPayable)
     {
-        bool HouseMortgage = formData.SecuredDebts.Any(x => x.NatureOfDebt == NatureOfDebt.HouseMortgage && x.IsJoint.GetValueOrDefault());
+        bool hasJointHouseMortgage = formData.SecuredDebts.Any(x => x.NatureOfDebt == NatureOfDebt.HouseMortgage && x.IsJoint.GetValueOrDefault());
         
         // The weekly required repayment is converted to monthly the same way as the DMP payment,
         // so the two compare like for like.
@@ -205,12 +204,12 @@ public static class SolutionCalcExtensions
         List<bool> results =
         [
             monthlyRequired < monthlyDMPPayment,
-            (estimatedPayable < totalDebts / 2) && (((personalEquity / (HouseMortgage ? 2 : 1)) / 2) < totalDebts)
+            (estimatedPayable < totalDebts / 2) && (((personalEquity / (hasJointHouseMortgage ? 2 : 1)) / 2) < totalDebts)
         ];
 
         formData.CalculationDescriptions.AddRange([
             $"Check 1: {monthlyRequired:0.00} < {monthlyDMPPayment:0.00}",
-            $"Check 2: ({estimatedPayable:0.00} < {totalDebts:0.00} / 2) AND ({personalEquity:0.00} / {(HouseMortgage ? 2 : 1)}) / 2 < {totalDebts:0.00})"
+            $"Check 2: ({estimatedPayable:0.00} < {totalDebts:0.00} / 2) AND ({personalEquity:0.00} / {(hasJointHouseMortgage ? 2 : 1)}) / 2 < {totalDebts:0.00})"
         ]);
 
         if (results.All(result => result))
