@@ -327,28 +327,28 @@ namespace Prilaren.Abstractions.Constants.ApplicationForm {
         /// unfinished work.
         /// </summary>
         public static ProgressAppForm? IsVisibleProgress(this ProgressAppForm progressId, List<ProgressModel> formProgress, AppFormDataModel formData, bool? isNext) {
-            List<ProgressModel> list = formProgress.Where(x => CheckIsRequired(x.Id, formData)).ToList();
-            if (list.Count == 0) {
+            List<ProgressModel> requiredSteps = formProgress.Where(x => CheckIsRequired(x.Id, formData)).ToList();
+            if (requiredSteps.Count == 0) {
                 return null;
             }
 
             // This is -1 when nothing is completed. The limit is then index 0, so only the first
             // required step can be reached.
-            int num = list.FindLastIndex(x => x.IsCompleted);
-            int num2 = list.FindIndex(x => x.Id == progressId);
-            if(num2 == -1) {
+            int lastCompletedIndex = requiredSteps.FindLastIndex(x => x.IsCompleted);
+            int currentIndex = requiredSteps.FindIndex(x => x.Id == progressId);
+            if(currentIndex == -1) {
                 return null;
             }
             // Worked example: with progressId at index 2 and isNext true, the target is 3. If the
             // last completed step is at index 1, the limit is 1 + 1 = 2, so the result is null.
-            int num3 = num2 + (isNext.GetValueOrDefault() ? 1 : (isNext == false ? (-1) : 0));
+            int targetIndex = currentIndex + (isNext.GetValueOrDefault() ? 1 : (isNext == false ? (-1) : 0));
             // A target past the end can still pass the completion limit once every step is
             // completed, so the list length is checked on its own.
-            if (num3 < 0 || num3 > num + 1 || (num3 >= list.Count)) {
+            if (targetIndex < 0 || targetIndex > lastCompletedIndex + 1 || (targetIndex >= requiredSteps.Count)) {
                 return null;
             }
 
-            return list[num3].Id;
+            return requiredSteps[targetIndex].Id;
         }
 
         /// <summary>
@@ -357,20 +357,20 @@ namespace Prilaren.Abstractions.Constants.ApplicationForm {
         /// is not required or not in the list.
         /// </summary>
         public static ProgressAppForm? GetNextRequiredProgress(this ProgressAppForm progressId, List<ProgressModel> formProgress, AppFormDataModel formData) {
-            List<ProgressModel> list = formProgress.Where(x => CheckIsRequired(x.Id, formData)).ToList();
-            if (list.Count == 0) {
+            List<ProgressModel> requiredSteps = formProgress.Where(x => CheckIsRequired(x.Id, formData)).ToList();
+            if (requiredSteps.Count == 0) {
                 return null;
             }
 
-            int num = list.FindIndex(x => x.Id == progressId);
-            if (num == -1) {
+            int currentIndex = requiredSteps.FindIndex(x => x.Id == progressId);
+            if (currentIndex == -1) {
                 return null;
             }
-            if (num + 1 >= list.Count) {
+            if (currentIndex + 1 >= requiredSteps.Count) {
                 return null;
             }
 
-            return list[num + 1].Id;
+            return requiredSteps[currentIndex + 1].Id;
         }
 
         /// <summary>
@@ -381,16 +381,16 @@ namespace Prilaren.Abstractions.Constants.ApplicationForm {
             if (unsecuredDebt.NatureOfDebt == NatureOfDebt.None) {
                 // IndexOf uses the model's equality. A debt that is not the same instance, or not
                 // equal to one in the list, gets no number.
-                int num = formData.UnsecuredDebts.IndexOf(unsecuredDebt);
-                return "Unsecured Debt" + ((num != -1) ? $" {num + 1}" : "");
+                int index = formData.UnsecuredDebts.IndexOf(unsecuredDebt);
+                return "Unsecured Debt" + ((index != -1) ? $" {index + 1}" : "");
             }
 
-            string text = unsecuredDebt.NatureOfDebt.GetDescription();
+            string description = unsecuredDebt.NatureOfDebt.GetDescription();
             if (!string.IsNullOrEmpty(unsecuredDebt.CreditorName)) {
-                text = text + " - " + unsecuredDebt.CreditorName;
+                description = description + " - " + unsecuredDebt.CreditorName;
             }
 
-            return text;
+            return description;
         }
 
         /// <summary>
@@ -400,24 +400,16 @@ namespace Prilaren.Abstractions.Constants.ApplicationForm {
         /// the previous home is left out.
         /// </summary>
         public static IEnumerable<Guid> GetAssetIds(this AppFormDataModel formData) {
-            List<Guid> obj = formData.AssetsOwned.Select(x => x.Id).ToList();
-            Residency residency = formData.Residency;
-            if (residency is Residency.Own or Residency.Buying) {
-                obj.Add(formData.CurrentResidenceId);
+            List<Guid> assetIds = formData.AssetsOwned.Select(x => x.Id).ToList();
+            if (formData.Residency is Residency.Own or Residency.Buying) {
+                assetIds.Add(formData.CurrentResidenceId);
             }
 
-            bool? isPreviousAddress = formData.IsPreviousAddress;
-            if (isPreviousAddress == true) {
-                isPreviousAddress = formData.OwnedPreviousProperty;
-                if (isPreviousAddress == true) {
-                    isPreviousAddress = formData.SoldPreviousProperty;
-                    if (isPreviousAddress == false) {
-                        obj.Add(formData.PreviousResidenceId);
-                    }
-                }
+            if (formData.IsPreviousAddress == true && formData.OwnedPreviousProperty == true && formData.SoldPreviousProperty == false) {
+                assetIds.Add(formData.PreviousResidenceId);
             }
 
-            return obj;
+            return assetIds;
         }
 
         /// <summary>
@@ -426,23 +418,23 @@ namespace Prilaren.Abstractions.Constants.ApplicationForm {
         /// </summary>
         public static string SecuredDebtDescription(this SecuredDebtsModel securedDebt, AppFormDataModel formData) {
             if (securedDebt.NatureOfDebt == NatureOfDebt.None) {
-                int num = formData.SecuredDebts.IndexOf(securedDebt);
-                return "Secured Debt" + ((num != -1) ? $" {num + 1}" : "");
+                int index = formData.SecuredDebts.IndexOf(securedDebt);
+                return "Secured Debt" + ((index != -1) ? $" {index + 1}" : "");
             }
 
-            string text = securedDebt.NatureOfDebt.GetDescription();
+            string description = securedDebt.NatureOfDebt.GetDescription();
             if (!string.IsNullOrEmpty(securedDebt.CreditorName)) {
-                text = text + " - " + securedDebt.CreditorName;
+                description = description + " - " + securedDebt.CreditorName;
                 if (!string.IsNullOrEmpty(securedDebt.AccountNumber)) {
-                    text = text + " " + securedDebt.AccountNumber;
+                    description = description + " " + securedDebt.AccountNumber;
                 }
 
                 if (securedDebt.AmountOwing > 0.0) {
-                    text = text + " " + securedDebt.AmountOwing.ToStringCurrency("$0.00");
+                    description = description + " " + securedDebt.AmountOwing.ToStringCurrency("$0.00");
                 }
             }
 
-            return text;
+            return description;
         }
 
         public static bool CheckIsValidVerificationType(this RapidIdVerificationType verificationType) {
@@ -782,66 +774,66 @@ namespace Prilaren.Abstractions.Constants.ApplicationForm {
         /// with different counts produce no line at all.
         /// </summary>
         public static List<string> CompareFormDataInfo(this AppFormDataModel formData, AppFormDataModel? compareFormData) {
-            List<string> li = new List<string>();
+            List<string> differences = new List<string>();
             string formInfo = "Living Arrangements";
             if (formData.MaritalStatus != compareFormData.MaritalStatus) {
-                li.Add($"{formInfo} : {formData.MaritalStatus} != {compareFormData.MaritalStatus}");
+                differences.Add($"{formInfo} : {formData.MaritalStatus} != {compareFormData.MaritalStatus}");
             }
             if (formData.NoOfDependants != compareFormData.NoOfDependants) {
-                li.Add($"{formInfo} No Of Dependants: {formData.NoOfDependants} != {compareFormData.NoOfDependants}");
+                differences.Add($"{formInfo} No Of Dependants: {formData.NoOfDependants} != {compareFormData.NoOfDependants}");
             }
             formInfo = "Current Property";
             if (formData.Residency != compareFormData.Residency) {
-                li.Add($"{formInfo} Residency: {formData.Residency} != {compareFormData.Residency}");
+                differences.Add($"{formInfo} Residency: {formData.Residency} != {compareFormData.Residency}");
             }
             if (formData.CurrentResidence.PostCode != compareFormData.CurrentResidence.PostCode) {
-                li.Add($"{formInfo} Post Code: {formData.CurrentResidence.PostCode} != {compareFormData.CurrentResidence.PostCode}");
+                differences.Add($"{formInfo} Post Code: {formData.CurrentResidence.PostCode} != {compareFormData.CurrentResidence.PostCode}");
             }
             if (formData.CurrentResidence.AssetValue != compareFormData.CurrentResidence.AssetValue) {
-                li.Add($"{formInfo} Asset Value: {formData.CurrentResidence.AssetValue} != {compareFormData.CurrentResidence.AssetValue}");
+                differences.Add($"{formInfo} Asset Value: {formData.CurrentResidence.AssetValue} != {compareFormData.CurrentResidence.AssetValue}");
             }
             formInfo = "Previous Property";
             if(formData.PreviousResidence.AssetValue != compareFormData.PreviousResidence.AssetValue) {
-                li.Add($"{formInfo} Asset Value: {formData.PreviousResidence.AssetValue} != {compareFormData.PreviousResidence.AssetValue}");
+                differences.Add($"{formInfo} Asset Value: {formData.PreviousResidence.AssetValue} != {compareFormData.PreviousResidence.AssetValue}");
             }
             if (formData.OwnedPreviousProperty != compareFormData.OwnedPreviousProperty) {
-                li.Add($"{formInfo} Did You Own Previous Property: {formData.OwnedPreviousProperty} != {compareFormData.OwnedPreviousProperty}");
+                differences.Add($"{formInfo} Did You Own Previous Property: {formData.OwnedPreviousProperty} != {compareFormData.OwnedPreviousProperty}");
             }
             if (formData.SoldPreviousProperty != compareFormData.SoldPreviousProperty) {
-                li.Add($"{formInfo} Did You Sell Previous Property: {formData.SoldPreviousProperty} != {compareFormData.SoldPreviousProperty}");
+                differences.Add($"{formInfo} Did You Sell Previous Property: {formData.SoldPreviousProperty} != {compareFormData.SoldPreviousProperty}");
             }
             formInfo = "Employment";
             if (formData.EmploymentStatus != compareFormData.EmploymentStatus) {
-                li.Add($"{formInfo} Status: {formData.EmploymentStatus} != {compareFormData.EmploymentStatus}");
+                differences.Add($"{formInfo} Status: {formData.EmploymentStatus} != {compareFormData.EmploymentStatus}");
             }
             formInfo = "Other Properties";
             if(formData.OtherPropertiesOwned.Count == compareFormData.OtherPropertiesOwned.Count) {
                 for (int j = 0; j < formData.OtherPropertiesOwned.Count; j++) {
-                    OtherPropertyModel own = formData.OtherPropertiesOwned[j];
-                    OtherPropertyModel own1 = compareFormData.OtherPropertiesOwned[j];
-                    if(own.Property.StreetAddressLine1 != own1.Property.StreetAddressLine1) {
-                        li.Add($"{formInfo} Street Address Line 1: {own.Property.StreetAddressLine1} != {own1.Property.StreetAddressLine1}");
+                    OtherPropertyModel formProperty = formData.OtherPropertiesOwned[j];
+                    OtherPropertyModel compareProperty = compareFormData.OtherPropertiesOwned[j];
+                    if(formProperty.Property.StreetAddressLine1 != compareProperty.Property.StreetAddressLine1) {
+                        differences.Add($"{formInfo} Street Address Line 1: {formProperty.Property.StreetAddressLine1} != {compareProperty.Property.StreetAddressLine1}");
                     }
-                    if(own.Property.Suburb != own1.Property.Suburb) {
-                        li.Add($"{formInfo} Suburb: {own.Property.Suburb} != {own1.Property.Suburb}");
+                    if(formProperty.Property.Suburb != compareProperty.Property.Suburb) {
+                        differences.Add($"{formInfo} Suburb: {formProperty.Property.Suburb} != {compareProperty.Property.Suburb}");
                     }
-                    if(own.Property.State != own1.Property.State) {
-                        li.Add($"{formInfo} State: {own.Property.State} != {own1.Property.State}");
+                    if(formProperty.Property.State != compareProperty.Property.State) {
+                        differences.Add($"{formInfo} State: {formProperty.Property.State} != {compareProperty.Property.State}");
                     }
-                    if(own.Property.PostCode != own1.Property.PostCode) {
-                        li.Add($"{formInfo} PostCode: {own.Property.PostCode} != {own1.Property.PostCode}");
+                    if(formProperty.Property.PostCode != compareProperty.Property.PostCode) {
+                        differences.Add($"{formInfo} PostCode: {formProperty.Property.PostCode} != {compareProperty.Property.PostCode}");
                     }
-                    if(own.Property.AssetValue != own1.Property.AssetValue) {
-                        li.Add($"{formInfo} AssetValue: {own.Property.AssetValue} != {own1.Property.AssetValue}");
+                    if(formProperty.Property.AssetValue != compareProperty.Property.AssetValue) {
+                        differences.Add($"{formInfo} AssetValue: {formProperty.Property.AssetValue} != {compareProperty.Property.AssetValue}");
                     }
-                    if(own.IsStillOwn != own1.IsStillOwn) {
-                        li.Add($"{formInfo} IsStillOwn: {own.IsStillOwn} != {own1.IsStillOwn}");
+                    if(formProperty.IsStillOwn != compareProperty.IsStillOwn) {
+                        differences.Add($"{formInfo} IsStillOwn: {formProperty.IsStillOwn} != {compareProperty.IsStillOwn}");
                     }
-                    if(own.IsPropertyForSale != own1.IsPropertyForSale) {
-                        li.Add($"{formInfo} IsPropertyForSale: {own.IsPropertyForSale} != {own1.IsPropertyForSale}");
+                    if(formProperty.IsPropertyForSale != compareProperty.IsPropertyForSale) {
+                        differences.Add($"{formInfo} IsPropertyForSale: {formProperty.IsPropertyForSale} != {compareProperty.IsPropertyForSale}");
                     }
-                    if(own.DateSold != own1.DateSold) {
-                        li.Add($"{formInfo} DateSold: {own.DateSold} != {own1.DateSold}");
+                    if(formProperty.DateSold != compareProperty.DateSold) {
+                        differences.Add($"{formInfo} DateSold: {formProperty.DateSold} != {compareProperty.DateSold}");
                     }
                 }
             }
@@ -852,54 +844,54 @@ namespace Prilaren.Abstractions.Constants.ApplicationForm {
                     SecuredDebtsModel? comSecuredDebt = compareFormData.SecuredDebts[i];
 
                     if (formSecuredDebt.CreditorName != comSecuredDebt.CreditorName) {
-                        li.Add($"{formInfo} CreditorName: {formSecuredDebt.CreditorName} != {comSecuredDebt.CreditorName}");
+                        differences.Add($"{formInfo} CreditorName: {formSecuredDebt.CreditorName} != {comSecuredDebt.CreditorName}");
                     }
                     if (formSecuredDebt.NatureOfDebt != comSecuredDebt.NatureOfDebt) {
-                        li.Add($"{formInfo} NatureOfDebt: {formSecuredDebt.NatureOfDebt} != {comSecuredDebt.NatureOfDebt}");
+                        differences.Add($"{formInfo} NatureOfDebt: {formSecuredDebt.NatureOfDebt} != {comSecuredDebt.NatureOfDebt}");
                     }
                     if (formSecuredDebt.AccountNumber != comSecuredDebt.AccountNumber) {
-                        li.Add($"{formInfo} CardAccountReferenceNumber: {formSecuredDebt.AccountNumber} != {comSecuredDebt.AccountNumber}");
+                        differences.Add($"{formInfo} CardAccountReferenceNumber: {formSecuredDebt.AccountNumber} != {comSecuredDebt.AccountNumber}");
                     }
                     if (formSecuredDebt.AmountOwing != comSecuredDebt.AmountOwing) {
-                        li.Add($"{formInfo} AmountOwing: {formSecuredDebt.AmountOwing} != {comSecuredDebt.AmountOwing}");
+                        differences.Add($"{formInfo} AmountOwing: {formSecuredDebt.AmountOwing} != {comSecuredDebt.AmountOwing}");
                     }
                     if (formSecuredDebt.RepaymentAmount != comSecuredDebt.RepaymentAmount) {
-                        li.Add($"{formInfo} RepaymentAmount: {formSecuredDebt.RepaymentAmount} != {comSecuredDebt.RepaymentAmount}");
+                        differences.Add($"{formInfo} RepaymentAmount: {formSecuredDebt.RepaymentAmount} != {comSecuredDebt.RepaymentAmount}");
                     }
                     if (formSecuredDebt.RepaymentFrequency != comSecuredDebt.RepaymentFrequency) {
-                        li.Add($"{formInfo} RepaymentFrequency: {formSecuredDebt.RepaymentFrequency} != {comSecuredDebt.RepaymentFrequency}");
+                        differences.Add($"{formInfo} RepaymentFrequency: {formSecuredDebt.RepaymentFrequency} != {comSecuredDebt.RepaymentFrequency}");
                     }
                     if (formSecuredDebt.IsJoint != comSecuredDebt.IsJoint) {
-                        li.Add($"{formInfo} IsJoint: {formSecuredDebt.IsJoint} != {comSecuredDebt.IsJoint}");
+                        differences.Add($"{formInfo} IsJoint: {formSecuredDebt.IsJoint} != {comSecuredDebt.IsJoint}");
                     }
                     if (formSecuredDebt.IsHardship != comSecuredDebt.IsHardship) {
-                        li.Add($"{formInfo} IsHardship: {formSecuredDebt.IsHardship} != {comSecuredDebt.IsHardship}");
+                        differences.Add($"{formInfo} IsHardship: {formSecuredDebt.IsHardship} != {comSecuredDebt.IsHardship}");
                     }
                     if (formSecuredDebt.StatusOfDebt != comSecuredDebt.StatusOfDebt) {
-                        li.Add($"{formInfo} StatusOfDebt: {formSecuredDebt.StatusOfDebt} != {comSecuredDebt.StatusOfDebt}");
+                        differences.Add($"{formInfo} StatusOfDebt: {formSecuredDebt.StatusOfDebt} != {comSecuredDebt.StatusOfDebt}");
                     }
                     if (formSecuredDebt.AssetValue != comSecuredDebt.AssetValue) {
-                        li.Add($"{formInfo} AssetValue: {formSecuredDebt.AssetValue} != {comSecuredDebt.AssetValue}");
+                        differences.Add($"{formInfo} AssetValue: {formSecuredDebt.AssetValue} != {comSecuredDebt.AssetValue}");
                     }
                     if (formSecuredDebt.AssetDescription != comSecuredDebt.AssetDescription) {
-                        li.Add($"{formInfo} : {formSecuredDebt.AssetDescription} != {comSecuredDebt.AssetDescription}");
+                        differences.Add($"{formInfo} : {formSecuredDebt.AssetDescription} != {comSecuredDebt.AssetDescription}");
                     }
                     string vehicleInfo = formInfo + " Vehicle";
                     if (formSecuredDebt.VehicleDescription.Year != comSecuredDebt.VehicleDescription.Year) {
-                        li.Add($"{vehicleInfo} Year: {formSecuredDebt.VehicleDescription.Year} != {comSecuredDebt.VehicleDescription.Year}");
+                        differences.Add($"{vehicleInfo} Year: {formSecuredDebt.VehicleDescription.Year} != {comSecuredDebt.VehicleDescription.Year}");
                     }
                     if (formSecuredDebt.VehicleDescription.Make != comSecuredDebt.VehicleDescription.Make) {
-                        li.Add($"{vehicleInfo} Make: {formSecuredDebt.VehicleDescription.Make} != {comSecuredDebt.VehicleDescription.Make}");
+                        differences.Add($"{vehicleInfo} Make: {formSecuredDebt.VehicleDescription.Make} != {comSecuredDebt.VehicleDescription.Make}");
                     }
                     if (formSecuredDebt.VehicleDescription.TypeOrModel != comSecuredDebt.VehicleDescription.TypeOrModel) {
-                        li.Add($"{vehicleInfo} TypeOrModel: {formSecuredDebt.VehicleDescription.TypeOrModel} != {comSecuredDebt.VehicleDescription.TypeOrModel}");
+                        differences.Add($"{vehicleInfo} TypeOrModel: {formSecuredDebt.VehicleDescription.TypeOrModel} != {comSecuredDebt.VehicleDescription.TypeOrModel}");
                     }
                     if (formSecuredDebt.VehicleDescription.Transmission != comSecuredDebt.VehicleDescription.Transmission) {
-                        li.Add($"{vehicleInfo} Transmission: {formSecuredDebt.VehicleDescription.Transmission} != {comSecuredDebt.VehicleDescription.Transmission}");
+                        differences.Add($"{vehicleInfo} Transmission: {formSecuredDebt.VehicleDescription.Transmission} != {comSecuredDebt.VehicleDescription.Transmission}");
                     }
                 }
             } else {
-                li.Add(formInfo + ": Count unmatched");
+                differences.Add(formInfo + ": Count unmatched");
             }
             formInfo = "Unsecured Debts";
             if (formData.UnsecuredDebts.Count == compareFormData.UnsecuredDebts.Count) {
@@ -908,38 +900,38 @@ namespace Prilaren.Abstractions.Constants.ApplicationForm {
                     UnsecuredDebtsModel comUnsecured = compareFormData.UnsecuredDebts[i];
 
                     if (formUnsecured.CreditorName != comUnsecured.CreditorName) {
-                        li.Add($"{formInfo} CreditorName: {formUnsecured.CreditorName} != {comUnsecured.CreditorName}");
+                        differences.Add($"{formInfo} CreditorName: {formUnsecured.CreditorName} != {comUnsecured.CreditorName}");
                     }
                     if (formUnsecured.NatureOfDebt != comUnsecured.NatureOfDebt) {
-                        li.Add($"{formInfo} NatureOfDebt: {formUnsecured.NatureOfDebt} != {comUnsecured.NatureOfDebt}");
+                        differences.Add($"{formInfo} NatureOfDebt: {formUnsecured.NatureOfDebt} != {comUnsecured.NatureOfDebt}");
                     }
                     if (formUnsecured.AccountNumber != comUnsecured.AccountNumber) {
-                        li.Add($"{formInfo} CardAccountReferenceNumber: {formUnsecured.AccountNumber} != {comUnsecured.AccountNumber}");
+                        differences.Add($"{formInfo} CardAccountReferenceNumber: {formUnsecured.AccountNumber} != {comUnsecured.AccountNumber}");
                     }
                     if (formUnsecured.AmountOwing != comUnsecured.AmountOwing) {
-                        li.Add($"{formInfo} AmountOwing: {formUnsecured.AmountOwing} != {comUnsecured.AmountOwing}");
+                        differences.Add($"{formInfo} AmountOwing: {formUnsecured.AmountOwing} != {comUnsecured.AmountOwing}");
                     }
                     if (formUnsecured.RepaymentAmount != comUnsecured.RepaymentAmount) {
-                        li.Add($"{formInfo} RepaymentAmount: {formUnsecured.RepaymentAmount} != {comUnsecured.RepaymentAmount}");
+                        differences.Add($"{formInfo} RepaymentAmount: {formUnsecured.RepaymentAmount} != {comUnsecured.RepaymentAmount}");
                     }
                     if (formUnsecured.RepaymentFrequency != comUnsecured.RepaymentFrequency) {
-                        li.Add($"{formInfo} RepaymentFrequency: {formUnsecured.RepaymentFrequency} != {comUnsecured.RepaymentFrequency}");
+                        differences.Add($"{formInfo} RepaymentFrequency: {formUnsecured.RepaymentFrequency} != {comUnsecured.RepaymentFrequency}");
                     }
                     if (formUnsecured.IsHardship != comUnsecured.IsHardship) {
-                        li.Add($"{formInfo} IsHardship: {formUnsecured.IsHardship} != {comUnsecured.IsHardship}");
+                        differences.Add($"{formInfo} IsHardship: {formUnsecured.IsHardship} != {comUnsecured.IsHardship}");
                     }
                     if (formUnsecured.IsJoint != comUnsecured.IsJoint) {
-                        li.Add($"{formInfo} IsJoint: {formUnsecured.IsJoint} != {comUnsecured.IsJoint}");
+                        differences.Add($"{formInfo} IsJoint: {formUnsecured.IsJoint} != {comUnsecured.IsJoint}");
                     }
                     if (formUnsecured.StatusOfDebt != comUnsecured.StatusOfDebt) {
-                        li.Add($"{formInfo} StatusOfDebt: {formUnsecured.StatusOfDebt} != {comUnsecured.StatusOfDebt}");
+                        differences.Add($"{formInfo} StatusOfDebt: {formUnsecured.StatusOfDebt} != {comUnsecured.StatusOfDebt}");
                     }
                     if (formUnsecured.OpenDate != comUnsecured.OpenDate) {
-                        li.Add($"{formInfo} OpenDate: {formUnsecured.OpenDate} != {comUnsecured.OpenDate}");
+                        differences.Add($"{formInfo} OpenDate: {formUnsecured.OpenDate} != {comUnsecured.OpenDate}");
                     }
                 }
             } else {
-                li.Add(formInfo + ": Count unmatched");
+                differences.Add(formInfo + ": Count unmatched");
             }
             formInfo = "Incomes";
             if (formData.Incomes.Count == compareFormData.Incomes.Count) {
@@ -948,20 +940,20 @@ namespace Prilaren.Abstractions.Constants.ApplicationForm {
                     IncomeModel comIncome = compareFormData.Incomes[i];
 
                     if (formIncome.ClnFldIncLstId != comIncome.ClnFldIncLstId) {
-                        li.Add($"{formInfo} ClnFldIncLstId: {formIncome.ClnFldIncLstId} != {comIncome.ClnFldIncLstId}");
+                        differences.Add($"{formInfo} ClnFldIncLstId: {formIncome.ClnFldIncLstId} != {comIncome.ClnFldIncLstId}");
                     }
                     if (formIncome.Amount != comIncome.Amount) {
-                        li.Add($"{formInfo} Amount: {formIncome.Amount} != {comIncome.Amount}");
+                        differences.Add($"{formInfo} Amount: {formIncome.Amount} != {comIncome.Amount}");
                     }
                     if (formIncome.Frequency != comIncome.Frequency) {
-                        li.Add($"{formInfo} Repayment Frequency: {formIncome.Frequency.GetDescription()} != {comIncome.Frequency.GetDescription()}");
+                        differences.Add($"{formInfo} Repayment Frequency: {formIncome.Frequency.GetDescription()} != {comIncome.Frequency.GetDescription()}");
                     }
                     if (formIncome.PrilarenDescription != comIncome.PrilarenDescription) {
-                        li.Add($"{formInfo} Prilaren Description: {formIncome.PrilarenDescription} != {comIncome.PrilarenDescription}");
+                        differences.Add($"{formInfo} Prilaren Description: {formIncome.PrilarenDescription} != {comIncome.PrilarenDescription}");
                     }
                 }
             } else {
-                li.Add(formInfo + ": Count unmatched");
+                differences.Add(formInfo + ": Count unmatched");
             }
             formInfo = "Expenses";
             if (formData.Expenses.Count == compareFormData.Expenses.Count) {
@@ -970,33 +962,33 @@ namespace Prilaren.Abstractions.Constants.ApplicationForm {
                     ExpenseModel comExpense = compareFormData.Expenses[i];
 
                     if (formExpense.ClnFldExpHdrLstId != comExpense.ClnFldExpHdrLstId) {
-                        li.Add($"{formInfo} ClnFldExpHdrLstId: {formExpense.ClnFldExpHdrLstId} != {comExpense.ClnFldExpHdrLstId}");
+                        differences.Add($"{formInfo} ClnFldExpHdrLstId: {formExpense.ClnFldExpHdrLstId} != {comExpense.ClnFldExpHdrLstId}");
                     }
                     if (formExpense.Description != comExpense.Description) {
-                        li.Add($"{formInfo} Description: {formExpense.Description} != {comExpense.Description}");
+                        differences.Add($"{formInfo} Description: {formExpense.Description} != {comExpense.Description}");
                     }
                     if (formExpense.Amount != comExpense.Amount) {
-                        li.Add($"{formInfo} Amount: {formExpense.Amount} != {comExpense.Amount}");
+                        differences.Add($"{formInfo} Amount: {formExpense.Amount} != {comExpense.Amount}");
                     }
                     if (formExpense.Frequency != comExpense.Frequency) {
-                        li.Add($"{formInfo} Repayment Frequency: {formExpense.Frequency.GetDescription()} != {comExpense.Frequency.GetDescription()}");
+                        differences.Add($"{formInfo} Repayment Frequency: {formExpense.Frequency.GetDescription()} != {comExpense.Frequency.GetDescription()}");
                     }
                     if (formExpense.PrilarenDescription != comExpense.PrilarenDescription) {
-                        li.Add($"{formInfo} Prilaren Description: {formExpense.PrilarenDescription} != {comExpense.PrilarenDescription}");
+                        differences.Add($"{formInfo} Prilaren Description: {formExpense.PrilarenDescription} != {comExpense.PrilarenDescription}");
                     }
                 }
             } else {
-                li.Add(formInfo + ": Count unmatched");
+                differences.Add(formInfo + ": Count unmatched");
             }
             // These bankruptcy lines reuse the last value of formInfo, so they carry the
             // "Expenses" prefix.
             if (formData.IsBankruptDebtagreement != compareFormData.IsBankruptDebtagreement) {
-                li.Add($"{formInfo} Is Bankrupt or Debt Agreement: {formData.IsBankruptDebtagreement} != {compareFormData.IsBankruptDebtagreement}");
+                differences.Add($"{formInfo} Is Bankrupt or Debt Agreement: {formData.IsBankruptDebtagreement} != {compareFormData.IsBankruptDebtagreement}");
             }
             if (formData.YearBankruptcyFinalised != compareFormData.YearBankruptcyFinalised) {
-                li.Add($"{formInfo} Year Bankruptcy Finalised: {formData.YearBankruptcyFinalised} != {compareFormData.YearBankruptcyFinalised}");
+                differences.Add($"{formInfo} Year Bankruptcy Finalised: {formData.YearBankruptcyFinalised} != {compareFormData.YearBankruptcyFinalised}");
             }
-            return li;
+            return differences;
         }
 
         /// <summary>
