@@ -29,7 +29,7 @@ public class LoaRulesTests
     [InlineData(LoaStatus.Pending, "pending")]
     [InlineData(LoaStatus.Confirmed, "confirmed")]
     [InlineData(LoaStatus.IncorrectCreditor, "Incorrect Creditor")]
-    public void Status_shows_as_its_badge(LoaStatus status, string shown) => Assert.Contains(shown, status.SetLoaStatusHtml());
+    public void Status_shows_as_its_badge(LoaStatus status, string shown) => Assert.Contains(shown, status.GetLoaStatusHtml());
 
     [Fact]
     public void Table_headers_map_back_to_their_fields_and_the_confirmation_column_shows_the_status()
@@ -40,7 +40,7 @@ public class LoaRulesTests
         }
         var loa = new LoaDto { Status = LoaStatus.Rejected, StartDate = DateTime.Today.AddDays(-3) };
         Assert.Equal("3 days", LoaField.Duration.GetFieldValue(loa));
-        Assert.Equal(LoaStatus.Rejected.SetLoaStatusHtml(), LoaField.ConfirmationDate.GetFieldValue(loa));
+        Assert.Equal(LoaStatus.Rejected.GetLoaStatusHtml(), LoaField.ConfirmationDate.GetFieldValue(loa));
         Assert.Null(LoaField.Duration.GetFieldValue(new LoaDto()));
     }
 

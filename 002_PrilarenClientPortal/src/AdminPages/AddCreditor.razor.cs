@@ -90,9 +90,9 @@ namespace Prilaren.Client.Portal.AdminPages
 
         AddCreditorDto AddCreditorModel { get; } = new AddCreditorDto();
         int step = 1;
-        [AllowNull] public static FluentValidator<AddCreditorlValidatorStep1> ValidationStep1 { get; set; } = new();
-        [AllowNull] public static FluentValidator<AddCreditorlValidatorStep2> ValidationStep2 { get; set; } = new();
-        [AllowNull] public static FluentValidator<AddCreditorlValidatorStep3> ValidationStep3 { get; set; } = new();
+        [AllowNull] public static FluentValidator<AddCreditorValidatorStep1> ValidationStep1 { get; set; } = new();
+        [AllowNull] public static FluentValidator<AddCreditorValidatorStep2> ValidationStep2 { get; set; } = new();
+        [AllowNull] public static FluentValidator<AddCreditorValidatorStep3> ValidationStep3 { get; set; } = new();
 
         const int maxSteps = 3;
         const byte animationDelay = 250;

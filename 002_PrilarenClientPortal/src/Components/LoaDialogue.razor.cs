@@ -325,7 +325,7 @@ public class LoaDialogue : ComponentBase
         builder.OpenElement(48, "td");
         builder.AddAttribute(49, "title", debt.LoaStatus);
         builder.AddAttribute(50, ScopeId);
-        builder.AddContent(51, new MarkupString(debt.LoaStatus.SetLoaStatusHtml()));
+        builder.AddContent(51, new MarkupString(debt.LoaStatus.GetLoaStatusHtml()));
         builder.CloseElement();
 
         builder.OpenElement(53, "td");

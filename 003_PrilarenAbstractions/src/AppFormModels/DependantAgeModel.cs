@@ -19,12 +19,12 @@ public class DependantAgeModel
     /// </summary>
     public static List<DependantAgeModel> ExtractListFromString(string dependantsAgeStr)
     {
-        char[] serparators = new[] { ',', ';' };
+        char[] separators = new[] { ',', ';' };
 
         if (string.IsNullOrWhiteSpace(dependantsAgeStr))
             return new List<DependantAgeModel>();
 
-        foreach (var separator in serparators)
+        foreach (var separator in separators)
         {
             if (dependantsAgeStr.Contains(separator))
             {

@@ -20,9 +20,9 @@ public static class ClientModelExtensions
         return status is not Progress.Active and not Progress.Finalised;
     }
 
-    public static bool IsFinished(this Progress sourceType)
+    public static bool IsFinished(this Progress progress)
     {
-        return sourceType == Progress.Finalised;
+        return progress == Progress.Finalised;
     }
 
     public static string ToStringCurrency(this double value, string zero = "$0.00", string format = "C2")

@@ -10,7 +10,7 @@ public static class RapidIdErrorMessageContent
 
     public const string DeserializationError = "Failed to deserialize response.";
 
-    public const string RetreiveVerifyDocumentError = "Failed to retreive verify document.";
+    public const string RetrieveVerifyDocumentError = "Failed to retreive verify document.";
 
     public static string ServerError(string name) => $"{name} server error in the DVS system.";
 

@@ -47,9 +47,9 @@ namespace Prilaren.Abstractions.Dtos
 	/// Step 1 covers identity and contact details. ABN and business name are required only when
 	/// UserType is Business.
 	/// </summary>
-	public class AddCreditorlValidatorStep1 : AbstractValidator<AddCreditorDto>
+	public class AddCreditorValidatorStep1 : AbstractValidator<AddCreditorDto>
 	{
-		public AddCreditorlValidatorStep1()
+		public AddCreditorValidatorStep1()
 		{
 			RuleFor(x => x.UserType).NotEqual(UserTypes.None);
 			RuleFor(x => x.Name).NotEmpty();
@@ -76,9 +76,9 @@ namespace Prilaren.Abstractions.Dtos
 		}
 	}
 
-	public class AddCreditorlValidatorStep2 : AbstractValidator<AddCreditorDto>
+	public class AddCreditorValidatorStep2 : AbstractValidator<AddCreditorDto>
 	{
-		public AddCreditorlValidatorStep2()
+		public AddCreditorValidatorStep2()
 		{
 			RuleFor(x => x.Address1).NotEmpty();
 			RuleFor(x => x.Suburb).NotEmpty();
@@ -97,9 +97,9 @@ namespace Prilaren.Abstractions.Dtos
 		}
 	}
 
-	public class AddCreditorlValidatorStep3 : AbstractValidator<AddCreditorDto>
+	public class AddCreditorValidatorStep3 : AbstractValidator<AddCreditorDto>
 	{
-		public AddCreditorlValidatorStep3()
+		public AddCreditorValidatorStep3()
 		{
 			RuleFor(x => x.CreditorType).NotEmpty();
 			// Bank details are validated only when PayBy is Bank. Other account types skip

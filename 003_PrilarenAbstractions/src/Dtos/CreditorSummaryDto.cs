@@ -20,7 +20,7 @@ namespace Prilaren.Abstractions.Dtos
         /// </summary>
         public void DoAllCalculations(GarraVio tenant)
         {
-            const int bil = 1;
+            const int wholeShare = 1;
             var sum = Creditors.Sum(x => x.OwedAfterDA);
             // A zero total becomes one so the divisions below never throw; every share is then
             // zero.
@@ -65,7 +65,7 @@ namespace Prilaren.Abstractions.Dtos
             Totals = new CreditorDto
             {
                 CreditorName = "TOTAL",
-                PercentageOfTotalDebt = bil,
+                PercentageOfTotalDebt = wholeShare,
                 OwedBeforeDA = Creditors.Sum(x => x.OwedBeforeDA),
                 OwedAfterDA = Creditors.Sum(x => x.OwedAfterDA),
                 PaymentsMade = Creditors.Sum(x => x.PaymentsMade),

@@ -137,7 +137,7 @@ namespace Prilaren.Abstractions.Dtos
 		{
 			// Assumes CreditorSummary, its Creditors list and Totals are all non-null; only called
 			// after the null check below.
-			void WipeCreds()
+			void ClearCreditorBalances()
 			{
 				//Wipe the creditor balances
 				foreach (var c in CreditorSummary.Creditors)
@@ -163,7 +163,7 @@ namespace Prilaren.Abstractions.Dtos
 				// overriding whatever the creditor calculation produced.
 				if (isFinalised)
 				{
-					WipeCreds();
+					ClearCreditorBalances();
 
 					Summary.PaymentsMade = Summary.OriginalTotalDue;
 					// PercentagePaid is a fraction, so 1.0 means 100%.

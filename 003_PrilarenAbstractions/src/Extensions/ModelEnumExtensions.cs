@@ -67,9 +67,9 @@ public static class ModelEnumExtensions
 	/// back to its titleized enum name followed by the suggestion's description, and "Debt
 	/// Management Solution" is passed as the default.
 	/// </summary>
-	public static string DescriptionUI(this Progress sourceType, ReviveSuggestion suggestion)
+	public static string DescriptionUI(this Progress progress, ReviveSuggestion suggestion)
 	{
-		return sourceType switch
+		return progress switch
 		{
 			Progress.Assessment => "Instant Debt Analysis",
 			Progress.ApplicationInProgress => "Application",
@@ -92,7 +92,7 @@ public static class ModelEnumExtensions
 				ReviveSuggestion.STHA => "ZALVORO Finalised",
 				_ => "Finalised"
 			},
-			_ => $"{sourceType.ToString().Titleize()} {ReviveSuggestions.GetDescription(suggestion, "Debt Management Solution")}",
+			_ => $"{progress.ToString().Titleize()} {ReviveSuggestions.GetDescription(suggestion, "Debt Management Solution")}",
 		};
 	}
 

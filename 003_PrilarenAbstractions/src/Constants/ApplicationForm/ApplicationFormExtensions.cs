@@ -247,8 +247,8 @@ namespace Prilaren.Abstractions.Constants.ApplicationForm {
             };
         }
 
-        public static bool IsAdminSupport(this SupportModel income) {
-            return income.SupportType switch {
+        public static bool IsAdminSupport(this SupportModel support) {
+            return support.SupportType switch {
                 SupportType.PaymentsFromDependantsTowardSecuredDebts => true,
                 SupportType.Other => true,
                 _ => false,

@@ -12,7 +12,7 @@ public static class ComplianceDependencyExtensions
     private static readonly Dictionary<ComplianceItem, HashSet<ComplianceItem>> ReferenceBoxDependencies = InitializeReferenceBoxDependencies();
     private static readonly Dictionary<ComplianceItem, HashSet<ComplianceItem>> ComplianceItemDependents = InitializeComplianceItemDependents();
     private static readonly Dictionary<ComplianceItem, HashSet<ComplianceItem>> VerificationTickHeaderDependencies = InitializeComplianceItemSectionDependencies();
-    private static readonly Dictionary<ComplianceItem, HashSet<ComplianceItem>> VerificationTickDependents = IntializeVerificationTickDependents();
+    private static readonly Dictionary<ComplianceItem, HashSet<ComplianceItem>> VerificationTickDependents = InitializeVerificationTickDependents();
 
     public static HashSet<ComplianceItem> GetReferenceBoxDependencies(this ComplianceItem referenceBox)
     {
@@ -114,7 +114,7 @@ public static class ComplianceDependencyExtensions
         return VerificationTickConfigurations.VerificationTickHeaders.ToDictionary(x => x, y => y.GetComplianceItemSectionDependencies());
     }
 
-    private static Dictionary<ComplianceItem, HashSet<ComplianceItem>> IntializeVerificationTickDependents()
+    private static Dictionary<ComplianceItem, HashSet<ComplianceItem>> InitializeVerificationTickDependents()
     {
         return ConvertDependenciesToDependentsMap(VerificationTickHeaderDependencies);
     }

@@ -54,9 +54,9 @@ public static class ComplianceReferenceMapper
     /// <summary>
     /// Only two support types have checklist items; any other SupportType maps to None.
     /// </summary>
-    public static ComplianceItem GetSupportComplianceItem(this SupportModel income)
+    public static ComplianceItem GetSupportComplianceItem(this SupportModel support)
     {
-        return income.SupportType switch
+        return support.SupportType switch
         {
             SupportType.PaymentsFromDependantsTowardSecuredDebts => ComplianceItem.PaymentsFromDependantsTowardSecuredDebts,
             SupportType.Other => ComplianceItem.SupportOther,
@@ -64,9 +64,9 @@ public static class ComplianceReferenceMapper
         };
     }
 
-    public static ComplianceItem GetPartnerSupportComplianceItem(this SupportModel income)
+    public static ComplianceItem GetPartnerSupportComplianceItem(this SupportModel support)
     {
-        return income.SupportType switch
+        return support.SupportType switch
         {
             SupportType.PaymentsFromDependantsTowardSecuredDebts => ComplianceItem.PartnerPaymentsFromDependantsTowardSecuredDebts,
             SupportType.Other => ComplianceItem.PartnerSupportOther,

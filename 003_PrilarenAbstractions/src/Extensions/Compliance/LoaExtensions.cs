@@ -67,7 +67,7 @@ public static class LoaExtensions
     /// Any status without its own case, including the default enum value, renders as "Not Sent"
     /// instead of throwing. IncorrectCreditor reuses the revoked style.
     /// </summary>
-    public static string SetLoaStatusHtml(this LoaStatus status)
+    public static string GetLoaStatusHtml(this LoaStatus status)
     {
         return status switch
         {
@@ -141,10 +141,10 @@ public static class LoaExtensions
             LoaField.FullName => loa.FullName,
             LoaField.AccountNumber => loa.AccountNumber,
             LoaField.StartDate => loa.StartDate?.ToString("d MMM yyyy"),
-            LoaField.Status => loa.Status.SetLoaStatusHtml(),
+            LoaField.Status => loa.Status.GetLoaStatusHtml(),
             LoaField.CreditorName => loa.CreditorName,
             LoaField.Duration => loa.StartDate is { } sent ? $"{(DateTime.Today - sent.Date).Days} days" : null,
-            LoaField.ConfirmationDate => loa.Status.SetLoaStatusHtml(),
+            LoaField.ConfirmationDate => loa.Status.GetLoaStatusHtml(),
             _ => throw new ReviveException("LOA Field value is not implemented/mapped."),
         };
     }

@@ -51,7 +51,7 @@ public class EmploymentValidator : AbstractValidator<AppFormDataModel>
 				{
 					When(x => x.PayPeriod == Frequency.None, () =>
 					{
-						RuleFor(x => x.PayPeriod).Custom((netPay, context) =>
+						RuleFor(x => x.PayPeriod).Custom((_, context) =>
 						{
 							context.AddFailure("Field empty. Please ensure the above field is filled in.");
 						});

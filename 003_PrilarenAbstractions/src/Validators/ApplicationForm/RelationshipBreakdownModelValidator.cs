@@ -17,11 +17,11 @@ public class RelationshipBreakdownModelValidator : AbstractValidator<Relationshi
         RuleFor(x => x.DateBreakdownOccur).NotEmpty().WithMessage("Field empty. Please enter a date.")
             .Custom((dateBreakdownOccur, context) =>
             {
-                var minAllowedDate = 1899; // Minimum allowed year
+                var minYear = 1899;
                 // A null date fails NotEmpty above; the null-conditional makes the year comparison
                 // false, so no second message is added here. Years before 1899 and any moment
                 // after the current UTC time both fail.
-                if ((minAllowedDate > dateBreakdownOccur?.Year) || dateBreakdownOccur > DateTime.UtcNow)
+                if ((minYear > dateBreakdownOccur?.Year) || dateBreakdownOccur > DateTime.UtcNow)
                     context.AddFailure("Invalid date. Please select a date in the past.");
             });
         RuleFor(x => x.IsChildSupportBeingPaid).NotEmpty().WithMessage("Field empty. Please ensure the above field is filled in.");

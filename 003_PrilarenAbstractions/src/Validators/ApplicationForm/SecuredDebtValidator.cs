@@ -29,7 +29,7 @@ public class SecuredDebtValidator : AbstractValidator<SecuredDebtsModel>
                 When(x => x.RepaymentFrequency == Frequency.None, () =>
                 {
                     // The parameter is unused; reaching here already means the frequency is None.
-                    RuleFor(x => x.RepaymentFrequency).Custom((netPay, context) =>
+                    RuleFor(x => x.RepaymentFrequency).Custom((_, context) =>
                     {
                         context.AddFailure("Field empty. Please select an option.");
                     });

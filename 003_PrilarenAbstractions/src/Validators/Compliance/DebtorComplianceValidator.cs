@@ -28,9 +28,9 @@ public class DebtorComplianceValidator : AbstractValidator<AppFormDataModel>
             {
                 // When the date is null the comparison is false and no failure is added here. The
                 // NotEmpty message covers that case.
-                var currentYear = dob?.Year;
+                var birthYear = dob?.Year;
                 var minYear = 1899;
-                if (minYear > currentYear)
+                if (minYear > birthYear)
                 {
                     context.AddFailure("DOB invalid date range");
                 }
