@@ -43,7 +43,7 @@ public static class UnsecuredDebtsModelsExtensions
 	public static bool IsReviveCreditor(this UnsecuredDebtsModel unsecuredDebt)
 	{
         // A null creditor id becomes 0, so it never matches 175.
-        return unsecuredDebt.CreditorCntId.GetValueOrDefault() == 175;
+        return unsecuredDebt.CreditorCntId.GetValueOrDefault() == ReviveConstants.ReviveSolutionsCntId;
     }
 
     public static IEnumerable<UnsecuredDebtsModel> ExcludeContingent(this IEnumerable<UnsecuredDebtsModel> unsecuredDebts)

@@ -1,3 +1,4 @@
+using Prilaren.Abstractions.Constants.ApplicationForm;
 using Prilaren.Abstractions.Enums;
 using Prilaren.Abstractions.Exceptions;
 using Prilaren.Abstractions.Extensions.ApplicationForm;
@@ -35,7 +36,7 @@ namespace Prilaren.Abstractions.Extensions.ZALVORO
         /// <returns>The processing fee.</returns>
         public static decimal GetProcessingFee(bool isZALVORORelease2PaymentsEnabled)
         {
-            return isZALVORORelease2PaymentsEnabled ? 2.20m : 0m;
+            return isZALVORORelease2PaymentsEnabled ? ZALVOROConstants.ProposalProcessingFee : 0m;
         }
 
         /// <summary>
@@ -47,7 +48,7 @@ namespace Prilaren.Abstractions.Extensions.ZALVORO
         {
             // The result is negative when the offer is below the 10.00 minimum and positive when
             // it is above. The deficit and surplus totals are built from these signs.
-            return expectedOffer - 10.00m;
+            return expectedOffer - ZALVOROConstants.MinimumCreditorOfferAmount;
         }
 
         /// <summary>
@@ -60,7 +61,7 @@ namespace Prilaren.Abstractions.Extensions.ZALVORO
         {
             // With the flag on, 3 debts need 3 × 12.20 = 36.60. With the flag off they need 3 ×
             // 10.00 = 30.00.
-            return unsecuredDebtsCount * (10.00m + GetProcessingFee(isZALVORORelease2PaymentsEnabled));
+            return unsecuredDebtsCount * (ZALVOROConstants.MinimumCreditorOfferAmount + GetProcessingFee(isZALVORORelease2PaymentsEnabled));
         }
 
         /// <summary>
@@ -230,9 +231,9 @@ namespace Prilaren.Abstractions.Extensions.ZALVORO
         {
             // Offers of 10.00 or less are lifted to this floor. That cost is met by reducing the
             // offers that are in surplus.
-            decimal offerAmount = 10.00m; // Default minimum offer
+            decimal offerAmount = ZALVOROConstants.MinimumCreditorOfferAmount; // Default minimum offer
             
-            if (selectedDebt.ExpectedOfferAmount > 10.00m)
+            if (selectedDebt.ExpectedOfferAmount > ZALVOROConstants.MinimumCreditorOfferAmount)
             {
                 var reductionAmount = CalculateProposalOfferReduction(selectedDebt, totalDeficit, totalSurplus);
                 offerAmount = selectedDebt.ExpectedOfferAmount - reductionAmount;
@@ -257,10 +258,10 @@ namespace Prilaren.Abstractions.Extensions.ZALVORO
         {
             // The offers are mutated in place. The caller must pass a materialised list, otherwise
             // the changes would be lost on the next enumeration.
-            var totalAccountingOffers = creditorProposalOffers.Sum(x => x.OfferAmount);
+            var totalOffers = creditorProposalOffers.Sum(x => x.OfferAmount);
             // This figure is positive when rounding has left funds unassigned and negative when
             // the offers add up to more than the funds.
-            var remainingFunds = hardshipPayment - totalAccountingOffers;
+            var remainingFunds = hardshipPayment - totalOffers;
 
             // The largest offers are adjusted first, so any leftover cents go to them.
             foreach (var offer in creditorProposalOffers.OrderByDescending(x => x.OfferAmount))
@@ -274,16 +275,16 @@ namespace Prilaren.Abstractions.Extensions.ZALVORO
 
                 // An offer above the minimum can rise only up to its rounded-up expected amount.
                 // Anything beyond that carries on to the next offer.
-                if (offer.ExpectedOfferAmount > 10.00m && adjustedOfferAmount > offer.ExpectedOfferAmount)
+                if (offer.ExpectedOfferAmount > ZALVOROConstants.MinimumCreditorOfferAmount && adjustedOfferAmount > offer.ExpectedOfferAmount)
                 {
                     remainingFunds = adjustedOfferAmount - offer.ExpectedOfferAmount;
                     adjustedOfferAmount -= remainingFunds;
                 }
-                else if (adjustedOfferAmount < 10.00m)
+                else if (adjustedOfferAmount < ZALVOROConstants.MinimumCreditorOfferAmount)
                 {
                     // No offer may drop below 10.00. The part of the shortfall that cannot be
                     // absorbed passes on, still negative, to the next offer.
-                    remainingFunds = adjustedOfferAmount - 10.00m;
+                    remainingFunds = adjustedOfferAmount - ZALVOROConstants.MinimumCreditorOfferAmount;
                     adjustedOfferAmount -= remainingFunds;
                 }
                 else
@@ -443,9 +444,9 @@ namespace Prilaren.Abstractions.Extensions.ZALVORO
         {
             // This passes the payment before fees. Fees are taken off inside
             // CalculateProposalOffers.
-            var availableFunds = CalculateHardshipAffordablePayment(formData, frequency);
+            var hardshipPayment = CalculateHardshipAffordablePayment(formData, frequency);
 
-            return GetCreditorProposalAmount(unsecuredDebt, formData.UnsecuredDebts, availableFunds, isZALVORORelease2PaymentsEnabled);
+            return GetCreditorProposalAmount(unsecuredDebt, formData.UnsecuredDebts, hardshipPayment, isZALVORORelease2PaymentsEnabled);
         }
     }
 }
