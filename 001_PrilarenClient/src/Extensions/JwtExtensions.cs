@@ -62,9 +62,9 @@ public static class JwtExtensions
 	/// </summary>
 	public static Guid? GetDepartmentId(this ClaimsPrincipal claimsPrincipal)
 	{
-		string? sub = claimsPrincipal.FindFirst("dwcd")?.Value;
+		string? departmentId = claimsPrincipal.FindFirst("dwcd")?.Value;
 
-		if (sub is not null && Guid.TryParse(sub, out var guid))
+		if (departmentId is not null && Guid.TryParse(departmentId, out var guid))
 		{
 			return guid;
 		}

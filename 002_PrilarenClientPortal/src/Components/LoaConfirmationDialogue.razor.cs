@@ -35,13 +35,13 @@ namespace Prilaren.Client.Portal.Components
         }
 
         [Parameter] public EventCallback<bool> IsVisibleChanged { get; set; }
-        public bool IsConfimed { get; set; } = false;
+        public bool IsConfirmed { get; set; } = false;
 
         public void CloseDialog()
         {
             // Assigning the property re-renders only when the value changes.
             IsVisible = false;
-            IsConfimed = false;
+            IsConfirmed = false;
             IsVisibleChanged.InvokeAsync(false);
             LoaChanged.InvokeAsync(Loa);
 
@@ -49,7 +49,7 @@ namespace Prilaren.Client.Portal.Components
 
         public async Task Submit()
         {
-            if (IsConfimed)
+            if (IsConfirmed)
             {
                 return;
             }
@@ -72,7 +72,7 @@ namespace Prilaren.Client.Portal.Components
 
             // Set before the await so a second click returns at the guard above, and so the button
             // shows loading dots while the request runs.
-            IsConfimed = true;
+            IsConfirmed = true;
 
             var previousStatus = Loa.Status;
 
@@ -90,7 +90,7 @@ namespace Prilaren.Client.Portal.Components
             }
             finally
             {
-                // Runs on success and failure alike, which also resets IsConfimed so the dialog
+                // Runs on success and failure alike, which also resets IsConfirmed so the dialog
                 // can be submitted again.
                 CloseDialog();
             }

@@ -27,7 +27,7 @@ public class DebtorSummary : ComponentBase
     private bool AccountOverviewExpand { get; set; } = true;
     #endregion
     #region AccountOverview
-    #region LineGrpah
+    #region LineGraph
     private List<ChartPoint> actualPayments = [];
     private List<ChartPoint> expectedPayments = [];
     private string width = "100%";
@@ -38,15 +38,15 @@ public class DebtorSummary : ComponentBase
     /// Builds the two monthly chart series: the balance expected under an even repayment rate and
     /// the balance left after actual payments. Points are appended to the existing lists.
     /// </summary>
-    private void CheckPaymentDates(decimal epectedDue, DateTime startDate, DateTime endDate, List<TransactionDto> payments)
+    private void BuildBalanceChartSeries(decimal expectedDue, DateTime startDate, DateTime endDate, List<TransactionDto> payments)
     {
         // Whole days divided by the average month length (365 / 12 ≈ 30.4167) gives the number of
         // months. For example, 365 days gives about 12.0 months. This spans from the first payment
         // to completion, before endDate is clamped below.
-        decimal totalDays = (int)(endDate - startDate).TotalDays / 30.4167m;
+        decimal totalMonths = (int)(endDate - startDate).TotalDays / (decimal)ReviveConstants.DaysInAMonth;
         // Even amount taken off the expected balance each month. For example, 12000 over 12.0
         // months gives 1000.
-        decimal monthlyAmount = epectedDue / totalDays;
+        decimal monthlyAmount = expectedDue / totalMonths;
         // Clamped so the chart never runs past the current month.
         if (endDate > DateTime.Today.Date)
         {
@@ -55,7 +55,7 @@ public class DebtorSummary : ComponentBase
         // Starting on the 1st makes the loop include the start month whatever its day. The loop
         // then runs to the month containing endDate.
         DateTime currentDate = new DateTime(startDate.Year, startDate.Month, 1);
-        decimal actualDue = epectedDue;
+        decimal actualDue = expectedDue;
         while (currentDate <= endDate)
         {
             // Each payment counts in the chart month that matches both its month and its year.
@@ -71,19 +71,19 @@ public class DebtorSummary : ComponentBase
             }
             // This is subtracted before the point is added, so the first expected point is already
             // one step below the total.
-            epectedDue -= monthlyAmount;
+            expectedDue -= monthlyAmount;
             // Both balances are floored at zero so overpayment or rounding never plots a negative
             // balance.
-            if (epectedDue < 0)
+            if (expectedDue < 0)
             {
-                epectedDue = 0;
+                expectedDue = 0;
             }
             if (actualDue < 0)
             {
                 actualDue = 0;
             }
         // Labels are short month names such as "Mar 24". They serve as categories on the x-axis.
-        expectedPayments.Add(new ChartPoint() { X = currentDate.ToString("MMM yy"), Y = Math.Round(epectedDue, 0) });
+        expectedPayments.Add(new ChartPoint() { X = currentDate.ToString("MMM yy"), Y = Math.Round(expectedDue, 0) });
         actualPayments.Add(new ChartPoint() { X = currentDate.ToString("MMM yy"), Y = Math.Round(actualDue, 0) });
         currentDate = currentDate.AddMonths(1);
         }
@@ -98,17 +98,17 @@ public class DebtorSummary : ComponentBase
         lineGraphOptions.SetColorOptions(true);
         // When no Context is passed in, the current summary held in the user store is used.
         Context ??= services.Users.Store.CP?.CurrentSummary;
-        var dsum = Context.DebtorSummary;
-        var sumc = Context.SummaryCalculated;
+        var debtorSummary = Context.DebtorSummary;
+        var summaryCalculated = Context.SummaryCalculated;
 
         // The chart is only filled for solutions other than DebtManagement.
-        if (dsum is not null && sumc is not null && Context.Solution != ReviveSuggestion.DebtManagementSolution)
+        if (debtorSummary is not null && summaryCalculated is not null && Context.Solution != ReviveSuggestion.DebtManagementSolution)
         {
             // DateTime.MinValue marks an unset date. Without payments and both dates set, the
             // series stay empty.
-            if (dsum.DebtorPayments.Count > 0 && sumc.DateToComplete > DateTime.MinValue && sumc.DateFirstPayment > DateTime.MinValue)
+            if (debtorSummary.DebtorPayments.Count > 0 && summaryCalculated.DateToComplete > DateTime.MinValue && summaryCalculated.DateFirstPayment > DateTime.MinValue)
             {
-                CheckPaymentDates(sumc.OriginalTotalDue, sumc.DateFirstPayment, sumc.DateToComplete, dsum.DebtorPayments);
+                BuildBalanceChartSeries(summaryCalculated.OriginalTotalDue, summaryCalculated.DateFirstPayment, summaryCalculated.DateToComplete, debtorSummary.DebtorPayments);
             }
         }
 
@@ -272,7 +272,7 @@ public class DebtorSummary : ComponentBase
             paper.AddComponentParameter(4, "Options", lineGraphOptions);
             paper.AddComponentParameter(5, "ChildContent", (RenderFragment)(chart =>
             {
-                // Both series share the same month labels, because CheckPaymentDates adds one
+                // Both series share the same month labels, because BuildBalanceChartSeries adds one
                 // point to each list per month.
                 AddSeries(chart, 0, actualPayments, "Actual");
                 AddSeries(chart, 1, expectedPayments, "Expected");

@@ -53,10 +53,10 @@ public partial class DebtorSummaryDivs : ComponentBase
         // 1000 owed with a frequency value of 12 gives 12000.
         var theoretical = account.OwedBeforeDA * (int)Context.DividendFrequency;
         // The paid sum is converted to double before it is subtracted.
-        var actual_paid = (double)Context.DebtorSummary.CreditorDivs
+        var actualPaid = (double)Context.DebtorSummary.CreditorDivs
                                          .Where(x => x.AccountNumber == account.AccountNumber)
                                          .Sum(x => x.CreditAmount);
-        return  (theoretical - actual_paid).ToStringCurrency(zero: "$0.00");
+        return  (theoretical - actualPaid).ToStringCurrency(zero: "$0.00");
     }
 
     private async Task ExportCsvDivs()

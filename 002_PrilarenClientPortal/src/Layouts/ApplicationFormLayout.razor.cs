@@ -86,10 +86,10 @@ namespace Prilaren.Client.Portal.Layouts
         /// </summary>
         private float ProgressPercentage()
         {
-            var fin = FormProgress.Where(x => CheckIsRequired(x.Id) && x.IsCompleted).Sum(x => x.Weighting);
-            var tot = FormProgress.Where(x => CheckIsRequired(x.Id)).Sum(x => x.Weighting);
+            var completedWeight = FormProgress.Where(x => CheckIsRequired(x.Id) && x.IsCompleted).Sum(x => x.Weighting);
+            var requiredWeight = FormProgress.Where(x => CheckIsRequired(x.Id)).Sum(x => x.Weighting);
 
-            return fin / tot;
+            return completedWeight / requiredWeight;
         }
 
 

@@ -105,12 +105,12 @@ public abstract class BaseApplicationFormLayout : ComponentBase, IDisposable
 
         var progress = FormProgress.Where(x => CheckIsRequired(x.Id)).ToList();
         var lastCompleted = progress.FindLastIndex(x => x.IsCompleted);
-        var myIndex = progress.FindIndex(x => x.Id == id);
+        var index = progress.FindIndex(x => x.Id == id);
 
         // A section is shown only up to one past the last completed required section. If none is
         // complete, lastCompleted is -1, so only the first required section (index 0) shows. An id
         // missing from the filtered list gives -1 and so is shown.
-        return myIndex <= lastCompleted + 1;
+        return index <= lastCompleted + 1;
     }
 
     public bool IsVisibleProgress(ProgressAppForm progressId, bool? next = null)

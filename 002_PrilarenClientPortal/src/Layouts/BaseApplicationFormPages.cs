@@ -185,10 +185,10 @@ public abstract partial class BaseApplicationFormPages : BaseApplicationForm
                 const string content =
                     "Considering the hardship reasons you've selected, you might find our Temporary Hardship Plan to more beneficial. This low-cost option is designed to reduce your debt repayments for a 3 month period.";
 
-                var test = this.Services!.JwtStore.GetCurrentUser().IsInRole("admin") ? adminContent : content;
+                var question = this.Services!.JwtStore.GetCurrentUser().IsInRole("admin") ? adminContent : content;
                 if (!await this.Services!.App.AskYesNoQuestion(
                         "Temporary Hardship",
-                        test,
+                        question,
                         "Yes - I only need 3 months of temporary relief",
                         "No - I need a reduced repayment until my debts are cleared", true, true))
                 {

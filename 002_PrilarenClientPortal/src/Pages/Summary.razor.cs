@@ -193,13 +193,13 @@ public partial class Summary : MainLayoutRevised
                 confirmationDialogActivate = false;
 
                 // Uses a fresh CallContext with no cancellation or headers.
-                var test = await Services.Grpc.Setup1TimePayment(oneTimePayment, new CallContext());
+                var paymentSummary = await Services.Grpc.Setup1TimePayment(oneTimePayment, new CallContext());
                 await Services.App.DisplayMessage($"Additional payment of {oneTimePayment.PaymentAmount.ToStringCurrency()} was successfully scheduled for {oneTimePayment.PaymentDate:dd/MM/yyyy}", OkayLevel.OK);
                 ShowAddPayment = false;
 
                 // Keeps only the 12 earliest payments, sorted, so First() below is the next due
                 // payment.
-                Store.EziDebitSummary.ScheduledPayments = test.ScheduledPayments.OrderBy(x => x.PaymentDate).Take(12).ToList();
+                Store.EziDebitSummary.ScheduledPayments = paymentSummary.ScheduledPayments.OrderBy(x => x.PaymentDate).Take(12).ToList();
 
                 // Persists the updated schedule so the store in local storage matches the server
                 // result.

@@ -40,7 +40,7 @@ public class ApplicationService : IApplicationService
     /// </summary>
     public Task DisplayMessage(string message, OkayLevel severity = OkayLevel.OK)
     {
-        Severity siverity = severity switch
+        Severity snackbarSeverity = severity switch
         {
             OkayLevel.Error => Severity.Error,
             OkayLevel.OK => Severity.Info,
@@ -49,7 +49,7 @@ public class ApplicationService : IApplicationService
             _ => Severity.Normal
         };
 
-        _toast.Add(message, siverity); 
+        _toast.Add(message, snackbarSeverity); 
         _logger.LogInformation(message);
 
         return Task.CompletedTask;

@@ -36,9 +36,9 @@ public class CredentialService(IServiceProvider services) : ICredentialService
     {
         using var scope = _services.CreateScope();
         var local = scope.ServiceProvider.GetRequiredService<ILocalStorageService>();
-        string? stringdData = await local.GetItemAsStringAsync(appDataKey);
+        string? stringData = await local.GetItemAsStringAsync(appDataKey);
         // If nothing is stored, an empty new store is returned instead of null.
-        return stringdData?.FromProtobufString<ReviveDataStoreDto>() ?? new();
+        return stringData?.FromProtobufString<ReviveDataStoreDto>() ?? new();
     }
 
     public async Task<string?> Load(string? key = null)

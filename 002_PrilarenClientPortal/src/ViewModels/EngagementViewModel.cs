@@ -53,32 +53,32 @@ public class EngagementViewModel : IasViewModel
                 _services.Logger.LogInformation($"Clearing Debtor Summary:\n{Store.Summary.ToJson()}");
                 Store.Summary = new SummaryDto();
             }
-            var Engagements = await _services.AdminClient.GetNewAccounts();
+            var engagements = await _services.AdminClient.GetNewAccounts();
             Debtors.Clear();
-            Debtors.AddRange(Engagements.DAs);
+            Debtors.AddRange(engagements.DAs);
             // Busy is cleared once debtors arrive, before the counts are built, so the list can
             // show early.
             IsBusy = false;
             // A null consultant is grouped under an empty name; names containing GENERIC in any
             // case are flagged.
-            var Cons = Debtors
+            var consultantCounts = Debtors
                 .GroupBy(x => x.Consultant ?? string.Empty)
                 .Select(x => new ConsultantLogins(new ConsultantCount(x.Key, x.Count(), x.Key.Contains("GENERIC", StringComparison.OrdinalIgnoreCase))))
                 .ToList();
             Consultants.Clear();
-            Consultants.AddRange(Cons);
+            Consultants.AddRange(consultantCounts);
             // The same status can appear once per tenant, because descriptions differ by tenant.
-            var FolderStatus = Debtors
+            var folderStatusCounts = Debtors
                 .GroupBy(x => new { x.FolderStatus, x.Id.Tenant })
                 .Select(x => new FolderStatusCount(x.Key.FolderStatus, x.Count(), x.Key.Tenant))
                 .OrderBy(x => x.Status.GetStatusId());
             FolderStatuses.Clear();
-            FolderStatuses.AddRange(FolderStatus);
-            var Sols = Debtors
+            FolderStatuses.AddRange(folderStatusCounts);
+            var solutionCounts = Debtors
                 .GroupBy(x => x.GetDebtorSolution())
                 .Select(x => new SolutionsCount(x.Key, x.Count()));
             Solutions.Clear();
-            Solutions.AddRange(Sols);
+            Solutions.AddRange(solutionCounts);
         }
         catch (Exception ex)
         {

@@ -165,9 +165,9 @@ namespace Prilaren.Client.Portal.ViewModels
                     {
                         if (login.Roles.Contains(CurrentRole.tester.ToString()))
                         {
-                            TokenDto? test = await _services.Grpc.Login(Credentials);
+                            TokenDto? token = await _services.Grpc.Login(Credentials);
 
-                            await _services.Users.Login(test);
+                            await _services.Users.Login(token);
 
                             ShowTesterUI = true;
                         }

@@ -168,11 +168,11 @@ public partial class Solution
         {
             if(!folderStatuses.Any(x => x.Progress == Progress.TemporaryHardshipPlan))
             {
-                StatusDto queenStreetStatus = new() { Progress = Progress.TemporaryHardshipPlan, State = Abstractions.Dtos.State.Upcoming };
+                StatusDto hardshipPlanStatus = new() { Progress = Progress.TemporaryHardshipPlan, State = Abstractions.Dtos.State.Upcoming };
                 // The hardship plan status goes in just before the creditor proposal. If that entry
                 // is missing, FindIndex returns -1 and Insert throws.
                 var index = folderStatuses.FindIndex(x => x.Progress == Progress.CreditorProposalSubmission);
-                folderStatuses.Insert(index, queenStreetStatus);
+                folderStatuses.Insert(index, hardshipPlanStatus);
             }
         }
         
@@ -196,36 +196,36 @@ public partial class Solution
 
     public void DACalculations()
     {
-        var annualAffPayment = FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.DebtAgreement, Frequency.M);
-        var length = FormData.GetAgreementNoPayments(ReviveSuggestion.DebtAgreement, Frequency.M);
+        var monthlyAffordablePayment = FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.DebtAgreement, Frequency.M);
+        var numberOfPayments = FormData.GetAgreementNoPayments(ReviveSuggestion.DebtAgreement, Frequency.M);
         // The comparison baseline uses the Proposal affordable payment, not the PartIX one, so DA
         // and IA savings are both measured against the same estimate.
         var estimatedPayment = CalculateTotalExtraPayments(Store.FormData.UnsecuredDebts.TotalAmountOwing(), FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.InformalAgreement, Frequency.M));
         
         // The monthly payment times the number of monthly payments gives the total repaid over the
         // agreement.
-        DATotalRepayments = annualAffPayment * length;
+        DATotalRepayments = monthlyAffordablePayment * numberOfPayments;
         // This is negative when the agreement repays more than the 15% estimate.
         DATotalSavings = estimatedPayment - DATotalRepayments;
 
         Console.WriteLine("Do Nothing Estimated Payment: " + estimatedPayment);
-        Console.WriteLine("DA Monthly Affordable Payment: " + annualAffPayment);
-        Console.WriteLine("DA Monthly Affordable Payment: " + length);
+        Console.WriteLine("DA Monthly Affordable Payment: " + monthlyAffordablePayment);
+        Console.WriteLine("DA Monthly Affordable Payment: " + numberOfPayments);
         Console.WriteLine("DA Total Repayments: " + DATotalRepayments);
         Console.WriteLine("DA Total Savings: " + DATotalSavings);
     }
     
     public void IACalculations()
     {
-        var annualAffPayment = FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.InformalAgreement, Frequency.M);
-        var length = FormData.GetAgreementNoPayments(ReviveSuggestion.InformalAgreement, Frequency.M);
-        var estimatedPayment = CalculateTotalExtraPayments(Store.FormData.UnsecuredDebts.TotalAmountOwing(), annualAffPayment);
+        var monthlyAffordablePayment = FormData.AmountPerFrequencyAffordablePaymentDMP(ReviveSuggestion.InformalAgreement, Frequency.M);
+        var numberOfPayments = FormData.GetAgreementNoPayments(ReviveSuggestion.InformalAgreement, Frequency.M);
+        var estimatedPayment = CalculateTotalExtraPayments(Store.FormData.UnsecuredDebts.TotalAmountOwing(), monthlyAffordablePayment);
         
-        IATotalRepayments = annualAffPayment * length;
+        IATotalRepayments = monthlyAffordablePayment * numberOfPayments;
         IATotalSavings = estimatedPayment - IATotalRepayments;
 
-        Console.WriteLine("IA Monthly Affordable Payment: " + annualAffPayment);
-        Console.WriteLine("IA No. Payments: " + length);
+        Console.WriteLine("IA Monthly Affordable Payment: " + monthlyAffordablePayment);
+        Console.WriteLine("IA No. Payments: " + numberOfPayments);
         Console.WriteLine("IA Total Repayments: " + IATotalRepayments);
         Console.WriteLine("IA Total Savings: " + IATotalSavings);        
     }
@@ -313,8 +313,8 @@ public partial class Solution
         // This converts the current annual repayments on unsecured debts and the solution's annual
         // affordable payment to the displayed frequency, so the difference is the saving per
         // payment period.
-        var costanza = FormData.UnsecuredDebts.TotalByFrequency(x => x.RepaymentTotalByFrequency(Frequency.Y), AffordableFrequency);
-        var frank = FormData.AnnualAffordablePaymentDMP(solution).TotalByFrequency(AffordableFrequency);
-        return costanza - frank;
+        var currentRepayments = FormData.UnsecuredDebts.TotalByFrequency(x => x.RepaymentTotalByFrequency(Frequency.Y), AffordableFrequency);
+        var solutionRepayments = FormData.AnnualAffordablePaymentDMP(solution).TotalByFrequency(AffordableFrequency);
+        return currentRepayments - solutionRepayments;
     }
 }

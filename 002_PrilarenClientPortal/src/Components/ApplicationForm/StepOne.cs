@@ -21,7 +21,7 @@ namespace Prilaren.Client.Portal.Components.ApplicationForm
 
         /// <summary>
         /// Written from its caller: the sections of step one, in form order, each with its own
-        /// validator in IntializeValidationMethods.
+        /// validator in GetValidationMethod.
         /// </summary>
         private static readonly List<ProgressAppForm> StepOneProgresses =
         [

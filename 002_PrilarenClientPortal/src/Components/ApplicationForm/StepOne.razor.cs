@@ -29,7 +29,7 @@ public partial class StepOne
 
         // One validator is built per progress entry of this step. An entry the switch does not
         // handle throws here during initialisation, not later on.
-        ValidationMethods = StepOneProgresses.ToDictionary(x => x, IntializeValidationMethods);
+        ValidationMethods = StepOneProgresses.ToDictionary(x => x, GetValidationMethod);
 
         // Occupation and country lookups are loaded for admins only. The search methods use the
         // cached lists and assume they are populated.
@@ -44,7 +44,7 @@ public partial class StepOne
         UpdateDependentAges();
     }
 
-    private Func<bool> IntializeValidationMethods(ProgressAppForm progress)
+    private Func<bool> GetValidationMethod(ProgressAppForm progress)
     {
         return progress switch
         {

@@ -64,7 +64,7 @@ public partial class StepTwo : BaseApplicationFormPages
 
                 // Defaults to true so that, when no other section refers to this one, removal goes
                 // ahead without a question.
-                bool navigate = true;
+                bool proceed = true;
 
                 if (references.Count > 0)
                 {
@@ -72,10 +72,10 @@ public partial class StepTwo : BaseApplicationFormPages
 
                     // A "No" answer leaves everything unchanged, including the flag, but the state
                     // notification below still runs.
-                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.PartnerLostEmployment.GetDescription(), referenceNames), "Yes", "No");
+                    proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.PartnerLostEmployment.GetDescription(), referenceNames), "Yes", "No");
                 }
 
-                if (navigate)
+                if (proceed)
                 {
                     // Replacing the model with a new instance discards every answer already
                     // entered for this section, not just the selection flag.
@@ -158,7 +158,7 @@ public partial class StepTwo : BaseApplicationFormPages
                     }
                 }
 
-                bool navigate = true;
+                bool proceed = true;
 
                 if (references.Count > 0)
                 {
@@ -166,10 +166,10 @@ public partial class StepTwo : BaseApplicationFormPages
                     // dataToCheck.
                     List<string> referenceNames = references.Select(x => x.GetDescription()).ToList();
 
-                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.Overcommitment.GetDescription(), referenceNames), "Yes", "No");
+                    proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.Overcommitment.GetDescription(), referenceNames), "Yes", "No");
                 }
 
-                if (navigate)
+                if (proceed)
                 {
                     // A new model drops all over-commitment answers. The flag set false next is
                     // what marks the section as unselected.
@@ -245,16 +245,16 @@ public partial class StepTwo : BaseApplicationFormPages
                 }
 
                 // With no references, there is no confirmation and removal proceeds directly.
-                bool navigate = true;
+                bool proceed = true;
 
                 if (references.Count > 0)
                 {
                     List<string> referenceNames = references.Select(x => x.GetDescription()).ToList();
 
-                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.UnexpectedExpenses.GetDescription(), referenceNames), "Yes", "No");
+                    proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.UnexpectedExpenses.GetDescription(), referenceNames), "Yes", "No");
                 }
 
-                if (navigate)
+                if (proceed)
                 {
                     // All unexpected-expense answers are discarded, not just the selection flag.
                     FormData.UnexpectedExpenses = new Abstractions.AppFormModels.UnexpectedExpensesModel();
@@ -333,16 +333,16 @@ public partial class StepTwo : BaseApplicationFormPages
 
                 // Removal proceeds without asking when no selected section refers to medical
                 // circumstances.
-                bool navigate = true;
+                bool proceed = true;
 
                 if (references.Count > 0)
                 {
                     List<string> referenceNames = references.Select(x => x.GetDescription()).ToList();
 
-                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.MedicalCircumstances.GetDescription(), referenceNames), "Yes", "No");
+                    proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.MedicalCircumstances.GetDescription(), referenceNames), "Yes", "No");
                 }
 
-                if (navigate)
+                if (proceed)
                 {
                     // A new model discards every medical-circumstance answer.
                     FormData.MedicalCircumstances = new Abstractions.AppFormModels.MedicalCircumstancesModel();
@@ -417,16 +417,16 @@ public partial class StepTwo : BaseApplicationFormPages
                 }
 
                 // With nothing listed, removal proceeds without confirmation.
-                bool navigate = true;
+                bool proceed = true;
 
                 if (references.Count > 0)
                 {
                     List<string> referenceNames = references.Select(x => x.GetDescription()).ToList();
 
-                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.BirthOfChild.GetDescription(), referenceNames), "Yes", "No");
+                    proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.BirthOfChild.GetDescription(), referenceNames), "Yes", "No");
                 }
 
-                if (navigate)
+                if (proceed)
                 {
                     // Replacing the model drops every answer in this section.
                     FormData.BirthOfChild = new Abstractions.AppFormModels.AdditionToTheFamilyModel();
@@ -495,16 +495,16 @@ public partial class StepTwo : BaseApplicationFormPages
                 }
 
                 // Skips the question when no selected section links here.
-                bool navigate = true;
+                bool proceed = true;
 
                 if (references.Count > 0)
                 {
                     List<string> referenceNames = references.Select(x => x.GetDescription()).ToList();
 
-                    navigate = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.LostFamilyMember.GetDescription(), referenceNames), "Yes", "No");
+                    proceed = await Services.App.AskYesNoQuestion(BaseRemoveMessage(ProgressAppForm.LostFamilyMember.GetDescription(), referenceNames), "Yes", "No");
                 }
 
-                if (navigate)
+                if (proceed)
                 {
                     // A fresh model discards all answers for this section.
                     FormData.LostFamilyMember = new Abstractions.AppFormModels.LostFamilyMemberModel();

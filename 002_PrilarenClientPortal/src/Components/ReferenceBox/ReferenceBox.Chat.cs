@@ -47,7 +47,7 @@ public partial class ReferenceNotesChatMessage : ComponentBase
         return Text;
     }
 
-    private string SetIcon()
+    private string GetIconClass()
     {
         // Null or unknown statuses fall back to the unconfirmed icon; the markup only calls this
         // when Status has a value.

@@ -128,7 +128,7 @@ namespace Prilaren.Client.Portal.Components.Verification
                 // blocked by invalid fields.
                 if (updateStatus != VerificationStatus.Pending)
                 {
-                    var isValuesValid = ValidateAsscoiatedField();
+                    var isValuesValid = ValidateAssociatedField();
 
                     if (isValuesValid == false)
                     {
@@ -333,7 +333,7 @@ namespace Prilaren.Client.Portal.Components.Verification
             return updatedStatus;
         }
 
-        private string SetIcon()
+        private string GetIconClass()
         {
             // Any unlisted status shows the unconfirmed icon.
             var icon = CurrentStatus() switch
@@ -353,7 +353,7 @@ namespace Prilaren.Client.Portal.Components.Verification
             return EditContext?.Validate() ?? true;
         }
 
-        private bool ValidateAsscoiatedField()
+        private bool ValidateAssociatedField()
         {
             // Notifies a change to this field so its validators run, then reads the validation
             // messages recorded for it. With no field or no EditContext it passes.

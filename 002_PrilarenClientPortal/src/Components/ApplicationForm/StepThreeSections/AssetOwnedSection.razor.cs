@@ -110,10 +110,10 @@ public class AssetOwnedSection : BaseStepThreeSections
     {
         // Only the first HouseholdEffects entry in the list is protected. Later HouseholdEffects
         // entries can still be removed.
-        var firstCarInList = FormData.AssetsOwned.FirstOrDefault(x => x.AssetType == AssetType.HouseholdEffects);
+        var firstHouseholdEffects = FormData.AssetsOwned.FirstOrDefault(x => x.AssetType == AssetType.HouseholdEffects);
         // The comparison uses reference equality, so this protects this exact instance. An equal
         // copy elsewhere in the list would not be protected.
-        return firstCarInList is null || !ReferenceEquals(firstCarInList, AssetOwned);
+        return firstHouseholdEffects is null || !ReferenceEquals(firstHouseholdEffects, AssetOwned);
     }
 
     private void RemoveAssetOwned()
@@ -217,8 +217,8 @@ public class AssetOwnedSection : BaseStepThreeSections
     /// </summary>
     private bool DisableAssetType()
     {
-        var firstCarInList = FormData.AssetsOwned.FirstOrDefault(x => x.AssetType == AssetType.HouseholdEffects);
-        return ReferenceEquals(firstCarInList, AssetOwned);
+        var firstHouseholdEffects = FormData.AssetsOwned.FirstOrDefault(x => x.AssetType == AssetType.HouseholdEffects);
+        return ReferenceEquals(firstHouseholdEffects, AssetOwned);
     }
 
     /// <summary>

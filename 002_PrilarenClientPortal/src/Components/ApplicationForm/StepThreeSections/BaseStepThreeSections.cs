@@ -28,9 +28,9 @@ public class BaseStepThreeSections: BaseApplicationFormPages
     /// Hardship on either a secured or an unsecured debt sets the major-creditor-contacted step. It
     /// is never cleared here when the flag is turned off.
     /// </summary>
-    protected Task SelectHardship<T>(T hello)
+    protected Task SelectHardship<T>(T debt)
     {
-        if (typeof(SecuredDebtsModel).IsAssignableFrom(typeof(T)) && hello is SecuredDebtsModel secDebt)
+        if (typeof(SecuredDebtsModel).IsAssignableFrom(typeof(T)) && debt is SecuredDebtsModel secDebt)
         {
             if (secDebt.IsHardship == true)
             {
@@ -38,7 +38,7 @@ public class BaseStepThreeSections: BaseApplicationFormPages
             }
         }
 
-        if (typeof(UnsecuredDebtsModel).IsAssignableFrom(typeof(T)) && hello is UnsecuredDebtsModel unsecDebt)
+        if (typeof(UnsecuredDebtsModel).IsAssignableFrom(typeof(T)) && debt is UnsecuredDebtsModel unsecDebt)
         {
             if (unsecDebt.IsHardship == true)
             {
