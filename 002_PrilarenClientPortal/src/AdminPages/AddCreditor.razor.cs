@@ -35,11 +35,11 @@ namespace Prilaren.Client.Portal.AdminPages
             {
                 await app.DisplayMessage("Validation Failed", Prilaren.Client.Models.OkayLevel.Error);             
             }
-            else if (step != 3)
+            else if (step != maxSteps)
             {
                 await Next();
             }
-            else if (step == 3)
+            else if (step == maxSteps)
             {
                 // All three forms bind this one model, so the caller gets every step's entries.
                 MudDialog?.Close(DialogResult.Ok(AddCreditorModel));
@@ -52,13 +52,13 @@ namespace Prilaren.Client.Portal.AdminPages
             // delay lets that fade finish before the next one starts.
             await JS.InvokeVoidAsync("fadeOut", $"addCreditorStep{step}", animationDelay);
             step++;
-            await Task.Delay(250);
+            await Task.Delay(animationDelay);
             await JS.InvokeVoidAsync("fadeIn", $"addCreditorStep{step}", animationDelay);
 
             // The CSS starts with Back hidden, and it only needs showing once step 1 has been
             // left.
             await JS.InvokeVoidAsync("show", "addCreditorBack");
-            if (step == 3)
+            if (step == maxSteps)
             {
                 await JS.InvokeVoidAsync("hide", "addCreditorNext");
                 await JS.InvokeVoidAsync("show", "addCreditorSubmit");
@@ -69,7 +69,7 @@ namespace Prilaren.Client.Portal.AdminPages
         {
             await JS.InvokeVoidAsync("fadeOut", $"addCreditorStep{step}", animationDelay);
             step--;
-            await Task.Delay(250);
+            await Task.Delay(animationDelay);
             await JS.InvokeVoidAsync("fadeIn", $"addCreditorStep{step}", animationDelay);
 
             // Going back always leaves step 3, so Submit hides and Next returns.

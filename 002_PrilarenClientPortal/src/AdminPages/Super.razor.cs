@@ -697,7 +697,7 @@ public class Super : ComponentBase
             var browserFile = files.First();
             // 52,428,800 bytes is 50 × 1024 × 1024, a 50 MiB limit. Reading a larger file throws
             // and is caught below.
-            using (var stream = browserFile.OpenReadStream(maxAllowedSize: 52_428_800))
+            using (var stream = browserFile.OpenReadStream(maxAllowedSize: Abstractions.ReviveConstants.UploadSizeLimit))
             {
 
                 // The whole file is buffered in memory before sending, so the 50 MiB limit also

@@ -66,7 +66,7 @@ namespace Prilaren.Client.Portal.Components.ApplicationForm
                     ato = new ValidCreditorDto
                     {
                         DisplayName = "AUSTRALIAN TAXATION OFFICE",
-                        CreditorCntId = 105,
+                        CreditorCntId = Abstractions.ReviveConstants.AtoCreditorCntId,
                         BusinessName = "AUSTRALIAN TAXATION OFFICE",
                         DepartmentId = Guid.Empty,
                         LoaEmail = string.Empty,

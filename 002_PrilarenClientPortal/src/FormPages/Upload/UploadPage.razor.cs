@@ -75,7 +75,7 @@ namespace Prilaren.Client.Portal.FormPages.Upload
                         // The 52428800-byte cap is 50 MB (50 × 1024 × 1024); reading a larger file
                         // throws IOException, which the inner catch turns into the "smaller file
                         // <50MB" message for that file only.
-                        using (var stream = file.OpenReadStream(52428800))
+                        using (var stream = file.OpenReadStream(ReviveConstants.UploadSizeLimit))
                         {
                             bytes = await stream.AsByteArrayAsync(CancellationToken.None);
                         }
