@@ -93,7 +93,7 @@ public class RepeatingPaymentField : ComponentBase
             // The suggestion is recalculated for the current frequency on every render, so
             // changing the frequency updates it. Both FormData and ClnFldExpHdrLstId must be set
             // whenever DisplaySuggestedAmount is true.
-            builder.AddComponentParameter(25, "Value", (double?)FormData.AmountPerFrequencyExpenseReviveSuggested(ClnFldExpHdrLstId, Payment.Frequency));
+            builder.AddComponentParameter(25, "Value", FormData.AmountPerFrequencyExpenseReviveSuggested(ClnFldExpHdrLstId, Payment.Frequency));
             builder.AddComponentParameter(26, "Format", "N2");
             builder.AddComponentParameter(27, "HideSpinButtons", true);
             builder.AddComponentParameter(28, "Variant", Variant.Outlined);
