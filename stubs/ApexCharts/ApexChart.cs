@@ -1,7 +1,7 @@
 // Stand-in for Blazor-ApexCharts' ApexChart and ApexPointSeries components (a chart renderer, not
 // served here): no chart is drawn. ApexChart renders a div of the given size holding its series, and
 // each series renders its points as a plain list of "X: Y".
-// Caller: 002_PrilarenClientPortal/src/CreditorPages/DebtorSummary.razor.cs (RenderPaymentHistory, AddSeries).
+// Caller: src/Prilaren.Client.Portal/CreditorPages/DebtorSummary.razor.cs (RenderPaymentHistory, AddSeries).
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 

@@ -1,7 +1,7 @@
 // Stand-in for Blazor-ApexCharts' chart options (a chart renderer, not served here): only the option
 // classes and properties the portal sets, in
-// 002_PrilarenClientPortal/src/PortalModelExtensions.cs (SetColorOptions) and
-// 002_PrilarenClientPortal/src/CreditorPages/DebtorSummary.razor.cs (new ApexChartOptions<ChartPoint>).
+// src/Prilaren.Client.Portal/PortalModelExtensions.cs (SetColorOptions) and
+// src/Prilaren.Client.Portal/CreditorPages/DebtorSummary.razor.cs (new ApexChartOptions<ChartPoint>).
 // The plain-list chart keeps them but draws nothing with them.
 namespace ApexCharts;
 

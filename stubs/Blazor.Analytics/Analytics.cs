@@ -1,6 +1,6 @@
 // Stand-in for Blazor.Analytics (Google Analytics for Blazor, not served here): only the members the
 // portal calls. Nothing is sent to Google; events and page views are written to the log.
-// Callers: 002_PrilarenClientPortal/src/PortalModelExtensions.cs (AddGoogleAnalytics) and
+// Callers: src/Prilaren.Client.Portal/PortalModelExtensions.cs (AddGoogleAnalytics) and
 // Components/NavigationTracker.cs in this project (IAnalytics.TrackNavigation).
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;

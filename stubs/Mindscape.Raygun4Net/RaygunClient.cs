@@ -1,6 +1,6 @@
 // Stand-in for Mindscape.Raygun4Net (an error-reporting service, not served here): only the members
 // the portal calls. Nothing is sent anywhere; SendAsync writes the exception, tags and custom data to
-// the console. Callers: 002_PrilarenClientPortal/src/PortalModelExtensions.cs (new RaygunSettings,
+// the console. Callers: src/Prilaren.Client.Portal/PortalModelExtensions.cs (new RaygunSettings,
 // new RaygunClient) and the portal's ReviveBlazorLoggerProvider (SendAsync).
 using System.Collections;
 

@@ -1,6 +1,6 @@
 // Stand-in for Blazor.Analytics' NavigationTracker (Google Analytics page tracking, not served here):
 // renders nothing; reports the current uri to IAnalytics on init and on each navigation.
-// Caller: 002_PrilarenClientPortal/src/App.cs (OpenComponent<NavigationTracker>).
+// Caller: src/Prilaren.Client.Portal/App.cs (OpenComponent<NavigationTracker>).
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Routing;
 
