@@ -58,7 +58,7 @@ namespace Prilaren.Client.Portal.AdminPages
             try
             {
                 LoginDto dto = new(PasswordOld, PasswordNew);
-                await services.Grpc.ChangePassword(dto);
+                await services.AccountClient.ChangePassword(dto);
 
                 // Fields are cleared only after the server accepts the change; on failure they
                 // keep their values so the user can retry without retyping.

@@ -313,7 +313,7 @@ namespace Prilaren.Client.Portal.CreditorPages
                 // The DTO is built with the old password first and the new one second. Swapping
                 // them would send the arguments in the wrong roles.
                 var dto = new Prilaren.Abstractions.Dtos.LoginDto(PasswordOld, PasswordNew);
-                await services.Grpc.ChangePassword(dto);
+                await services.AccountClient.ChangePassword(dto);
 
 
                 // These fields are reset only after the server call returns without throwing, so

@@ -41,7 +41,7 @@ public class SetupTwoFactorViewModel : LoginViewModel
                         throw new ReviveException($"Phone number must only contain 0 - 9 digits.");
                     }
                 }
-                await _services.Grpc.StartPhoneVerification(new TokenDto(phoneNumber));
+                await _services.AccountClient.StartPhoneVerification(new TokenDto(phoneNumber));
             }
             else
             {
@@ -70,7 +70,7 @@ public class SetupTwoFactorViewModel : LoginViewModel
         IsBusy = true;
         try
         {
-            await _services.Grpc.StartPhoneVerification(new TokenDto(Store.Contact?.Phone));
+            await _services.AccountClient.StartPhoneVerification(new TokenDto(Store.Contact?.Phone));
         }
         catch (Exception e)
         {
@@ -95,7 +95,7 @@ public class SetupTwoFactorViewModel : LoginViewModel
         IsBusy = true;
         try
         {
-            var login = await _services.Grpc.FinishPhoneNoVerification(new()
+            var login = await _services.AccountClient.FinishPhoneNoVerification(new()
             {
                 NewPhoneNumber = Store.Contact.Phone,
                 Code = TwoFactorCode,

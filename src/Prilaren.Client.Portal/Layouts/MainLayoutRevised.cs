@@ -88,7 +88,7 @@ namespace Prilaren.Client.Portal.Layouts
         {
             try
             {
-                await Services.Grpc.AcceptRAFTerms(new CallContext());
+                await Services.AccountClient.AcceptRAFTerms(new CallContext());
 
                 Store.AcceptedRAF = true;
                 await Services.Users.UpdateStoreToLocalStorage();

@@ -46,7 +46,7 @@ namespace Prilaren.Client.Portal.Pages
                 // empty; returning to the page reuses the cached list and totals.
                 if (Store.CreditorSummary.Creditors.Count == 0)
                 {
-                    var creditors = await Services.Grpc.GetCreditors();
+                    var creditors = await Services.AccountClient.GetCreditors();
 
                     Store.CreditorSummary.Creditors = creditors;
                     // Runs after the list is assigned so the totals and percentages reflect the

@@ -77,7 +77,7 @@ public class Payments : MainLayoutRevised
             // Cached store transactions are used when present. The gRPC call runs only when
             // Store.Transactions is null. A null result from either source leaves the table empty
             // rather than failing.
-            var transactions = Store.Transactions ?? await Services.Grpc.GetTransactions();
+            var transactions = Store.Transactions ?? await Services.AccountClient.GetTransactions();
             if (transactions is not null)
             {
                 Transactions.ReplaceRange(transactions);
@@ -130,7 +130,7 @@ public class Payments : MainLayoutRevised
             // The PDF is built from Store.Transactions, not from the Transactions shown on the
             // page. A missing contact is sent as an empty ContactDto, and missing transactions as
             // an empty list.
-            var exportDto = await Services.Grpc.GetPdfInvoice(new TransactionPdfRequestDto
+            var exportDto = await Services.AccountClient.GetPdfInvoice(new TransactionPdfRequestDto
             {
                 Tenant = Store.Tenant,
                 Summary = Store.Summary!,

@@ -193,7 +193,7 @@ public partial class Summary : MainLayoutRevised
                 confirmationDialogActivate = false;
 
                 // Uses a fresh CallContext with no cancellation or headers.
-                var paymentSummary = await Services.Grpc.Setup1TimePayment(oneTimePayment, new CallContext());
+                var paymentSummary = await Services.AccountClient.Setup1TimePayment(oneTimePayment, new CallContext());
                 await Services.App.DisplayMessage($"Additional payment of {oneTimePayment.PaymentAmount.ToStringCurrency()} was successfully scheduled for {oneTimePayment.PaymentDate:dd/MM/yyyy}", OkayLevel.OK);
                 ShowAddPayment = false;
 

@@ -10,7 +10,7 @@ namespace Prilaren.Client.Services;
 /// </summary>
 public class AllServices(IApplicationService app, UserManager users, ILogger<AllServices> logger,
     IJavascriptService javascript, IJwtStore jwtStore, IAnalytics analytics,
-    IAccountClient grpc, IAppformClient appFormClient, IAdminClient adminClient,
+    IAccountClient accountClient, IAppformClient appFormClient, IAdminClient adminClient,
     ICreditorClient creditorClient, IComplianceCient complianceClient,
     ILettersOfAuthorityClient lettersOfAuthorityClient)
 {
@@ -19,7 +19,7 @@ public class AllServices(IApplicationService app, UserManager users, ILogger<All
     public ILogger Logger { get; } = logger;
     public IJavascriptService Javascript { get; } = javascript;
     public IJwtStore JwtStore { get; } = jwtStore;
-    public IAccountClient Grpc { get; } = grpc;
+    public IAccountClient AccountClient { get; } = accountClient;
     public IAppformClient AppFormClient { get; } = appFormClient;
     public IAdminClient AdminClient { get; } = adminClient;
     public ICreditorClient CreditorClient { get; } = creditorClient;

@@ -75,7 +75,7 @@ public class AccountViewModel : BaseReviveViewModel
         IsBusy = true;
         try
         {
-            await _services.Grpc.ChangePassword(new LoginDto(PasswordOld, PasswordNew));
+            await _services.AccountClient.ChangePassword(new LoginDto(PasswordOld, PasswordNew));
             PasswordOld = PasswordNew = PasswordNewTwo = string.Empty;
             ChangingPassword = false;
             await _services.App.DisplayMessage("Password successfully updated.", OkayLevel.Success);
@@ -98,7 +98,7 @@ public class AccountViewModel : BaseReviveViewModel
     {
         try
         {
-            await _services.Grpc.StartUpdatePhone(new UpdateDetailsRequestDto { Number = ContactDetails.Phone });
+            await _services.AccountClient.StartUpdatePhone(new UpdateDetailsRequestDto { Number = ContactDetails.Phone });
             EditPhone = false;
             ChangingPhone = true;
             RunStateHasChanged?.Execute(null);
@@ -114,7 +114,7 @@ public class AccountViewModel : BaseReviveViewModel
         IsBusy = true;
         try
         {
-            await _services.Grpc.FinishUpdatePhone(new ValidateUpdatedDetailsDto { NewPhoneNumber = ContactDetails.Phone, Code = PhoneCode });
+            await _services.AccountClient.FinishUpdatePhone(new ValidateUpdatedDetailsDto { NewPhoneNumber = ContactDetails.Phone, Code = PhoneCode });
             PhoneCode = string.Empty;
             ChangingPhone = false;
             await _services.Users.UpdateStoreToLocalStorage();

@@ -36,7 +36,7 @@ public class ForgotViewModel : BaseReviveViewModel
             IsBusy = true;
             try
             {
-                await _services.Grpc.StartResetPassword(Credentials);
+                await _services.AccountClient.StartResetPassword(Credentials);
             }
             catch (Exception ex)
             { 

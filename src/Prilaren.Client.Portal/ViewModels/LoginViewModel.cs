@@ -105,7 +105,7 @@ namespace Prilaren.Client.Portal.ViewModels
 
                 try
                 {
-                    TwoFADto canSkipPasswordDto = await _services.Grpc.CanSkipPassword(new TokenDto(Credentials.Email!));
+                    TwoFADto canSkipPasswordDto = await _services.AccountClient.CanSkipPassword(new TokenDto(Credentials.Email!));
 
                     if (canSkipPasswordDto.PhoneNumberConfirmed)
                     {
@@ -157,7 +157,7 @@ namespace Prilaren.Client.Portal.ViewModels
                 try
                 {
                     // Call the login command with the username and password
-                    TwoFADto? login = await _services.Grpc.PartialLogin(Credentials);
+                    TwoFADto? login = await _services.AccountClient.PartialLogin(Credentials);
 
                     // The branch order sets precedence. Tester beats admin and creditor, which
                     // beat a confirmed phone, and anyone left is signed in without 2FA.
@@ -165,7 +165,7 @@ namespace Prilaren.Client.Portal.ViewModels
                     {
                         if (login.Roles.Contains(CurrentRole.tester.ToString()))
                         {
-                            TokenDto? token = await _services.Grpc.Login(Credentials);
+                            TokenDto? token = await _services.AccountClient.Login(Credentials);
 
                             await _services.Users.Login(token);
 
@@ -187,7 +187,7 @@ namespace Prilaren.Client.Portal.ViewModels
                         }
                         else
                         {
-                            TokenDto? client = await _services.Grpc.Login(Credentials);
+                            TokenDto? client = await _services.AccountClient.Login(Credentials);
 
                             await _services.Users.Login(client);
                         }
@@ -218,7 +218,7 @@ namespace Prilaren.Client.Portal.ViewModels
 
             try
             {
-                await _services.Grpc.StartTwoFactor(new UpdateDetailsRequestDto() { Email = Credentials.Email, Password = Credentials.Password, Number = Store.Contact?.Email });
+                await _services.AccountClient.StartTwoFactor(new UpdateDetailsRequestDto() { Email = Credentials.Email, Password = Credentials.Password, Number = Store.Contact?.Email });
             }
             catch (Exception e)
             {
@@ -246,7 +246,7 @@ namespace Prilaren.Client.Portal.ViewModels
                 // Credentials.Email is empty when 2FA was started from Reload with an existing
                 // token, so the stored contact's email is used instead.
                 string? login = string.IsNullOrWhiteSpace(Credentials.Email) ? Store.Contact?.Email : Credentials.Email;
-                TokenDto token = await _services.Grpc.Finish2FALogin(new UpdateDetailsRequestDto() { Email = login, Password = Credentials.Password, Number = TwoFactorCode });
+                TokenDto token = await _services.AccountClient.Finish2FALogin(new UpdateDetailsRequestDto() { Email = login, Password = Credentials.Password, Number = TwoFactorCode });
 
                 await _services.Users.Login(token);
 
@@ -281,7 +281,7 @@ namespace Prilaren.Client.Portal.ViewModels
 
             try
             {
-                TokenDto token = await _services.Grpc.LoginTest(new() { Company = tenant });
+                TokenDto token = await _services.AccountClient.LoginTest(new() { Company = tenant });
 
                 // The JWT is stored before the dashboard is refreshed, so the refresh and the
                 // logged Store reflect the chosen tenant.

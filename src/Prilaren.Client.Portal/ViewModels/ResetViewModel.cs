@@ -72,11 +72,11 @@ public class ResetViewModel : LoginViewModel
                     NewPassword = Credentials.Password
                 };
 
-                await _services.Grpc.FinishResetPassword(reset);
+                await _services.AccountClient.FinishResetPassword(reset);
                 await _services.App.DisplayMessage("Password has been updated.", OkayLevel.Success);
                 // The new password is already in Credentials, so the same object can sign in right
                 // after the reset.
-                var twoFaDto = await _services.Grpc.PartialLogin(Credentials);  // Logs in with new password
+                var twoFaDto = await _services.AccountClient.PartialLogin(Credentials);  // Logs in with new password
 
                 if (twoFaDto.Roles is null)
                     throw new ReviveException("JWT token role unauthorized.");
@@ -90,7 +90,7 @@ public class ResetViewModel : LoginViewModel
                 }
                 else
                 {
-                    var token = await _services.Grpc.Login(Credentials);
+                    var token = await _services.AccountClient.Login(Credentials);
                     await _services.Users.Login(token);
                 }
             }

@@ -216,7 +216,7 @@ public partial class ZALVOROSummary : ComponentBase
 
 				if (matchedFile != null)
 				{
-					var content = await services.Grpc.GetFileAsync(new FileDto
+					var content = await services.AccountClient.GetFileAsync(new FileDto
 						{ FileName = matchedFile.FileName, SharePointId = matchedFile.SharePointId });
 
 					// The returned content is embedded as a base64 PDF data URI for the viewer.
