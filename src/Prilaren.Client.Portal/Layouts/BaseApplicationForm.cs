@@ -120,7 +120,7 @@ namespace Prilaren.Client.Portal.Layouts
             {
                 // Labels go in this order. Each "Check 1:" line begins the next solution's block
                 // of descriptions, and once all four labels are used, later blocks get no label.
-                List<ReviveSuggestion> dafCalculations =
+                List<ReviveSuggestion> solutionLabels =
                 [
                     ReviveSuggestion.DebtAgreement,
                     ReviveSuggestion.InformalAgreement,
@@ -131,9 +131,9 @@ namespace Prilaren.Client.Portal.Layouts
                 var stringBuilder = new StringBuilder();
                 foreach (var item in Store.FormData.CalculationDescriptions)
                 {
-                    if (item.Contains("Check 1:") && count < dafCalculations.Count)
+                    if (item.Contains("Check 1:") && count < solutionLabels.Count)
                     {
-                        stringBuilder.AppendLine(dafCalculations[count].GetDescription());
+                        stringBuilder.AppendLine(solutionLabels[count].GetDescription());
                         count++;
                     }
                     stringBuilder.AppendLine(item);

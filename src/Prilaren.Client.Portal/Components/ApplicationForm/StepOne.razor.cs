@@ -156,14 +156,14 @@ public partial class StepOne
         }
     }
 
-    public void EmploymentIncomeAmount(double? amount)
+    public void UpdateEmploymentIncomeAmount(double? amount)
     {
         // Only the first Primary income is updated. If there is none, the input is ignored, and a
         // cleared amount is stored as 0.
         if (FormData.Incomes.FirstOrDefault(x => x.IncomeDetailType == IncomeDetailType.WagesJob1) is { } income1)
             income1.Amount = amount ?? 0;
     }
-    public void EmploymentIncomeFrequency(Frequency payPeriod)
+    public void UpdateEmploymentIncomeFrequency(Frequency payPeriod)
     {
         if (FormData.Incomes.FirstOrDefault(x => x.IncomeDetailType == IncomeDetailType.WagesJob1) is { } income)
             income.Frequency = payPeriod;

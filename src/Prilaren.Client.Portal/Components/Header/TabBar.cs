@@ -126,11 +126,11 @@ namespace Prilaren.Client.Portal.Components.Header
                     await Task.Delay(250);
                 }
 
-                await InvokeMe(tab, updateOption);
+                await SelectTabAsync(tab, updateOption);
             }
         }
 
-        internal async Task InvokeMe(TabBarItem<T> tab, bool updateOption)
+        internal async Task SelectTabAsync(TabBarItem<T> tab, bool updateOption)
         {
             _selectedTab = tab;
 
