@@ -148,25 +148,25 @@ public class SummaryQuery
                 }
             }
 
-            var ns = new PaymentScheduleDto();
+            var currentStep = new PaymentScheduleDto();
             if (paymentsScheduleCount > 0)
             {
                 if (PaymentsSchedule.Any(x => x.DateFirstPayment <= now
                                               && now <= x.DateLastPayment))
                 {
-                    ns = PaymentsSchedule.Last(x => x.DateFirstPayment <= now
+                    currentStep = PaymentsSchedule.Last(x => x.DateFirstPayment <= now
                                                     && now <= x.DateLastPayment);
                     // A single-payment step has no recurring instalment, so its amount and
                     // frequency are cleared before it is reported as current.
-                    if (ns.NumberOfPayments == 1)
-                        ns = ns with { FreqPayment = default, Frequency = string.Empty };
+                    if (currentStep.NumberOfPayments == 1)
+                        currentStep = currentStep with { FreqPayment = default, Frequency = string.Empty };
                 }
                 else if (PaymentsSchedule.All(x => x.DateFirstPayment > now))
                 {
                     // When every step lies in the future, the first recurring step is preferred.
                     // Failing that, the earliest-starting step is taken, with ties going to the
                     // highest StepNo because of the descending sort.
-                    ns = PaymentsSchedule.Any(x => x.NumberOfPayments > 1)
+                    currentStep = PaymentsSchedule.Any(x => x.NumberOfPayments > 1)
                         ? PaymentsSchedule.First(x => x.NumberOfPayments > 1)
                         : PaymentsSchedule.OrderByDescending(x => x.StepNo).MinBy(x => x.DateFirstPayment)
                           ?? PaymentsSchedule.First();
@@ -175,19 +175,19 @@ public class SummaryQuery
                 {
                     // Once every step has ended, the last step is reported only when all steps are
                     // "X" or "1". Otherwise the instalment is shown blank.
-                    ns = PaymentsSchedule.All(x => x.Frequency == "X" || x.Frequency == "1")
+                    currentStep = PaymentsSchedule.All(x => x.Frequency == "X" || x.Frequency == "1")
                         ? PaymentsSchedule.Last()
-                        : ns with { FreqPayment = default, Frequency = string.Empty };
+                        : currentStep with { FreqPayment = default, Frequency = string.Empty };
                 }
                 else
                 {
                     // Each step is compared with the one after it, so the loop stops one short of
                     // the end. The first gap where the previous step has ended and the next has
-                    // not yet begun picks the next step. If no gap matches, ns stays empty.
+                    // not yet begun picks the next step. If no gap matches, currentStep stays empty.
                     for (var i = 0; i < paymentsScheduleCount - 1; i++)
                         if (PaymentsSchedule[i].DateLastPayment <= now && now <= PaymentsSchedule[i + 1].DateFirstPayment)
                         {
-                            ns = PaymentsSchedule[i + 1];
+                            currentStep = PaymentsSchedule[i + 1];
                             break;
                         }
                 }
@@ -221,8 +221,8 @@ public class SummaryQuery
                 {
                     AFSANumber = ITSAAssessmentNo,
                     DebtPercent = 0,
-                    PaymentFrequencyAmount = ns.FreqPayment ?? 0,
-                    PaymentFrequency = ns.Frequency.ToFrequency(Forms.Frequency.None),
+                    PaymentFrequencyAmount = currentStep.FreqPayment ?? 0,
+                    PaymentFrequency = currentStep.Frequency.ToFrequency(Forms.Frequency.None),
                     PaymentsMade = Math.Round(PaymentsMade, 4),
                     DateFirstPayment = DateFirstPayment,
                     OriginalTotalDue = TotalPayment,

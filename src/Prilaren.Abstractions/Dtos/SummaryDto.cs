@@ -107,36 +107,36 @@ public class SummaryDto
 	/// <summary>
 	/// Anything under one month shows "0 months"; a whole number of years still ends in "0 months".
 	/// </summary>
-	private static string HumaniseYears(int noMonths)
+	private static string HumaniseYears(int totalMonths)
 	{
-		if (noMonths < 1)
+		if (totalMonths < 1)
 		{
 			return "0 months";
 		}
 
-		int years = noMonths / 12;
-		int months = noMonths % 12;
+		int years = totalMonths / 12;
+		int months = totalMonths % 12;
 
-		string shortDateFormat = string.Empty;
+		string text = string.Empty;
 
 		if (years is 1)
 		{
-			shortDateFormat += "1 year ";
+			text += "1 year ";
 		}
 		else if (years is not 0)
 		{
-			shortDateFormat += $"{years} years ";
+			text += $"{years} years ";
 		}
 
 		if (months is 1)
 		{
-			shortDateFormat += "1 month";
+			text += "1 month";
 		}
 		else
 		{
-			shortDateFormat += $"{months} months";
+			text += $"{months} months";
 		}
 
-		return shortDateFormat;
+		return text;
 	}
 }
