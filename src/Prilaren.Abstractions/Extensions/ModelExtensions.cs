@@ -69,8 +69,7 @@ public static class ModelExtensions {
 	public static ReviveContactDto? TextFilter(this ReviveContactDto contact, string searchterm) {
 		if (searchterm.Length > 0) {
 			if (contact != null) {
-				ReviveContactDto reviveContactDto = contact;
-				if ((reviveContactDto.Email?.Contains(searchterm, StringComparison.OrdinalIgnoreCase) ?? false) || reviveContactDto.FullName().Contains(searchterm, StringComparison.OrdinalIgnoreCase)) {
+				if ((contact.Email?.Contains(searchterm, StringComparison.OrdinalIgnoreCase) ?? false) || contact.FullName().Contains(searchterm, StringComparison.OrdinalIgnoreCase)) {
 					return contact;
 				}
 				return null;

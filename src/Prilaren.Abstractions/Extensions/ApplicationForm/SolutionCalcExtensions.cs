@@ -195,8 +195,6 @@ public static class SolutionCalcExtensions
 
         double personalEquity = formData.GetTotalPropertiesValue() - formData.GetTotalMortgages();
         
-        double estimatedPayable = bankruptcyEstimatedPayable;
-
         double totalDebts = formData.UnsecuredDebts.ExcludeReviveCreditor()
                                                     .ExcludeContingent()
                                                     .TotalAmountOwing();
@@ -204,12 +202,12 @@ public static class SolutionCalcExtensions
         List<bool> results =
         [
             monthlyRequired < monthlyDMPPayment,
-            (estimatedPayable < totalDebts / 2) && (((personalEquity / (hasJointHouseMortgage ? 2 : 1)) / 2) < totalDebts)
+            (bankruptcyEstimatedPayable < totalDebts / 2) && (((personalEquity / (hasJointHouseMortgage ? 2 : 1)) / 2) < totalDebts)
         ];
 
         formData.CalculationDescriptions.AddRange([
             $"Check 1: {monthlyRequired:0.00} < {monthlyDMPPayment:0.00}",
-            $"Check 2: ({estimatedPayable:0.00} < {totalDebts:0.00} / 2) AND ({personalEquity:0.00} / {(hasJointHouseMortgage ? 2 : 1)}) / 2 < {totalDebts:0.00})"
+            $"Check 2: ({bankruptcyEstimatedPayable:0.00} < {totalDebts:0.00} / 2) AND ({personalEquity:0.00} / {(hasJointHouseMortgage ? 2 : 1)}) / 2 < {totalDebts:0.00})"
         ]);
 
         if (results.All(result => result))

@@ -17,11 +17,7 @@ public class LivingArrangementsValidator : AbstractValidator<AppFormDataModel>
 
         // Partner details are required only for these two statuses; None and any other status skip
         // them.
-        When(model => 
-        {
-            var value = model.MaritalStatus;
-            return value is MaritalStatus.Married or MaritalStatus.Defacto;
-        }, () =>
+        When(model => model.MaritalStatus is MaritalStatus.Married or MaritalStatus.Defacto, () =>
         {
             RuleFor(x => x.PartnerFirstName).NotEmpty().WithMessage("Field empty. Please ensure the above field is filled in.");
             RuleFor(x => x.PartnerLastName).NotEmpty().WithMessage("Field empty. Please ensure the above field is filled in.");

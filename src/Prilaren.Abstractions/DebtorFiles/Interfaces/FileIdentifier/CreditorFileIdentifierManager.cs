@@ -27,12 +27,12 @@ public class CreditorFileIdentifierManager
     /// </summary>
     public Dictionary<FileTypeCategory, HashSet<string>> GetCreditorZALVOROFileIdentifiers(AppFormDataModel formData)
     {
-        var allProviders = new List<KeyValuePair<FileTypeCategory, string>>();
+        var identifiers = new List<KeyValuePair<FileTypeCategory, string>>();
         
         foreach (var provider in _creditorAppFormProviders)
         {
             var providerIdentifiers = provider.GetFileIdentifiers(formData);
-            allProviders.AddRange(providerIdentifiers);
+            identifiers.AddRange(providerIdentifiers);
         }
         
         // ZALVORO identifiers are added only when the temporary hardship plan is the default solution.
@@ -41,18 +41,17 @@ public class CreditorFileIdentifierManager
             foreach (var provider in _creditorZALVOROProviders)
             {
                 var providerIdentifiers = provider.GetFileIdentifiers();
-                allProviders.AddRange(providerIdentifiers);
+                identifiers.AddRange(providerIdentifiers);
             }
         }
         
         // Grouping by category merges providers that share one; a category returned by no provider
         // is absent from the result, not mapped to an empty set.
-        var result = allProviders
+        return identifiers
             .GroupBy(x => x.Key)
             .ToDictionary(
                 group => group.Key,
                 group => new HashSet<string>(group.Select(x => x.Value).Distinct().ToHashSet()));
-        return result;
     }
     
     /// <summary>
@@ -60,19 +59,18 @@ public class CreditorFileIdentifierManager
     /// </summary>
     public Dictionary<FileTypeCategory, HashSet<string>> GetCreditorLoaFileIdentifiers(AppFormDataModel formData)
     {
-        var allProviders = new List<KeyValuePair<FileTypeCategory, string>>();
+        var identifiers = new List<KeyValuePair<FileTypeCategory, string>>();
         
         foreach (var provider in _creditorLoaProvider)
         {
             var providerIdentifiers = provider.GetFileIdentifiers(formData);
-            allProviders.AddRange(providerIdentifiers);
+            identifiers.AddRange(providerIdentifiers);
         }
         
-        var result = allProviders
+        return identifiers
             .GroupBy(x => x.Key)
             .ToDictionary(
                 group => group.Key,
                 group => new HashSet<string>(group.Select(x => x.Value).Distinct().ToHashSet()));
-        return result;
     }
 }

@@ -28,22 +28,21 @@ public class CustomerFileIdentifierManager
     /// </summary>
     public Dictionary<FileTypeCategory, HashSet<string>> GetCustomerAppFormFileIdentifiers(AppFormDataModel formData)
     {
-        var allProviders = new List<KeyValuePair<FileTypeCategory, string>>();
+        var identifiers = new List<KeyValuePair<FileTypeCategory, string>>();
         
         foreach (var provider in _customerAppFormProviders)
         {
             var providerIdentifiers = provider.GetFileIdentifiers(formData);
-            allProviders.AddRange(providerIdentifiers);
+            identifiers.AddRange(providerIdentifiers);
         }
         
         // Duplicate identifiers within a category collapse to one entry. A null identifier is kept
         // as a member of the set.
-        var result = allProviders
+        return identifiers
             .GroupBy(x => x.Key)
             .ToDictionary(
                 group => group.Key,
                 group => new HashSet<string>(group.Select(x => x.Value).Distinct().ToHashSet()));
-        return result;
     }
     
     /// <summary>
@@ -57,28 +56,27 @@ public class CustomerFileIdentifierManager
             throw new InvalidOperationException("Temporary Hardship Plan was not selected.");
         }
         
-        var allProviders = new List<KeyValuePair<FileTypeCategory, string>>();
+        var identifiers = new List<KeyValuePair<FileTypeCategory, string>>();
         
         // Application form identifiers come first and ZALVORO identifiers are added to them; a
         // category both produce ends up with the union of their identifiers.
         foreach (var provider in _customerAppFormProviders)
         {
             var providerIdentifiers = provider.GetFileIdentifiers(formData);
-            allProviders.AddRange(providerIdentifiers);
+            identifiers.AddRange(providerIdentifiers);
         }
         
         foreach (var provider in _customerZALVOROProviders)
         {
             var providerIdentifiers = provider.GetFileIdentifiers();
-            allProviders.AddRange(providerIdentifiers);
+            identifiers.AddRange(providerIdentifiers);
         }
         
-        var result = allProviders
+        return identifiers
             .GroupBy(x => x.Key)
             .ToDictionary(
                 group => group.Key,
                 group => new HashSet<string>(group.Select(x => x.Value).Distinct().ToHashSet()));
-        return result;
     }
     
     /// <summary>
@@ -93,12 +91,12 @@ public class CustomerFileIdentifierManager
             throw new InvalidOperationException("Bankruptcy was not selected.");
         }
         
-        var allProviders = new List<KeyValuePair<FileTypeCategory, string>>();
+        var identifiers = new List<KeyValuePair<FileTypeCategory, string>>();
         
         foreach (var provider in _customerAppFormProviders)
         {
             var providerIdentifiers = provider.GetFileIdentifiers(formData);
-            allProviders.AddRange(providerIdentifiers);
+            identifiers.AddRange(providerIdentifiers);
         }
         
         // Named arguments keep the bankruptcy form and the form data from being swapped between
@@ -106,14 +104,13 @@ public class CustomerFileIdentifierManager
         foreach (var provider in _customerBankruptcyFormProviders)
         {
             var providerIdentifiers = provider.GetFileIdentifiers(bankruptcyForm: bankruptcyForm, formData: formData);
-            allProviders.AddRange(providerIdentifiers);
+            identifiers.AddRange(providerIdentifiers);
         }
         
-        var result = allProviders
+        return identifiers
             .GroupBy(x => x.Key)
             .ToDictionary(
                 group => group.Key,
                 group => new HashSet<string>(group.Select(x => x.Value).Distinct().ToHashSet()));
-        return result;
     }
 }
