@@ -140,13 +140,8 @@ public partial class ZALVOROSummary : ComponentBase
 			if (numberOfPayments < paymentNumber)
 			{
 				// An unpaid step is marked missed only once seven days past its expected date have
-				// elapsed.
-				if (DateTime.Now.Date > dateOfPayment?.AddDays(7)) return "missed";
-			}
-
-			if (numberOfPayments < paymentNumber)
-			{
-				if (DateTime.Now.Date <= dateOfPayment?.AddDays(7)) return string.Empty;
+				// elapsed; until then it gets no status.
+				return DateTime.Now.Date > dateOfPayment?.AddDays(7) ? "missed" : string.Empty;
 			}
 
 			return "paid";
