@@ -2,6 +2,8 @@ using System.Text;
 using Bunit;
 using Grpc.Core;
 using Jacko1394.Extensions;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
 using MvvmHelpers.Interfaces;
 using Prilaren.Abstractions.Dtos;
 using Prilaren.Client.Portal.Pages;
@@ -125,6 +127,17 @@ public sealed class CustomerPagesTests : BackendTests
         var app = Open("account");
 
         app.WaitForAssertion(() => Assert.Equal(["Account"], app.FindAll(".main-tab-bar label.active").Select(tab => tab.TextContent.Trim()).Distinct()));
+    }
+
+    [Fact]
+    public void A_focused_tab_opens_its_page_on_Enter()
+    {
+        var app = Open("summary");
+        var account = app.WaitForElements(".main-tab-bar label").First(tab => tab.TextContent.Trim() == "Account");
+
+        account.KeyDown(new KeyboardEventArgs { Key = "Enter" });
+
+        app.WaitForAssertion(() => Assert.EndsWith("/account", Get<NavigationManager>().Uri), TimeSpan.FromSeconds(30));
     }
 
     [Theory]

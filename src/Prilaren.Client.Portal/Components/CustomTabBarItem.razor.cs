@@ -208,6 +208,7 @@ namespace Prilaren.Client.Portal.Components {
             // is concatenated directly, so a style without a trailing semicolon runs into the
             // padding.
             builder.AddAttribute(4, "style", Style + (string.IsNullOrEmpty(BadgeData) ? string.Empty : "padding-right: 25px;"));
+            builder.AddAttribute(27, "onkeydown", EventCallback.Factory.Create<KeyboardEventArgs>(this, HandleKeyDownAsync));
 
             builder.OpenElement(5, "input");
             builder.AddAttribute(6, "tabindex", "-1");

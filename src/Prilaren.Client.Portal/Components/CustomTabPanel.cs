@@ -111,6 +111,16 @@ public class CustomTabPanel<T> : MudComponentBase, IDisposable
         CustomTabContainer?.SetActiveTabAsync(this).SafeFireAndForget();
     }
 
+    /// <summary>
+    /// A disabled or filtered tab ignores the click; otherwise the tab is selected before OnClick runs.
+    /// </summary>
+    private Task OnClickAsync(MouseEventArgs args)
+    {
+        if (IsDisabled) return Task.CompletedTask;
+        Select();
+        return OnClick.InvokeAsync(args);
+    }
+
     private string TabClass =>
         new CssBuilder("revive-tab")
             .AddClass("mud-ripple", !IsDisabled)
@@ -145,7 +155,7 @@ public class CustomTabPanel<T> : MudComponentBase, IDisposable
         builder.OpenElement(0, "div");
         builder.AddAttribute(1, "tabindex", "0");
         builder.AddAttribute(2, "class", TabClass);
-        builder.AddAttribute(3, "onclick", OnClick);
+        builder.AddAttribute(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OnClickAsync));
         // Leaves room on the right for the badge, but only when BadgeData is set. A dot-only badge
         // adds no padding.
         builder.AddAttribute(4, "style", Style + (BadgeData != null ? " padding-right: 25px;" : ""));
