@@ -83,6 +83,28 @@ public sealed class CreditorPagesTests : BackendTests
     }
 
     [Fact]
+    public async Task Debtor_summary_keeps_one_set_of_points_and_renders_without_a_calculated_summary_or_a_debtor()
+    {
+        var app = await OpenSummary("Morgan Lee");
+        app.WaitForAssertion(() => app.FindComponent<DebtorSummary>(), TimeSpan.FromSeconds(30));
+        var morgan = Get<UserManager>().Store.CP!.CurrentSummary!;
+        var summary = ctx.Render<DebtorSummary>(p => p.Add(s => s.Context, morgan));
+        int Points() => summary.FindComponents<ApexCharts.ApexPointSeries<Abstractions.Creditor.ChartPoint>>().Single(s => s.Instance.Name == "Expected").Instance.Items.Count();
+        var points = Points();
+
+        summary.Render(p => p.Add(s => s.Context, morgan));
+        Assert.Equal(points, Points());
+
+        morgan.SummaryCalculated = null;
+        summary.Render(p => p.Add(s => s.Context, morgan));
+        Assert.Contains("Customer Agreement Progress", summary.Markup);
+        Assert.DoesNotContain("Paid Off", summary.Markup);
+
+        Get<UserManager>().Store.CP!.CurrentSummary = null;
+        Assert.DoesNotContain("Morgan", ctx.Render<DebtorSummary>().Markup);
+    }
+
+    [Fact]
     public async Task Debtor_summary_shows_the_amount_waived_on_the_account()
     {
         // Morgan's card account: 12,000 owed before the agreement and 6,000 after it.

@@ -36,7 +36,8 @@ public class DebtorSummary : ComponentBase
 
     /// <summary>
     /// Builds the two monthly chart series: the balance expected under an even repayment rate and
-    /// the balance left after actual payments. Points are appended to the existing lists.
+    /// the balance left after actual payments. Points are appended to the lists, which
+    /// OnParametersSet empties first.
     /// </summary>
     private void BuildBalanceChartSeries(decimal expectedDue, DateTime startDate, DateTime endDate, List<TransactionDto> payments)
     {
@@ -98,8 +99,11 @@ public class DebtorSummary : ComponentBase
         lineGraphOptions.SetColorOptions(true);
         // When no Context is passed in, the current summary held in the user store is used.
         Context ??= services.Users.Store.CP?.CurrentSummary;
-        var debtorSummary = Context.DebtorSummary;
-        var summaryCalculated = Context.SummaryCalculated;
+        // The series are rebuilt from the current Context each time the parameters are set.
+        actualPayments.Clear();
+        expectedPayments.Clear();
+        var debtorSummary = Context?.DebtorSummary;
+        var summaryCalculated = Context?.SummaryCalculated;
 
         // The chart is only filled for solutions other than DebtManagement.
         if (debtorSummary is not null && summaryCalculated is not null && Context.Solution != ReviveSuggestion.DebtManagementSolution)
@@ -133,6 +137,11 @@ public class DebtorSummary : ComponentBase
 
     private void RenderPage(RenderTreeBuilder builder)
     {
+        // Without a Context, passed in or held in the user store, the page stays empty.
+        if (Context is null)
+        {
+            return;
+        }
         AddText(builder, 0, Context.FullName(), Typo.h4, Color.Tertiary);
         // The second argument is the fallback text passed to GetDescription.
         AddText(builder, 1, ReviveSuggestions.GetDescription(Context.Solution, "Debt Management Solution"), Typo.h6, style: "color: white;");
@@ -242,7 +251,12 @@ public class DebtorSummary : ComponentBase
 
     private void RenderProgressFigures(RenderTreeBuilder builder)
     {
-        var summary = Context.SummaryCalculated;
+        // As in the agreement details, the figures are rendered only when a calculated summary
+        // exists.
+        if (Context.SummaryCalculated is not { } summary)
+        {
+            return;
+        }
         AddItem(builder, 0, 12, Figure("Balance Remaining", summary.BalanceRemaining.ToStringMoney(" - ", "C2"), Typo.h4), "margin-top: 12px;");
         AddItem(builder, 1, 12, item =>
         {
