@@ -173,9 +173,10 @@ public class AdminZALVORO : ZALVOROProposalBase
             // throws and the panel stays closed.
             List<ProposalDto> proposals = await Services.AdminClient.GetPlanProposals(proposalPackage);
 
+            // The previous plan's proposals are always cleared, so a plan without any shows none.
+            Proposals.Clear();
             if (proposals is { Count: > 0 })
             {
-                Proposals.Clear();
                 Proposals.AddRange(proposals);
             }
 
