@@ -26,6 +26,7 @@ public static class ReviveSuggestions
     public const string SBRP = "SBRP";
 
     public const string VA = "Voluntary Administration";
+    public const string Moratorium = "Moratorium";
 
     /// <summary>
     /// Both the long and short names parse to the same value. Any unknown text, including an empty
@@ -58,6 +59,7 @@ public static class ReviveSuggestions
             Liquidation => ReviveSuggestion.Liquidation,
             SBRP => ReviveSuggestion.SBRP,
             VA => ReviveSuggestion.VoluntaryAdministration,
+            Moratorium => ReviveSuggestion.Moratorium,
             _ => ReviveSuggestion.DebtManagementSolution
         };
     }
@@ -89,6 +91,7 @@ public static class ReviveSuggestions
             ReviveSuggestion.Liquidation => Liquidation,
             ReviveSuggestion.SBRP => SBRP,
             ReviveSuggestion.VoluntaryAdministration => VA,
+            ReviveSuggestion.Moratorium => Moratorium,
             _ => none
         };
     }

@@ -33,6 +33,13 @@ public class CreditorRulesTests
         Assert.Equal(header, field.GetDescription(solution));
 
     [Fact]
+    public void A_moratorium_is_described_by_its_own_name_and_parsed_back()
+    {
+        Assert.Equal("Moratorium", ReviveSuggestion.Moratorium.GetDescription());
+        Assert.Equal(ReviveSuggestion.Moratorium, "Moratorium".ToReviveSuggestion());
+    }
+
+    [Fact]
     public void A_field_with_no_header_is_refused() =>
         Assert.Throws<ReviveException>(() => CreditorField.ConsultantName.GetDescription(ReviveSuggestion.DebtAgreement));
 }
