@@ -46,4 +46,14 @@ public sealed class CustomComponentsTests : IDisposable
         Assert.Equal([2], changes);
         Assert.Equal(["Tab 2"], tabs.FindAll(".revive-tab.active").Select(tab => tab.TextContent));
     }
+
+    [Fact]
+    public async Task A_removed_option_disconnects_its_key_interceptor()
+    {
+        ctx.Render<CustomSelectOption<int>>(p => p.Add(o => o.Option, 1));
+
+        await ctx.DisposeComponentsAsync();
+
+        Assert.NotEmpty(ctx.JSInterop.Invocations["mudKeyInterceptor.disconnect"]);
+    }
 }

@@ -146,6 +146,16 @@ public class CustomMultiSelectOption<T> : CustomBooleanInput<T>
         await base.OnAfterRenderAsync(firstRender);
     }
 
+    protected override void Dispose(bool disposing)
+    {
+        base.Dispose(disposing);
+        if (disposing && IsJSRuntimeAvailable)
+        {
+            KeyInterceptor.KeyDown -= HandleKeyDown;
+            KeyInterceptor.Dispose();
+        }
+    }
+
     protected override void BuildRenderTree(RenderTreeBuilder __builder)
     {
         __builder.OpenElement(0, "label");

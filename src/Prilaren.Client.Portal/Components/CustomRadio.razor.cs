@@ -212,6 +212,10 @@ public class CustomRadio<T> : MudComponentBase, IDisposable
     public void Dispose()
     {
         CustomRadioGroup?.UnregisterRadio(this);
+        if (IsJSRuntimeAvailable)
+        {
+            KeyInterceptor.Dispose();
+        }
     }
 
     protected override async Task OnAfterRenderAsync(bool firstRender)

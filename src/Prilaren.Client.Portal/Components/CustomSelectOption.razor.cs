@@ -175,10 +175,13 @@ namespace Prilaren.Client.Portal.Components {
 
         /// <summary>
         /// Removes the option from the group so the group no longer sets or selects a disposed
-        /// component.
+        /// component, and disconnects its key interceptor.
         /// </summary>
         public void Dispose() {
             CustomSelectGroup?.UnregisterRadio(this);
+            if (IsJSRuntimeAvailable) {
+                KeyInterceptor.Dispose();
+            }
             GC.SuppressFinalize(this);
         }
 
