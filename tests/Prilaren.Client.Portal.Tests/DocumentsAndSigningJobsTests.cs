@@ -147,6 +147,13 @@ public sealed class DocumentsAndSigningJobsTests : BackendTests
         app.WaitForAssertion(() => Assert.True(app.FindComponent<ProgressPage>().Instance.ShowAnnatureDocuments), TimeSpan.FromSeconds(30));
         Assert.Equal("[directdebit] invited@example.com: Westbank, BSB 062000, account 12345678.", Sent(@"(\[directdebit\] .*\.)"));
 
+        // With only an envelope made for another solution, Continue tells the customer so.
+        var envelope = Get<UserManager>().Store.AnnatureEnvelopes.Single();
+        envelope.Solution = ReviveSuggestion.DebtAgreement;
+        await app.FindComponent<ProgressPage>().FindAll("button").Single(b => b.TextContent.Contains("Continue now")).ClickAsync(new());
+        Assert.Contains("Envelope not created yet.", Messages);
+        envelope.Solution = ReviveSuggestion.STHA;
+
         // The recipient signs at the signing link the portal opened.
         var link = Get<UserManager>().Store.AnnatureEnvelopes.Single(e => e.IsActive).SigningToken;
         using var http = new HttpClient();

@@ -211,8 +211,8 @@ public class Progress : MainLayoutRevised
                 return;
             }
 
-            // Throws if no envelope matches the solution. The exception is logged and rethrown, so
-            // the caller's handler shows it to the user.
+            // Throws if no envelope matches the solution. The exception is logged and shown to the
+            // user here, as the Continue button calls this without a handler of its own.
             var envelope = Store.AnnatureEnvelopes?.FirstOrDefault(x => x.Solution == selectedSolution) ?? throw new ReviveException("Envelope not created yet.");
 
             // If envelope exists, check if there's a decline reason
@@ -227,7 +227,7 @@ public class Progress : MainLayoutRevised
         catch (Exception ex)
         {
             this.Services.Logger.LogError(ex, "Annature Check Me Error");
-            throw;
+            await this.Services.App.DisplayMessage(ex, severity: OkayLevel.Error);
         }
     }
 
