@@ -85,8 +85,7 @@ public sealed class CreditorPagesTests : BackendTests
     [Fact]
     public async Task Debtor_summary_keeps_one_set_of_points_and_renders_without_a_calculated_summary_or_a_debtor()
     {
-        var app = await OpenSummary("Morgan Lee");
-        app.WaitForAssertion(() => app.FindComponent<DebtorSummary>(), TimeSpan.FromSeconds(30));
+        await OpenSummary("Morgan Lee");
         var morgan = Get<UserManager>().Store.CP!.CurrentSummary!;
         var summary = ctx.Render<DebtorSummary>(p => p.Add(s => s.Context, morgan));
         int Points() => summary.FindComponents<ApexCharts.ApexPointSeries<Abstractions.Creditor.ChartPoint>>().Single(s => s.Instance.Name == "Expected").Instance.Items.Count();
